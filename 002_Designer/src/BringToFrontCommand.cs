@@ -1,0 +1,15 @@
+internal sealed class BringToFrontCommand : ActionHandlerBase
+{
+    public BringToFrontCommand(DesignSurface surface)
+        : base(surface)
+    {
+    }
+
+    /// <summary>
+    /// This is the only behaviour this command adds to its base.
+    /// </summary>
+    protected override void ApplyTo(CanvasInteraction interaction)
+    {
+        interaction.RotateLeft();
+    }
+}

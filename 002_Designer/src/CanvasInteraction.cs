@@ -1,0 +1,348 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using Designer.Core.Entity;
+using Designer.Core.Collection;
+using Designer.Core.Dynamic;
+
+internal sealed class CanvasInteraction : ToolBase
+{
+    private RubberBandTool abstractSelectionRectangle;
+    private IInputHandler state;
+    private SelectionManager selectionManager;
+    private Element beforeChange;
+    private MoveResizeChange mockupChangeSize;
+    public CanvasInteraction(DesignSurface a)
+        : base(a)
+    {
+        InitializeFromSelector();
+    }
+    /// <summary>
+    /// Static, so a single popup is shared by all instances of this tool.
+    /// </summary>
+    private static System.Windows.Controls.Primitives.Popup popup = new System.Windows.Controls.Primitives.Popup();
+
+    /// <summary>
+    /// Makes a new selection manager and rubber-band tool, so selection state is lost; called again
+    /// after the properties editor closes.
+    /// </summary>
+    private void InitializeFromSelector()
+    {
+        selectionManager = new SelectionManager(Context);
+        abstractSelectionRectangle = new RubberBandTool(Context, selectionManager);
+        ChangeState(new SelectionTool(Context, selectionManager));
+    }
+
+    /// <summary>
+    /// The old handler is detached before the new one is kept, so only one handler listens at a
+    /// time.
+    /// </summary>
+    private void ChangeState(IInputHandler a)
+    {
+        if (state != null)
+        {
+            state.Detach();
+        }
+        state = a;
+    }
+
+    protected override void OnActivate()
+    {
+        Context.Canvas().PreviewMouseLeftButtonDown += OnPreviewMouseLeftButtonDown;
+        Context.Canvas().MouseLeftButtonUp += OnMouseLeftButtonUp;
+        Context.Canvas().MouseMove += OnMouseMove;
+        Context.ScrollViewer().PreviewKeyDown += OnPreviewKeyDown;
+        // Each handler registered here has a matching removal in OnDeactivate; keep the two lists
+        // in step.
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetLabel().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetTextBox().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetButton().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetCheckbox().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetCheckboxList().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetRadioButton().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetAccordion().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetGroupbox().OnSelectionChanged));
+        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetRadioButtonList().OnSelectionChanged));
+        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetTextBlock().OnSelectionChanged));
+        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetDropDownList().OnSelectionChanged));
+        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetListBox().OnSelectionChanged));
+        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetInfobox().OnSelectionChanged));
+        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetTextBlockEditor().OnSelectionChanged));
+        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetImage().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetWindow().OnSelectionChanged));
+        selectionManager.AddManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetMenuHorizontal().OnSelectionChanged));
+        selectionManager.AddManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetMenuVertical().OnSelectionChanged));
+    }
+
+    protected override void OnDeactivate()
+    {
+        // The selection manager is disposed before the handlers below are removed from it, so
+        // removal runs on a disposed object.
+        abstractSelectionRectangle.Dispose();
+        selectionManager.Dispose();
+        state.Detach();
+        Context.Canvas().PreviewMouseLeftButtonDown -= OnPreviewMouseLeftButtonDown;
+        Context.Canvas().MouseLeftButtonUp -= OnMouseLeftButtonUp;
+        Context.Canvas().MouseMove -= OnMouseMove;
+        Context.ScrollViewer().PreviewKeyDown -= OnPreviewKeyDown;
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetLabel().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetTextBox().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetButton().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetCheckbox().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetCheckboxList().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetRadioButton().OnSelectionChanged));
+        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetRadioButtonList().OnSelectionChanged));
+        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetTextBlock().OnSelectionChanged));
+        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetDropDownList().OnSelectionChanged));
+        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetListBox().OnSelectionChanged));
+        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetInfobox().OnSelectionChanged));
+        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetTextBlockEditor().OnSelectionChanged));
+        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetImage().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetWindow().OnSelectionChanged));
+        selectionManager.RemoveManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetMenuHorizontal().OnSelectionChanged));
+        selectionManager.RemoveManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetMenuVertical().OnSelectionChanged));
+    }
+
+    private void OnPreviewMouseLeftButtonDown(object a, MouseButtonEventArgs b)
+    {
+        // A double click on a hit element opens its properties editor. A snapshot and the size
+        // record are taken first so the edit can be undone as one step.
+        if (b.ClickCount == 2 && selectionManager.HasHitElement())
+        {
+            Element element = selectionManager.GetHitElement();
+            beforeChange = element.Clone();
+            mockupChangeSize = new MoveResizeChange(Context.UndoManager(), element);
+            FrameworkElement selectedUIElement = (FrameworkElement)Context.ElementEditor().GetView(element);
+            PropertiesEditor entityViewLib = Context.PageHost().OpenEditor(selectedUIElement);
+            // When the element has no editor the snapshots are cleared and the tool stays active.
+            if (entityViewLib == null)
+            {
+                beforeChange = null;
+                mockupChangeSize = null;
+                return;
+            }
+            entityViewLib.PropertiesChanged += delegate
+            {
+                ApplyStateChanges(element, selectedUIElement);
+            };
+            // The tool is deactivated while the editor is open; ApplyStateChanges activates it
+            // again.
+            Deactivate();
+            return;
+        }
+        Point position = b.GetPosition(Context.Canvas());
+        // Positions are floored to whole units so drags and selection use integer coordinates.
+        position.X = Math.Floor(position.X);
+        position.Y = Math.Floor(position.Y);
+        // The mouse is captured so the release is received even when it happens off the canvas.
+        Context.Canvas().CaptureMouse();
+        selectionManager.HandleMouseDown(position);
+        b.Handled = true;
+        if (!selectionManager.HasHitElement())
+        {
+            abstractSelectionRectangle.OnMouseDown(position);
+            ChangeState(abstractSelectionRectangle);
+        }
+        else if (selectionManager.HasAnySelected())
+        {
+            // A new drag tool is made for each press on a selected element.
+            ChangeState(new DragTool(Context, selectionManager));
+            state.OnMouseDown(position);
+        }
+    }
+    /// <summary>
+    /// Перенос состояния из свойств. <paramref name="element"/>
+    /// </summary>
+    /// <param name="element">
+    /// Изменяемый элемент.
+    /// </param>
+    /// <param name="visual">
+    /// Представление элемента.
+    /// </param>
+    private void ApplyStateChanges(Element element, FrameworkElement visual)
+    {
+        // Rebuilds an element from the edited view and copies its position, size and dynamic
+        // properties onto the existing element. The new element is used only as a data carrier and
+        // keeps the group id.
+        Context.PageHost().CloseEditor();
+        Element created = Context.LayerManager().CreateElement(visual, new Point(element.X, element.Y));
+        StoreProvider storeProvider = new StoreProvider(Context);
+        storeProvider.GetStore(created).Save(created);
+        created.GroupId = element.GroupId;
+        Context.ElementEditor().SetElementX(element, created.X);
+        Context.ElementEditor().SetElementY(element, created.Y);
+        Context.ElementEditor().SetElementWidth(element, created.Width);
+        Context.ElementEditor().SetElementHeight(element, created.Height);
+        element.SetDynamicProperties(created);
+        ElementDiffChange mockupPropertyChanged = ElementDiffChange.CreateIfChanged(Context.UndoManager(), element, beforeChange, created);
+        // When the position and size did not change, the size record is dropped so only real
+        // changes are pushed.
+        if (mockupChangeSize.MatchesState(Context.UndoManager(), created))
+        {
+            mockupChangeSize = null;
+        }
+        // When both properties and geometry changed they go in one composite command, so a single
+        // undo reverses both.
+        if (mockupPropertyChanged != null && mockupChangeSize != null)
+        {
+            CompositeCommand mockupCommandFunction = new CompositeCommand();
+            mockupCommandFunction.Add(mockupPropertyChanged);
+            mockupCommandFunction.Add(mockupChangeSize);
+            Context.UndoManager().Push(mockupCommandFunction);
+        }
+        else if (mockupPropertyChanged != null)
+        {
+            Context.UndoManager().Push(mockupPropertyChanged);
+        }
+        else if (mockupChangeSize != null)
+        {
+            Context.UndoManager().Push(mockupChangeSize);
+        }
+        // A fresh selector is built because deactivation disposed the previous one.
+        InitializeFromSelector();
+        Activate();
+    }
+
+    private void OnMouseLeftButtonUp(object a, MouseButtonEventArgs b)
+    {
+        Context.Canvas().ReleaseMouseCapture();
+        state.OnMouseUp();
+        // Every release goes back to the plain selection tool, whatever tool was active.
+        ChangeState(new SelectionTool(Context, selectionManager));
+        selectionManager.HandleMouseUp(b.GetPosition(Context.Canvas()));
+        b.Handled = true;
+    }
+
+    private void OnMouseMove(object a, MouseEventArgs b)
+    {
+        Point i = b.GetPosition(Context.Canvas());
+        i.X = Math.Floor(i.X);
+        i.Y = Math.Floor(i.Y);
+        state.OnMouseMove(i, b);
+        b.Handled = true;
+    }
+
+    private void OnPreviewKeyDown(object a, KeyEventArgs b)
+    {
+        // Ctrl+A selects everything here and is not passed to the current tool.
+        if (b.Key == Key.A && (Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control)
+        {
+            selectionManager.SelectAll();
+        }
+        else
+        {
+            state.OnKeyDown(b);
+        }
+    }
+
+    public void SelectElements(ICountedCollection<Element> a)
+    {
+        selectionManager.ReplaceSelection(a);
+    }
+
+    public void SelectAll()
+    {
+        selectionManager.SelectAll();
+    }
+
+    public void DeselectAll()
+    {
+        selectionManager.ClearSelection();
+    }
+
+    /// <summary>
+    /// These public names do not match the selection-manager calls they make; callers get the
+    /// behaviour of the called method.
+    /// </summary>
+    public void SetGridSnapOff()
+    {
+        selectionManager.CopySelection(false);
+    }
+
+    public void SetGridSnapOn()
+    {
+        selectionManager.CopySelection(true);
+    }
+
+    public void ClearSelection()
+    {
+        selectionManager.CutToClipboard();
+    }
+
+    public void AlignLeft()
+    {
+        selectionManager.CutSelection();
+    }
+
+    public void AlignRight()
+    {
+        selectionManager.SendBackward();
+    }
+
+    public void AlignTop()
+    {
+        selectionManager.BringForward();
+    }
+
+    public void AlignBottom()
+    {
+        selectionManager.AlignLeft();
+    }
+
+    public void AlignCenter()
+    {
+        selectionManager.AlignRight();
+    }
+
+    public void DistributeHorizontally()
+    {
+        selectionManager.AlignTop();
+    }
+
+    public void DistributeVertically()
+    {
+        selectionManager.AlignBottom();
+    }
+
+    public void MatchWidth()
+    {
+        selectionManager.AlignHorizontalCenters();
+    }
+
+    public void MatchHeight()
+    {
+        selectionManager.AlignVerticalCenters();
+    }
+
+    public void BringToFront()
+    {
+        selectionManager.SendToBack();
+    }
+
+    public void SendToBack()
+    {
+        selectionManager.BringToFront();
+    }
+
+    public void GroupElements()
+    {
+        selectionManager.DistributeHorizontally();
+    }
+
+    public void UngroupElements()
+    {
+        selectionManager.DistributeVertically();
+    }
+
+    public void RotateLeft()
+    {
+        selectionManager.Lock();
+    }
+
+    public void RotateRight()
+    {
+        selectionManager.Unlock();
+    }
+}

@@ -1,0 +1,33 @@
+internal sealed class ClipboardImageReader {
+	/// <summary>
+	/// Clipboard bitmap data has no file header. One is built and prepended so BitmapFrame can
+	/// decode it. Returns null when that format is not on the clipboard.
+	/// </summary>
+	public static System.Windows.Media.Imaging.BitmapSource GetClipboardImage () {
+		System.IO.MemoryStream stream = System.Windows.Clipboard.GetData(StringTable.awq(-1319286082)) as System.IO.MemoryStream;
+		if (stream != null) {
+			byte[] data = new byte[stream.Length];
+			stream.Read(data, 0, data.Length);
+			WindowMetrics info = StructMarshal.ReadStruct<WindowMetrics>(data);
+			int fileHeaderSize = System.Runtime.InteropServices.Marshal.SizeOf(typeof(be));
+			int infoHeaderSize = info.bar;
+			int fileSize = fileHeaderSize + info.bar + info.Value7;
+			be fileHeader;
+			fileHeader = default(be);
+			fileHeader.xw = be.xv;
+			fileHeader.xx = fileSize;
+			fileHeader.xy = 0;
+			fileHeader.xz = 0;
+			// The pixel data offset is the file header, plus the info header, plus four bytes per
+			// colour-table entry.
+			fileHeader.ya = fileHeaderSize + infoHeaderSize + info.Value10 * 4;
+			byte[] headerBytes = StructMarshal.WriteStruct<be>(fileHeader);
+			System.IO.MemoryStream output = new System.IO.MemoryStream();
+			output.Write(headerBytes, 0, fileHeaderSize);
+			output.Write(data, 0, data.Length);
+			output.Seek(0L, System.IO.SeekOrigin.Begin);
+			return System.Windows.Media.Imaging.BitmapFrame.Create(output);
+		}
+		return null;
+	}
+}

@@ -1,0 +1,14 @@
+internal sealed class DefaultDocumentType : ContextBase {
+	public DefaultDocumentType (IActionScheduler scheduler) : base(scheduler) {
+	}
+	
+	public override DocumentDescriptor CreateModel () {
+		// Builds the default document model from the context, with a name taken from the string
+		// table.
+		return context.__nc4279d0c7f62afcef7a0bebd(StringTable.awq(-1319279750));
+	}
+	
+	public override string GetDisplayName () {
+		return context.GetLabel();
+	}
+}

@@ -1,0 +1,460 @@
+using System;
+using System.Globalization;
+using System.IO.Packaging;
+using System.Linq;
+using System.Collections.Generic;
+
+using Designer.Core.Entity;
+using Designer.Core.Documents;
+using Designer.Core.Collection;
+
+/// <summary>
+/// Owns the project's document and user-control entries and routes their loading, saving, renaming
+/// and closing through one repository; the state-changing operations lock on _syncObject.
+/// </summary>
+sealed class DocumentManager
+{
+    readonly DocumentRepository _fileSavingPresenter = new DocumentRepository();
+    int _currentDocumentIdent;
+    Project _project;
+    readonly DocumentNameBuilder _stockUnsavedDocumentsVisitor;
+    readonly DocumentChangeNotifier _documentChangeNotifier;
+    readonly DocumentDeleter _removeDocumentInfoVisitor;
+    readonly object _syncObject = new object();
+
+    public DocumentManager()
+    {
+        // The notifier rewrites the project index for whichever kind of entry it visits, documents
+        // or user controls.
+        _documentChangeNotifier = new DocumentChangeNotifier(SaveDocumentsInfo, SaveUserControlsInfo);
+        _removeDocumentInfoVisitor = new DocumentDeleter(this);
+        _stockUnsavedDocumentsVisitor = new DocumentNameBuilder();
+        ResetProject();
+    }
+
+    public List<DocumentInfo> GetDocuments()
+    {
+        return _project.DocumentsInfo;
+    }
+
+    public IEnumerable<UserControlDocumentInfo> GetUserControls()
+    {
+        return _project.UserControlsInfo;
+    }
+
+    public ImageStore GetImageSourceProvider()
+    {
+        return _fileSavingPresenter.GetImageStore();
+    }
+    
+    public void ResetProject()
+    {
+        // Restarts numbering, so the first document created after a reset gets id 1.
+        _currentDocumentIdent = 0;
+
+        _project = new Project();
+        _fileSavingPresenter.Reset();
+    }
+
+    public DocumentInfo CreateDocument()
+    {
+        // Ids increase by one per new document and are never reused in this session, e.g. after
+        // loading ids 1, 2 and 5 the next document is 6.
+        _currentDocumentIdent++;
+
+        var documentInfo = new DocumentInfo(_currentDocumentIdent, StringTable.GetString(-1319278032) + _currentDocumentIdent);
+        _project.Add(documentInfo);
+
+        return documentInfo;
+    }
+
+    public UserControlDocumentInfo CreateUserControl()
+    {
+        // User controls use a fresh GUID as id instead of the running counter, so they never take
+        // part in document numbering.
+        var id = Guid.NewGuid();
+        var userControlDocument = new UserControlDocumentInfo(id.ToString(), StringTable.GetString(-1319278033));
+        _project.Add(userControlDocument);
+
+        return userControlDocument;
+    }
+
+    public ICountedCollection<DocumentInfo> FindDocuments(string name)
+    {
+        var documentsInfo = new ListE<DocumentInfo>();
+
+        foreach (var documentInfo in GetDocuments())
+        {
+            if (documentInfo.GetState().GetElements().Contains(name))
+            {
+                documentsInfo.Add(documentInfo);
+            }
+        }
+
+        return documentsInfo;
+    }  
+
+    public Project LoadProject(string path)
+    {
+        lock (_syncObject)
+        {
+            _project = _fileSavingPresenter.Open(path);
+
+            // Resumes numbering after the highest loaded id, or restarts at 0 for a project with
+            // no documents, so a new document cannot collide with a loaded one.
+            _currentDocumentIdent = _project.DocumentsInfo.Count > 0 ? _project.DocumentsInfo.Max(documentInfo => documentInfo.Id) : 0;
+
+            return _project;
+        }
+    }
+
+    public bool IsOpen()
+    {
+        return _fileSavingPresenter.IsSaved();
+    }
+
+    public bool HasPendingChanges()
+    {
+        return _fileSavingPresenter.IsUnsaved();
+    }
+    
+    public void SaveDocument(AbstractDocumentInfo documentInfo)
+    {
+        // An entry not yet written to the package gets an empty state instead of being read from
+        // the repository.
+        if (!documentInfo.IsSaved())
+        {
+            documentInfo.SetChangedState(new DocumentState());
+            return;
+        }
+
+        lock (_syncObject)
+        {
+            _opendingDocument(documentInfo);
+        }
+    }
+
+    Document _opendingDocument(AbstractDocumentInfo documentInfo)
+    {
+        // The visitor sets Name to the entry's part name; it must run before Name is read, and the
+        // shared builder is only read under the lock.
+        documentInfo.AcceptVisitor(_stockUnsavedDocumentsVisitor);
+        var document = _fileSavingPresenter.OpenDocument(_stockUnsavedDocumentsVisitor.Name);
+
+        var changeState = new DocumentState();
+        changeState.SetDocument(document);
+        documentInfo.SetChangedState(changeState);
+
+        return document;
+    }
+
+    public void ReleaseDocument(AbstractDocumentInfo documentInfo)
+    {            
+        documentInfo.SetChangedState(null);
+    }
+
+    public void UpdateDocument(AbstractDocumentInfo documentInfo)
+    {
+        lock (_syncObject)
+        {
+            documentInfo.AcceptVisitor(_stockUnsavedDocumentsVisitor);
+            _fileSavingPresenter.Save(documentInfo.GetState().GetDocument(), _stockUnsavedDocumentsVisitor.Name);
+            // Accept changes only after the write succeeded, so a failed save keeps the entry
+            // marked as changed.
+            documentInfo.GetState().AcceptChanges();
+
+            // The first save of a new entry also rewrites the index so the entry is listed in the
+            // package.
+            if (!documentInfo.IsSaved())
+            {
+                documentInfo.SetSavedState(true);
+                documentInfo.AcceptVisitor(_documentChangeNotifier);
+            }
+        }
+    }
+
+    public void SaveAll()
+    {            
+        lock (_syncObject)
+        {
+            _saveDocuments(GetDocuments());
+            _saveDocuments(GetUserControls());
+            // Index files are written after the entries themselves, so they list only entries
+            // already stored.
+            SaveUserControlsInfo();
+            SaveDocumentsInfo();
+        }
+    }
+    
+    void _saveDocuments(IEnumerable<AbstractDocumentInfo> documents)
+    {
+        foreach (var document in documents)
+        {
+            // Entries never opened have no state and are left as they are in the package.
+            if (document.GetState() != null)
+            {
+                document.AcceptVisitor(_stockUnsavedDocumentsVisitor);
+                _fileSavingPresenter.Save(document.GetState().GetDocument(), _stockUnsavedDocumentsVisitor.Name);
+                document.SetSavedState(true);
+                document.GetState().AcceptChanges();
+            }
+        }
+    }
+
+    public void CloseDocument(AbstractDocumentInfo documentInfo)
+    {
+        lock (_syncObject)
+        {
+            // The entry leaves the project before the index is rewritten, so the new index no
+            // longer lists it.
+            documentInfo.AcceptVisitor(_removeDocumentInfoVisitor);
+            if (documentInfo.IsSaved())
+            {
+                documentInfo.AcceptVisitor(_stockUnsavedDocumentsVisitor);
+                _fileSavingPresenter.Remove(_stockUnsavedDocumentsVisitor.Name);
+
+                documentInfo.AcceptVisitor(_documentChangeNotifier);
+            }
+            documentInfo.SetChangedState(null);
+        }
+    }
+
+    public void ReloadProject(string filePath)
+    {
+        lock (_syncObject)
+        {
+            _fileSavingPresenter.SetPath(filePath);
+            SaveUserControlsInfo();
+            SaveDocumentsInfo();
+        }
+    }
+
+    public void MergeProject(string filePath)
+    {
+        lock (_syncObject)
+        {
+            _fileSavingPresenter.SetPath(filePath);
+            SaveAll();
+            SaveDocumentsInfo();
+            SaveUserControlsInfo();
+        }
+    }
+
+    public void UpdatePackImageList()
+    {
+        lock (_syncObject)
+        {
+            // Image cleanup runs only on a package already on disk and not awaiting upgrade;
+            // images stay refreshed in every case.
+            if (_fileSavingPresenter.IsSaved() && !_project.NeedUpgrade)
+            {
+                var usedImages = new HashSet<string>();
+
+                foreach (var documentInfo in _project.DocumentsInfo)
+                {
+                    if (documentInfo.IsSaved())
+                    {
+                        IEnumerable<Element> elements;
+                        if (documentInfo.GetState() != null)
+                        {
+                            elements = documentInfo.GetState().GetElements().GetAll();
+                        }
+                        else
+                        {
+                            // Saved documents not currently open are read from the package so
+                            // their images still count as used.
+                            documentInfo.AcceptVisitor(_stockUnsavedDocumentsVisitor);
+                            var document = _fileSavingPresenter.OpenDocument(_stockUnsavedDocumentsVisitor.Name);
+                            elements = document.Elements;
+                        }
+
+                        foreach (var element in elements)
+                        {
+                            var image = element as Image;
+                            if (image != null && image.Place == Image.ImagePlace.Pack)
+                            {
+                                // Paths are normalised to package part URIs so they match the
+                                // names the repository compares against.
+                                usedImages.Add(PackUriHelper.CreatePartUri(new Uri(image.Path, UriKind.Relative)).OriginalString);
+                            }
+                        }
+                    }
+                }
+
+                _fileSavingPresenter.CleanImages(usedImages);
+            }
+
+            _fileSavingPresenter.RefreshImages();
+        }
+    }
+
+    void SaveDocumentsInfo()
+    {
+        var documentsInfo = _project.DocumentsInfoList;
+
+        // When an unsaved entry exists, only saved entries are written, so the index never points
+        // at parts that are absent.
+        if (_project.DocumentsInfo.Exists(documentInfo => !documentInfo.IsSaved()))
+        {
+            documentsInfo = new DocumentsInfoList(_project.DocumentsInfo.FindAll(documentInfo => documentInfo.IsSaved()));
+        }
+
+        _fileSavingPresenter.SaveDocumentsInfo(documentsInfo, _project);
+    }
+
+    void SaveUserControlsInfo()
+    {
+        var userControlsInfo = _project.UserControlsInfoList;
+
+        if (_project.UserControlsInfo.Exists(userControlInfo => !userControlInfo.IsSaved()))
+        {
+            userControlsInfo = new UserControlsInfoList(_project.UserControlsInfo.FindAll(userControlInfo => userControlInfo.IsSaved()));
+        }
+
+        _fileSavingPresenter.SaveUserControlsInfo(userControlsInfo, _project);
+    }
+    
+    public List<DocumentInfo> SaveNewDocuments()
+    {
+        lock (_syncObject)
+        {
+            foreach (var documentInfo in _project.DocumentsInfo)
+            {
+                // Opens saved documents that have no loaded state yet; ones already open keep
+                // their current state.
+                if (documentInfo.IsSaved() && documentInfo.GetState() == null)
+                {
+                    _opendingDocument(documentInfo);
+                }
+            }
+            return _project.DocumentsInfo;
+        }
+    }
+
+    public void RenameDocument(AbstractDocumentInfo documentInfo, string name)
+    {
+        lock (_syncObject)
+        {
+            if (documentInfo.Name != name)
+            {
+                var oldName = documentInfo.Name;
+                documentInfo.Name = name;
+                if (documentInfo.IsSaved())
+                {
+                    try
+                    {
+                        // Rewriting the index can throw; the old name is restored first so the
+                        // entry and the package stay consistent.
+                        documentInfo.AcceptVisitor(_documentChangeNotifier);
+                    }
+                    catch
+                    {
+                        documentInfo.Name = oldName;
+                        throw;
+                    }
+                }
+            }
+        }
+    }
+
+    public IEnumerable<UserControlDocumentInfo> SaveUserControls()
+    {
+        foreach (var userControlInfo in _project.UserControlsInfo)
+        {
+            _opendingDocument(userControlInfo);
+        }
+        return _project.UserControlsInfo;
+    }
+
+    public UserControlDocumentInfo FindUserControlById(string id)
+    {
+        foreach (var userControlDocument in _project.UserControlsInfo)
+        {
+            if (userControlDocument.Id == id)
+            {
+                return userControlDocument;
+            }
+        }
+
+        return null;
+    }
+
+    public void FlushRepository()
+    {
+        _fileSavingPresenter.Clean();
+    }
+
+    public Guid GetProjectGuid()
+    {
+        return _project.Guid;
+    }
+
+    public bool NeedsUpgrade()
+    {
+        return _project.NeedUpgrade;
+    }
+
+    /// <summary>
+    /// Builds the part name for an entry; the id is formatted with the invariant culture so the
+    /// name does not depend on locale.
+    /// </summary>
+    sealed class DocumentNameBuilder : IDocumentActivationHandler
+    {
+        public string Name { get; private set; }
+
+        public void OnDocumentActivated(DocumentInfo documentInfo)
+        {
+            Name = StringTable.GetString(-1319277850) + documentInfo.Id.ToString(CultureInfo.InvariantCulture) + StringTable.GetString(-1319277868);
+        }
+
+        public void OnUserControlActivated(UserControlDocumentInfo userControlInfo)
+        {
+            Name = StringTable.GetString(-1319277885) + userControlInfo.Id.ToString(CultureInfo.InvariantCulture) + StringTable.GetString(-1319277868);
+        }
+    }
+
+    /// <summary>
+    /// Removes the visited entry from the owning manager's project whatever its kind.
+    /// </summary>
+    sealed class DocumentDeleter : IDocumentActivationHandler
+    {
+        readonly DocumentManager _documentManager;
+
+        public DocumentDeleter(DocumentManager documentManager)
+        {
+            _documentManager = documentManager;
+        }
+
+        public void OnDocumentActivated(DocumentInfo documentInfo)
+        {
+            _documentManager._project.Delete(documentInfo);
+        }
+
+        public void OnUserControlActivated(UserControlDocumentInfo userControlInfo)
+        {
+            _documentManager._project.Delete(userControlInfo);
+        }
+    }
+
+    sealed class DocumentChangeNotifier : IDocumentActivationHandler
+    {
+        readonly Action _documentChanged;
+        readonly Action _userControlChanged;
+
+        public DocumentChangeNotifier(Action documentChanged, Action userControlChanged)
+        {
+            _documentChanged = documentChanged;
+            _userControlChanged = userControlChanged;
+        }
+
+        public void OnDocumentActivated(DocumentInfo documentInfo)
+        {
+            _documentChanged();
+        }
+
+        public void OnUserControlActivated(UserControlDocumentInfo userControlInfo)
+        {
+            _userControlChanged();
+        }
+    }
+}

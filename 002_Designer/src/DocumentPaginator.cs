@@ -1,0 +1,268 @@
+using System;
+using System.Windows;
+using System.Windows.Media.Imaging;
+
+/// <summary>
+/// Используется для рендера текста документа в PDF файл.
+/// </summary>
+internal sealed class DocumentPaginator
+{
+    private IRenderer pdfBlock;
+    private ILayoutMeasurerProvider pdfApp;
+    private IElementLayout currentPage;
+    private double y;
+    /// <summary>
+    /// Высота строчки.
+    /// </summary>
+    private double pdf_lineheight;
+    private double pdf_space_size;
+    private Rect pdfMargin;
+    private double pdfMarginWidth;
+    private string text;
+    private TokenList textalayzer = new TokenList();
+    private Size change;
+    public DocumentPaginator(ILayoutMeasurerProvider a)
+    {
+        // The measurer is taken before Initialization so NewPage can open the first page; every
+        // later page also comes from it.
+        pdfApp = a;
+        Initialization();
+    }
+
+    public double GetMargin()
+    {
+        return pdfMarginWidth;
+    }
+
+    public void SetMargin(double a)
+    {
+        pdfMarginWidth = a;
+        UpdatePdfMargin();
+    }
+
+    private void Initialization()
+    {
+        pdf_space_size = 0;
+        NewPage();
+        // The line height is measured once from a single digit, so every line gets the same height
+        // whatever it holds.
+        Size a = pdfBlock.MeasureText("1");
+        pdf_lineheight = a.Height;
+        // The default margin equals one line height, so it scales with the font the renderer uses.
+        pdfMarginWidth = pdf_lineheight;
+        UpdatePdfMargin();
+    }
+
+    private void UpdatePdfMargin()
+    {
+        // Margins follow the size of the current page; pages are assumed to share one size, since
+        // this runs only on a margin change and at start.
+        Size a = currentPage.ComputeSize();
+        pdfMargin.X = pdfMarginWidth;
+        pdfMargin.Y = pdfMarginWidth;
+        pdfMargin.Width = a.Width - pdfMarginWidth * 2;
+        pdfMargin.Height = a.Height - pdfMarginWidth * 2;
+    }
+
+    /// <summary>
+    /// Lays out the text in passes of the token list: a NEWLINE token ends a line and resets the
+    /// line start, a token that no longer fits flushes the line as justified text, and delimiters
+    /// at a line start are skipped.
+    /// </summary>
+    public void Layout(string a)
+    {
+        text = a;
+        textalayzer.SetText(a);
+        while (textalayzer.HasNext())
+        {
+            int num = 0;
+            int num2 = 0;
+            // change holds the width already placed on the current line, so it is reset at the
+            // start of each pass.
+            change = default(Size);
+            while (num < textalayzer.GetFoundedList().Count)
+            {
+                if (textalayzer.GetFoundedList()[num].Content == ItemLayout.NEWLINE)
+                {
+                    if (num2 != num)
+                    {
+                        // A line ended by an explicit newline is drawn as one plain substring, not
+                        // justified.
+                        LineBreak(num2, num - 1);
+                    }
+                    NewLine();
+                    num++;
+                    num = SkipDelimiter(num);
+                    num2 = num;
+                    continue;
+                }
+                Size fragment_block_line_size = GetFragmentBlockLineSize(textalayzer.GetFoundedList()[num]);
+                if (NeedToAppendFragmentToLine(fragment_block_line_size))
+                {
+                    change.Width += fragment_block_line_size.Width;
+                    num++;
+                    continue;
+                }
+                // Only a run of more than one token is justified and flushed; a single token that
+                // overflows is kept as the start of the next line.
+                if (num - 1 > num2)
+                {
+                    Write(num2, num - 1);
+                    NewLine();
+                }
+                if (textalayzer.GetFoundedList()[num].Content == ItemLayout.DELIMITER)
+                {
+                    num = SkipDelimiter(num);
+                    num2 = num;
+                    continue;
+                }
+                // The overflowing token opens the new line, so its width becomes the starting
+                // width.
+                change = fragment_block_line_size;
+                num2 = num;
+                num++;
+            }
+            // Tokens left at the end of a pass are drawn unjustified, like the last line of a
+            // paragraph.
+            if (num != num2)
+            {
+                LineBreak(num2, num - 1);
+                NewLine();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Returns the first index at or after i that is not a delimiter, or the list count when only
+    /// delimiters remain.
+    /// </summary>
+    private int SkipDelimiter(int i)
+    {
+        while (i < textalayzer.GetFoundedList().Count && textalayzer.GetFoundedList()[i].Content == ItemLayout.DELIMITER)
+        {
+            i++;
+        }
+        return i;
+    }
+    /// <summary>
+    /// Переход на следующую строку.
+    /// </summary>
+    private void NewLine()
+    {
+        y += pdf_lineheight + pdf_space_size;
+        // A page break happens when the next line would not fit within the margin height, so no
+        // line is cut at the bottom.
+        if (y + pdf_lineheight > pdfMargin.Height)
+        {
+            NewPage();
+        }
+        change = default(Size);
+    }
+    /// <summary>
+    /// Проверка возможности вставки текста в текущую строчку.
+    /// </summary>
+    private bool NeedToAppendFragmentToLine(Size size)
+    {
+        // The comparison is strict, so a fragment that would fill the width exactly starts a new
+        // line.
+        return change.Width + size.Width < pdfMargin.Width;
+    }
+    /// <summary>
+    /// Измерение размера блока текста.
+    /// </summary>
+    private Size GetFragmentBlockLineSize(MeasuredItem fragment)
+    {
+        // The measured size is stored on the fragment because Write reads it back later without
+        // measuring again.
+        fragment.SetDesiredSize(pdfBlock.MeasureText(GetSubstring(fragment)));
+        return fragment.GetDesiredSize();
+    }
+    private void LineBreak(int start, int end)
+    {
+        if (end - start < 0)
+        {
+            return;
+        }
+        // Row is used as the start offset and Column as the end offset into the text, as in
+        // GetSubstring.
+        int textStart = textalayzer.GetFoundedList()[start].Row;
+        int textEnd = textalayzer.GetFoundedList()[end].Column;
+        pdfBlock.DrawText(pdfMargin.X, pdfMargin.Y + y, text.Substring(textStart, textEnd - textStart));
+    }
+
+    /// <summary>
+    /// Draws the text tokens from start to end and spreads the spare width evenly after each one.
+    /// Example: margin width 400, token widths 100, 120 and 130 give a gap of 50 / 3 ≈ 16.7 points
+    /// after each.
+    /// </summary>
+    private void Write(int start, int end)
+    {
+        double num = 0.0;
+        int num2 = 0;
+        for (int i = start; i <= end; i++)
+        {
+            MeasuredItem mockupTextFragment = textalayzer.GetFoundedList()[i];
+            if (mockupTextFragment.Content == ItemLayout.TEXT)
+            {
+                num += mockupTextFragment.GetDesiredSize().Width;
+                num2++;
+            }
+        }
+        // With no text tokens in range nothing is drawn, which also avoids dividing by zero.
+        if (num2 != 0)
+        {
+            Size size = pdfMargin.Size;
+            double num3 = (size.Width - num) / (double)num2;
+            double num4 = pdfMargin.X;
+            double num5 = pdfMargin.Y + y;
+            for (int j = start; j <= end; j++)
+            {
+                MeasuredItem mockupTextFragment2 = textalayzer.GetFoundedList()[j];
+                if (mockupTextFragment2.Content == ItemLayout.TEXT)
+                {
+                    pdfBlock.DrawText(num4, num5, text.Substring(mockupTextFragment2.Row, mockupTextFragment2.Column - mockupTextFragment2.Row));
+                    num4 += mockupTextFragment2.GetDesiredSize().Width + num3;
+                }
+            }
+        }
+    }
+
+    private void NewPage()
+    {
+        y = 0.0;
+        // Each call adds a new page through the provider, so calling it also commits any content
+        // on the previous page.
+        currentPage = pdfApp.GetMeasurer();
+        pdfBlock = currentPage.GetRenderer();
+    }
+
+    /// <summary>
+    /// Starts a fresh page only if the current one has content, so repeated calls add no blank
+    /// pages.
+    /// </summary>
+    public void FlushPage()
+    {
+        if (y != 0)
+        {
+            NewPage();
+        }
+    }
+
+    private string GetSubstring(MeasuredItem fragment)
+    {
+        return text.Substring(fragment.Row, fragment.Column - fragment.Row);
+    }
+
+    public void DrawImage(BitmapSource a)
+    {
+        // The image is scaled to fit inside the margin box and centred horizontally; it moves to a
+        // new page when the rest of the current page is too short.
+        Size bestSize = SizeFitter.ScaleToFit(new Size(a.PixelWidth, a.PixelHeight), pdfMargin.Size);
+        if (pdfMargin.Height - y < bestSize.Height)
+        {
+            NewPage();
+        }
+        this.pdfBlock.DrawImage(a, (this.pdfMargin.Size.Width - bestSize.Width) / 2 + this.pdfMargin.X, this.pdfMargin.Y + this.y, bestSize.Width, bestSize.Height);
+        y += bestSize.Height;
+    }
+}

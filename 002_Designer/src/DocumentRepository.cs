@@ -1,0 +1,345 @@
+#region Using
+
+using System;
+using System.Windows;
+
+
+using Designer.Core.Entity;
+
+using System.IO;
+
+using System.Xml.Serialization;
+using System.Xml;
+using System.Collections.Generic;
+using System.Text;
+using System.Media;
+
+using System.Windows.Controls;
+
+using Designer.Core.Entity.Image;
+using Designer.Core.Documents;
+#endregion using
+
+/// <summary>
+/// Loads and saves a project in one archive: Documents.xml, UserCompositControls.xml, one entry per
+/// document, and the images.
+/// </summary>
+internal sealed class DocumentRepository
+{
+    private string filePath;
+
+    private cx archive;
+
+    private ImageStore imageStore;
+    public DocumentRepository()
+    {
+        this.archive = new cx();
+        this.imageStore = new ImageStore(this.archive);
+        this.filePath = null;
+    }
+
+    private static ElementInfoRegistry elementInfoRegistry = new ElementInfoRegistry();
+
+    private static System.Xml.Serialization.XmlSerializer documentSerializer = null;
+
+    private static System.Xml.Serialization.XmlSerializer documentsInfoSerializer = null;
+
+    private static System.Xml.Serialization.XmlSerializer userControlsSerializer = null;
+    public ImageStore GetImageStore()
+    {
+        return this.imageStore;
+    }
+
+    public string GetFilePath()
+    {
+        return this.filePath;
+    }
+
+    public bool IsSavedFile()
+    {
+        return this.archive.agy() && !this.archive.agz();
+    }
+
+    public bool IsTemporal()
+    {
+        return this.archive.agy() && this.archive.agz();
+    }
+    /// <summary>
+    /// Built once and cached. Every registered element type is added as an allowed item type of
+    /// Field1 so mixed element lists round-trip; a new element type needs a registry entry.
+    /// </summary>
+    private static System.Xml.Serialization.XmlSerializer GetDocumentSerializer()
+    {
+        if (documentSerializer == null)
+        {
+            XmlAttributeOverrides overrides = new XmlAttributeOverrides();
+            XmlAttributes attributes = new XmlAttributes();
+            foreach (IElementInfo elementInfo in elementInfoRegistry.GetElementInfos())
+            {
+                attributes.XmlArrayItems.Add(new XmlArrayItemAttribute(elementInfo.EntityType));
+            }
+            attributes.XmlArrayItems.Add(new XmlArrayItemAttribute(typeof(UserCompositControlReference)));
+            overrides.Add(typeof(Designer.Core.Entity.Document), "Field1", attributes);
+            documentSerializer = new System.Xml.Serialization.XmlSerializer(typeof(Designer.Core.Entity.Document), overrides);
+        }
+        return documentSerializer;
+    }
+
+    private static System.Xml.Serialization.XmlSerializer GetDocumentsInfoSerializer()
+    {
+        if (documentsInfoSerializer == null)
+        {
+            documentsInfoSerializer = new System.Xml.Serialization.XmlSerializer(typeof(DocumentsInfoList));
+        }
+        return documentsInfoSerializer;
+    }
+
+    private static System.Xml.Serialization.XmlSerializer GetUserControlsSerializer()
+    {
+        if (userControlsSerializer == null)
+        {
+            userControlsSerializer = new System.Xml.Serialization.XmlSerializer(typeof(UserControlsInfoList));
+        }
+        return userControlsSerializer;
+    }
+
+    /// <summary>
+    /// If the path is the current archive, nothing is done. An open archive is flushed and its file
+    /// replaces the one at path, moved if temporary or copied if saved, then reopened from path.
+    /// With no archive open, one is created at path.
+    /// </summary>
+    public void SaveAs(string path)
+    {
+        this.filePath = path;
+        if (this.archive.aha() == path)
+        {
+            return;
+        }
+
+        if (this.archive.agy())
+        {
+            bool isTemporal = this.archive.agz();
+            this.archive.ahl();
+
+            // File.Delete does nothing if the file is absent; it is needed because Move and Copy
+            // fail when the target exists.
+            File.Delete(path);
+           
+            if (isTemporal)
+            {
+                File.Move(this.archive.aha(), path);
+            }
+            else
+            {
+                File.Copy(this.archive.aha(), path);
+            }
+
+            this.archive.ahg(path);
+            return;
+        }
+
+        if (!this.archive.agy())
+        {
+            this.archive.ahc(path);
+        }
+    }
+
+    private void WriteDocument(Designer.Core.Entity.Document document, Stream stream)
+    {
+        System.Xml.Serialization.XmlSerializer serializer = GetDocumentSerializer();
+        XmlTextWriter xmlWriter = new XmlTextWriter(stream, Encoding.UTF8);
+        xmlWriter.Formatting = Formatting.Indented;
+        serializer.Serialize(xmlWriter, document);
+        xmlWriter.Close();
+    }
+
+    /// <summary>
+    /// Format versions above 5 hold several documents, and versions below 9 are flagged for
+    /// upgrade. Version 5 and older keep a single "document" entry, which is wrapped in a default
+    /// page.
+    /// </summary>
+    public Designer.Core.Entity.Project Open(string path)
+    {
+        this.WaitForSerializers();
+        Designer.Core.Entity.Version version = this.archive.ahg(path);
+        Designer.Core.Entity.Project project = null;
+        if (version.DocumentFormatVersion > 5)
+        {
+            DocumentsInfoList documentsInfo = this.ReadDocumentsInfo();
+            Designer.Core.Documents.UserControlsInfoList userControlsInfo = this.ReadUserControlsInfo();
+            project = new Designer.Core.Entity.Project(documentsInfo, userControlsInfo);
+            project.NeedUpgrade = version.DocumentFormatVersion < 9;
+        }
+        else
+        {
+            Designer.Core.Entity.Document document = this.ReadDocument("document");
+            DocumentInfo info3 = new DocumentInfo(1, "Default");
+            info3.bro().awa(document);
+            project = new Designer.Core.Entity.Project(info3);
+            project.NeedUpgrade = true;
+        }
+
+        // Runs after opening so new images do not overwrite existing entries.
+        imageStore.RefreshImageCounter();
+        this.filePath = path;
+        return project;
+    }
+
+    internal static void Initialize()
+    {
+        cx.ahe();
+        GetDocumentsInfoSerializer();
+        GetDocumentSerializer();
+        GetUserControlsSerializer();
+    }
+    /// <summary>
+    /// Polls every 100 ms until Initialize has built the document serializer; the other serializers
+    /// are created lazily if still missing.
+    /// </summary>
+    private void WaitForSerializers()
+    {
+        while (documentSerializer == null)
+        {
+            System.Threading.Thread.Sleep(100);
+        }
+    }
+    private DocumentsInfoList ReadDocumentsInfo()
+    {
+        Stream stream = this.archive.ahi("Documents.xml");
+
+        System.Xml.Serialization.XmlSerializer serializer = GetDocumentsInfoSerializer();
+        System.Xml.XmlReader xmlReader = XmlReader.Create(stream);
+        DocumentsInfoList documentsInfo = serializer.Deserialize(xmlReader) as DocumentsInfoList;
+        stream.Close();
+        return documentsInfo;
+    }
+
+    private Designer.Core.Documents.UserControlsInfoList ReadUserControlsInfo()
+    {
+        Stream stream = this.archive.ahi("UserCompositControls.xml");
+
+        System.Xml.Serialization.XmlSerializer serializer = GetUserControlsSerializer();
+        System.Xml.XmlReader xmlReader = XmlReader.Create(stream);
+        Designer.Core.Documents.UserControlsInfoList userControlsInfo = serializer.Deserialize(xmlReader) as
+             Designer.Core.Documents.UserControlsInfoList;
+        stream.Close();
+        return userControlsInfo;
+    }
+
+    public Designer.Core.Entity.Document ReadDocument(string name)
+    {
+        Stream stream = this.archive.ahi(name);
+        System.Xml.Serialization.XmlSerializer serializer = GetDocumentSerializer();
+        System.Xml.XmlReader xmlReader = XmlReader.Create(stream);
+        Designer.Core.Entity.Document document = serializer.Deserialize(xmlReader) as Designer.Core.Entity.Document;
+        stream.Close();
+        return document;
+    }
+
+    /// <summary>
+    /// Applies only to a saved, non-temporary archive. Entries starting with $img that are not in
+    /// usedImages are deleted, then the archive is flushed.
+    /// </summary>
+    public void RemoveUnusedImages(HashSet<string> usedImages)
+    {
+        if (this.archive.agy() && !this.archive.agz())
+        {
+            IEnumerable<String> names = this.archive.ahq();
+            foreach (string name in names)
+            {
+                if (name.StartsWith("$img") && !usedImages.Contains(name))
+                {
+                    this.archive.ahp(name);
+                }
+            }
+            this.archive.ahl();
+        }
+    }
+
+    /// <summary>
+    /// Only a temporary archive is discarded; a saved file is left as it is.
+    /// </summary>
+    public void DiscardTemporal()
+    {			
+        if (this.archive.agy())
+        {
+			if(this.archive.agz())
+			{
+				this.archive.ahl();
+				this.archive.ahr();
+			}
+        }
+    }
+
+    public void SaveDocument(Designer.Core.Entity.Document document, string name)
+    {
+        Stream stream = this.archive.ahh(name);
+        try
+        {
+            this.WriteDocument(document, stream);
+            
+        }
+        catch (Exception)
+        {
+            throw;
+        }
+        finally
+        {
+            // The stream is closed even when serialization throws.
+            stream.Close();
+        }
+    }
+
+    public void SaveDocumentsInfo(Designer.Core.Documents.DocumentsInfoList documentsInfo, Designer.Core.Entity.Project project)
+    {
+        System.Xml.Serialization.XmlSerializer serializer = GetDocumentsInfoSerializer();
+        this.SaveXml(project, documentsInfo, "Documents.xml", serializer);
+    }
+
+    public void SaveUserControlsInfo(Designer.Core.Documents.UserControlsInfoList userControlsInfo, Designer.Core.Entity.Project project)
+    {
+        System.Xml.Serialization.XmlSerializer serializer = GetUserControlsSerializer();
+        this.SaveXml(project, userControlsInfo, "UserCompositControls.xml", serializer);
+    }
+
+    private void SaveXml(Designer.Core.Entity.Project project, object content, string name, System.Xml.Serialization.XmlSerializer serializer)
+    {
+        Stream stream = this.archive.ahh(name);
+        XmlTextWriter xmlWriter = new XmlTextWriter(stream, Encoding.UTF8);
+        xmlWriter.Formatting = Formatting.Indented;
+        serializer.Serialize(xmlWriter, content);
+        xmlWriter.Close();
+        stream.Close();
+        // The upgrade runs after whichever info file is saved first and clears the flag, so it
+        // happens only once.
+        if (project.NeedUpgrade)
+        {
+            this.Upgrade(project);
+        }
+
+    }
+
+    private void Upgrade(Designer.Core.Entity.Project project)
+    {
+        this.archive.aht();
+        project.NeedUpgrade = false;
+    }
+
+    public void DeleteEntry(string name)
+    {
+        this.archive.ahp(name);
+    }
+
+    public void Reset()
+    {
+        filePath = null;
+        archive.ahb();
+        // Resetting the counter makes a new project number its images from 1.
+        imageStore.ResetCounter();
+    }
+
+    public void CreateTemporal()
+    {
+        archive.ahd();
+    }
+}

@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Generic;
+using Designer.Core.Entity;
+using Designer.Core.Entity.Notes;
+
+sealed class DocumentState
+{
+    private UndoRedoManager designerCanvas;
+    private ElementCollection documentController;
+    private NoteListModel noteController;
+    private DesignSurface.SurfaceServices activeTool;
+
+    private double width = 800;
+    private double height = 600;
+    private double offsetX = 0;
+    private double offsetY = 0;
+
+    private bool hasAnyUndo = false;
+    private Action<bool> hasAnyUndoChangedAction;
+
+    public DocumentState()
+    {
+        documentController = new ElementCollection();
+        designerCanvas = new UndoRedoManager(null);
+        noteController = new NoteListModel();
+
+        designerCanvas.AddChangedListener(UpdateHasAnyUndo);
+        noteController.DirtyChanged += NoteControllerHasAnyUndoChanged;
+    }
+
+    public void AddModifiedListener(Action<bool> hasAnyUndoChangedAction)
+    {
+        this.hasAnyUndoChangedAction += hasAnyUndoChangedAction;
+    }
+
+    public void RemoveModifiedListener(Action<bool> hasAnyUndoChangedAction)
+    {
+        this.hasAnyUndoChangedAction -= hasAnyUndoChangedAction;
+    }
+
+    public double GetCanvasWidth()
+    {
+        return width;
+    }
+
+    public void SetCanvasWidth(double value)
+    {
+        this.width = value;
+    }
+
+    public double GetCanvasHeight()
+    {
+        return this.height;
+    }
+
+    public void SetCanvasHeight(double value)
+    {
+        this.height = value;
+    }
+
+    public double GetScrollX()
+    {
+        return this.offsetX;
+    }
+
+    public void SetScrollX(double value)
+    {
+        this.offsetX = value;
+    }
+
+    public double GetScrollY()
+    {
+        return this.offsetY;
+    }
+
+    public void SetScrollY(double value)
+    {
+        this.offsetY = value;
+    }
+
+    private void NoteControllerHasAnyUndoChanged(bool hasAnyUndo)
+    {
+        UpdateHasAnyUndo(null, null);
+    }
+
+    private void UpdateHasAnyUndo(object o, EventArgs e)
+    {
+        bool hasAnyUndo = noteController.IsDirty() || designerCanvas.HasChanges();
+
+        if (this.hasAnyUndo != hasAnyUndo)
+        {
+            this.hasAnyUndo = hasAnyUndo;
+
+            if (this.hasAnyUndoChangedAction != null)
+            {
+                this.hasAnyUndoChangedAction(hasAnyUndo);
+            }
+        }
+    }
+
+    public void LoadDocument(Document document)
+    {
+        width = document.Width;
+        height = document.Height;
+
+        foreach (Element element in document.Elements)
+        {
+            this.documentController.AddElement(element);
+        }
+        foreach (Note note in document.Notes)
+        {
+            this.noteController.AddNote(note);
+        }
+    }
+
+    public Document CreateDocument()
+    {
+        Document document = new Document();
+
+        document.SetSize(width, height);
+        
+        document.Elements = documentController.GetElements();
+        document.Notes = noteController.GetNotes();
+
+        return document;
+    }
+
+    public UndoRedoManager GetUndoStack()
+    {
+        return this.designerCanvas;
+    }
+
+    public ElementCollection GetElementStore()
+    {
+        return this.documentController;
+    }
+
+    public DesignSurface.SurfaceServices GetActiveTool()
+    {
+        return this.activeTool;
+    }
+
+    public void SetActiveTool(DesignSurface.SurfaceServices value)
+    {
+        this.activeTool = value;
+    }
+
+    public IEnumerable<Note> GetNotes()
+    {
+        return this.noteController.GetNotes();
+    }
+
+    public NoteListModel GetNoteStore()
+    {
+        return this.noteController;
+    }
+
+    public void Reset()
+    {
+        this.designerCanvas.Clear();
+        this.noteController.SetDirty(false);
+    }
+}

@@ -1,0 +1,15 @@
+/// <summary>
+/// Toolbar action that calls AlignLeft on the canvas tool.
+/// </summary>
+internal sealed class ElementExecuteHandler : ActionHandlerBase
+{
+    public ElementExecuteHandler(DesignSurface a)
+        : base(a)
+    {
+    }
+
+    protected override void Execute(CanvasInteraction b)
+    {
+        b.AlignLeft();
+    }
+}

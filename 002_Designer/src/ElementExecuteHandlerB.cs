@@ -1,0 +1,15 @@
+/// <summary>
+/// Toolbar action that calls AlignTop on the canvas tool.
+/// </summary>
+internal sealed class ElementExecuteHandlerB : ActionHandlerBase
+{
+    public ElementExecuteHandlerB(DesignSurface a)
+        : base(a)
+    {
+    }
+
+    protected override void Execute(CanvasInteraction b)
+    {
+        b.AlignTop();
+    }
+}

@@ -1,0 +1,20 @@
+using System.Windows;
+using Designer.Core.Dynamic;
+using Designer.Core.Entity;
+
+/// <summary>
+/// Action handler that switches grid snapping on for the canvas it is given.
+/// </summary>
+internal sealed class GridSnapOnHandler : ActionHandlerBase
+{
+    public GridSnapOnHandler(DesignSurface owner)
+        : base(owner)
+    {
+    }
+
+    protected override void __n3ad8ed83aae11ec6392a84d5(CanvasInteraction owner)
+    {
+        owner.SetGridSnapOn();
+    }
+
+}

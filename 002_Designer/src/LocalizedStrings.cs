@@ -1,0 +1,39 @@
+/// <summary>
+/// Generated resource accessor; the ResourceManager is created lazily on first use.
+/// </summary>
+[global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
+[global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+internal sealed class LocalizedStrings
+{
+
+    private static global::System.Resources.ResourceManager _resourceMan;
+
+    private static global::System.Globalization.CultureInfo _resourceCulture;
+
+    internal LocalizedStrings()
+    {
+    }
+
+    internal static global::System.Resources.ResourceManager GetResourceManager()
+    {
+        if (object.ReferenceEquals(_resourceMan, null))
+        {
+            global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("MockupCreator.Properties.Resources", typeof(LocalizedStrings).Assembly);
+            _resourceMan = temp;
+        }
+        return _resourceMan;
+    }
+
+    internal static global::System.Globalization.CultureInfo GetCulture()
+    {
+        return _resourceCulture;
+    }
+
+    /// <summary>
+    /// A null culture leaves resource lookups to the current UI culture.
+    /// </summary>
+    internal static void SetCulture(global::System.Globalization.CultureInfo culture)
+    {
+        _resourceCulture = culture;
+    }
+}

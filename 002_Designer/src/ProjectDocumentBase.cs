@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+
+using Designer.Core.Documents;
+
+/// <summary>
+/// Base for project views; each one builds its own DocumentView with the background pattern already
+/// applied.
+/// </summary>
+abstract class ProjectDocumentBase
+{
+    protected readonly DocumentView documentService;
+
+    public abstract void ApplyDocumentName(AbstractDocumentInfo documentInfo, string name);
+
+    public abstract void ApplyDocumentsName(IEnumerable<DocumentInfo> documentsInfo, string name);
+
+    public ProjectDocumentBase(ImageStore imageStore, ControlRepository controlRepository)
+    {
+        documentService = new DocumentView(imageStore, controlRepository);
+        documentService.ApplyBackgroundPattern();
+    }
+}

@@ -1,0 +1,148 @@
+using System.Collections.Generic;
+using Designer.Core.Documents;
+using Designer.Core.Entity;
+
+/// <summary>
+/// Updates <see cref="Designer.Core.Entity.UserCompositControlReference"/> to be up-to-date
+/// with <see cref="Designer.Core.Entity.UserCompositControl"/>.
+/// </summary>
+internal sealed class UserControlSynchronizer : IDocumentActivationHandler
+{
+    private ControlRepository dedicatedWindows;
+    private DocumentManager tabs;
+    private Dictionary<string, UserCompositControl> dict = new Dictionary<string, UserCompositControl>();
+    public UserControlSynchronizer(ControlRepository a, DocumentManager b)
+    {
+        dedicatedWindows = a;
+        tabs = b;
+    }
+
+    public void OnDocumentActivated(DocumentInfo a)
+    {
+    }
+
+    public void Handle(UserControlDocumentInfo a)
+    {
+        // dict collects every control whose size changed during this call; it is cleared so
+        // results from earlier calls do not leak in.
+        dict.Clear();
+        UserCompositControl control = dedicatedWindows.GetUserControlById(a.Id);
+        UpdateValue(control);
+        foreach (DocumentInfo item in tabs.GetDocuments())
+        {
+            foreach (Element item2 in item.GetEntity().GetElementList().GetItems())
+            {
+                UserCompositControlReference userCompositControlReference = item2 as UserCompositControlReference;
+                // Only references to controls that changed size are touched in the open documents.
+                if (userCompositControlReference != null && dict.TryGetValue(userCompositControlReference.Id, out UserCompositControl result))
+                {
+                    Work(result, userCompositControlReference, item.GetEntity());
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Recalculates a control's size. When the size changes, it resizes references to the control
+    /// inside other controls, then handles those parents in turn. The recursion ends only when no
+    /// parent changes size; a cycle of nested controls would not stop.
+    /// </summary>
+    private void UpdateValue(UserCompositControl a)
+    {
+        double width = a.Width;
+        double height = a.Height;
+        a.UpdateSize();
+        if (a.Width != width || a.Height != height)
+        {
+            dict[a.Id] = a;
+            Dictionary<string, UserCompositControl> dictionary = new Dictionary<string, UserCompositControl>();
+            foreach (UserCompositControl item in dedicatedWindows.GetAllUserCompositControls())
+            {
+                if (a != item)
+                {
+                    // Assumes every user control has an open document; FindUserControlById
+                    // returning null would throw here.
+                    UserControlDocumentInfo documentInfoById = tabs.FindUserControlById(item.Id);
+                    DocumentState entity = documentInfoById.GetEntity();
+                    foreach (Element item2 in item.Items)
+                    {
+                        UserCompositControlReference userCompositControlReference = item2 as UserCompositControlReference;
+                        if (userCompositControlReference != null && userCompositControlReference.Id == a.Id)
+                        {
+                            Work(a, userCompositControlReference, entity);
+                            dictionary[item.Id] = item;
+                        }
+                    }
+                }
+            }
+            foreach (UserCompositControl value in dictionary.Values)
+            {
+                dict[value.Id] = value;
+                UpdateValue(value);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Copies the definition size onto the reference and enlarges the document to hold it, up to
+    /// 3000 in each direction. Past that limit the reference is moved back so its far edge sits at
+    /// 3000.
+    /// </summary>
+    private void Work(UserCompositControl a, UserCompositControlReference b, DocumentState c)
+    {
+        b.Width = a.Width;
+        b.Height = a.Height;
+        double width = c.GetWidth();
+        double height = c.GetHeight();
+        if (b.X + b.Width > c.GetWidth())
+        {
+            if (b.X + b.Width <= 3000)
+            {
+                c.SetWidth(b.X + b.Width);
+            }
+            else
+            {
+                c.SetWidth(3000);
+                // Example: width 500 at X 2800 gives X 2500. A reference wider than 3000 gets a
+                // negative position.
+                b.X = c.GetWidth() - b.Width;
+            }
+        }
+        if (b.Y + b.Height > c.GetHeight())
+        {
+            if (b.Y + b.Height <= 3000)
+            {
+                c.SetHeight(b.Y + b.Height);
+            }
+            else
+            {
+                c.SetHeight(3000);
+                b.Y = c.GetHeight() - b.Height;
+            }
+        }
+        // A size undo entry is pushed only when the document size really changed.
+        if (width != c.GetWidth() || height != c.GetHeight())
+        {
+            c.GetUndoManager().Push(new SizeChange(width, height));
+        }
+    }
+
+    /// <summary>
+    /// Brings every reference in one document up to date; references whose control no longer exists
+    /// are left as they are.
+    /// </summary>
+    public void UpdateReferences(DocumentState a)
+    {
+        foreach (Element item in a.GetElementList().GetItems())
+        {
+            if (item is UserCompositControlReference userCompositControlReference)
+            {
+                UserCompositControl result = dedicatedWindows.GetUserControlById(userCompositControlReference.Id);
+                if (result != null)
+                {
+                    Work(result, userCompositControlReference, a);
+                }
+            }
+        }
+    }
+}

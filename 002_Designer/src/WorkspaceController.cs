@@ -1,0 +1,677 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Windows.Threading;
+using Designer.Core.Documents;
+using Designer.Core.Entity;
+using Designer.Core.Entity.Notes;
+
+/// <summary>
+/// Connects the window's callbacks to document, view and user-control operations. Exactly one
+/// current document is shown on the surface, or none.
+/// </summary>
+internal sealed class WorkspaceController
+{
+    private IActionScheduler designerWindow;
+    private DesignSurface surface;
+    private DocumentManager documents;
+    private DocumentViewRegistry views;
+
+    /* State. */
+    private AbstractDocumentInfo currentDocument;
+
+    private ThumbnailWorker documentGeneratorWork;
+    private UserControlSynchronizer synchronizer;
+    private Dispatcher dispatcher;
+    private Thread documentGenaretorThread;
+    private ControlRepository controls = new ControlRepository();
+
+    public WorkspaceController(IActionScheduler window, DesignSurface surface)
+    {
+        // Starts preloading on its own foreground thread, which is not awaited here.
+        StartRepositoryLoading();
+        this.designerWindow = window;
+        this.surface = surface;
+
+        documents = new DocumentManager();
+        surface.SetImageCache(documents.GetImageSourceProvider());
+        surface.SetHoverTarget(controls);
+        surface.LayerManager().SetRepository(controls);
+        synchronizer = new UserControlSynchronizer(controls, documents);
+        views = new DocumentViewRegistry();
+
+        /* Add events handler to Core project. */
+        window.OnInsertElement(new Action<IElementInfo, int>(InsertElement));
+        // Refuses when info is the current document, has no elements, or is referenced by the
+        // current user control. Otherwise the template is inserted at index 0. The template's info
+        // is set before these checks either way.
+        window.CanCloseUserControl(new Func<UserControlDocumentInfo, bool>((UserControlDocumentInfo info) => {
+            surface.LayerManager().GetUserControlTemplate().UserControlDocumentInfo = info;
+            if (currentDocument == info || info.GetData().GetElementStore().GetElements().Count == 0)
+                return false;
+
+            UserControlDocumentInfo c = currentDocument as UserControlDocumentInfo;
+            if (c != null && controls.ContainsReference(info.Id, c.Id))
+            {
+                return false;
+            }
+
+            InsertElement(surface.LayerManager().GetUserControlTemplate(), 0);
+            return true;
+        }));
+        window.OnStartup(new Action(() => {
+            string fileName = designerWindow.GetTitle();
+            // A null title or a cancelled save prompt skips loading.
+            if (fileName == null || !SaveWork())
+                return;
+
+            LoadProject(fileName);
+        }));
+        window.OnNewDocument(new Action(SaveClick));
+        window.OnSaveDocument(new Action(() => {
+            string fileName = designerWindow.GetSaveFilePath();
+            if (!string.IsNullOrEmpty(fileName))
+                documents.MergeProject(fileName);
+        }));
+        window.OnUndo(new Action(() => {
+            try
+            {
+                // With no project file yet, a Save As path must be chosen. Cancelling it aborts.
+                if (!documents.IsOpen() && !ExecuteSaveAsProject())
+                    return;
+
+                if (HasDocumnetOpen())
+                    currentDocument.ApplyChange(synchronizer);
+                documents.SaveAll();
+            }
+            catch (Exception e)
+            {
+                designerWindow.SetTitle(StringTable.ResolveString(-1319285014) + e.Message);
+            }
+        }));
+        window.OnUngroup(new Action(() => {
+            DocumentInfo document = documents.CreateDocument();
+            OpenInView(document);
+            UpdateDocumentList();
+            designerWindow.OpenDocument(document);
+        }));
+        window.OnNewProject(new Action(ResetWorkspace));
+        window.CanCopy(new Func<bool>(SaveWork));
+        window.OnCut(new Action(ExportImage));
+        window.OnElementAdded(new Action<DocumentViewModel>(ActivateView));
+        window.CanRemoveElement(new Func<DocumentViewModel, bool>(CloseView));
+        window.OnLayoutChanged(new Action(() => {
+            if (HasDocumnetOpen())
+            {
+                Note note = currentDocument.GetData().GetNoteStore().CreateNote();
+                designerWindow.AddNote(note);
+            }
+        }));
+        window.OnNoteAdded(new Action<Note>(RemoveNote));
+        window.OnNotesSwapped(new Action<Note, Note>(SwapNotes));
+        window.OnNoteChanged(new Action<Note>(UpdateNote));
+        window.OnPaste(new Action(() => {
+            ProjectSaveDialog dialog = new ProjectSaveDialog(designerWindow);
+            Export(dialog, new RtfDocumentExporter(surface.ImageCache(), surface.HoverTarget()));
+        }));
+        window.OnSelectAll(new Action(ExportPdf));
+        window.OnDocumentOpened(new Action<AbstractDocumentInfo>(ShowDocument));
+        window.OnDocumentSaved(new Action<DocumentInfo>((DocumentInfo info) =>
+        {
+            if (designerWindow.IsDocumentOpen(info.Name))
+            {
+                try
+                {
+                    CloseDocumentView(info);
+                    documents.CloseDocument(info);
+                }
+                catch (Exception)
+                {
+                    designerWindow.SetTitle("Error: Document " + info.Name);
+                    return;
+                }
+                UpdateDocumentList();
+            }
+        }));
+        window.OnDocumentTitleChanged(new Action<AbstractDocumentInfo, string>(RenameDocument));
+        window.OnIdle(new Action(CreateUserControl));
+        window.OnUserControlOpened(new Action<UserControlDocumentInfo>((UserControlDocumentInfo info) => {
+            ICountedCollection<DocumentInfo> modifiedDocs = documents.FindDocuments(info.Id);
+            // Checked only when some documents use this control. Otherwise the edit goes ahead
+            // without asking.
+            if (modifiedDocs.Count != 0 && !designerWindow.IsIndexValid(modifiedDocs.Count))
+                return;
+
+            EditUserControl(info);
+        }));
+        window.OnBeginEdit(new Action(SelectAll));
+
+        // Captured on the constructing thread. Thumbnail renders are posted back to it, so this
+        // controller needs to be built on the UI thread.
+        this.dispatcher = Dispatcher.CurrentDispatcher;
+
+        // Started last, because the worker needs the dispatcher captured above.
+        StartThumbnailWorker();
+    }
+
+    #region Handlers
+
+    private void InsertElement(IElementInfo info, int index)
+    {
+        // An existing insert tool is updated in place rather than replaced.
+        ElementInsertTool tool = surface.CurrentTool() as ElementInsertTool;
+        if (tool == null)
+        {
+            surface.SetCurrentTool(new ElementInsertTool(surface, info, index));
+            return;
+        }
+        tool.UpdateInfo(info, index);
+    }
+
+    private void EditUserControl(UserControlDocumentInfo info)
+    {
+        // The repository is flushed only when no project is open and nothing is pending. A flush
+        // failure aborts the edit.
+        if (!documents.IsOpen() && !documents.HasPendingChanges())
+        {
+            try
+            {
+                documents.FlushRepository();
+            }
+            catch (Exception)
+            {
+                designerWindow.SetTitle(StringTable.ResolveString(-1319286410));
+                return;
+            }
+        }
+
+        surface.SetCurrentTool(new CanvasInteraction(surface));
+        UserControlReferenceUpdater updater = new UserControlReferenceUpdater(controls, documents, surface, new Action<AbstractDocumentInfo>(CloseDocumentView));
+        updater.UpdateReferences(info, currentDocument);
+        UpdateUserControlList();
+    }
+
+    private void SelectAll()
+    {
+        CanvasInteraction interaction = new CanvasInteraction(surface);
+        surface.SetCurrentTool(interaction);
+        interaction.SelectAll();
+    }
+
+    private void CloseDocumentView(AbstractDocumentInfo document)
+    {
+        DocumentViewModel view = views.GetView(document);
+        if (view != null)
+            CloseViewWithoutSaving(view);
+    }
+
+    private void CreateUserControl()
+    {
+        UserControlDocumentInfo info = documents.CreateUserControl();
+        // The control is registered in controls before its view opens.
+        controls.Add(info);
+        OpenInView(info);
+        UpdateUserControlList();
+        designerWindow.OpenUserControl(info);
+    }
+
+    private void RenameDocument(AbstractDocumentInfo document, string name)
+    {
+        try
+        {
+            documents.RenameDocument(document, name);
+        }
+        catch (Exception)
+        {
+            designerWindow.SetTitle(StringTable.ResolveString(-1319285080) + document.Name);
+            return;
+        }
+
+        DocumentViewModel view = views.GetView(document);
+        if (view != null)
+            view.Name = name;
+    }
+
+    public void ResetWorkspace()
+    {
+        // Nothing is cleared if the user cancels saving.
+        if (!SaveWork())
+            return;
+
+        controls.Clear();
+        documents.ResetProject();
+        surface.SetProjectGuid(documents.GetProjectGuid());
+        // A new project always starts with three documents and shows the first.
+        documents.CreateDocument();
+        documents.CreateDocument();
+        documents.CreateDocument();
+        UpdateDocumentList();
+        UpdateUserControlList();
+        ShowDocument(documents.GetDocuments()[0]);
+    }
+
+    private void ShowDocument(AbstractDocumentInfo document)
+    {
+        DocumentViewModel view = views.GetView(document);
+        if (view == null)
+        {
+            OpenInView(document);
+            return;
+        }
+        ActivateView(view);
+    }
+
+    private void UpdateNote(Note note)
+    {
+        if (HasDocumnetOpen())
+            currentDocument.GetData().GetNoteStore().Update(note);
+    }
+
+    private void SwapNotes(Note first, Note second)
+    {
+        if (HasDocumnetOpen())
+            currentDocument.GetData().GetNoteStore().Swap(first, second);
+    }
+
+    private void RemoveNote(Note note)
+    {
+        if (HasDocumnetOpen())
+        {
+            currentDocument.GetData().GetNoteStore().Remove(note);
+            designerWindow.RemoveNote(note);
+        }
+    }
+
+    public void LoadProject(string fullFileName)
+    {
+        if (fullFileName == null)
+            return;
+
+        Project newProject = null;
+        try
+        {
+            // On failure the error goes to the title and controls keep their previous content.
+            newProject = documents.LoadProject(fullFileName);
+            surface.SetProjectGuid(documents.GetProjectGuid());
+            designerWindow.OpenDocuments(newProject.DocumentsInfo);
+            designerWindow.OpenUserControls(newProject.UserControlsInfo);
+        }
+        catch (Exception e)
+        {
+            designerWindow.SetTitle(StringTable.ResolveString(-1319285099) + e.Message);
+            return;
+        }
+
+        controls.Clear();
+        documents.SaveNewDocuments();
+        // Every control is registered before any is synchronised, and all are synchronised before
+        // their thumbnails render.
+        IEnumerable<UserControlDocumentInfo> userControls = documents.SaveUserControls();
+        foreach (UserControlDocumentInfo info in userControls)
+            controls.Add(info);
+        foreach (UserControlDocumentInfo info in userControls)
+            info.ApplyChange(synchronizer);
+        // Control thumbnails render synchronously here. Page thumbnails are queued for the worker
+        // instead.
+        foreach (UserControlDocumentInfo info in userControls)
+            documentGeneratorWork.RenderThumbnail(info);
+
+        documentGeneratorWork.EnqueueAll(newProject.DocumentsInfo);
+
+        if (newProject.DocumentsInfo.Count > 0)
+            OpenInView(newProject.DocumentsInfo[0]);
+    }
+
+    private void SaveClick()
+    {
+        if (!HasDocumnetOpen())
+            return;
+
+        try
+        {
+            // isOpen is read before Save As, so a project just saved through Save As always takes
+            // the SaveAll branch.
+            bool isOpen = documents.IsOpen();
+            if (!isOpen && !ExecuteSaveAsProject())
+                return;
+
+            currentDocument.ApplyChange(synchronizer);
+            if (isOpen && !documents.NeedsUpgrade())
+                documents.UpdateDocument(currentDocument);
+            else
+                documents.SaveAll();
+            UpdateThumbnails();
+        }
+        catch (Exception e)
+        {
+            designerWindow.SetTitle(StringTable.ResolveString(-1319285014) + e.Message);
+        }
+    }
+
+    private void ExportImage()
+    {
+        if (!HasDocumnetOpen())
+            return;
+
+        string fileName = designerWindow.GetFilePath();
+        if (fileName != null)
+        {
+            try
+            {
+                FileExporter exporter = new FileExporter();
+                exporter.Export(fileName, surface.Canvas());
+            }
+            catch (Exception e)
+            {
+                designerWindow.SetTitle(string.Format(StringTable.ResolveString(-1319285045), e.Message));
+            }
+        }
+    }
+
+    private void ExportPdf()
+    {
+        DefaultDocumentType dialog = new DefaultDocumentType(designerWindow);
+        Export(dialog, new PdfDocumentExporter(surface.ImageCache(), surface.HoverTarget()));
+    }
+
+    #endregion
+
+    #region Private helpers
+
+    private void StartRepositoryLoading()
+    {
+        // Not background, so it can keep the process alive until preloading ends.
+        Thread thread = new Thread(new ThreadStart(DocumentRepository.Preload));
+        thread.Start();
+    }
+
+    private void StartThumbnailWorker()
+    {
+        documentGeneratorWork = new ThumbnailWorker(dispatcher, documents.GetImageSourceProvider(), controls);
+        documentGenaretorThread = new Thread(new ThreadStart(() =>
+        {
+            documentGeneratorWork.RunLoop();
+        }));
+        // As a background thread, the endless loop doesn't keep the process alive on exit. Lowest
+        // priority yields to the UI.
+        documentGenaretorThread.IsBackground = true;
+        documentGenaretorThread.Priority = ThreadPriority.Lowest;
+        documentGenaretorThread.Start();
+        documentGenaretorThread.Name = "DocumentGenaretorThread";
+    }
+
+    private void UpdateDocumentList()
+    {
+        designerWindow.OpenDocuments(documents.GetDocuments());
+    }
+
+    private void UpdateUserControlList()
+    {
+        designerWindow.OpenUserControls(documents.GetUserControls());
+    }
+
+    private bool HasDocumnetOpen()
+    {
+        // A document counts as open only when its data is loaded too.
+        return currentDocument != null && currentDocument.GetData() != null;
+    }
+
+    private void OpenInView(AbstractDocumentInfo document)
+    {
+        designerWindow.Validate();
+        DocumentState state = document.GetData();
+        state.SetActiveTool(surface.CreateServices());
+
+        DocumentViewModel view = views.CreateView(document);
+        designerWindow.ShowElement(view);
+        ActivateView(view);
+
+        Action<bool> modifiedHandler = (bool isModified) => view.SetModified(isModified);
+        state.AddModifiedListener(modifiedHandler);
+        // Each undo-stack change queues this document for a new thumbnail.
+        EventHandler changedHandler = (object sender, EventArgs e) => documentGeneratorWork.Enqueue(document);
+        state.GetUndoStack().AddChangedListener(changedHandler);
+        // Both handlers are stored on the document so DetachHandlers can remove them when the view
+        // closes.
+        document.SetChangeHandlers(modifiedHandler, changedHandler);
+    }
+
+    private bool CloseView(DocumentViewModel view)
+    {
+        // Unmodified views close without a prompt.
+        if (!view.IsModified())
+        {
+            CloseViewWithoutSaving(view);
+            return true;
+        }
+
+        AbstractDocumentInfo document = view.GetDocument();
+        switch (designerWindow.GetEditor(view.Name))
+        {
+            case EditorDescriptor.Cancel:
+                return false;
+            case EditorDescriptor.No:
+                {
+                    // Captured before DetachView, which clears currentDocument.
+                    bool wasCurrent = IsCurrent(view);
+                    DetachView(view);
+                    documents.ReleaseDocument(document);
+                    documents.SaveDocument(document);
+
+                    UserControlDocumentInfo userControl = document as UserControlDocumentInfo;
+                    if (userControl != null)
+                    {
+                        controls.Update(userControl);
+                        // An emptied control goes through EditUserControl. Otherwise its changes
+                        // are synchronised into the documents.
+                        if (userControl.GetData().GetElementStore().GetElements().Count == 0)
+                            EditUserControl(userControl);
+                        else
+                            userControl.ApplyChange(synchronizer);
+
+                        UpdateThumbnails();
+                        // When it was current, ActivateLastView reloads the surface, so Refresh is
+                        // needed only otherwise.
+                        if (!wasCurrent)
+                            surface.Refresh();
+                    }
+                    else
+                        documentGeneratorWork.RenderThumbnail(document);
+
+                    ActivateLastView();
+                    break;
+                }
+            case EditorDescriptor.Yes:
+                if (!documents.IsOpen() && !ExecuteSaveAsProject())
+                    return false;
+
+                try
+                {
+                    documents.UpdateDocument(document);
+                }
+                catch (Exception e)
+                {
+                    designerWindow.SetTitle(StringTable.ResolveString(-1319285014) + e.Message);
+                    return false;
+                }
+                CloseViewWithoutSaving(view);
+                break;
+        }
+        return true;
+    }
+
+    private void CloseViewWithoutSaving(DocumentViewModel view)
+    {
+        // Captured before DetachView, which clears currentDocument.
+        bool wasCurrent = IsCurrent(view);
+        DetachView(view);
+        if (wasCurrent)
+            ActivateLastView();
+    }
+
+    private bool IsCurrent(DocumentViewModel view)
+    {
+        return currentDocument != null && currentDocument == view.GetDocument();
+    }
+
+    private void DetachView(DocumentViewModel view)
+    {
+        view.GetDocument().DetachHandlers();
+        views.RemoveView(view.GetDocument());
+        designerWindow.HideElement(view);
+        // An empty array clears the notes panel.
+        designerWindow.AddNotes(new Note[0]);
+
+        if (currentDocument == view.GetDocument())
+        {
+            // The active tool is handed to the window before it is closed.
+            designerWindow.SetClipboard(view.GetDocument().GetData().GetActiveTool());
+            surface.CloseCurrentTool();
+            currentDocument = null;
+        }
+
+        // The finalizers run between two full collections, so objects released by finalizers are
+        // reclaimed in the second pass.
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
+        GC.Collect();
+    }
+
+    private void ActivateLastView()
+    {
+        DocumentViewModel view = views.GetLastView();
+        if (view != null)
+        {
+            ActivateView(view);
+            return;
+        }
+        designerWindow.ClearSelection();
+    }
+
+    private void ActivateView(DocumentViewModel view)
+    {
+        // Null or already-current views are a no-op.
+        if (view == null || IsCurrent(view))
+            return;
+
+        if (currentDocument != null)
+        {
+            // Leaving a user control synchronises its changes and queues every thumbnail.
+            if (currentDocument is UserControlDocumentInfo)
+            {
+                currentDocument.ApplyChange(synchronizer);
+                UpdateThumbnails();
+            }
+            surface.CloseCurrentTool();
+            currentDocument = null;
+        }
+
+        // The previous document is fully closed before the new one is loaded into the surface.
+        currentDocument = view.GetDocument();
+        DocumentState state = currentDocument.GetData();
+        surface.LoadDocument(state);
+        designerWindow.SelectElement(view);
+        designerWindow.AddNotes(state.GetNotes());
+        designerWindow.SetSelection(surface.Services());
+    }
+
+    /// <summary>
+    /// Execute dialog box SaveAs for project.
+    /// </summary>
+    ///<returns>If the project was saved success return true.</returns>
+    private bool ExecuteSaveAsProject()
+    {
+        string fileName = designerWindow.GetSaveFilePath();
+        if (string.IsNullOrEmpty(fileName))
+        {
+            return false;
+        }
+        // Returns true once a path is chosen. Exceptions from ReloadProject reach the caller.
+        documents.ReloadProject(fileName);
+        return true;
+    }
+
+    private void Export(ContextBase dialog, ProjectDocumentBase exporter)
+    {
+        // With no open document, everything is exported without asking for scope.
+        DocumentDescriptor scope = DocumentDescriptor.All;
+        if (HasDocumnetOpen())
+        {
+            scope = dialog.CreateModel();
+            if (scope == DocumentDescriptor.None)
+                return;
+        }
+
+        string fileName = dialog.GetDisplayName();
+        if (fileName != null)
+        {
+            try
+            {
+                if (scope == DocumentDescriptor.Current)
+                    exporter.ApplyDocumentName(currentDocument, fileName);
+                else
+                    exporter.ApplyDocumentNames(documents.GetDocuments(), fileName);
+            }
+            catch (Exception e)
+            {
+                designerWindow.SetTitle(string.Format(StringTable.ResolveString(-1319285205), e.Message));
+            }
+        }
+    }
+
+    /// <summary>
+    /// If there is modification ask for a save.
+    /// </summary>
+    /// <returns>Return true if no problem occur, else if choose cancel in dialog when was it shown.</returns>
+    private bool SaveWork()
+    {
+        // Copied first, because CloseView removes entries from views during the loop.
+        List<AbstractDocumentInfo> openDocuments = new List<AbstractDocumentInfo>(views.GetDocuments());
+        foreach (AbstractDocumentInfo document in openDocuments)
+        {
+            if (!CloseView(views.GetView(document)))
+                return false;
+        }
+
+        if (documents.HasPendingChanges())
+        {
+            // Only Cancel aborts. With Yes, the Save As result does not change the return value.
+            switch (designerWindow.GetEditor(string.Empty))
+            {
+                case EditorDescriptor.Cancel:
+                    return false;
+                case EditorDescriptor.Yes:
+                    ExecuteSaveAsProject();
+                    break;
+            }
+        }
+
+        // Runs only when nothing was cancelled above.
+        ResetProjectCaches();
+        return true;
+    }
+
+    private void ResetProjectCaches()
+    {
+        try
+        {
+            documentGeneratorWork.ClearPending();
+            documents.UpdatePackImageList();
+        }
+        catch (Exception e)
+        {
+            designerWindow.SetTitle(StringTable.ResolveString(-1319285232) + e.Message);
+        }
+    }
+
+    private void UpdateThumbnails()
+    {
+        // Queues every document and user control. The worker skips any that are already pending.
+        List<AbstractDocumentInfo> all = new List<AbstractDocumentInfo>();
+        all.AddRange(documents.GetDocuments());
+        all.AddRange(documents.GetUserControls());
+        documentGeneratorWork.EnqueueAll(all);
+    }
+
+    #endregion
+}
