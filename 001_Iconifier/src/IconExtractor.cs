@@ -16,7 +16,7 @@ namespace Iconifier
 		/// </summary>
 		/// <param name="file">The file to grab the icon from.</param>
 		/// <returns>An icon instance if successful, or null if no icon could be extracted.</returns>
-		public static Icon GetIcon(string file)
+		public static System.Drawing.Icon GetIcon(string file)
 		{
 			// Any failure, including a null or malformed path, is swallowed and reported as null
 			// so callers only test the result.
@@ -26,7 +26,7 @@ namespace Iconifier
 				// registered icon; everything else goes through index 0, which also resolves to
 				// the associated icon.
 				return (Path.GetExtension(file) == ".ico" || file.StartsWith("."))
-					? Icon.ExtractAssociatedIcon(file)
+					? System.Drawing.Icon.ExtractAssociatedIcon(file)
 					: GetIcon(file, 0);
 			}
 			catch
@@ -45,7 +45,7 @@ namespace Iconifier
 		/// 
 		/// grab the associated icon from the file (e.g. get icon for .pdf or .ico files)</param>
 		/// <returns>An icon instance if successful, or null if no icon could be extracted.</returns>
-		public static Icon GetIcon(string file, int index)
+		public static System.Drawing.Icon GetIcon(string file, int index)
 		{
             // Index 0 skips ExtractIconEx and uses the associated icon, so the first embedded icon
             // of an executable is never fetched by index.
@@ -54,7 +54,7 @@ namespace Iconifier
                 try
                 {
                     // get associated icon
-                    return Icon.ExtractAssociatedIcon(file);
+                    return System.Drawing.Icon.ExtractAssociatedIcon(file);
                 }
                 catch
                 {
@@ -66,7 +66,7 @@ namespace Iconifier
 			IntPtr[] large = new IntPtr[] { IntPtr.Zero };
 			IntPtr[] small = new IntPtr[] { IntPtr.Zero };
 
-			Icon returnValue = null;
+			System.Drawing.Icon returnValue = null;
 
 			try
 			{
@@ -77,7 +77,7 @@ namespace Iconifier
 				// The small handle is cloned so the managed icon no longer depends on the native
 				// handle destroyed in the finally block.
 				if (iconCount > 0 && small[0] != IntPtr.Zero)
-					returnValue = (Icon)Icon.FromHandle(small[0]).Clone();
+					returnValue = (System.Drawing.Icon)System.Drawing.Icon.FromHandle(small[0]).Clone();
 			}
 			catch { }
 			finally

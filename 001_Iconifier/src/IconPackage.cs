@@ -183,7 +183,7 @@ namespace Iconifier
             // Path "packages\\Foo\\package.xml" gives FullName "packages\\Foo"; the comment is
             // normalised to CRLF so a text box shows its line breaks.
             IconPackage package = SerializationHelper.Deserialize<IconPackage>(name);
-            package.FullName = name.Substring(0, name.Length - Path.GetFileName(name).Length).TrimEnd('\\');
+            package.FullName = name.Substring(0, name.Length - Path.GetFileName(name).Length).TrimEnd('\\', Path.DirectorySeparatorChar);
             package.Comment = package.Comment.Replace("\r\n", "\n").Replace("\n", "\r\n");
             foreach (Icon icon in package.Icons)
                 icon.UpdatePreview(package.FullName);
@@ -230,9 +230,8 @@ namespace Iconifier
                 string newFullName = GenerateFullName();
                 try
                 {
-                    // A package already at the target folder is dropped from the manager first;
-                    // Directory.Move then still fails when the folder exists, and that is reported
-                    // below.
+                    // A package already at the target folder is removed first, folder and all,
+                    // so the renamed package takes its place.
                     if (Directory.Exists(newFullName))
                     {
                         try
