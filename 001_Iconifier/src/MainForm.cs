@@ -158,11 +158,11 @@ namespace Iconifier
                     {
                         if (frmEditPackage.Overwrote)
                         {
-                            // The first list entry whose Name equals package.Name is replaced. The
-                            // comparison is case-sensitive.
+                            // The first list entry whose Name equals the edited package's Name is
+                            // replaced. The comparison is case-sensitive.
                             foreach (IconPackage iconPackage in this.listBoxPackages.Items)
                             {
-                                if (iconPackage.Name == package.Name)
+                                if (iconPackage.Name == frmEditPackage.Package.Name)
                                 {
                                     this.packageManager.UpdatePackage(iconPackage, frmEditPackage.Package);
                                     break;
