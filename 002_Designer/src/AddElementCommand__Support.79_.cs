@@ -17,8 +17,8 @@ internal sealed class AddElementCommand : IMessageHandler, IChainedMessageHandle
 		manager.RemoveElementId(element);
 	}
 	
-	public IMessageHandler __n4d6e300f6d18914ceeb12302 (UndoRedoManager manager) {
+	public IMessageHandler GetNextHandler (UndoRedoManager manager) {
 		Designer.Core.Entity.Element element = manager.GetElement(elementId);
-		return new cw(elementId, element);
+		return new MultiElementChange(manager, new ElementEntry[] { new ElementEntry(elementId, element) });
 	}
 }

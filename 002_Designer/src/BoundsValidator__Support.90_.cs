@@ -14,7 +14,7 @@ internal sealed class BoundsValidator {
 	
 	public bool IsValidWidth (double width) {
 		if (width >= 100d && width <= 3000d) {
-			foreach (Designer.Core.Entity.Element element in elements.wc()) {
+			foreach (Designer.Core.Entity.Element element in elements.GetElements()) {
 				System.Windows.Rect bounds = element.ExternalRect;
 				// The check uses the element's external rectangle, so rotated or outlined extents
 				// count.
@@ -30,7 +30,7 @@ internal sealed class BoundsValidator {
 	
 	public bool IsValidHeight (double height) {
 		if (height >= 100d && height <= 3000d) {
-			foreach (Designer.Core.Entity.Element element in elements.wc()) {
+			foreach (Designer.Core.Entity.Element element in elements.GetElements()) {
 				System.Windows.Rect bounds = element.ExternalRect;
 				if (bounds.Y + bounds.Height > height) {
 					return false;

@@ -4,7 +4,7 @@ internal sealed class ClipboardImageReader {
 	/// decode it. Returns null when that format is not on the clipboard.
 	/// </summary>
 	public static System.Windows.Media.Imaging.BitmapSource GetClipboardImage () {
-		System.IO.MemoryStream stream = System.Windows.Clipboard.GetData(StringTable.awq(-1319286082)) as System.IO.MemoryStream;
+		System.IO.MemoryStream stream = System.Windows.Clipboard.GetData(StringTable.ResolveString(-1319286082)) as System.IO.MemoryStream;
 		if (stream != null) {
 			byte[] data = new byte[stream.Length];
 			stream.Read(data, 0, data.Length);

@@ -18,10 +18,10 @@ internal sealed class CompositeCommand : IMessageHandler, IChainedMessageHandler
 		}
 	}
 	
-	public IMessageHandler __n4d6e300f6d18914ceeb12302 (UndoRedoManager manager) {
+	public IMessageHandler GetNextHandler (UndoRedoManager manager) {
 		ActionList actions = new ActionList();
 		foreach (IChainedMessageHandler command in commands) {
-			actions.Add(command.__n4d6e300f6d18914ceeb12302(manager));
+			actions.Add(command.GetNextHandler(manager));
 		}
 		return actions;
 	}

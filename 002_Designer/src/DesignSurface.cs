@@ -321,7 +321,7 @@ internal sealed class DesignSurface
         }
         this.documentState = state;
         this.services = state.awe();
-        this.layoutService = state.awd().wd();
+        this.layoutService = state.awd().GetLayoutService();
         this.elementEditor = new ElementViewManager(this.canvasHost, this.layerManager, state.awd());
         this.undoManager = state.awc();
         // Undo context is set before views are built and the tool is activated, since both can
@@ -455,7 +455,7 @@ internal sealed class DesignSurface
 
     public System.Windows.Input.Cursor GetCanvasCursor()
     {
-        return ((System.Windows.Controls.TextBlock)this.canvas.FindResource(StringTable.awq(-1319282826))).Cursor;
+        return ((System.Windows.Controls.TextBlock)this.canvas.FindResource(StringTable.ResolveString(-1319282826))).Cursor;
     }
 }
 

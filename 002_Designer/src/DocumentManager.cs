@@ -62,7 +62,7 @@ sealed class DocumentManager
         // loading ids 1, 2 and 5 the next document is 6.
         _currentDocumentIdent++;
 
-        var documentInfo = new DocumentInfo(_currentDocumentIdent, StringTable.GetString(-1319278032) + _currentDocumentIdent);
+        var documentInfo = new DocumentInfo(_currentDocumentIdent, StringTable.ResolveString(-1319278032) + _currentDocumentIdent);
         _project.Add(documentInfo);
 
         return documentInfo;
@@ -73,7 +73,7 @@ sealed class DocumentManager
         // User controls use a fresh GUID as id instead of the running counter, so they never take
         // part in document numbering.
         var id = Guid.NewGuid();
-        var userControlDocument = new UserControlDocumentInfo(id.ToString(), StringTable.GetString(-1319278033));
+        var userControlDocument = new UserControlDocumentInfo(id.ToString(), StringTable.ResolveString(-1319278033));
         _project.Add(userControlDocument);
 
         return userControlDocument;
@@ -85,7 +85,7 @@ sealed class DocumentManager
 
         foreach (var documentInfo in GetDocuments())
         {
-            if (documentInfo.GetState().GetElements().Contains(name))
+            if (documentInfo.GetState().GetElements().ContainsReference(name))
             {
                 documentsInfo.Add(documentInfo);
             }
@@ -257,7 +257,7 @@ sealed class DocumentManager
                         IEnumerable<Element> elements;
                         if (documentInfo.GetState() != null)
                         {
-                            elements = documentInfo.GetState().GetElements().GetAll();
+                            elements = documentInfo.GetState().GetElements().GetElements();
                         }
                         else
                         {
@@ -404,12 +404,12 @@ sealed class DocumentManager
 
         public void OnDocumentActivated(DocumentInfo documentInfo)
         {
-            Name = StringTable.GetString(-1319277850) + documentInfo.Id.ToString(CultureInfo.InvariantCulture) + StringTable.GetString(-1319277868);
+            Name = StringTable.ResolveString(-1319277850) + documentInfo.Id.ToString(CultureInfo.InvariantCulture) + StringTable.ResolveString(-1319277868);
         }
 
         public void OnUserControlActivated(UserControlDocumentInfo userControlInfo)
         {
-            Name = StringTable.GetString(-1319277885) + userControlInfo.Id.ToString(CultureInfo.InvariantCulture) + StringTable.GetString(-1319277868);
+            Name = StringTable.ResolveString(-1319277885) + userControlInfo.Id.ToString(CultureInfo.InvariantCulture) + StringTable.ResolveString(-1319277868);
         }
     }
 

@@ -105,7 +105,7 @@ sealed class DocumentState
 
         foreach (Element element in document.Elements)
         {
-            this.documentController.AddElement(element);
+            this.documentController.Add(element);
         }
         foreach (Note note in document.Notes)
         {

@@ -44,7 +44,7 @@ internal sealed class ElementBatch : IMessageHandler, IChainedMessageHandler
         }
     }
 
-    public IMessageHandler CreateInverse(UndoRedoManager undoRedoManager)
+    public IMessageHandler GetNextHandler(UndoRedoManager undoRedoManager)
     {
         return new MultiElementChange(undoRedoManager, this.entries);
     }

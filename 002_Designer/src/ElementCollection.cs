@@ -44,7 +44,7 @@ internal sealed class ElementCollection
         // SortedList.Add throws on a duplicate key, so each added element needs a z-index that is
         // not already in use.
         this.elementsByZIndex.Add(element.ZIndex, element);
-        this.groups.auu(element, element.GroupId);
+        this.groups.SetGroupId(element, element.GroupId);
         this.elements.Add(element);
     }
 
@@ -67,14 +67,14 @@ internal sealed class ElementCollection
 
     public void Clear()
     {
-        this.groups.auv();
+        this.groups.Clear();
         this.elements.Clear();
         this.elementsByZIndex.Clear();
     }
 
     public void Remove(Designer.Core.Entity.Element element)
     {
-        this.groups.auq(element);
+        this.groups.RemoveElement(element);
         this.elements.Remove(element);
         // The element is looked up by value because its ZIndex may no longer match the key it was
         // stored under.
@@ -91,7 +91,7 @@ internal sealed class ElementCollection
     public void SetProperties(Designer.Core.Entity.Element element, DynamicObject properties)
     {
         element.SetDynamicProperties(properties);
-        this.groups.auu(element, element.GroupId);
+        this.groups.SetGroupId(element, element.GroupId);
     }
 
     /// <summary>

@@ -28,7 +28,7 @@ internal sealed class ElementControlFactory {
 		};
 		// The user-control reference is registered by hand against AbsolutePanel. Any
 		// AbsolutePanel on the canvas is therefore treated as a user-control reference.
-		userControlReferenceInfo = new Designer.Core.Entity.DesignerElementInfo.UserControlReferenceInfo(StringTable.awq(-1319286147), StringTable.awq(-1319286176), typeof(Designer.Core.Entity.UserCompositControlReference), typeof(AbsolutePanel));
+		userControlReferenceInfo = new Designer.Core.Entity.DesignerElementInfo.UserControlReferenceInfo(StringTable.ResolveString(-1319286147), StringTable.ResolveString(-1319286176), typeof(Designer.Core.Entity.UserCompositControlReference), typeof(AbsolutePanel));
 		infosByControlType.Add(typeof(AbsolutePanel), userControlReferenceInfo);
 		infosByEntityType.Add(typeof(Designer.Core.Entity.UserCompositControlReference), userControlReferenceInfo);
 		imageInfo = elementInfoRegistry.GetImageInfo();
@@ -116,7 +116,7 @@ internal sealed class ElementControlFactory {
 			}
 			return element;
 		} else {
-			throw new System.Exception(StringTable.awq(-1319286189));
+			throw new System.Exception(StringTable.ResolveString(-1319286189));
 		}
 	}
 	
@@ -134,7 +134,7 @@ internal sealed class ElementControlFactory {
 		if (infosByControlType.TryGetValue(control.GetType(), out info)) {
 			return info;
 		} else {
-			throw new System.Exception(StringTable.awq(-1319286189));
+			throw new System.Exception(StringTable.ResolveString(-1319286189));
 		}
 	}
 	
@@ -144,7 +144,7 @@ internal sealed class ElementControlFactory {
 		if (infosByEntityType.TryGetValue(type, out info)) {
 			return info;
 		} else {
-			throw new System.Exception(StringTable.awq(-1319285828));
+			throw new System.Exception(StringTable.ResolveString(-1319285828));
 		}
 	}
 	

@@ -25,7 +25,7 @@ internal sealed class ElementDiffChange : IMessageHandler, IChainedMessageHandle
         entity.GetContext().ElementEditor().UpdateElementData(element, diff);
     }
 
-    public IMessageHandler CreateUndoCommand(UndoRedoManager entity)
+    public IMessageHandler GetNextHandler(UndoRedoManager entity)
     {
         // The inverse diff is built from the element's current values for the same members, so it
         // has to be made before this diff is applied.

@@ -26,7 +26,7 @@ internal sealed class ElementGroupsMessage : IMessageHandler, IChainedMessageHan
         foreach (Designer.Core.Entity.Element element in selectedElements)
         {
             int indexElement = documents.GetElementId(element);
-            int indexGroup = allGroups.aut(element);
+            int indexGroup = allGroups.GetGroupId(element);
             this.entries[i++] = new ElementGroupsMessage.ElementGroupEntry(indexElement, indexGroup);
         }
     }
@@ -44,7 +44,7 @@ internal sealed class ElementGroupsMessage : IMessageHandler, IChainedMessageHan
         foreach (ElementGroupsMessage.ElementGroupEntry entry in zIndexsAndIndexGroup)
         {
             Designer.Core.Entity.Element element = documents.GetElement(entry.GetElementIndex());
-            this.entries[i++] = new ElementGroupsMessage.ElementGroupEntry(entry.GetElementIndex(), allGroups.aut(element));
+            this.entries[i++] = new ElementGroupsMessage.ElementGroupEntry(entry.GetElementIndex(), allGroups.GetGroupId(element));
         }
     }
 
@@ -57,7 +57,7 @@ internal sealed class ElementGroupsMessage : IMessageHandler, IChainedMessageHan
         foreach (ElementGroupsMessage.ElementGroupEntry entry in this.entries)
         {
             Designer.Core.Entity.Element element = document.GetElement(entry.GetElementIndex());
-            allGroups.auu(element, entry.GetGroupId());
+            allGroups.SetGroupId(element, entry.GetGroupId());
         }
     }
 
@@ -65,7 +65,7 @@ internal sealed class ElementGroupsMessage : IMessageHandler, IChainedMessageHan
     /// The groups are captured when this is called, so the result reflects the state before or
     /// after HandleMessage depending on call order.
     /// </summary>
-    public IMessageHandler __n4d6e300f6d18914ceeb12302(UndoRedoManager documents)
+    public IMessageHandler GetNextHandler(UndoRedoManager documents)
     {
         return new ElementGroupsMessage(documents, this.entries);
     }

@@ -170,7 +170,7 @@ internal sealed class ElementMover
         index = 0;
         foreach (var elem in all) {
             Point orig = originals[index];
-            root.ElementEditor().ChangeSize(elem, orig.X + newX, orig.Y + newY);
+            root.ElementEditor().MoveElement(elem, orig.X + newX, orig.Y + newY);
             index++;
         }
 

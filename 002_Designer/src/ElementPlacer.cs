@@ -70,7 +70,7 @@ internal sealed class ElementPlacer {
             zOrder.Add(it.ZIndex, it);
         }
         ListE<Element> returning = new ListE<Element>(zOrder.Values);
-        int zIndexPos = root.ElementEditor().GetRangeIndexes();
+        int zIndexPos = root.ElementEditor().NextZIndex();
         foreach (var it in returning) {
             it.ZIndex = zIndexPos++;
             Point currentPoint = new Point(it.X + newDistanceX, it.Y + newDistacnceY);

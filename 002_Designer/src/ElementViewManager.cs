@@ -31,7 +31,7 @@ sealed class ElementViewManager
 
     public List<Element> GetElements()
     {
-        return _elements.GetAll();
+        return _elements.GetElements();
     }
 
     public Element CreateElement(IElementInfo elementInfo, double x, double y, int stylePackageId)
@@ -60,9 +60,9 @@ sealed class ElementViewManager
     {
         // A restored element whose z-index is already taken gets the next free one, so two
         // elements never share a layer.
-        if (_elements.IsZIndexUsed(element.ZIndex))
+        if (_elements.ContainsZIndex(element.ZIndex))
         {
-            element.ZIndex = _elements.NextZIndex();
+            element.ZIndex = _elements.GetNextZIndex();
         }
         _elements.Add(element);
         var view = _controlFactory.CreateControl(element);
@@ -161,12 +161,12 @@ sealed class ElementViewManager
 
     public int NextZIndex()
     {
-        return _elements.NextZIndex();
+        return _elements.GetNextZIndex();
     }
 
     public int GetZIndexIndex(Element element)
     {
-        return _elements.IndexOf(element);
+        return _elements.GetZOrderIndex(element);
     }
 
     public void ApplyZIndexes(Dictionary<Element, int> zIndexes)
@@ -182,7 +182,7 @@ sealed class ElementViewManager
 
     public Element HitTest(Point point)
     {
-        return _elements.HitTest(point);
+        return _elements.GetElementAt(point);
     }
 
     void MoveBackward(Element element)
@@ -198,7 +198,7 @@ sealed class ElementViewManager
     {
         int index = GetZIndexIndex(element);
         // The topmost element and one not found (-1) are left where they are.
-        if (index > -1 && index < _elements.GetCount() - 1)
+        if (index > -1 && index < _elements.Count() - 1)
         {
             SwapZIndex(element, index, 1);
         }
@@ -294,7 +294,7 @@ sealed class ElementViewManager
 
     public void UpdateElementData(Element element, DynamicObject data)
     {
-        _elements.UpdateData(element, data);
+        _elements.SetProperties(element, data);
         var view = _views[element];
         _controlFactory.UpdateControl(view, element);
     }
@@ -305,7 +305,7 @@ sealed class ElementViewManager
     /// </summary>
     public void RefreshViews()
     {
-        foreach (var element in _elements.GetAll())
+        foreach (var element in _elements.GetElements())
         {
             var view = _controlFactory.CreateControl(element);
             _canvas.AddChildAt(view, element.X, element.Y);

@@ -219,17 +219,6 @@ internal interface IActionScheduler
 }
 
 /// <summary>
-/// Represents a collection which knows the number of its items.
-/// </summary>
-internal interface ICountedCollection<T> : IEnumerable<T>, System.Collections.IEnumerable
-{
-    /// <summary>
-    /// Lets callers read the item count without enumerating the collection.
-    /// </summary>
-    int Count { get; }
-}
-
-/// <summary>
 /// Represents a holder of checkbox list items.
 /// </summary>
 internal interface ICheckboxItemsHolder

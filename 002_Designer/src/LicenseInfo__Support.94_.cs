@@ -53,15 +53,15 @@ internal sealed class LicenseInfo {
 		Microsoft.Win32.RegistryKey key = settings.OpenSettings();
 		if (key != null) {
 			// A stored licence key takes priority. Trial data is read only when no key is present.
-			string licenseKey = key.GetValue(StringTable.awq(-1319281430)) as string;
+			string licenseKey = key.GetValue(StringTable.ResolveString(-1319281430)) as string;
 			if (licenseKey != null) {
 				if (VerifyKey(licenseKey)) {
-					name = key.GetValue(StringTable.awq(-1319281434)) as string;
-					contact = key.GetValue(StringTable.awq(-1319281454)) as string;
-					company = key.GetValue(StringTable.awq(-1319281458)) as string;
+					name = key.GetValue(StringTable.ResolveString(-1319281434)) as string;
+					contact = key.GetValue(StringTable.ResolveString(-1319281454)) as string;
+					company = key.GetValue(StringTable.ResolveString(-1319281458)) as string;
 				}
 			} else {
-				object trialEnd = key.GetValue(StringTable.awq(-1319281606));
+				object trialEnd = key.GetValue(StringTable.ResolveString(-1319281606));
 				if (trialEnd != null) {
 					try {
 						long binary = System.Convert.ToInt64(trialEnd);
@@ -88,7 +88,7 @@ internal sealed class LicenseInfo {
 		if (key != null) {
 			// The trial end is written only when there is no trial value yet, so a restart does
 			// not extend it.
-			settings.WriteDateTime(StringTable.awq(-1319281606), System.DateTime.Now.AddDays(30d));
+			settings.WriteDateTime(StringTable.ResolveString(-1319281606), System.DateTime.Now.AddDays(30d));
 			remainingDays = 30;
 		}
 	}
@@ -106,9 +106,9 @@ internal sealed class LicenseInfo {
 			return false;
 		}
 		System.Security.Cryptography.RSACryptoServiceProvider rsa = new System.Security.Cryptography.RSACryptoServiceProvider();
-		rsa.FromXmlString(StringTable.awq(-1319281610));
 		byte[] raw = null;
 		try {
+			rsa.FromXmlString(StringTable.ResolveString(-1319281610));
 			raw = System.Convert.FromBase64String(licenseKey);
 		} catch (System.Exception ) {
 			return false;
@@ -139,7 +139,7 @@ internal sealed class LicenseInfo {
 					System.DateTime date;
 					// Expiry applies only to one licence type. An unparsable date counts as
 					// expired.
-					expired = parts[3] == StringTable.awq(-1319284088) && (System.DateTime.TryParse(parts[4], System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out date) == false || System.DateTime.Now > date);
+					expired = parts[3] == StringTable.ResolveString(-1319284088) && (System.DateTime.TryParse(parts[4], System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out date) == false || System.DateTime.Now > date);
 					trialExpired = (System.DateTime.TryParse(parts[5], System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out date) == false || date < System.DateTime.Now);
 					// A non-numeric count leaves licenseCount at 0.
 					int.TryParse(parts[6], out licenseCount);
@@ -155,10 +155,10 @@ internal sealed class LicenseInfo {
 		Microsoft.Win32.RegistryKey key = settings.CreateSettings();
 		if (key != null) {
 			// Values are stored before the key is verified, so an invalid key is still written.
-			key.SetValue(StringTable.awq(-1319281430), licenseKey);
-			key.SetValue(StringTable.awq(-1319281434), userName);
-			key.SetValue(StringTable.awq(-1319281454), userContact);
-			key.SetValue(StringTable.awq(-1319281458), userCompany);
+			key.SetValue(StringTable.ResolveString(-1319281430), licenseKey);
+			key.SetValue(StringTable.ResolveString(-1319281434), userName);
+			key.SetValue(StringTable.ResolveString(-1319281454), userContact);
+			key.SetValue(StringTable.ResolveString(-1319281458), userCompany);
 		}
 		settings.CloseKeys();
 		return VerifyKey(licenseKey) && !IsExpired() && !IsTrialExpired();

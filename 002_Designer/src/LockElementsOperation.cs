@@ -41,7 +41,7 @@ sealed class LockElementsOperation : IMessageHandler, IChainedMessageHandler
         }
     }
 
-    public IMessageHandler CreateReverse(UndoRedoManager manager)
+    public IMessageHandler GetNextHandler(UndoRedoManager manager)
     {
         // The reverse applies the opposite lock state to the same elements.
         return new LockElementsOperation(_elementIds, !_isLocked);

@@ -45,7 +45,7 @@ internal sealed class MoveElementsCommand : IMessageHandler, IChainedMessageHand
 		}
 	}
 	
-	public IMessageHandler __n4d6e300f6d18914ceeb12302 (UndoRedoManager manager) {
+	public IMessageHandler GetNextHandler (UndoRedoManager manager) {
 		return new MoveElementsCommand(manager, moves);
 	}
 	

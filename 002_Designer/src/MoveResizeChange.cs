@@ -43,7 +43,7 @@ internal sealed class MoveResizeChange : IMessageHandler, IChainedMessageHandler
         entity.GetContext().ElementEditor().SetElementHeight(element, height);
     }
 
-    public IMessageHandler CreateUndoCommand(UndoRedoManager entity)
+    public IMessageHandler GetNextHandler(UndoRedoManager entity)
     {
         // The undo command captures the live state before this change is applied, so calling them
         // in that order swaps the two states.

@@ -40,7 +40,7 @@ internal sealed class MultiElementChange : IMessageHandler, IChainedMessageHandl
         }
     }
 
-    public IMessageHandler CreateUndoCommand(UndoRedoManager entity)
+    public IMessageHandler GetNextHandler(UndoRedoManager entity)
     {
         return new ElementBatch(mockupElements);
     }

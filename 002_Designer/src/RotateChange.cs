@@ -24,7 +24,7 @@ internal sealed class RotateChange : IMessageHandler, IChainedMessageHandler
         entity.GetContext().ElementEditor().RotateElement(entity.GetElement(id), angle);
     }
 
-    public IMessageHandler CreateUndoCommand(UndoRedoManager entity)
+    public IMessageHandler GetNextHandler(UndoRedoManager entity)
     {
         // Records the angle the element has now, so it must be created before HandleMessage runs.
         return new RotateChange(entity, id);

@@ -206,7 +206,7 @@ internal sealed class SelectionManager : IDisposable
                 {
                     // A plain click on an element that belongs to a group selects every item of
                     // that group instead of the element alone.
-                    Group group = this.layoutService.aus(this.hitElement);
+                    Group group = this.layoutService.GetGroup(this.hitElement);
                     if (group != null)
                     {
                         this.SetSelection(group.Items);
@@ -403,7 +403,7 @@ internal sealed class SelectionManager : IDisposable
                 }
             }
         }
-        IEnumerable<Designer.Core.Entity.Element> elements = this.layoutService.aur(list);
+        IEnumerable<Designer.Core.Entity.Element> elements = this.layoutService.GetGroupedElements(list);
         this.AddRangeToSelection(elements);
         this.UpdateSelectionState();
     }
@@ -478,7 +478,7 @@ internal sealed class SelectionManager : IDisposable
                 object item = converter.__n8d4f4acefe469cb8ea5cebc7(element);
                 clipboardData.Add(item);
             }
-            System.Windows.IDataObject data = new System.Windows.DataObject(StringTable.awq(-1319277769), clipboardData, false);
+            System.Windows.IDataObject data = new System.Windows.DataObject(StringTable.ResolveString(-1319277769), clipboardData, false);
             System.Windows.Clipboard.SetDataObject(data);
         }
     }
@@ -507,13 +507,13 @@ internal sealed class SelectionManager : IDisposable
             }
         }
         Dictionary<Designer.Core.Entity.Element, int> listDepth = this.surface.ElementEditor().SendToBack(this.selectedElements);
-        this.surface.UndoManager().Push(new es(this.surface.UndoManager(), listDepth));
+        this.surface.UndoManager().Push(new ZOrderSnapshot(this.surface.UndoManager(), listDepth));
     }
 
     public void BringForward()
     {
         Dictionary<Designer.Core.Entity.Element, int> listDepth = this.surface.ElementEditor().BringToFront(this.selectedElements);
-        this.surface.UndoManager().Push(new es(this.surface.UndoManager(), listDepth));
+        this.surface.UndoManager().Push(new ZOrderSnapshot(this.surface.UndoManager(), listDepth));
     }
 
     /// <summary>
@@ -660,14 +660,14 @@ internal sealed class SelectionManager : IDisposable
 
     public void SendToBack()
     {
-        this.surface.UndoManager().Push(new au(this.surface.UndoManager(), this.selectedElements));
-        this.layoutService.aun(this.selectedElements);
+        this.surface.UndoManager().Push(new ElementGroupsMessage(this.surface.UndoManager(), this.selectedElements));
+        this.layoutService.AddToNewGroup(this.selectedElements);
     }
 
     public void BringToFront()
     {
-        this.surface.UndoManager().Push(new au(this.surface.UndoManager(), this.selectedElements));
-        this.layoutService.aup(this.selectedElements);
+        this.surface.UndoManager().Push(new ElementGroupsMessage(this.surface.UndoManager(), this.selectedElements));
+        this.layoutService.RemoveElements(this.selectedElements);
     }
 
     public void DistributeHorizontally()

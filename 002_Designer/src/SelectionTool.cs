@@ -61,7 +61,7 @@ internal sealed class SelectionTool : IInputHandler {
         if (e.Key == Key.Z) {
             if (isCtrl) {
                 // UNDO
-                this.root.UndoManager().UndoMemento();
+                this.root.UndoManager().Undo();
                 e.Handled = true;
                 return;
             }
@@ -70,7 +70,7 @@ internal sealed class SelectionTool : IInputHandler {
         if (e.Key == Key.Y) {
             if (isCtrl) {
                 // REDO
-                this.root.UndoManager().RedoMemento();
+                this.root.UndoManager().Redo();
                 e.Handled = true;
                 return;
             }
@@ -107,10 +107,10 @@ internal sealed class SelectionTool : IInputHandler {
                 }
 
                 if (rectAfter.Width != rectBefore.Width || rectAfter.Height != rectBefore.Height) {
-                    root.UndoManager().AddMomentOfSystem(new MoveResizeChange(root.UndoManager(), element));
-                    root.ElementEditor().ChangeSize(element, rectAfter.X, rectAfter.Y);
-                    root.ElementEditor().ChangeElementWidth(element, rectAfter.Width);
-                    root.ElementEditor().ChangeElementHeight(element, rectAfter.Height);
+                    root.UndoManager().Push(new MoveResizeChange(root.UndoManager(), element));
+                    root.ElementEditor().MoveElement(element, rectAfter.X, rectAfter.Y);
+                    root.ElementEditor().SetElementWidth(element, rectAfter.Width);
+                    root.ElementEditor().SetElementHeight(element, rectAfter.Height);
                 }
             }
             return;
@@ -146,7 +146,7 @@ internal sealed class SelectionTool : IInputHandler {
         if (mouseState.GetSelectedElements().Count > 0) {
             ICountedCollection<Element> toMove = manipulateElementShape.GetMovingElements();
             if (toMove.Count > 0) {
-                root.UndoManager().AddMomentOfSystem(new MoveElementsCommand(root.UndoManager(), toMove));
+                root.UndoManager().Push(new MoveElementsCommand(root.UndoManager(), toMove));
                 manipulateElementShape.MoveSelection(x, y);
             }
         }

@@ -7,11 +7,11 @@ internal sealed class TabletDeviceReleaser {
 		System.Windows.Input.TabletDeviceCollection devices = System.Windows.Input.Tablet.TabletDevices;
 		if (devices.Count > 0) {
 			System.Type inputManagerType = typeof(System.Windows.Input.InputManager);
-			object provider = inputManagerType.InvokeMember(StringTable.awq(-1319288764), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.GetProperty, null, System.Windows.Input.InputManager.Current, null);
+			object provider = inputManagerType.InvokeMember(StringTable.ResolveString(-1319288764), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.GetProperty, null, System.Windows.Input.InputManager.Current, null);
 			if (provider != null) {
 				System.Type providerType = provider.GetType();
 				while (devices.Count > 0) {
-					providerType.InvokeMember(StringTable.awq(-1319288406), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.InvokeMethod, null, provider, new object[]{0u});
+					providerType.InvokeMember(StringTable.ResolveString(-1319288406), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.InvokeMethod, null, provider, new object[]{0u});
 				};
 			}
 		}

@@ -125,7 +125,7 @@ internal sealed class UndoRedoManager {
 			// the first time this step is undone and reused on later undo/redo cycles.
 			redoIndex++;
 			if (redoIndex >= redoHandlers.Count) {
-				redoHandlers.Add(handler.__n4d6e300f6d18914ceeb12302(this));
+				redoHandlers.Add(handler.GetNextHandler(this));
 			}
 			// Called after MoveBack. A handler that pushes new history here would interact with
 			// the cursor already moved.

@@ -56,10 +56,10 @@ internal sealed class UserControlReferenceUpdater {
 		foreach (Designer.Core.Documents.UserControlDocumentInfo userControl in documentManager.GetUserControls()) {
 			if ((object)userControl != (object)removed) {
 				state = userControl.bro();
-				references = state.awd().wr(removed.Id);
+				references = state.awd().GetReferences(removed.Id);
 				if (references.Count > 0) {
 					RemoveReferences(references, userControl);
-					if (state.awd().wc().Count == 0) {
+					if (state.awd().GetElements().Count == 0) {
 						// Emptied controls are queued for deletion and taken out of the resync
 						// set, since they will not exist.
 						pending.Push(userControl);
@@ -75,7 +75,7 @@ internal sealed class UserControlReferenceUpdater {
 	private void RemoveReferencesFromDocuments (Designer.Core.Documents.UserControlDocumentInfo removed) {
 		System.Collections.Generic.List<Designer.Core.Entity.UserCompositControlReference> references;
 		foreach (Designer.Core.Documents.DocumentInfo document in documentManager.GetDocuments()) {
-			references = document.bro().awd().wr(removed.Id);
+			references = document.bro().awd().GetReferences(removed.Id);
 			if (references.Count > 0) {
 				RemoveReferences(references, document);
 			}
@@ -98,7 +98,7 @@ internal sealed class UserControlReferenceUpdater {
 			}
 		} else {
 			foreach (Designer.Core.Entity.UserCompositControlReference reference in references) {
-				document.bro().awd().wi(reference);
+				document.bro().awd().Remove(reference);
 			}
 		}
 	}

@@ -30,7 +30,7 @@ internal sealed class UserControlSynchronizer : IDocumentActivationHandler
         UpdateValue(control);
         foreach (DocumentInfo item in tabs.GetDocuments())
         {
-            foreach (Element item2 in item.GetEntity().GetElementList().GetItems())
+            foreach (Element item2 in item.GetEntity().GetElementList().GetElements())
             {
                 UserCompositControlReference userCompositControlReference = item2 as UserCompositControlReference;
                 // Only references to controls that changed size are touched in the open documents.
@@ -133,7 +133,7 @@ internal sealed class UserControlSynchronizer : IDocumentActivationHandler
     /// </summary>
     public void UpdateReferences(DocumentState a)
     {
-        foreach (Element item in a.GetElementList().GetItems())
+        foreach (Element item in a.GetElementList().GetElements())
         {
             if (item is UserCompositControlReference userCompositControlReference)
             {

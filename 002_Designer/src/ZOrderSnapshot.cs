@@ -47,10 +47,10 @@ internal sealed class ZOrderSnapshot : IMessageHandler, IChainedMessageHandler
             Element element = manager.GetElement(entry.GetElementId());
             zIndices[element] = entry.GetZIndex();
         }
-        manager.GetContext().ElementEditor().ApplyZIndices(zIndices);
+        manager.GetContext().ElementEditor().ApplyZIndexes(zIndices);
     }
 
-    public IMessageHandler CreateReverse(UndoRedoManager manager)
+    public IMessageHandler GetNextHandler(UndoRedoManager manager)
     {
         return new ZOrderSnapshot(manager, entries);
     }

@@ -29,11 +29,11 @@ namespace Designer.Controls {
         /// preview.
         /// </summary>
         public static readonly DependencyProperty OffsetXProperty =
-                   DependencyProperty.Register(StringTable.awq(-1319285508), typeof(double), typeof(DragPreviewAdorner),
+                   DependencyProperty.Register(StringTable.ResolveString(-1319285508), typeof(double), typeof(DragPreviewAdorner),
                    new FrameworkPropertyMetadata(default(double), FrameworkPropertyMetadataOptions.AffectsRender));
 
         public static readonly DependencyProperty OffsetYProperty =
-            DependencyProperty.Register(StringTable.awq(-1319285522), typeof(double), typeof(DragPreviewAdorner),
+            DependencyProperty.Register(StringTable.ResolveString(-1319285522), typeof(double), typeof(DragPreviewAdorner),
             new FrameworkPropertyMetadata(default(double), FrameworkPropertyMetadataOptions.AffectsRender));
 
         public double OffsetX {

@@ -11,8 +11,8 @@ namespace Designer.Forms
         public NagScreen(Window owner, string message)
         {
             InitializeComponent();
-            HelpLink.NavigateUri = new Uri(StringTable.Get(-1319287878));
-            LinkTextRun.Text = StringTable.Get(-1319287878);
+            HelpLink.NavigateUri = new Uri(StringTable.ResolveString(-1319287878));
+            LinkTextRun.Text = StringTable.ResolveString(-1319287878);
             _owner = owner;
             MessageRun.Text = message;
 
@@ -27,15 +27,15 @@ namespace Designer.Forms
         public NagScreen(Window owner, int daysLeft)
         {
             InitializeComponent();
-            HelpLink.NavigateUri = new Uri(StringTable.Get(-1319287878));
-            LinkTextRun.Text = StringTable.Get(-1319287878);
+            HelpLink.NavigateUri = new Uri(StringTable.ResolveString(-1319287878));
+            LinkTextRun.Text = StringTable.ResolveString(-1319287878);
             _owner = owner;
 
             // Zero or negative days count as expired and switch Continue to registration, skipping
             // the countdown text.
             if (daysLeft < 1)
             {
-                MessageBlock.Text = StringTable.Get(-1319277795);
+                MessageBlock.Text = StringTable.ResolveString(-1319277795);
                 ShowRegistrationLevel();
 
                 return;
@@ -43,13 +43,13 @@ namespace Designer.Forms
 
             // One day uses its own string; other counts fill the day number into a format string.
             MessageBlock.Text = daysLeft == 1
-                ? StringTable.Get(-1319278407)
-                : string.Format(StringTable.Get(-1319277712), daysLeft);
+                ? StringTable.ResolveString(-1319278407)
+                : string.Format(StringTable.ResolveString(-1319277712), daysLeft);
         }
 
         private void ShowRegistrationLevel()
         {
-            ContinueButton.Content = StringTable.Get(-1319278461);
+            ContinueButton.Content = StringTable.ResolveString(-1319278461);
             _showRegistration = true;
         }
 
@@ -75,7 +75,7 @@ namespace Designer.Forms
 
         private void btnDesignerLink_Click(object sender, RoutedEventArgs e)
         {
-            HyperlinkNavigator.OpenUrl(StringTable.Get(-1319287878));
+            HyperlinkNavigator.OpenUrl(StringTable.ResolveString(-1319287878));
         }
     }
 }

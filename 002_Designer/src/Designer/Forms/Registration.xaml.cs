@@ -10,8 +10,8 @@ namespace Designer.Forms
         public Registration()
         {
             InitializeComponent();
-            HomepageLink.NavigateUri = new Uri(StringTable.Get(-1319287878));
-            HelpRun.Text = StringTable.Get(-1319287878);
+            HomepageLink.NavigateUri = new Uri(StringTable.ResolveString(-1319287878));
+            HelpRun.Text = StringTable.ResolveString(-1319287878);
         }
 
         private void OkClicked(object sender, RoutedEventArgs e)
@@ -37,7 +37,7 @@ namespace Designer.Forms
 
         private void hlRequestKey_Click(object sender, RoutedEventArgs e)
         {
-            HyperlinkNavigator.OpenUrl(StringTable.Get(-1319287878));
+            HyperlinkNavigator.OpenUrl(StringTable.ResolveString(-1319287878));
         }
     }
 }

@@ -13,7 +13,7 @@ namespace Designer.Controls.EntityView {
         /// Registered without metadata, so the default is 0 and changes alone do not re-render.
         /// </summary>
         public static readonly DependencyProperty ThicknessProperty =
-                   DependencyProperty.Register(StringTable.awq(-1319286323), typeof(double), typeof(AbstractLine));
+                   DependencyProperty.Register(StringTable.ResolveString(-1319286323), typeof(double), typeof(AbstractLine));
 
         public virtual double Thickness {
             get {

@@ -21,7 +21,7 @@ namespace Designer.Controls.EntityView.HandDrawn
 
         #region Dependency Properties
 
-        public static readonly DependencyProperty BackgroundBrushProperty = DependencyProperty.Register(StringTable.awq(-1319286309), typeof(Brush), typeof(RectangleHandDrawn), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender));
+        public static readonly DependencyProperty BackgroundBrushProperty = DependencyProperty.Register(StringTable.ResolveString(-1319286309), typeof(Brush), typeof(RectangleHandDrawn), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender));
 
         public Brush BackgroundBrush
         {
@@ -29,7 +29,7 @@ namespace Designer.Controls.EntityView.HandDrawn
             set { SetValue(BackgroundBrushProperty, value); }
         }
 
-        public static readonly DependencyProperty BorderBrushProperty = DependencyProperty.Register(StringTable.awq(-1319280812), typeof(Brush), typeof(RectangleHandDrawn), new FrameworkPropertyMetadata(new SolidColorBrush(new Color() { A=255,R=128,G=128,B=128 }), FrameworkPropertyMetadataOptions.AffectsRender));
+        public static readonly DependencyProperty BorderBrushProperty = DependencyProperty.Register(StringTable.ResolveString(-1319280812), typeof(Brush), typeof(RectangleHandDrawn), new FrameworkPropertyMetadata(new SolidColorBrush(new Color() { A=255,R=128,G=128,B=128 }), FrameworkPropertyMetadataOptions.AffectsRender));
 
         public Brush GetBorderBrush()
         {
@@ -41,7 +41,7 @@ namespace Designer.Controls.EntityView.HandDrawn
             SetValue(BorderBrushProperty, value);
         }
 
-        public static readonly DependencyProperty BorderThicknessProperty = DependencyProperty.Register(StringTable.awq(-1319281478), typeof(Thickness), typeof(RectangleHandDrawn), new FrameworkPropertyMetadata(new Thickness(1, 1, 1, 1), FrameworkPropertyMetadataOptions.AffectsRender));
+        public static readonly DependencyProperty BorderThicknessProperty = DependencyProperty.Register(StringTable.ResolveString(-1319281478), typeof(Thickness), typeof(RectangleHandDrawn), new FrameworkPropertyMetadata(new Thickness(1, 1, 1, 1), FrameworkPropertyMetadataOptions.AffectsRender));
 
         public Thickness GetBorderThickness()
         {

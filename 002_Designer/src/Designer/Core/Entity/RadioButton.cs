@@ -1,0 +1,12 @@
+using System;
+
+namespace Designer.Core.Entity
+{
+    [Serializable]
+    public class RadioButton : Element
+    {
+        public string Text { get; set; }
+        public bool IsChecked { get; set; }
+        public bool IsDisabled { get; set; }
+    }
+}

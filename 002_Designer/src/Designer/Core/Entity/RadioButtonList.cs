@@ -1,0 +1,11 @@
+using System;
+using Designer.Core.Collection;
+
+namespace Designer.Core.Entity
+{
+    [Serializable]
+    public class RadioButtonList : Element
+    {
+        public ListE<CheckboxListItem> Items { get; set; }
+    }
+}

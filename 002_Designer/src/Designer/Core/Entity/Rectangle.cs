@@ -1,0 +1,11 @@
+using System;
+using Designer.Core.Entity.Media;
+
+namespace Designer.Core.Entity
+{
+    [Serializable]
+    public class Rectangle : Element
+    {
+        public Brush Background { get; set; }
+    }
+}
