@@ -1124,6 +1124,7 @@ namespace Iconifier
             this.listViewPackageIcons.Sorting = System.Windows.Forms.SortOrder.Ascending;
             this.listViewPackageIcons.TabIndex = 1;
             this.listViewPackageIcons.UseCompatibleStateImageBehavior = false;
+            this.listViewPackageIcons.View = System.Windows.Forms.View.Details;
             // 
             // columnHeader4
             // 
