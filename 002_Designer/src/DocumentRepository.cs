@@ -16,7 +16,7 @@ using System.Media;
 
 using System.Windows.Controls;
 
-using Designer.Core.Entity.Image;
+using static Designer.Core.Entity.Image;
 using Designer.Core.Documents;
 #endregion using
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Designer.Core.Collection;
 using Designer.Core.Entity;
 using Designer.Core.Entity.DesignerElementInfo;
+using Image = Designer.Core.Entity.DesignerElementInfo.Image;
 
 /// <summary>
 /// Сборщик для <see cref="IElementInfo">IElementInfo</see> объектов.

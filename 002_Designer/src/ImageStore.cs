@@ -6,7 +6,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 
 using Designer.Core.Entity;
-using Designer.Core.Entity.Image;
+using static Designer.Core.Entity.Image;
 using System.Windows.Media;
 
 public sealed class ImageStore

@@ -24,6 +24,8 @@ sealed class LayoutService
     private Group Add(int id)
     {
         var gr = new Group(id);
+        // Ids taken from loaded elements are not handed out again by AddToNewGroup.
+        counter = System.Math.Max(counter, id);
         allGroups.Add(gr);
         mapById[id] = gr;
         return gr;
@@ -34,6 +36,7 @@ sealed class LayoutService
         foreach (Element elem in elements)
         {
             RemoveElement(elem);
+            elem.GroupId = 0;
         }
     }
 
@@ -97,6 +100,7 @@ sealed class LayoutService
         if (groupId == 0)
         {
             RemoveElement(elem);
+            elem.GroupId = 0;
             return;
         }
 

@@ -1,5 +1,5 @@
 using System;
-using Designer.Core.Entity.Image;
+using static Designer.Core.Entity.Image;
 
 /// <summary>
 /// Keeps the page width and height in step between the document state and the canvas host, and

@@ -8,6 +8,7 @@ using System.Windows.Threading;
 
 #region
 using System.Windows.Shapes;
+using Rectangle = System.Windows.Shapes.Rectangle;
 using Designer.Core.Entity;
 using Designer.Core.Collection;
 using System.Linq;

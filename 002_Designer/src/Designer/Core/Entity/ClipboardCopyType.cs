@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using System.ComponentModel;
-using Designer.Core.Entity.Groups;
 
 namespace Designer.Core.Entity
 {
