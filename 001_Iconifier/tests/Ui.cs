@@ -59,7 +59,7 @@ namespace Iconifier.Tests
             using (BinaryWriter w = new BinaryWriter(File.Create(path)))
             {
                 w.Write(0x4C); w.Write(new Guid("00021401-0000-0000-c000-000000000046").ToByteArray());
-                w.Write(0x2 | 0x80); w.Write(0x20); w.Write(new byte[24]); w.Write(0); w.Write(0); w.Write(1); w.Write(new byte[10]);
+                w.Write(0x2 | 0x80); w.Write(0x20); w.Write(new byte[24]); w.Write(0); w.Write(0); w.Write(1); w.Write(new byte[12]);
                 w.Write(0x1C + 17 + targetBytes.Length + 1); w.Write(0x1C); w.Write(1); w.Write(0x1C); w.Write(0x1C + 17); w.Write(0); w.Write(0x1C + 17 + targetBytes.Length);
                 w.Write(0x11); w.Write(3); w.Write(0); w.Write(0x10); w.Write((byte)0); w.Write(targetBytes); w.Write((byte)0);
                 w.Write(0);
@@ -99,6 +99,12 @@ namespace Iconifier.Tests
         private readonly HashSet<Form> answered = new HashSet<Form>();
         public readonly List<string> Messages = new List<string>();
         public MainForm Main { get; private set; }
+        private Exception failure;
+
+        private void Fail(Exception ex)
+        {
+            failure = failure ?? (ex is TargetInvocationException ? ex.InnerException : ex);
+        }
 
         public static T Get<T>(object o, string field) { return (T)o.GetType().GetField(field, Any).GetValue(o); }
         public static object Call(object o, string method, params object[] args) { return o.GetType().GetMethod(method, Any).Invoke(o, args); }
@@ -124,19 +130,18 @@ namespace Iconifier.Tests
         {
             Ui ui = new Ui();
             foreach (Action<Form> answer in answers) ui.answers.Enqueue(answer);
-            Exception failure = null;
             Thread thread = new Thread(() =>
             {
                 ui.Main = new MainForm();
                 System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
-                timer.Tick += (s, e) => ui.Answer(ref failure);
+                timer.Tick += (s, e) => ui.Answer();
                 ui.Main.Shown += (s, e) =>
                 {
                     timer.Start();
                     ui.Main.BeginInvoke(new Action(() =>
                     {
                         try { steps(ui); }
-                        catch (Exception ex) { failure = failure ?? (ex is TargetInvocationException ? ex.InnerException : ex); }
+                        catch (Exception ex) { ui.Fail(ex); }
                         timer.Stop();
                         ui.Main.Close();
                     }));
@@ -144,13 +149,14 @@ namespace Iconifier.Tests
                 Application.Run(ui.Main);
             });
             thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
             thread.Start();
-            if (!thread.Join(TimeSpan.FromMinutes(1))) throw new TimeoutException("The window did not close.");
-            if (failure != null) throw new Exception("UI steps failed", failure);
+            if (!thread.Join(TimeSpan.FromSeconds(30))) throw new TimeoutException("The window did not close.");
+            if (ui.failure != null) throw new Exception("UI steps failed", ui.failure);
             if (ui.answers.Count > 0) throw new Exception(ui.answers.Count + " expected dialog(s) never opened.");
         }
 
-        private void Answer(ref Exception failure)
+        private void Answer()
         {
             foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
             {
@@ -159,12 +165,16 @@ namespace Iconifier.Tests
                 if (text != null) Messages.Add((string)text.GetValue(form));
                 if (answers.Count == 0)
                 {
-                    failure = failure ?? new Exception("Unexpected window: " + form.Text + " " + string.Join(" / ", Messages));
+                    Fail(new Exception("Unexpected window: " + form.Text + " " + string.Join(" / ", Messages)));
                     form.Close();
                     return;
                 }
                 Action<Form> answer = answers.Dequeue();
-                form.BeginInvoke(new Action(() => answer(form)));
+                form.BeginInvoke(new Action(() =>
+                {
+                    try { answer(form); }
+                    catch (Exception ex) { Fail(ex); form.Close(); }
+                }));
                 return;
             }
         }
