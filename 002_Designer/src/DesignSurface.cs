@@ -316,28 +316,28 @@ internal sealed class DesignSurface
     {
         if (this.documentState != null)
         {
-            this.documentState.avv(this.scrollViewer.ContentHorizontalOffset);
-            this.documentState.avx(this.scrollViewer.ContentVerticalOffset);
+            this.documentState.SetScrollX(this.scrollViewer.ContentHorizontalOffset);
+            this.documentState.SetScrollY(this.scrollViewer.ContentVerticalOffset);
         }
         this.documentState = state;
-        this.services = state.awe();
-        this.layoutService = state.awd().GetLayoutService();
-        this.elementEditor = new ElementViewManager(this.canvasHost, this.layerManager, state.awd());
-        this.undoManager = state.awc();
+        this.services = state.GetActiveTool();
+        this.layoutService = state.GetElementStore().GetLayoutService();
+        this.elementEditor = new ElementViewManager(this.canvasHost, this.layerManager, state.GetElementStore());
+        this.undoManager = state.GetUndoStack();
         // Undo context is set before views are built and the tool is activated, since both can
         // push undo entries.
         this.undoManager.SetContext(this);
         this.canvasHost.agg();
-        this.canvasHost.agc(state.avq());
-        this.canvasHost.agb(state.avs());
-        this.documentView = new an(state.awd(), this.canvasHost, state);
+        this.canvasHost.agc(state.GetCanvasWidth());
+        this.canvasHost.agb(state.GetCanvasHeight());
+        this.documentView = new an(state.GetElementStore(), this.canvasHost, state);
         this.pageSize.bjx(state, this.documentView);
         this.elementEditor.RefreshViews();
         // Each loaded document starts with a new canvas interaction tool, and the previous tool is
         // deactivated.
         this.SetCurrentTool(new CanvasInteraction(this));
-        this.scrollViewer.ScrollToHorizontalOffset(state.avu());
-        this.scrollViewer.ScrollToVerticalOffset(state.avw());
+        this.scrollViewer.ScrollToHorizontalOffset(state.GetScrollX());
+        this.scrollViewer.ScrollToVerticalOffset(state.GetScrollY());
     }
 
     public void Refresh()

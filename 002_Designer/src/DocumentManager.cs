@@ -85,7 +85,7 @@ sealed class DocumentManager
 
         foreach (var documentInfo in GetDocuments())
         {
-            if (documentInfo.GetState().GetElements().ContainsReference(name))
+            if (documentInfo.GetData().GetElementStore().ContainsReference(name))
             {
                 documentsInfo.Add(documentInfo);
             }
@@ -110,21 +110,21 @@ sealed class DocumentManager
 
     public bool IsOpen()
     {
-        return _fileSavingPresenter.IsSaved();
+        return _fileSavingPresenter.IsSavedFile();
     }
 
     public bool HasPendingChanges()
     {
-        return _fileSavingPresenter.IsUnsaved();
+        return _fileSavingPresenter.IsTemporal();
     }
     
     public void SaveDocument(AbstractDocumentInfo documentInfo)
     {
         // An entry not yet written to the package gets an empty state instead of being read from
         // the repository.
-        if (!documentInfo.IsSaved())
+        if (!documentInfo.IsInPackage())
         {
-            documentInfo.SetChangedState(new DocumentState());
+            documentInfo.SetData(new DocumentState());
             return;
         }
 
@@ -138,37 +138,37 @@ sealed class DocumentManager
     {
         // The visitor sets Name to the entry's part name; it must run before Name is read, and the
         // shared builder is only read under the lock.
-        documentInfo.AcceptVisitor(_stockUnsavedDocumentsVisitor);
-        var document = _fileSavingPresenter.OpenDocument(_stockUnsavedDocumentsVisitor.Name);
+        documentInfo.ApplyChange(_stockUnsavedDocumentsVisitor);
+        var document = _fileSavingPresenter.ReadDocument(_stockUnsavedDocumentsVisitor.Name);
 
         var changeState = new DocumentState();
-        changeState.SetDocument(document);
-        documentInfo.SetChangedState(changeState);
+        changeState.LoadDocument(document);
+        documentInfo.SetData(changeState);
 
         return document;
     }
 
     public void ReleaseDocument(AbstractDocumentInfo documentInfo)
     {            
-        documentInfo.SetChangedState(null);
+        documentInfo.SetData(null);
     }
 
     public void UpdateDocument(AbstractDocumentInfo documentInfo)
     {
         lock (_syncObject)
         {
-            documentInfo.AcceptVisitor(_stockUnsavedDocumentsVisitor);
-            _fileSavingPresenter.Save(documentInfo.GetState().GetDocument(), _stockUnsavedDocumentsVisitor.Name);
+            documentInfo.ApplyChange(_stockUnsavedDocumentsVisitor);
+            _fileSavingPresenter.SaveDocument(documentInfo.GetData().CreateDocument(), _stockUnsavedDocumentsVisitor.Name);
             // Accept changes only after the write succeeded, so a failed save keeps the entry
             // marked as changed.
-            documentInfo.GetState().AcceptChanges();
+            documentInfo.GetData().Reset();
 
             // The first save of a new entry also rewrites the index so the entry is listed in the
             // package.
-            if (!documentInfo.IsSaved())
+            if (!documentInfo.IsInPackage())
             {
-                documentInfo.SetSavedState(true);
-                documentInfo.AcceptVisitor(_documentChangeNotifier);
+                documentInfo.SetInPackage(true);
+                documentInfo.ApplyChange(_documentChangeNotifier);
             }
         }
     }
@@ -191,12 +191,12 @@ sealed class DocumentManager
         foreach (var document in documents)
         {
             // Entries never opened have no state and are left as they are in the package.
-            if (document.GetState() != null)
+            if (document.GetData() != null)
             {
-                document.AcceptVisitor(_stockUnsavedDocumentsVisitor);
-                _fileSavingPresenter.Save(document.GetState().GetDocument(), _stockUnsavedDocumentsVisitor.Name);
-                document.SetSavedState(true);
-                document.GetState().AcceptChanges();
+                document.ApplyChange(_stockUnsavedDocumentsVisitor);
+                _fileSavingPresenter.SaveDocument(document.GetData().CreateDocument(), _stockUnsavedDocumentsVisitor.Name);
+                document.SetInPackage(true);
+                document.GetData().Reset();
             }
         }
     }
@@ -207,15 +207,15 @@ sealed class DocumentManager
         {
             // The entry leaves the project before the index is rewritten, so the new index no
             // longer lists it.
-            documentInfo.AcceptVisitor(_removeDocumentInfoVisitor);
-            if (documentInfo.IsSaved())
+            documentInfo.ApplyChange(_removeDocumentInfoVisitor);
+            if (documentInfo.IsInPackage())
             {
-                documentInfo.AcceptVisitor(_stockUnsavedDocumentsVisitor);
-                _fileSavingPresenter.Remove(_stockUnsavedDocumentsVisitor.Name);
+                documentInfo.ApplyChange(_stockUnsavedDocumentsVisitor);
+                _fileSavingPresenter.DeleteEntry(_stockUnsavedDocumentsVisitor.Name);
 
-                documentInfo.AcceptVisitor(_documentChangeNotifier);
+                documentInfo.ApplyChange(_documentChangeNotifier);
             }
-            documentInfo.SetChangedState(null);
+            documentInfo.SetData(null);
         }
     }
 
@@ -223,7 +223,7 @@ sealed class DocumentManager
     {
         lock (_syncObject)
         {
-            _fileSavingPresenter.SetPath(filePath);
+            _fileSavingPresenter.SaveAs(filePath);
             SaveUserControlsInfo();
             SaveDocumentsInfo();
         }
@@ -233,7 +233,7 @@ sealed class DocumentManager
     {
         lock (_syncObject)
         {
-            _fileSavingPresenter.SetPath(filePath);
+            _fileSavingPresenter.SaveAs(filePath);
             SaveAll();
             SaveDocumentsInfo();
             SaveUserControlsInfo();
@@ -246,25 +246,25 @@ sealed class DocumentManager
         {
             // Image cleanup runs only on a package already on disk and not awaiting upgrade;
             // images stay refreshed in every case.
-            if (_fileSavingPresenter.IsSaved() && !_project.NeedUpgrade)
+            if (_fileSavingPresenter.IsSavedFile() && !_project.NeedUpgrade)
             {
                 var usedImages = new HashSet<string>();
 
                 foreach (var documentInfo in _project.DocumentsInfo)
                 {
-                    if (documentInfo.IsSaved())
+                    if (documentInfo.IsInPackage())
                     {
                         IEnumerable<Element> elements;
-                        if (documentInfo.GetState() != null)
+                        if (documentInfo.GetData() != null)
                         {
-                            elements = documentInfo.GetState().GetElements().GetElements();
+                            elements = documentInfo.GetData().GetElementStore().GetElements();
                         }
                         else
                         {
                             // Saved documents not currently open are read from the package so
                             // their images still count as used.
-                            documentInfo.AcceptVisitor(_stockUnsavedDocumentsVisitor);
-                            var document = _fileSavingPresenter.OpenDocument(_stockUnsavedDocumentsVisitor.Name);
+                            documentInfo.ApplyChange(_stockUnsavedDocumentsVisitor);
+                            var document = _fileSavingPresenter.ReadDocument(_stockUnsavedDocumentsVisitor.Name);
                             elements = document.Elements;
                         }
 
@@ -281,10 +281,10 @@ sealed class DocumentManager
                     }
                 }
 
-                _fileSavingPresenter.CleanImages(usedImages);
+                _fileSavingPresenter.RemoveUnusedImages(usedImages);
             }
 
-            _fileSavingPresenter.RefreshImages();
+            _fileSavingPresenter.GetImageStore().RefreshImageCounter();
         }
     }
 
@@ -294,9 +294,9 @@ sealed class DocumentManager
 
         // When an unsaved entry exists, only saved entries are written, so the index never points
         // at parts that are absent.
-        if (_project.DocumentsInfo.Exists(documentInfo => !documentInfo.IsSaved()))
+        if (_project.DocumentsInfo.Exists(documentInfo => !documentInfo.IsInPackage()))
         {
-            documentsInfo = new DocumentsInfoList(_project.DocumentsInfo.FindAll(documentInfo => documentInfo.IsSaved()));
+            documentsInfo = new DocumentsInfoList(_project.DocumentsInfo.FindAll(documentInfo => documentInfo.IsInPackage()));
         }
 
         _fileSavingPresenter.SaveDocumentsInfo(documentsInfo, _project);
@@ -306,9 +306,9 @@ sealed class DocumentManager
     {
         var userControlsInfo = _project.UserControlsInfoList;
 
-        if (_project.UserControlsInfo.Exists(userControlInfo => !userControlInfo.IsSaved()))
+        if (_project.UserControlsInfo.Exists(userControlInfo => !userControlInfo.IsInPackage()))
         {
-            userControlsInfo = new UserControlsInfoList(_project.UserControlsInfo.FindAll(userControlInfo => userControlInfo.IsSaved()));
+            userControlsInfo = new UserControlsInfoList(_project.UserControlsInfo.FindAll(userControlInfo => userControlInfo.IsInPackage()));
         }
 
         _fileSavingPresenter.SaveUserControlsInfo(userControlsInfo, _project);
@@ -322,7 +322,7 @@ sealed class DocumentManager
             {
                 // Opens saved documents that have no loaded state yet; ones already open keep
                 // their current state.
-                if (documentInfo.IsSaved() && documentInfo.GetState() == null)
+                if (documentInfo.IsInPackage() && documentInfo.GetData() == null)
                 {
                     _opendingDocument(documentInfo);
                 }
@@ -339,13 +339,13 @@ sealed class DocumentManager
             {
                 var oldName = documentInfo.Name;
                 documentInfo.Name = name;
-                if (documentInfo.IsSaved())
+                if (documentInfo.IsInPackage())
                 {
                     try
                     {
                         // Rewriting the index can throw; the old name is restored first so the
                         // entry and the package stay consistent.
-                        documentInfo.AcceptVisitor(_documentChangeNotifier);
+                        documentInfo.ApplyChange(_documentChangeNotifier);
                     }
                     catch
                     {
@@ -381,7 +381,7 @@ sealed class DocumentManager
 
     public void FlushRepository()
     {
-        _fileSavingPresenter.Clean();
+        _fileSavingPresenter.DiscardTemporal();
     }
 
     public Guid GetProjectGuid()

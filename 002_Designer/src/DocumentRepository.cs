@@ -79,7 +79,7 @@ internal sealed class DocumentRepository
                 attributes.XmlArrayItems.Add(new XmlArrayItemAttribute(elementInfo.EntityType));
             }
             attributes.XmlArrayItems.Add(new XmlArrayItemAttribute(typeof(UserCompositControlReference)));
-            overrides.Add(typeof(Designer.Core.Entity.Document), "Field1", attributes);
+            overrides.Add(typeof(Designer.Core.Entity.Document), "Elements", attributes);
             documentSerializer = new System.Xml.Serialization.XmlSerializer(typeof(Designer.Core.Entity.Document), overrides);
         }
         return documentSerializer;
@@ -174,7 +174,7 @@ internal sealed class DocumentRepository
         {
             Designer.Core.Entity.Document document = this.ReadDocument("document");
             DocumentInfo info3 = new DocumentInfo(1, "Default");
-            info3.bro().awa(document);
+            info3.GetData().LoadDocument(document);
             project = new Designer.Core.Entity.Project(info3);
             project.NeedUpgrade = true;
         }
@@ -237,8 +237,8 @@ internal sealed class DocumentRepository
     }
 
     /// <summary>
-    /// Applies only to a saved, non-temporary archive. Entries starting with $img that are not in
-    /// usedImages are deleted, then the archive is flushed.
+    /// Applies only to a saved, non-temporary archive. Entries named /$img... (part URIs) that are
+    /// not in usedImages are deleted, then the archive is flushed.
     /// </summary>
     public void RemoveUnusedImages(HashSet<string> usedImages)
     {
@@ -247,7 +247,7 @@ internal sealed class DocumentRepository
             IEnumerable<String> names = this.archive.ahq();
             foreach (string name in names)
             {
-                if (name.StartsWith("$img") && !usedImages.Contains(name))
+                if (name.StartsWith("/$img") && !usedImages.Contains(name))
                 {
                     this.archive.ahp(name);
                 }

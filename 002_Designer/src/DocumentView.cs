@@ -23,7 +23,7 @@ internal sealed class DocumentView
         drawerContext = new CanvasHost(canvas);
         // Registration happens before the factory and renderer are created, so they all share one
         // configured canvas.
-        CanvasSetup.SetLeftPosition(canvas);
+        CanvasSetup.ApplyTextDefaults(canvas);
         processorForEachElement = new ElementControlFactory(drawerContext);
         processorForEachElement.SetImageStore(imageStore);
         processorForEachElement.SetReferenceResolver(controlRepository);
@@ -63,8 +63,8 @@ internal sealed class DocumentView
     /// </summary>
     public void RenderDocument(AbstractDocumentInfo documentInfo)
     {
-        Document entity = documentInfo.GetStorageManager().GetDocument();
-        drawerContext.Clear();
+        Document entity = documentInfo.GetData().CreateDocument();
+        drawerContext.ClearChildren();
         entityElementDrawer.Draw(entity);
         documentInfo.SetRenderer(entityElementDrawer);
         canvas.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
@@ -73,6 +73,6 @@ internal sealed class DocumentView
 
     public void ResetRenderer()
     {
-        drawerContext.Clear();
+        drawerContext.ClearChildren();
     }
 }

@@ -126,6 +126,7 @@ internal interface IActionScheduler
     void OnStartup(Action action);
     void OnShutdown(Action action);
     void OnNewDocument(Action action);
+    void OnNewProject(Action action);
     void OnOpenDocument(Action action);
     void OnSaveDocument(Action action);
     void OnCloseDocument(Action action);
@@ -192,6 +193,10 @@ internal interface IActionScheduler
     string GetTitle();
     string GetDescription();
     string GetFilePath();
+    /// <summary>
+    /// Asks where to save the project; null or empty when the user cancels.
+    /// </summary>
+    string GetSaveFilePath();
     string GetStatusText();
     string GetLabel();
     void SetTitle(string title);

@@ -55,11 +55,11 @@ internal sealed class UserControlReferenceUpdater {
 		System.Collections.Generic.List<Designer.Core.Entity.UserCompositControlReference> references;
 		foreach (Designer.Core.Documents.UserControlDocumentInfo userControl in documentManager.GetUserControls()) {
 			if ((object)userControl != (object)removed) {
-				state = userControl.bro();
-				references = state.awd().GetReferences(removed.Id);
+				state = userControl.GetData();
+				references = state.GetElementStore().GetReferences(removed.Id);
 				if (references.Count > 0) {
 					RemoveReferences(references, userControl);
-					if (state.awd().GetElements().Count == 0) {
+					if (state.GetElementStore().GetElements().Count == 0) {
 						// Emptied controls are queued for deletion and taken out of the resync
 						// set, since they will not exist.
 						pending.Push(userControl);
@@ -75,7 +75,7 @@ internal sealed class UserControlReferenceUpdater {
 	private void RemoveReferencesFromDocuments (Designer.Core.Documents.UserControlDocumentInfo removed) {
 		System.Collections.Generic.List<Designer.Core.Entity.UserCompositControlReference> references;
 		foreach (Designer.Core.Documents.DocumentInfo document in documentManager.GetDocuments()) {
-			references = document.bro().awd().GetReferences(removed.Id);
+			references = document.GetData().GetElementStore().GetReferences(removed.Id);
 			if (references.Count > 0) {
 				RemoveReferences(references, document);
 			}
@@ -85,7 +85,7 @@ internal sealed class UserControlReferenceUpdater {
 	private void SynchronizeAffected () {
 		UserControlSynchronizer synchronizer = new UserControlSynchronizer(controlRepository, documentManager);
 		foreach (Designer.Core.Documents.UserControlDocumentInfo userControl in affected) {
-			synchronizer.__n5e8d323dead72570a352fc17(userControl);
+			synchronizer.OnUserControlActivated(userControl);
 		}
 	}
 	
@@ -98,7 +98,7 @@ internal sealed class UserControlReferenceUpdater {
 			}
 		} else {
 			foreach (Designer.Core.Entity.UserCompositControlReference reference in references) {
-				document.bro().awd().Remove(reference);
+				document.GetData().GetElementStore().Remove(reference);
 			}
 		}
 	}

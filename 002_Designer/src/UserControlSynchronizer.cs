@@ -19,9 +19,10 @@ internal sealed class UserControlSynchronizer : IDocumentActivationHandler
 
     public void OnDocumentActivated(DocumentInfo a)
     {
+        UpdateReferences(a.GetData());
     }
 
-    public void Handle(UserControlDocumentInfo a)
+    public void OnUserControlActivated(UserControlDocumentInfo a)
     {
         // dict collects every control whose size changed during this call; it is cleared so
         // results from earlier calls do not leak in.
@@ -30,13 +31,13 @@ internal sealed class UserControlSynchronizer : IDocumentActivationHandler
         UpdateValue(control);
         foreach (DocumentInfo item in tabs.GetDocuments())
         {
-            foreach (Element item2 in item.GetEntity().GetElementList().GetElements())
+            foreach (Element item2 in item.GetData().GetElementStore().GetElements())
             {
                 UserCompositControlReference userCompositControlReference = item2 as UserCompositControlReference;
                 // Only references to controls that changed size are touched in the open documents.
                 if (userCompositControlReference != null && dict.TryGetValue(userCompositControlReference.Id, out UserCompositControl result))
                 {
-                    Work(result, userCompositControlReference, item.GetEntity());
+                    Work(result, userCompositControlReference, item.GetData());
                 }
             }
         }
@@ -63,7 +64,7 @@ internal sealed class UserControlSynchronizer : IDocumentActivationHandler
                     // Assumes every user control has an open document; FindUserControlById
                     // returning null would throw here.
                     UserControlDocumentInfo documentInfoById = tabs.FindUserControlById(item.Id);
-                    DocumentState entity = documentInfoById.GetEntity();
+                    DocumentState entity = documentInfoById.GetData();
                     foreach (Element item2 in item.Items)
                     {
                         UserCompositControlReference userCompositControlReference = item2 as UserCompositControlReference;
@@ -92,38 +93,38 @@ internal sealed class UserControlSynchronizer : IDocumentActivationHandler
     {
         b.Width = a.Width;
         b.Height = a.Height;
-        double width = c.GetWidth();
-        double height = c.GetHeight();
-        if (b.X + b.Width > c.GetWidth())
+        double width = c.GetCanvasWidth();
+        double height = c.GetCanvasHeight();
+        if (b.X + b.Width > c.GetCanvasWidth())
         {
             if (b.X + b.Width <= 3000)
             {
-                c.SetWidth(b.X + b.Width);
+                c.SetCanvasWidth(b.X + b.Width);
             }
             else
             {
-                c.SetWidth(3000);
+                c.SetCanvasWidth(3000);
                 // Example: width 500 at X 2800 gives X 2500. A reference wider than 3000 gets a
                 // negative position.
-                b.X = c.GetWidth() - b.Width;
+                b.X = c.GetCanvasWidth() - b.Width;
             }
         }
-        if (b.Y + b.Height > c.GetHeight())
+        if (b.Y + b.Height > c.GetCanvasHeight())
         {
             if (b.Y + b.Height <= 3000)
             {
-                c.SetHeight(b.Y + b.Height);
+                c.SetCanvasHeight(b.Y + b.Height);
             }
             else
             {
-                c.SetHeight(3000);
-                b.Y = c.GetHeight() - b.Height;
+                c.SetCanvasHeight(3000);
+                b.Y = c.GetCanvasHeight() - b.Height;
             }
         }
         // A size undo entry is pushed only when the document size really changed.
-        if (width != c.GetWidth() || height != c.GetHeight())
+        if (width != c.GetCanvasWidth() || height != c.GetCanvasHeight())
         {
-            c.GetUndoManager().Push(new SizeChange(width, height));
+            c.GetUndoStack().Push(new SizeChange(width, height));
         }
     }
 
@@ -133,7 +134,7 @@ internal sealed class UserControlSynchronizer : IDocumentActivationHandler
     /// </summary>
     public void UpdateReferences(DocumentState a)
     {
-        foreach (Element item in a.GetElementList().GetElements())
+        foreach (Element item in a.GetElementStore().GetElements())
         {
             if (item is UserCompositControlReference userCompositControlReference)
             {

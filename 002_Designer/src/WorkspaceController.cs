@@ -36,17 +36,17 @@ internal sealed class WorkspaceController
         documents = new DocumentManager();
         surface.SetImageCache(documents.GetImageSourceProvider());
         surface.SetHoverTarget(controls);
-        surface.LayerManager().SetRepository(controls);
+        surface.LayerManager().SetReferenceResolver(controls);
         synchronizer = new UserControlSynchronizer(controls, documents);
         views = new DocumentViewRegistry();
 
         /* Add events handler to Core project. */
-        window.OnInsertElement(new Action<IElementInfo, int>(InsertElement));
-        // Refuses when info is the current document, has no elements, or is referenced by the
-        // current user control. Otherwise the template is inserted at index 0. The template's info
+        window.OnLibraryElementAdded(new Action<IElementInfo, int>(InsertElement));
+        // Refuses when info is the current document, has no elements, or places the current user
+        // control. Otherwise the template is inserted at index 0. The template's info
         // is set before these checks either way.
         window.CanCloseUserControl(new Func<UserControlDocumentInfo, bool>((UserControlDocumentInfo info) => {
-            surface.LayerManager().GetUserControlTemplate().UserControlDocumentInfo = info;
+            surface.LayerManager().GetUserControlReferenceInfo().UserControlDocumentInfo = info;
             if (currentDocument == info || info.GetData().GetElementStore().GetElements().Count == 0)
                 return false;
 
@@ -56,7 +56,7 @@ internal sealed class WorkspaceController
                 return false;
             }
 
-            InsertElement(surface.LayerManager().GetUserControlTemplate(), 0);
+            InsertElement(surface.LayerManager().GetUserControlReferenceInfo(), 0);
             return true;
         }));
         window.OnStartup(new Action(() => {
@@ -264,20 +264,20 @@ internal sealed class WorkspaceController
     private void UpdateNote(Note note)
     {
         if (HasDocumnetOpen())
-            currentDocument.GetData().GetNoteStore().Update(note);
+            currentDocument.GetData().GetNoteStore().TouchNote(note);
     }
 
     private void SwapNotes(Note first, Note second)
     {
         if (HasDocumnetOpen())
-            currentDocument.GetData().GetNoteStore().Swap(first, second);
+            currentDocument.GetData().GetNoteStore().MoveNote(first, second);
     }
 
     private void RemoveNote(Note note)
     {
         if (HasDocumnetOpen())
         {
-            currentDocument.GetData().GetNoteStore().Remove(note);
+            currentDocument.GetData().GetNoteStore().RemoveNote(note);
             designerWindow.RemoveNote(note);
         }
     }
@@ -381,7 +381,7 @@ internal sealed class WorkspaceController
     private void StartRepositoryLoading()
     {
         // Not background, so it can keep the process alive until preloading ends.
-        Thread thread = new Thread(new ThreadStart(DocumentRepository.Preload));
+        Thread thread = new Thread(new ThreadStart(DocumentRepository.Initialize));
         thread.Start();
     }
 
@@ -594,11 +594,11 @@ internal sealed class WorkspaceController
     private void Export(ContextBase dialog, ProjectDocumentBase exporter)
     {
         // With no open document, everything is exported without asking for scope.
-        DocumentDescriptor scope = DocumentDescriptor.All;
+        DocumentDescriptor scope = DocumentDescriptor.bExportAll;
         if (HasDocumnetOpen())
         {
             scope = dialog.CreateModel();
-            if (scope == DocumentDescriptor.None)
+            if (scope == DocumentDescriptor.bDontExport)
                 return;
         }
 
@@ -607,10 +607,10 @@ internal sealed class WorkspaceController
         {
             try
             {
-                if (scope == DocumentDescriptor.Current)
+                if (scope == DocumentDescriptor.bExportCurrent)
                     exporter.ApplyDocumentName(currentDocument, fileName);
                 else
-                    exporter.ApplyDocumentNames(documents.GetDocuments(), fileName);
+                    exporter.ApplyDocumentsName(documents.GetDocuments(), fileName);
             }
             catch (Exception e)
             {

@@ -23,6 +23,8 @@ namespace Designer.Core.Documents
     private Action<bool> onTabIsChanged;
         
     private EventHandler onAnyChange;
+
+    private DocumentRenderer renderer;
         
         internal abstract void ApplyChange(IDocumentActivationHandler editor);
         /// <summary>
@@ -111,6 +113,14 @@ namespace Designer.Core.Documents
             }
         }
         
+        /// <summary>
+        /// Keeps the renderer that last drew this document.
+        /// </summary>
+        internal void SetRenderer(DocumentRenderer renderer)
+        {
+            this.renderer = renderer;
+        }
+
         internal void SetChangeHandlers(Action<bool> onTabIsChanged, EventHandler onAnyChange)
         {
             // These are only stored here, not subscribed. DetachHandlers uses them to remove the

@@ -1,0 +1,104 @@
+using System.Collections.Generic;
+using System.Windows;
+using Designer.Core.Documents;
+using Designer.Core.Entity;
+
+/// <summary>
+/// The project's user controls as their references see them, by id: what each is made of and
+/// which controls it places.
+/// </summary>
+internal sealed class ControlRepository
+{
+    private Dictionary<string, UserCompositControl> controls = new Dictionary<string, UserCompositControl>();
+
+    /// <summary>
+    /// Builds the view of a reference: a panel of the referenced control's elements, each at its
+    /// place. A reference to a control that is not here shows an empty panel.
+    /// </summary>
+    public FrameworkElement bdg(ElementControlFactory factory, UserCompositControlReference reference)
+    {
+        AbsolutePanel panel = new AbsolutePanel();
+        panel.Width = reference.Width;
+        panel.Height = reference.Height;
+        UserCompositControl control = GetUserControlById(reference.Id);
+        if (control != null)
+        {
+            foreach (Element element in control.Items)
+            {
+                panel.PlaceElement(factory.CreateControl(element), element.X, element.Y, element.Width, element.Height);
+            }
+        }
+        return panel;
+    }
+
+    /// <summary>
+    /// The control reads the elements of the document's current state.
+    /// </summary>
+    public void Add(UserControlDocumentInfo info)
+    {
+        controls[info.Id] = new UserCompositControl(info.Id, info.GetData().GetElementStore().GetElements());
+    }
+
+    /// <summary>
+    /// Follows the document to its current state, after it was read again from the project file.
+    /// </summary>
+    public void Update(UserControlDocumentInfo info)
+    {
+        UserCompositControl control = GetUserControlById(info.Id);
+        if (control != null)
+        {
+            control.Items = info.GetData().GetElementStore().GetElements();
+        }
+    }
+
+    public void Clear()
+    {
+        controls.Clear();
+    }
+
+    public bool ContainsDocument(string id)
+    {
+        return controls.ContainsKey(id);
+    }
+
+    /// <summary>
+    /// Whether the control places the referenced one, directly or through the controls it places.
+    /// </summary>
+    public bool ContainsReference(string id, string referencedId)
+    {
+        UserCompositControl control = GetUserControlById(id);
+        if (control == null)
+        {
+            return false;
+        }
+        foreach (Element element in control.Items)
+        {
+            UserCompositControlReference reference = element as UserCompositControlReference;
+            if (reference != null && (reference.Id == referencedId || ContainsReference(reference.Id, referencedId)))
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    public UserCompositControl GetUserControlById(string id)
+    {
+        UserCompositControl control;
+        controls.TryGetValue(id, out control);
+        return control;
+    }
+
+    public IEnumerable<UserCompositControl> GetAllUserCompositControls()
+    {
+        return controls.Values;
+    }
+
+    /// <summary>
+    /// Forgets a deleted control.
+    /// </summary>
+    public void bdp(string id)
+    {
+        controls.Remove(id);
+    }
+}

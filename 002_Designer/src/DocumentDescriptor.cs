@@ -1,0 +1,9 @@
+/// <summary>
+/// What an export takes in: every page, the current page, or nothing.
+/// </summary>
+internal enum DocumentDescriptor
+{
+    bExportAll,
+    bExportCurrent,
+    bDontExport
+}

@@ -1,0 +1,269 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Packaging;
+using System.Xml.Serialization;
+
+/// <summary>
+/// The project file: a package whose parts are the index lists, one entry per page or user
+/// control, the images and the format stamp. A new project lives in a temporary file until it is
+/// saved under a name. The package is opened when a part is first touched and closed by ahl, so
+/// the file can be moved or copied between the two.
+/// </summary>
+public sealed class cx
+{
+    private static readonly Uri VersionPart = new Uri("/Version.xml", UriKind.Relative);
+
+    private static XmlSerializer versionSerializer;
+
+    private Package package;
+
+    private string path;
+
+    private bool temporal;
+
+    /// <summary>
+    /// Whether a file is attached.
+    /// </summary>
+    public bool agy()
+    {
+        return this.path != null;
+    }
+
+    /// <summary>
+    /// Whether the attached file is the temporary one of an unsaved project.
+    /// </summary>
+    public bool agz()
+    {
+        return this.temporal;
+    }
+
+    /// <summary>
+    /// The attached file.
+    /// </summary>
+    public string aha()
+    {
+        return this.path;
+    }
+
+    /// <summary>
+    /// Detaches the file without writing; a temporary file is deleted.
+    /// </summary>
+    public void ahb()
+    {
+        if (this.package != null)
+        {
+            this.package.Close();
+            this.package = null;
+        }
+        if (this.temporal)
+        {
+            File.Delete(this.path);
+        }
+        this.path = null;
+        this.temporal = false;
+    }
+
+    /// <summary>
+    /// Creates a new project file at the path.
+    /// </summary>
+    public void ahc(string path)
+    {
+        this.Create(path, false);
+    }
+
+    /// <summary>
+    /// Creates a new temporary project file.
+    /// </summary>
+    public void ahd()
+    {
+        this.Create(Path.GetTempFileName(), true);
+    }
+
+    /// <summary>
+    /// Builds the format stamp's serializer ahead of the first use.
+    /// </summary>
+    public static void ahe()
+    {
+        GetVersionSerializer();
+    }
+
+    private static XmlSerializer GetVersionSerializer()
+    {
+        if (versionSerializer == null)
+        {
+            versionSerializer = new XmlSerializer(typeof(Designer.Core.Entity.Version));
+        }
+        return versionSerializer;
+    }
+
+    private void Create(string path, bool temporal)
+    {
+        this.ahb();
+        this.package = Package.Open(path, FileMode.Create, FileAccess.ReadWrite);
+        this.path = path;
+        this.temporal = temporal;
+        this.aht();
+    }
+
+    /// <summary>
+    /// Attaches the project file at the path and returns its format stamp. The file is read before
+    /// the one attached now is let go, so a file that cannot be read leaves the project as it was.
+    /// </summary>
+    public Designer.Core.Entity.Version ahg(string path)
+    {
+        Package opened = Package.Open(path, FileMode.Open, FileAccess.ReadWrite);
+        Designer.Core.Entity.Version version;
+        try
+        {
+            using (Stream stream = opened.GetPart(VersionPart).GetStream(FileMode.Open, FileAccess.Read))
+            {
+                version = (Designer.Core.Entity.Version)GetVersionSerializer().Deserialize(stream);
+            }
+        }
+        catch
+        {
+            opened.Close();
+            throw;
+        }
+        this.ahb();
+        this.package = opened;
+        this.path = path;
+        this.temporal = false;
+        return version;
+    }
+
+    /// <summary>
+    /// Opens an XML entry for writing, replacing what it held.
+    /// </summary>
+    public Stream ahh(string name)
+    {
+        return this.CreatePart(name, System.Net.Mime.MediaTypeNames.Text.Xml);
+    }
+
+    /// <summary>
+    /// Opens an entry for reading.
+    /// </summary>
+    public Stream ahi(string name)
+    {
+        return this.GetPackage().GetPart(ToPartUri(name)).GetStream(FileMode.Open, FileAccess.Read);
+    }
+
+    private Package GetPackage()
+    {
+        if (this.package == null)
+        {
+            this.package = Package.Open(this.path, FileMode.Open, FileAccess.ReadWrite);
+        }
+        return this.package;
+    }
+
+    private Stream CreatePart(string name, string contentType)
+    {
+        Package package = this.GetPackage();
+        Uri uri = ToPartUri(name);
+        if (package.PartExists(uri))
+        {
+            package.DeletePart(uri);
+        }
+        return package.CreatePart(uri, contentType, CompressionOption.Normal).GetStream(FileMode.Create, FileAccess.Write);
+    }
+
+    /// <summary>
+    /// Names are taken as part URIs; a name without the leading slash gets it.
+    /// </summary>
+    private static Uri ToPartUri(string name)
+    {
+        return PackUriHelper.CreatePartUri(new Uri(name, UriKind.Relative));
+    }
+
+    /// <summary>
+    /// Writes everything to the file and closes it; the next entry touched opens it again.
+    /// </summary>
+    public void ahl()
+    {
+        if (this.package != null)
+        {
+            this.package.Close();
+            this.package = null;
+        }
+    }
+
+    /// <summary>
+    /// Copies a file into the entry.
+    /// </summary>
+    public void ahm(string filePath, string name)
+    {
+        using (Stream target = this.aho(name))
+        using (Stream source = File.OpenRead(filePath))
+        {
+            source.CopyTo(target);
+        }
+    }
+
+    /// <summary>
+    /// Opens an image entry for writing, replacing what it held.
+    /// </summary>
+    public Stream aho(string name)
+    {
+        return this.CreatePart(name, System.Net.Mime.MediaTypeNames.Application.Octet);
+    }
+
+    public void ahp(string name)
+    {
+        this.GetPackage().DeletePart(ToPartUri(name));
+    }
+
+    /// <summary>
+    /// The part URIs of the entries, each with its leading slash.
+    /// </summary>
+    public IEnumerable<string> ahq()
+    {
+        List<string> names = new List<string>();
+        foreach (PackagePart part in this.GetPackage().GetParts())
+        {
+            names.Add(part.Uri.OriginalString);
+        }
+        return names;
+    }
+
+    /// <summary>
+    /// Deletes the temporary file once it is closed, and detaches it.
+    /// </summary>
+    public void ahr()
+    {
+        this.ahl();
+        File.Delete(this.path);
+        this.path = null;
+        this.temporal = false;
+    }
+
+    /// <summary>
+    /// Opens an image entry for reading.
+    /// </summary>
+    public Stream ahs(string name)
+    {
+        return this.ahi(name);
+    }
+
+    /// <summary>
+    /// Stamps the file with the format this build writes.
+    /// </summary>
+    public void aht()
+    {
+        Stream stream = this.ahh(VersionPart.OriginalString);
+        try
+        {
+            GetVersionSerializer().Serialize(stream, new Designer.Core.Entity.Version { DocumentFormatVersion = Designer.Core.Entity.Version.Current });
+        }
+        finally
+        {
+            stream.Close();
+        }
+    }
+
+    public bool ahu(string name)
+    {
+        return this.GetPackage().PartExists(ToPartUri(name));
+    }
+}
