@@ -215,11 +215,15 @@ public sealed class cx
     }
 
     /// <summary>
-    /// The part URIs of the entries, each with its leading slash.
+    /// The part URIs of the entries, each with its leading slash; none while no file is attached.
     /// </summary>
     public IEnumerable<string> ahq()
     {
         List<string> names = new List<string>();
+        if (this.path == null)
+        {
+            return names;
+        }
         foreach (PackagePart part in this.GetPackage().GetParts())
         {
             names.Add(part.Uri.OriginalString);
