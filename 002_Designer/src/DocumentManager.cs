@@ -250,7 +250,7 @@ sealed class DocumentManager
             {
                 var usedImages = new HashSet<string>();
 
-                foreach (var documentInfo in _project.DocumentsInfo)
+                foreach (var documentInfo in _project.DocumentsInfo.Concat<AbstractDocumentInfo>(_project.UserControlsInfo))
                 {
                     if (documentInfo.IsInPackage())
                     {
@@ -381,7 +381,7 @@ sealed class DocumentManager
 
     public void FlushRepository()
     {
-        _fileSavingPresenter.DiscardTemporal();
+        _fileSavingPresenter.CreateTemporal();
     }
 
     public Guid GetProjectGuid()

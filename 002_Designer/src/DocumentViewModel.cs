@@ -45,6 +45,7 @@ public sealed class DocumentViewModel : INotifyPropertyChanged
         { 
             name = value; 
             OnPropertyChanged("Name");
+            OnPropertyChanged("DisplayFileName");
         }
     }
     #endregion
@@ -88,7 +89,7 @@ public sealed class DocumentViewModel : INotifyPropertyChanged
 
         if (oldSs != ss)
         {
-            OnPropertyChanged("Name");
+            OnPropertyChanged("DisplayFileName");
         }
     }
 

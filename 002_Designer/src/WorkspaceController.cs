@@ -170,8 +170,8 @@ internal sealed class WorkspaceController
 
     private void EditUserControl(UserControlDocumentInfo info)
     {
-        // The repository is flushed only when no project is open and nothing is pending. A flush
-        // failure aborts the edit.
+        // With no project file yet, a temporary one is made, since the deletion saves the project.
+        // A failure to make it aborts the deletion.
         if (!documents.IsOpen() && !documents.HasPendingChanges())
         {
             try
