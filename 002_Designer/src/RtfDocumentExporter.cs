@@ -54,17 +54,17 @@ internal sealed class RtfDocumentExporter : ProjectDocumentBase
 
     private void AppendDocument(FlowDocument flowDocument, AbstractDocumentInfo document)
     {
-        documentService.aim(document);
+        documentService.RenderDocument(document);
 
         AppendTitle(document.Name, flowDocument);
         AppendImage(
-            ImageCapture.CaptureElement(documentService.aik())
+            ImageCapture.CaptureElement(documentService.GetCanvas())
              , flowDocument);
         AppendNotes(document.GetData()
-            .awg()
+            .GetNotes()
             , flowDocument);
 
-        documentService.ain();
+        documentService.ResetRenderer();
     }
 
     private void AppendTitle(string title, FlowDocument flowDocument)
