@@ -92,7 +92,7 @@ public sealed class ImageStore
         // archive entry.
         if (place == ImagePlace.CommonResources)
         {
-            bitmap.UriSource = new Uri("Image/" + url);
+            bitmap.UriSource = new Uri("Image/" + url, UriKind.Relative);
         }
         else
         {
