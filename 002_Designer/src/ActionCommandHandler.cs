@@ -15,7 +15,7 @@ internal sealed class ActionCommandHandler : ActionHandlerBase
         this.elementAction = elementAction;
     }
 
-    protected override void Apply(CanvasInteraction canvasInteraction)
+    protected override void ApplyTo(CanvasInteraction canvasInteraction)
     {
         elementAction(canvasInteraction);
     }

@@ -8,7 +8,7 @@ internal sealed class ApplyStep : ActionHandlerBase
     {
     }
 
-    protected override void Apply(CanvasInteraction canvasInteraction)
+    protected override void ApplyTo(CanvasInteraction canvasInteraction)
     {
         canvasInteraction.RotateRight();
     }

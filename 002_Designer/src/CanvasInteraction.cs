@@ -14,6 +14,10 @@ internal sealed class CanvasInteraction : ToolBase
     private SelectionManager selectionManager;
     private Element beforeChange;
     private MoveResizeChange mockupChangeSize;
+    /// <summary>
+    /// The canvas text font: the system message font.
+    /// </summary>
+    public static string FontFamilyName = SystemFonts.MessageFontFamily.Source;
     public CanvasInteraction(DesignSurface a)
         : base(a)
     {
@@ -43,7 +47,7 @@ internal sealed class CanvasInteraction : ToolBase
     {
         if (state != null)
         {
-            state.Detach();
+            state.OnMouseLeave();
         }
         state = a;
     }
@@ -82,7 +86,7 @@ internal sealed class CanvasInteraction : ToolBase
         // removal runs on a disposed object.
         abstractSelectionRectangle.Dispose();
         selectionManager.Dispose();
-        state.Detach();
+        state.OnMouseLeave();
         Context.Canvas().PreviewMouseLeftButtonDown -= OnPreviewMouseLeftButtonDown;
         Context.Canvas().MouseLeftButtonUp -= OnMouseLeftButtonUp;
         Context.Canvas().MouseMove -= OnMouseMove;
@@ -115,7 +119,7 @@ internal sealed class CanvasInteraction : ToolBase
             beforeChange = element.Clone();
             mockupChangeSize = new MoveResizeChange(Context.UndoManager(), element);
             FrameworkElement selectedUIElement = (FrameworkElement)Context.ElementEditor().GetView(element);
-            PropertiesEditor entityViewLib = Context.PageHost().OpenEditor(selectedUIElement);
+            PropertiesEditor entityViewLib = Context.PageHost().CreateEditor(selectedUIElement);
             // When the element has no editor the snapshots are cleared and the tool stays active.
             if (entityViewLib == null)
             {
@@ -166,10 +170,10 @@ internal sealed class CanvasInteraction : ToolBase
         // Rebuilds an element from the edited view and copies its position, size and dynamic
         // properties onto the existing element. The new element is used only as a data carrier and
         // keeps the group id.
-        Context.PageHost().CloseEditor();
-        Element created = Context.LayerManager().CreateElement(visual, new Point(element.X, element.Y));
+        Context.PageHost().Reset();
+        Element created = Context.LayerManager().CreateElementFromControl(visual, new Point(element.X, element.Y));
         StoreProvider storeProvider = new StoreProvider(Context);
-        storeProvider.GetStore(created).Save(created);
+        storeProvider.GetStore(created).Arrange(created);
         created.GroupId = element.GroupId;
         Context.ElementEditor().SetElementX(element, created.X);
         Context.ElementEditor().SetElementY(element, created.Y);

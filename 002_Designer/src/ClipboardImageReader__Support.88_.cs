@@ -9,19 +9,19 @@ internal sealed class ClipboardImageReader {
 			byte[] data = new byte[stream.Length];
 			stream.Read(data, 0, data.Length);
 			WindowMetrics info = StructMarshal.ReadStruct<WindowMetrics>(data);
-			int fileHeaderSize = System.Runtime.InteropServices.Marshal.SizeOf(typeof(be));
-			int infoHeaderSize = info.bar;
-			int fileSize = fileHeaderSize + info.bar + info.Value7;
-			be fileHeader;
-			fileHeader = default(be);
-			fileHeader.xw = be.xv;
-			fileHeader.xx = fileSize;
-			fileHeader.xy = 0;
-			fileHeader.xz = 0;
+			int fileHeaderSize = System.Runtime.InteropServices.Marshal.SizeOf(typeof(BitmapFileHeader));
+			int infoHeaderSize = info.Value1;
+			int fileSize = fileHeaderSize + info.Value1 + info.Value7;
+			BitmapFileHeader fileHeader;
+			fileHeader = default(BitmapFileHeader);
+			fileHeader.Type = BitmapFileHeader.BitmapSignature;
+			fileHeader.Size = fileSize;
+			fileHeader.Reserved1 = 0;
+			fileHeader.Reserved2 = 0;
 			// The pixel data offset is the file header, plus the info header, plus four bytes per
 			// colour-table entry.
-			fileHeader.ya = fileHeaderSize + infoHeaderSize + info.Value10 * 4;
-			byte[] headerBytes = StructMarshal.WriteStruct<be>(fileHeader);
+			fileHeader.OffBits = fileHeaderSize + infoHeaderSize + info.Value10 * 4;
+			byte[] headerBytes = StructMarshal.WriteStruct<BitmapFileHeader>(fileHeader);
 			System.IO.MemoryStream output = new System.IO.MemoryStream();
 			output.Write(headerBytes, 0, fileHeaderSize);
 			output.Write(data, 0, data.Length);

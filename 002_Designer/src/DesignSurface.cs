@@ -1,6 +1,4 @@
 using Designer.Controls;
-using Designer.Controls.AttachedProperty;
-using Designer.Controls.CompositeCommands;
 using Designer.Core;
 using Designer.Core.Clipboard;
 using Designer.Core.Collection;
@@ -29,11 +27,11 @@ internal sealed class DesignSurface
     {
         private ICommand command;
 
-        private er autoCommand1;
+        private ArrangeCommand autoCommand1;
 
-        private at autoCommand2;
+        private GridSnapOnHandler autoCommand2;
 
-        private em autoCommand3;
+        private SendToBackCommand autoCommand3;
 
         private ElementExecuteHandler autoCommand4;
 
@@ -65,13 +63,13 @@ internal sealed class DesignSurface
 
         private PresenterCommand tempCommand2;
 
-        private eh tempCommand3;
+        private BringToFrontCommand tempCommand3;
 
-        private dq tempCommand4;
+        private ApplyStep tempCommand4;
 
         private bool active;
 
-        public SurfaceServices(ICommand command, er autoCommands1, at autoCommands2, em autoCommands3, ElementExecuteHandler autoCommands4, ApplyLayoutAction autoCommands5, ElementExecuteHandlerB autoCommands6, ActionCommandHandler noArgumentCommands1, ActionCommandHandler noArgumentCommands2, ActionCommandHandler noArgumentCommands3, ActionCommandHandler noArgumentCommands4, ActionCommandHandler noArgumentCommands5, ActionCommandHandler noArgumentCommands6, ActionCommandHandler noArgumentCommands7, ActionCommandHandler noArgumentCommands8, ActionCommandHandler noArgumentCommands9, ActionCommandHandler noArgumentCommands10, PresenterCommandAlt tempCommands1, PresenterCommand tempCommands2, eh tempCommands3, dq tempCommands4)
+        public SurfaceServices(ICommand command, ArrangeCommand autoCommands1, GridSnapOnHandler autoCommands2, SendToBackCommand autoCommands3, ElementExecuteHandler autoCommands4, ApplyLayoutAction autoCommands5, ElementExecuteHandlerB autoCommands6, ActionCommandHandler noArgumentCommands1, ActionCommandHandler noArgumentCommands2, ActionCommandHandler noArgumentCommands3, ActionCommandHandler noArgumentCommands4, ActionCommandHandler noArgumentCommands5, ActionCommandHandler noArgumentCommands6, ActionCommandHandler noArgumentCommands7, ActionCommandHandler noArgumentCommands8, ActionCommandHandler noArgumentCommands9, ActionCommandHandler noArgumentCommands10, PresenterCommandAlt tempCommands1, PresenterCommand tempCommands2, BringToFrontCommand tempCommands3, ApplyStep tempCommands4)
         {
             this.command = command;
             this.autoCommand1 = autoCommands1;
@@ -101,17 +99,17 @@ internal sealed class DesignSurface
             return this.command;
         }
 
-        public er AutoCommand1()
+        public ArrangeCommand AutoCommand1()
         {
             return this.autoCommand1;
         }
 
-        public at AutoCommand2()
+        public GridSnapOnHandler AutoCommand2()
         {
             return this.autoCommand2;
         }
 
-        public em AutoCommand3()
+        public SendToBackCommand AutoCommand3()
         {
             return this.autoCommand3;
         }
@@ -191,15 +189,39 @@ internal sealed class DesignSurface
             return this.tempCommand1;
         }
 
-        public eh TempCommand3()
+        public BringToFrontCommand TempCommand3()
         {
             return this.tempCommand3;
         }
 
-        public dq TempCommand4()
+        public ApplyStep TempCommand4()
         {
             return this.tempCommand4;
         }
+
+        /// <summary>
+        /// The names the canvas tool uses: paste, then the eighteen selection-enabled commands, each
+        /// returning the command of the slot it enables.
+        /// </summary>
+        public ICommand PasteElements() { return this.command; }
+        public ArrangeCommand GetLabel() { return this.autoCommand1; }
+        public GridSnapOnHandler GetTextBox() { return this.autoCommand2; }
+        public SendToBackCommand GetButton() { return this.autoCommand3; }
+        public ElementExecuteHandler GetCheckbox() { return this.autoCommand4; }
+        public ApplyLayoutAction GetCheckboxList() { return this.autoCommand5; }
+        public ElementExecuteHandlerB GetRadioButton() { return this.autoCommand6; }
+        public BringToFrontCommand GetAccordion() { return this.tempCommand3; }
+        public ApplyStep GetGroupbox() { return this.tempCommand4; }
+        public ActionCommandHandler GetRadioButtonList() { return this.alignBottomCommand; }
+        public ActionCommandHandler GetTextBlock() { return this.alignCenterCommand; }
+        public ActionCommandHandler GetDropDownList() { return this.distributeHorizontallyCommand; }
+        public ActionCommandHandler GetListBox() { return this.distributeVerticallyCommand; }
+        public ActionCommandHandler GetInfobox() { return this.matchWidthCommand; }
+        public ActionCommandHandler GetTextBlockEditor() { return this.matchHeightCommand; }
+        public ActionCommandHandler GetImage() { return this.bringToFrontCommand; }
+        public ActionCommandHandler GetWindow() { return this.sendToBackCommand; }
+        public ActionCommandHandler GetMenuHorizontal() { return this.groupCommand; }
+        public ActionCommandHandler GetMenuVertical() { return this.ungroupCommand; }
 
         public bool IsActive()
         {
@@ -222,7 +244,7 @@ internal sealed class DesignSurface
 
     private VisualLayerHost sidePanel;
 
-    private bc statusBar;
+    private GuideLinesLayer statusBar;
 
     private PageSize pageSize;
 
@@ -244,15 +266,15 @@ internal sealed class DesignSurface
 
     private ImageStore imageCache;
 
-    private an documentView;
+    private PageSizeController documentView;
 
     private ControlRepository hoverTarget;
 
     private Guid projectGuid;
 
-    private ao page;
+    private IRequerySource page;
 
-    public DesignSurface(ao page, IActionScheduler typeManager, System.Windows.Controls.Canvas canvas, System.Windows.Controls.Grid grid, System.Windows.Controls.ScrollViewer scrollViewer, VisualLayerHost owner, bc parameters, PageSize pageSize)
+    public DesignSurface(IRequerySource page, IActionScheduler typeManager, System.Windows.Controls.Canvas canvas, System.Windows.Controls.Grid grid, System.Windows.Controls.ScrollViewer scrollViewer, VisualLayerHost owner, GuideLinesLayer parameters, PageSize pageSize)
     {
         this.pageHost = typeManager;
         this.page = page;
@@ -287,10 +309,10 @@ internal sealed class DesignSurface
     /// </summary>
     public SurfaceServices CreateServices()
     {
-        ei command = new ei(this, this.page);
-        er autoCommand1 = new er(this);
-        at autoCommand2 = new at(this);
-        em autoCommand3 = new em(this);
+        PasteCommand command = new PasteCommand(this, this.page);
+        ArrangeCommand autoCommand1 = new ArrangeCommand(this);
+        GridSnapOnHandler autoCommand2 = new GridSnapOnHandler(this);
+        SendToBackCommand autoCommand3 = new SendToBackCommand(this);
         ElementExecuteHandler autoCommand4 = new ElementExecuteHandler(this);
         ApplyLayoutAction autoCommand5 = new ApplyLayoutAction(this);
         ElementExecuteHandlerB autoCommand6 = new ElementExecuteHandlerB(this);
@@ -305,7 +327,7 @@ internal sealed class DesignSurface
             new ActionCommandHandler(this, interaction => interaction.SendToBack()),
             new ActionCommandHandler(this, interaction => interaction.GroupElements()),
             new ActionCommandHandler(this, interaction => interaction.UngroupElements()),
-            new PresenterCommandAlt(this), new PresenterCommand(this), new eh(this), new dq(this));
+            new PresenterCommandAlt(this), new PresenterCommand(this), new BringToFrontCommand(this), new ApplyStep(this));
     }
 
     /// <summary>
@@ -316,33 +338,33 @@ internal sealed class DesignSurface
     {
         if (this.documentState != null)
         {
-            this.documentState.avv(this.scrollViewer.ContentHorizontalOffset);
-            this.documentState.avx(this.scrollViewer.ContentVerticalOffset);
+            this.documentState.SetScrollX(this.scrollViewer.ContentHorizontalOffset);
+            this.documentState.SetScrollY(this.scrollViewer.ContentVerticalOffset);
         }
         this.documentState = state;
-        this.services = state.awe();
-        this.layoutService = state.awd().GetLayoutService();
-        this.elementEditor = new ElementViewManager(this.canvasHost, this.layerManager, state.awd());
-        this.undoManager = state.awc();
+        this.services = state.GetActiveTool();
+        this.layoutService = state.GetElementStore().GetLayoutService();
+        this.elementEditor = new ElementViewManager(this.canvasHost, this.layerManager, state.GetElementStore());
+        this.undoManager = state.GetUndoStack();
         // Undo context is set before views are built and the tool is activated, since both can
         // push undo entries.
         this.undoManager.SetContext(this);
-        this.canvasHost.agg();
-        this.canvasHost.agc(state.avq());
-        this.canvasHost.agb(state.avs());
-        this.documentView = new an(state.awd(), this.canvasHost, state);
-        this.pageSize.bjx(state, this.documentView);
+        this.canvasHost.Clear();
+        this.canvasHost.SetWidth(state.GetCanvasWidth());
+        this.canvasHost.SetHeight(state.GetCanvasHeight());
+        this.documentView = new PageSizeController(state.GetElementStore(), this.canvasHost, state);
+        this.pageSize.Bind(this.documentView);
         this.elementEditor.RefreshViews();
         // Each loaded document starts with a new canvas interaction tool, and the previous tool is
         // deactivated.
         this.SetCurrentTool(new CanvasInteraction(this));
-        this.scrollViewer.ScrollToHorizontalOffset(state.avu());
-        this.scrollViewer.ScrollToVerticalOffset(state.avw());
+        this.scrollViewer.ScrollToHorizontalOffset(state.GetScrollX());
+        this.scrollViewer.ScrollToVerticalOffset(state.GetScrollY());
     }
 
     public void Refresh()
     {
-        this.canvasHost.agg();
+        this.canvasHost.Clear();
         this.elementEditor.RefreshViews();
     }
 
@@ -352,10 +374,10 @@ internal sealed class DesignSurface
         {
             this.CurrentTool().Deactivate();
         }
-        this.pageSize.bka();
+        this.pageSize.Unbind();
     }
 
-    public an DocumentView()
+    public PageSizeController DocumentView()
     {
         return this.documentView;
     }
@@ -405,7 +427,7 @@ internal sealed class DesignSurface
         return this.sidePanel;
     }
 
-    public bc StatusBar()
+    public GuideLinesLayer StatusBar()
     {
         return this.statusBar;
     }
@@ -490,7 +512,7 @@ internal sealed class ImageClipboardConverter : IElementConverter
         return this.hasMissingImage;
     }
 
-    public object __n8d4f4acefe469cb8ea5cebc7(Designer.Core.Entity.Element element)
+    public object FromElement(Designer.Core.Entity.Element element)
     {
         Designer.Core.Entity.Image image = element as Designer.Core.Entity.Image;
         // Only pictures stored in the package are embedded; other elements go to the clipboard as
@@ -535,19 +557,19 @@ internal sealed class ImageClipboardConverter : IElementConverter
         {
             // Bytes are decoded into the store only when the path is not there yet, so an existing
             // image is not overwritten.
-            if (!this.surface.ImageCache().xc(imageWithData.Image.Path))
+            if (!this.surface.ImageCache().ContainsImage(imageWithData.Image.Path))
             {
-                MemoryStream stream = new MemoryStream(imageWithData.brm());
+                MemoryStream stream = new MemoryStream(imageWithData.GetData());
                 stream.Seek(0L, System.IO.SeekOrigin.Begin);
                 BitmapFrame frame = BitmapFrame.Create(stream);
-                this.surface.ImageCache().wz(frame, imageWithData.Image.Path);
+                this.surface.ImageCache().SaveBitmap(frame, imageWithData.Image.Path);
             }
             return imageWithData.Image;
         }
         Designer.Core.Entity.Image image = object_0 as Designer.Core.Entity.Image;
         // A package picture that arrives without data and whose image is not in the store is
         // dropped, and the flag is set.
-        if (image != null && image.Place == Designer.Core.Entity.Image.ImagePlace.Pack && !this.surface.ImageCache().xc(image.Path))
+        if (image != null && image.Place == Designer.Core.Entity.Image.ImagePlace.Pack && !this.surface.ImageCache().ContainsImage(image.Path))
         {
             this.hasMissingImage = true;
             return null;

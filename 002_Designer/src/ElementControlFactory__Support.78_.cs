@@ -64,7 +64,7 @@ internal sealed class ElementControlFactory {
 			// default style.
 			string styleName = controlCatalog.LookupName(element.GetType(), element.StylePackageId);
 			if (styleName != null) {
-				control.Style = canvasHost.agh(styleName);
+				control.Style = canvasHost.FindStyle(styleName);
 			}
 		}
 		ApplyLayout(control, element);

@@ -8,7 +8,7 @@ internal sealed class ElementExecuteHandlerB : ActionHandlerBase
     {
     }
 
-    protected override void Execute(CanvasInteraction b)
+    protected override void ApplyTo(CanvasInteraction b)
     {
         b.AlignTop();
     }

@@ -49,7 +49,7 @@ sealed class ElementInsertTool : ToolBase
     {
         if (elemInfo != null)
         {
-            var element = Context.ElementEditor().Create(elemInfo, p.X, p.Y, priority);
+            var element = Context.ElementEditor().CreateElement(elemInfo, p.X, p.Y, priority);
             Context.UndoManager().Push(new AddElementCommand(Context.UndoManager(), element));
         }
         Context.SetCurrentTool(new CanvasInteraction(Context));

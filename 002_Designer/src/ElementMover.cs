@@ -204,7 +204,7 @@ internal sealed class ElementMover
 
     private void SightingLines(double newX, double newY)
     {
-        this.root.StatusBar().Reset();
+        this.root.StatusBar().Clear();
         bool horisontalLineBlocked = (newX == verticalSnapOffset);
         bool verticalLineBlocked = (newY == horizontalSnapOffset);
 
@@ -259,7 +259,7 @@ internal sealed class ElementMover
 
     public void EndMove()
     {
-        root.StatusBar().Reset();
+        root.StatusBar().Clear();
     }
     #endregion
     #region Public accessors 

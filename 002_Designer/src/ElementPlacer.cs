@@ -39,11 +39,11 @@ internal sealed class ElementPlacer {
         if (obsolence_newPlaceWidth > 3000 || obsolence_newPlaceHeight > 3000) {
             return null;
         }
-        if (obsolence_newPlaceWidth > root.DocumentView().GetDesignWidth()) {
-            root.DocumentView().SetDesignWidth(obsolence_newPlaceWidth);
+        if (obsolence_newPlaceWidth > root.DocumentView().GetWidth()) {
+            root.DocumentView().SetWidth(obsolence_newPlaceWidth);
         }
-        if (obsolence_newPlaceHeight > root.DocumentView().GetDesignHeight()) {
-            root.DocumentView().SetDesignHeight(obsolence_newPlaceHeight);
+        if (obsolence_newPlaceHeight > root.DocumentView().GetHeight()) {
+            root.DocumentView().SetHeight(obsolence_newPlaceHeight);
         }
         double xDistance, yDistance;
         if (pasteWhere != null && pasteWhere is Point) {
@@ -55,12 +55,12 @@ internal sealed class ElementPlacer {
             yDistance = root.ScrollViewer().VerticalOffset + 100;
         }
 
-        if (xDistance + obsolence_newPlaceWidth > root.DocumentView().GetDesignWidth()) {
-            xDistance = root.DocumentView().GetDesignWidth() - obsolence_newPlaceWidth;
+        if (xDistance + obsolence_newPlaceWidth > root.DocumentView().GetWidth()) {
+            xDistance = root.DocumentView().GetWidth() - obsolence_newPlaceWidth;
         }
 
-        if (yDistance + obsolence_newPlaceHeight > root.DocumentView().GetDesignHeight()) {
-            yDistance = root.DocumentView().GetDesignHeight() - obsolence_newPlaceHeight;
+        if (yDistance + obsolence_newPlaceHeight > root.DocumentView().GetHeight()) {
+            yDistance = root.DocumentView().GetHeight() - obsolence_newPlaceHeight;
         }
 
         double newDistanceX = xDistance - topLeft.X;
@@ -74,7 +74,7 @@ internal sealed class ElementPlacer {
         foreach (var it in returning) {
             it.ZIndex = zIndexPos++;
             Point currentPoint = new Point(it.X + newDistanceX, it.Y + newDistacnceY);
-            root.ElementEditor().MoveElement(it, currentPoint.X, currentPoint.Y);
+            root.ElementEditor().AddElementView(it, currentPoint.X, currentPoint.Y);
         }
         return returning;
     }

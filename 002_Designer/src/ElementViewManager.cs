@@ -119,7 +119,7 @@ sealed class ElementViewManager
         _changedZIndexes.Clear();
         _views.Clear();
         _entities.Clear();
-        _canvas.ClearChildren();
+        _canvas.Clear();
     }
 
     void RemoveView(UIElement view)

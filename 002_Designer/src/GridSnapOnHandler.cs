@@ -12,7 +12,7 @@ internal sealed class GridSnapOnHandler : ActionHandlerBase
     {
     }
 
-    protected override void __n3ad8ed83aae11ec6392a84d5(CanvasInteraction owner)
+    protected override void ApplyTo(CanvasInteraction owner)
     {
         owner.SetGridSnapOn();
     }

@@ -94,12 +94,12 @@ internal sealed class PageSizeController
 
     public double GetWidth()
     {
-        return this.documentState.avq();
+        return this.documentState.GetCanvasWidth();
     }
 
     public double GetHeight()
     {
-        return this.documentState.avs();
+        return this.documentState.GetCanvasHeight();
     }
 
     /// <summary>
@@ -109,8 +109,8 @@ internal sealed class PageSizeController
     {
         if (this.boundsValidator.IsValidWidth(width))
         {
-            this.canvasHost.agc(width);
-            this.documentState.avr(width);
+            this.canvasHost.SetWidth(width);
+            this.documentState.SetCanvasWidth(width);
             this.OnWidthChanged();
         }
     }
@@ -119,8 +119,8 @@ internal sealed class PageSizeController
     {
         if (this.boundsValidator.IsValidHeight(height))
         {
-            this.canvasHost.agb(height);
-            this.documentState.avt(height);
+            this.canvasHost.SetHeight(height);
+            this.documentState.SetCanvasHeight(height);
             this.OnHeightChanged();
         }
     }
@@ -132,14 +132,14 @@ internal sealed class PageSizeController
     {
         if (this.widthChanged != null)
         {
-            this.widthChanged(this.documentState.avq());
+            this.widthChanged(this.documentState.GetCanvasWidth());
         }
     }
     private void OnHeightChanged()
     {
         if (this.heightChanged != null)
         {
-            this.heightChanged(this.documentState.avs());
+            this.heightChanged(this.documentState.GetCanvasHeight());
         }
     }
     /// <summary>
@@ -148,21 +148,21 @@ internal sealed class PageSizeController
     /// </summary>
     internal void IncreaseWidth()
     {
-        double width = Math.Min(10.0 + this.documentState.avq(), 3000.0);
-        if (this.documentState.avq() != width)
+        double width = Math.Min(10.0 + this.documentState.GetCanvasWidth(), 3000.0);
+        if (this.documentState.GetCanvasWidth() != width)
         {
-            this.documentState.avr(width);
-            this.canvasHost.agc(width);
+            this.documentState.SetCanvasWidth(width);
+            this.canvasHost.SetWidth(width);
             this.OnWidthChanged();
         }
     }
     internal void IncreaseHeight()
     {
-        double height = Math.Min(10.0 + this.documentState.avs(), 3000.0);
-        if (this.documentState.avs() != height)
+        double height = Math.Min(10.0 + this.documentState.GetCanvasHeight(), 3000.0);
+        if (this.documentState.GetCanvasHeight() != height)
         {
-            this.documentState.avt(height);
-            this.canvasHost.agb(height);
+            this.documentState.SetCanvasHeight(height);
+            this.canvasHost.SetHeight(height);
             this.OnHeightChanged();
         }
     }
@@ -172,12 +172,12 @@ internal sealed class PageSizeController
     /// </summary>
     internal void DecreaseWidth()
     {
-        double width = Math.Max(this.documentState.avq() - 10.0, 100.0);
+        double width = Math.Max(this.documentState.GetCanvasWidth() - 10.0, 100.0);
         this.SetWidth(width);
     }
     internal void DecreaseHeight()
     {
-        double height = Math.Max(this.documentState.avs() - 10.0, 100.0);
+        double height = Math.Max(this.documentState.GetCanvasHeight() - 10.0, 100.0);
         this.SetHeight(height);
     }
 }

@@ -38,7 +38,7 @@ internal sealed class PasteCommand : ICommand
             // A null bitmap leaves collection null, so nothing is selected or pushed to undo.
             if (bitmap != null)
             {
-                string name = designerControl.ImageCache().AddImage(bitmap);
+                string name = designerControl.ImageCache().AddBitmap(bitmap);
                 Image image = new Image();
                 image.Path = name;
                 image.Place = Image.ImagePlace.Pack;
@@ -53,7 +53,7 @@ internal sealed class PasteCommand : ICommand
             IDataObject ido = Clipboard.GetDataObject();
             if (ido != null)
             {
-                DesignerClipboardData data = ido.GetData(typeof(DesignerClipboardData)) as DesignerClipboardData;
+                DesignerClipboardData data = ido.GetData(StringTable.ResolveString(-1319277769)) as DesignerClipboardData;
                 if (data != null)
                 {
                     IElementConverter creator;
@@ -111,7 +111,7 @@ internal sealed class PasteCommand : ICommand
     public bool CanExecute(object parameter)
     {
         // This only checks that a format is present, so Execute may still paste nothing.
-        return Clipboard.ContainsData(typeof(DesignerClipboardData).FullName) || Clipboard.ContainsImage();
+        return Clipboard.ContainsData(StringTable.ResolveString(-1319277769)) || Clipboard.ContainsImage();
     }
 
     public event System.EventHandler CanExecuteChanged

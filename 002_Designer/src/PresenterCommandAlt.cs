@@ -1,6 +1,5 @@
 using System;
 using Designer.Core.Entity;
-using Designer.Core.UiProperties;
 
 /// <summary>
 /// Redo counterpart of PresenterCommand; unlike undo, it does not deselect first.

@@ -119,9 +119,9 @@ internal sealed class RubberBandTool : IInputHandler, IDisposable
     }
 
     /// <summary>
-    /// Called when [mouse wheel].
+    /// Called when the tool is left.
     /// </summary>
-    public void OnMouseWheel()
+    public void OnMouseLeave()
     {
     }
     #endregion

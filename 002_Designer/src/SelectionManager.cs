@@ -461,13 +461,13 @@ internal sealed class SelectionManager : IDisposable
         if (this.selectedElements.Count > 0)
         {
             DesignerClipboardData clipboardData = new DesignerClipboardData();
-            clipboardData.CopyType = (copy ? ClipboardCopyType.Copy : ClipboardCopyType.Cut);
+            clipboardData.CopyType = (copy ? ClipboardCopyType.Deep : ClipboardCopyType.Shallow);
             clipboardData.ProjectGUID = this.surface.ProjectGuid();
             IElementConverter converter;
             // Cut and copy use different converters; only the copy path embeds picture data.
             if (!copy)
             {
-                converter = new he(this.surface);
+                converter = new SameProjectPasteStrategy(this.surface);
             }
             else
             {
@@ -475,7 +475,7 @@ internal sealed class SelectionManager : IDisposable
             }
             foreach (Designer.Core.Entity.Element element in this.selectedElements)
             {
-                object item = converter.__n8d4f4acefe469cb8ea5cebc7(element);
+                object item = converter.FromElement(element);
                 clipboardData.Add(item);
             }
             System.Windows.IDataObject data = new System.Windows.DataObject(StringTable.ResolveString(-1319277769), clipboardData, false);

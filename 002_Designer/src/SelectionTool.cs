@@ -86,22 +86,22 @@ internal sealed class SelectionTool : IInputHandler {
 
                 switch (e.Key) {
                     case Key.Left:
-                        rectAfter = placement.GetStore(element).GetDistanceBetweenElementsToSetByRight(element, rectBefore.Width - 1);
+                        rectAfter = placement.GetStore(element).GetLeftBounds(element, rectBefore.Width - 1);
                         e.Handled = true;
                         break;
 
                     case Key.Right:
-                        rectAfter = placement.GetStore(element).GetDistanceBetweenElementsToSetByRight(element, rectBefore.Width + 1);
+                        rectAfter = placement.GetStore(element).GetLeftBounds(element, rectBefore.Width + 1);
                         e.Handled = true;
                         break;
 
                     case Key.Up:
-                        rectAfter = placement.GetStore(element).GetDistanceBetweenElementsToSetByBottom(element, rectBefore.Height - 1);
+                        rectAfter = placement.GetStore(element).GetBottomBounds(element, rectBefore.Height - 1);
                         e.Handled = true;
                         break;
 
                     case Key.Down:
-                        rectAfter = placement.GetStore(element).GetDistanceBetweenElementsToSetByBottom(element, rectBefore.Height + 1);
+                        rectAfter = placement.GetStore(element).GetBottomBounds(element, rectBefore.Height + 1);
                         e.Handled = true;
                         break;
                 }
@@ -152,7 +152,7 @@ internal sealed class SelectionTool : IInputHandler {
         }
     }
 
-    public void OnMouseWheel() {
+    public void OnMouseLeave() {
         manipulateElementShape.EndMove();
     }
 }

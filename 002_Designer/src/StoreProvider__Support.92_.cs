@@ -1,14 +1,14 @@
 internal sealed class StoreProvider {
-	private bz store;
+	private ElementResizer store;
 	
 	public StoreProvider (DesignSurface surface) {
-		store = new bz(surface);
+		store = new ElementResizer(surface);
 	}
 	
 	/// <summary>
 	/// The same store is returned for every element, and the element argument is not used.
 	/// </summary>
-	public bz GetStore (Designer.Core.Entity.Element element) {
+	public ElementResizer GetStore (Designer.Core.Entity.Element element) {
 		return store;
 	}
 }
