@@ -2,7 +2,7 @@ using Designer.Core.Entity;
 
 /// <summary>
 /// Clipboard converter for copies within one project: the elements go to the clipboard as they are
-/// and come back as they are, since their pictures are already in the project's image store.
+/// and come back as copies, since their pictures are already in the project's image store.
 /// </summary>
 internal sealed class SameProjectPasteStrategy : IElementConverter
 {
@@ -15,9 +15,13 @@ internal sealed class SameProjectPasteStrategy : IElementConverter
         return element;
     }
 
+    /// <summary>
+    /// A copy, so pasting the same clipboard data twice never puts one element on the page twice.
+    /// </summary>
     public Element ToElement(object value)
     {
-        return value as Element;
+        Element element = value as Element;
+        return element != null ? element.Clone() : null;
     }
 
     public bool IsConvertible()
