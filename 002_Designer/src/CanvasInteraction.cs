@@ -97,6 +97,8 @@ internal sealed class CanvasInteraction : ToolBase
         selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetCheckbox().OnSelectionChanged));
         selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetCheckboxList().OnSelectionChanged));
         selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetRadioButton().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetAccordion().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetGroupbox().OnSelectionChanged));
         selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetRadioButtonList().OnSelectionChanged));
         selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetTextBlock().OnSelectionChanged));
         selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetDropDownList().OnSelectionChanged));
