@@ -109,7 +109,7 @@ internal sealed class PageSizeController
     {
         if (this.boundsValidator.IsValidWidth(width))
         {
-            this.canvasHost.agc(width);
+            this.canvasHost.SetWidth(width);
             this.documentState.SetCanvasWidth(width);
             this.OnWidthChanged();
         }
@@ -119,7 +119,7 @@ internal sealed class PageSizeController
     {
         if (this.boundsValidator.IsValidHeight(height))
         {
-            this.canvasHost.agb(height);
+            this.canvasHost.SetHeight(height);
             this.documentState.SetCanvasHeight(height);
             this.OnHeightChanged();
         }
@@ -152,7 +152,7 @@ internal sealed class PageSizeController
         if (this.documentState.GetCanvasWidth() != width)
         {
             this.documentState.SetCanvasWidth(width);
-            this.canvasHost.agc(width);
+            this.canvasHost.SetWidth(width);
             this.OnWidthChanged();
         }
     }
@@ -162,7 +162,7 @@ internal sealed class PageSizeController
         if (this.documentState.GetCanvasHeight() != height)
         {
             this.documentState.SetCanvasHeight(height);
-            this.canvasHost.agb(height);
+            this.canvasHost.SetHeight(height);
             this.OnHeightChanged();
         }
     }

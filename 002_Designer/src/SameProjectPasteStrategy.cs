@@ -1,0 +1,31 @@
+using Designer.Core.Entity;
+
+/// <summary>
+/// Clipboard converter for copies within one project: the elements go to the clipboard as they are
+/// and come back as copies, since their pictures are already in the project's image store.
+/// </summary>
+internal sealed class SameProjectPasteStrategy : IElementConverter
+{
+    public SameProjectPasteStrategy(DesignSurface surface)
+    {
+    }
+
+    public object FromElement(Element element)
+    {
+        return element;
+    }
+
+    /// <summary>
+    /// A copy, so pasting the same clipboard data twice never puts one element on the page twice.
+    /// </summary>
+    public Element ToElement(object value)
+    {
+        Element element = value as Element;
+        return element != null ? element.Clone() : null;
+    }
+
+    public bool IsConvertible()
+    {
+        return false;
+    }
+}
