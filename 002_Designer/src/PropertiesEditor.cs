@@ -28,8 +28,16 @@ public class PropertiesEditor : UserControl
     /// </summary>
     public Action OnEnd;
 
+    /// <summary>
+    /// Raised when the panel ends (by default through OnEnd), so the element is read back from its view.
+    /// </summary>
+    public event Action PropertiesChanged;
+
+    private Designer.Controls.Properties.PropertyMainFormView mainForm;
+
     public PropertiesEditor()
     {
+        OnEnd = RaisePropertiesChanged;
     }
 
     /// <summary>
@@ -43,6 +51,7 @@ public class PropertiesEditor : UserControl
     {
         _Container = Container;
         _sizeOption = sizeOption;
+        OnEnd = RaisePropertiesChanged;
         Effect = new DropShadowEffect() { BlurRadius = 25, ShadowDepth = 2, Opacity = 0.5 };
         // Enter applies the values and then calls OnEnd; Escape only calls OnEnd. OnEnd has to be
         // assigned before keys arrive.
@@ -86,17 +95,48 @@ public class PropertiesEditor : UserControl
     }
 
     /// <summary>
-    /// GetMainForm returns null in this class, so subclasses that use AttachTo must override it.
+    /// Shows this panel in the given grid inside its frame (PropertyMainFormView).
     /// </summary>
     public void AttachTo(Grid grid)
     {
-        GetMainForm().bon(this);
-        GetMainForm().boo(grid);
+        GetMainForm().SetViewModel(this);
+        GetMainForm().ShowIn(grid);
     }
 
-    protected virtual Designer.Controls.Properties.PropertyMainForm GetMainForm()
+    protected virtual Designer.Controls.Properties.PropertyMainFormView GetMainForm()
     {
-        return null;
+        return mainForm ?? (mainForm = new Designer.Controls.Properties.PropertyMainFormView());
+    }
+
+    /// <summary>
+    /// The frame's OK: applies the values and ends the panel.
+    /// </summary>
+    public Action CloseAction
+    {
+        get { return delegate { PutValues(); OnEnd(); }; }
+    }
+
+    /// <summary>
+    /// Puts the panel's fields back to the values of the edited view, which only PutValues changes.
+    /// </summary>
+    public void RevertChanges()
+    {
+        ReadValues();
+    }
+
+    /// <summary>
+    /// Fills the panel's fields from the edited view.
+    /// </summary>
+    protected virtual void ReadValues()
+    {
+    }
+
+    private void RaisePropertiesChanged()
+    {
+        if (PropertiesChanged != null)
+        {
+            PropertiesChanged();
+        }
     }
 
     /// <summary>

@@ -21,6 +21,15 @@ namespace Designer.Controls.Properties
         {
             this.viewModel = viewModel;
         }
+        /// <summary>
+        /// Shows the frame, holding its panel, as the only child of the grid.
+        /// </summary>
+        public void ShowIn(Grid grid)
+        {
+            this.EditorHost.Content = this.viewModel;
+            grid.Children.Clear();
+            grid.Children.Add(this);
+        }
         private void OnPrimaryButtonClick(object sender, RoutedEventArgs e)
         {
             this.viewModel.CloseAction.Invoke();
