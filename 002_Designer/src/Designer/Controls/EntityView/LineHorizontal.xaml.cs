@@ -9,11 +9,20 @@ namespace Designer.Controls.EntityView
     public partial class LineHorizontal : AbstractLine
     {
         /// <summary>
-        /// Adds no members of its own; the horizontal look comes only from the markup loaded here.
+        /// The horizontal look comes from the markup loaded here.
         /// </summary>
         public LineHorizontal()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// The stroke of the markup is as thick as the line.
+        /// </summary>
+        public override double Thickness
+        {
+            get { return base.Thickness; }
+            set { base.Thickness = value; Stroke.Height = value; }
         }
     }
 }

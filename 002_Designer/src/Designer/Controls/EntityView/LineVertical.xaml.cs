@@ -9,11 +9,20 @@ namespace Designer.Controls.EntityView
     public partial class LineVertical : AbstractLine
     {
         /// <summary>
-        /// Adds no members of its own; the vertical look comes only from the markup loaded here.
+        /// The vertical look comes from the markup loaded here.
         /// </summary>
         public LineVertical()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// The stroke of the markup is as thick as the line.
+        /// </summary>
+        public override double Thickness
+        {
+            get { return base.Thickness; }
+            set { base.Thickness = value; Stroke.Width = value; }
         }
     }
 }

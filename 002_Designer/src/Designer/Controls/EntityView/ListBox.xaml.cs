@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using Designer.Core.Entity;
+using ListBoxItem = Designer.Core.Entity.ListBoxItem;
 
 namespace Designer.Controls.EntityView
 {

@@ -3,7 +3,7 @@ using System;
 namespace Designer.Core.Entity
 {
     [Serializable]
-    public class Label : Element
+    public class Label : TextEntity
     {
     }
 }

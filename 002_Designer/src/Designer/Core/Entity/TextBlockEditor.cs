@@ -3,7 +3,7 @@ using System;
 namespace Designer.Core.Entity
 {
     [Serializable]
-    public class TextBlockEditor : Element
+    public class TextBlockEditor : TextEntity
     {
     }
 }

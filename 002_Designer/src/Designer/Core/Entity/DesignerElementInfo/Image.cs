@@ -4,9 +4,6 @@ using System.Windows.Controls;
 
 using Designer.Controls.EntityView;
 using Designer.Core.Entity;
-using Designer.Core.Util;
-using Designer.Controls.Dialogs;
-using ColorPicker;
 
 namespace Designer.Core.Entity.DesignerElementInfo
 {

@@ -24,9 +24,9 @@ namespace Designer.Core.Entity.DesignerElementInfo
 			Designer.Controls.EntityView.MenuHorizontal view = (Designer.Controls.EntityView.MenuHorizontal)c;
 
 			Designer.Core.Entity.MenuHorizontal entity = new Designer.Core.Entity.MenuHorizontal();
-			// GetEntityItems turns the view's menu back into entity items, which are copied into a
+			// GetMenuItems turns the view's menu back into entity items, which are copied into a
 			// new ListE.
-			entity.Items = new ListE<Designer.Core.Entity.MenuItemHorizontal>(view.GetEntityItems());
+			entity.Items = new ListE<Designer.Core.Entity.MenuItemHorizontal>(view.GetMenuItems());
             entity.Background = BrushConverter.ToEntityBrush(view.BackgroundBrush);
             return entity;
         }
@@ -53,8 +53,8 @@ namespace Designer.Core.Entity.DesignerElementInfo
 			Designer.Controls.EntityView.MenuHorizontal view = (Designer.Controls.EntityView.MenuHorizontal)control;
 			Designer.Core.Entity.MenuHorizontal data = (Designer.Core.Entity.MenuHorizontal)element;
 
-            // SetEntityItems rebuilds the menu shown from the entity's items.
-            view.SetEntityItems(data.Items);
+            // SetMenuItems rebuilds the menu shown from the entity's items.
+            view.SetMenuItems(data.Items);
             view.BackgroundBrush = BrushConverter.ToWpfBrush(data.Background);
         }
 

@@ -25,7 +25,7 @@ namespace Designer.Core.Entity.DesignerElementInfo
 
 			Designer.Core.Entity.MenuVertical entity = new Designer.Core.Entity.MenuVertical();
 			// Items are read back through the view and copied into a new ListE.
-			entity.Items = new ListE<Designer.Core.Entity.MenuItemVertical>(view.GetEntityItems());
+			entity.Items = new ListE<Designer.Core.Entity.MenuItemVertical>(view.GetMenuItems());
             entity.Background = BrushConverter.ToEntityBrush(view.BackgroundBrush);
             return entity;
         }
@@ -51,7 +51,7 @@ namespace Designer.Core.Entity.DesignerElementInfo
 			Designer.Controls.EntityView.MenuVertical view = (Designer.Controls.EntityView.MenuVertical)control;
 			Designer.Core.Entity.MenuVertical data = (Designer.Core.Entity.MenuVertical)element;
 
-            view.SetEntityItems(data.Items);
+            view.SetMenuItems(data.Items);
             view.BackgroundBrush = BrushConverter.ToWpfBrush(data.Background);
         }
 

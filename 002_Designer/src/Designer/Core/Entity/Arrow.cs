@@ -1,0 +1,9 @@
+using System;
+
+namespace Designer.Core.Entity
+{
+    [Serializable]
+    public class Arrow : Element
+    {
+    }
+}
