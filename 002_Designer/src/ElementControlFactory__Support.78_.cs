@@ -57,6 +57,8 @@ internal sealed class ElementControlFactory {
 		// one is created. They also get no catalog style.
 		if (reference != null) {
 			control = controlRepository.bdg(this, reference);
+			// The view carries the id, so the reference can be read back from it.
+			AttachedDataProperties.SetAttachedData(control, reference.Id);
 		} else {
 			Designer.Core.Entity.IElementInfo info = GetInfoForElement(element);
 			control = info.CreateControlFromEntity(element);

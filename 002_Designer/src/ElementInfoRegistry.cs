@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Designer.Core.Collection;
-using Designer.Core.Entity;
+using CheckboxListItem = Designer.Core.Entity.CheckboxListItem;
+using Element = Designer.Core.Entity.Element;
+using IElementInfo = Designer.Core.Entity.IElementInfo;
+using Label = Designer.Core.Entity.Label;
 using Designer.Core.Entity.DesignerElementInfo;
 using Image = Designer.Core.Entity.DesignerElementInfo.Image;
 
@@ -21,7 +24,7 @@ internal sealed class ElementInfoRegistry
         // A local list shadows the field until it is assigned; items added before and after that
         // go into the same list.
         List<IElementInfo> list = new List<IElementInfo>();
-        list.Add(new TextElementInfo<Label, LabelView>("Label", "Label", "Label", true));
+        list.Add(new TextElementInfo<Label, Designer.Controls.EntityView.LabelView>("Label", "Label", "Label", true));
         list.Add(new TextElementInfo<Designer.Core.Entity.TextBox, Designer.Controls.EntityView.TextBox>("TextBox", "[Empty]", "TextBox", false));
         list.Add(new ButtonInfo());
         list.Add(new CheckBox());

@@ -1,0 +1,27 @@
+using System.Windows.Media;
+
+namespace Designer.Controls.EntityView
+{
+    /// <summary>
+    /// View of a date picker: the date's text with the calendar button.
+    /// </summary>
+    public class DatePicker : System.Windows.Controls.DatePicker, ITextStyled
+    {
+        public DatePicker()
+        {
+            Focusable = false;
+        }
+
+        public Brush ForegroundBrush
+        {
+            get { return Foreground; }
+            set { BrushValue.Set(this, ForegroundProperty, value); }
+        }
+
+        public Brush BackgroundBrush
+        {
+            get { return Background; }
+            set { BrushValue.Set(this, BackgroundProperty, value); }
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System.Windows.Controls;
+using System.Windows.Media;
+
+namespace Designer.Controls.EntityView
+{
+    /// <summary>
+    /// View of a label: its text in its colours.
+    /// </summary>
+    public class LabelView : Label, ITextStyled
+    {
+        public string Text
+        {
+            get { return (string)Content; }
+            set { Content = value; }
+        }
+
+        public Brush ForegroundBrush
+        {
+            get { return Foreground; }
+            set { BrushValue.Set(this, ForegroundProperty, value); }
+        }
+
+        public Brush BackgroundBrush
+        {
+            get { return Background; }
+            set { BrushValue.Set(this, BackgroundProperty, value); }
+        }
+    }
+}
