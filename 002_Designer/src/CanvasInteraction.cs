@@ -14,6 +14,7 @@ internal sealed class CanvasInteraction : ToolBase
     private SelectionManager selectionManager;
     private Element beforeChange;
     private MoveResizeChange mockupChangeSize;
+    public static readonly string FontFamilyName = "Segoe UI";
     public CanvasInteraction(DesignSurface a)
         : base(a)
     {
@@ -167,7 +168,7 @@ internal sealed class CanvasInteraction : ToolBase
         // properties onto the existing element. The new element is used only as a data carrier and
         // keeps the group id.
         Context.PageHost().CloseEditor();
-        Element created = Context.LayerManager().CreateElement(visual, new Point(element.X, element.Y));
+        Element created = Context.LayerManager().CreateElementFromControl(visual, new Point(element.X, element.Y));
         StoreProvider storeProvider = new StoreProvider(Context);
         storeProvider.GetStore(created).Save(created);
         created.GroupId = element.GroupId;

@@ -23,7 +23,7 @@ internal sealed class DocumentView
         drawerContext = new CanvasHost(canvas);
         // Registration happens before the factory and renderer are created, so they all share one
         // configured canvas.
-        CanvasSetup.SetLeftPosition(canvas);
+        CanvasSetup.ApplyTextDefaults(canvas);
         processorForEachElement = new ElementControlFactory(drawerContext);
         processorForEachElement.SetImageStore(imageStore);
         processorForEachElement.SetReferenceResolver(controlRepository);

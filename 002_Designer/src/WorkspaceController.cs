@@ -36,7 +36,7 @@ internal sealed class WorkspaceController
         documents = new DocumentManager();
         surface.SetImageCache(documents.GetImageSourceProvider());
         surface.SetHoverTarget(controls);
-        surface.LayerManager().SetRepository(controls);
+        surface.LayerManager().SetReferenceResolver(controls);
         synchronizer = new UserControlSynchronizer(controls, documents);
         views = new DocumentViewRegistry();
 
@@ -46,7 +46,7 @@ internal sealed class WorkspaceController
         // current user control. Otherwise the template is inserted at index 0. The template's info
         // is set before these checks either way.
         window.CanCloseUserControl(new Func<UserControlDocumentInfo, bool>((UserControlDocumentInfo info) => {
-            surface.LayerManager().GetUserControlTemplate().UserControlDocumentInfo = info;
+            surface.LayerManager().GetUserControlReferenceInfo().UserControlDocumentInfo = info;
             if (currentDocument == info || info.GetData().GetElementStore().GetElements().Count == 0)
                 return false;
 
@@ -56,7 +56,7 @@ internal sealed class WorkspaceController
                 return false;
             }
 
-            InsertElement(surface.LayerManager().GetUserControlTemplate(), 0);
+            InsertElement(surface.LayerManager().GetUserControlReferenceInfo(), 0);
             return true;
         }));
         window.OnStartup(new Action(() => {
