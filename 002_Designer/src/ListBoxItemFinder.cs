@@ -10,7 +10,7 @@ sealed class ListBoxItemFinder<T> where T : class
 {
     public static T GetItemFromElement(ListBox listBox, UIElement element)
     {
-        ListBoxItem item = listBox.GetListBoxItemFromPoint(element);
+        ListBoxItem item = ListBoxHelper.GetListBoxItem(listBox, element);
         if (item != null)
         {
             // Returns null when the item is not of type T.
@@ -37,7 +37,7 @@ sealed class ListBoxItemFinder<T> where T : class
 
     public static T GetItemFromEvent(ListBox listBox, MouseButtonEventArgs e)
     {
-        ListBoxItem listBoxItem = listBox.GetListBoxItemFromPoint(e) as ListBoxItem;
+        ListBoxItem listBoxItem = ListBoxHelper.GetItemUnderMouse(listBox, e) as ListBoxItem;
         if (listBoxItem != null)
         {
             return listBox.ItemContainerGenerator.ItemFromContainer(listBoxItem) as T;
