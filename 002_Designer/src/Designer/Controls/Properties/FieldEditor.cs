@@ -61,7 +61,7 @@ namespace Designer.Controls.Properties
             read();
         }
 
-        protected void AddText(string label, bool multiline, Func<string> get, Action<string> set)
+        protected TextBox AddText(string label, bool multiline, Func<string> get, Action<string> set)
         {
             TextBox box = new TextBox();
             if (multiline)
@@ -71,6 +71,7 @@ namespace Designer.Controls.Properties
                 box.MinLines = 4;
             }
             Add(label, box, () => box.Text = get() ?? "", () => set(box.Text));
+            return box;
         }
 
         protected void AddCheck(string label, Func<bool> get, Action<bool> set)
