@@ -73,16 +73,16 @@ internal sealed class DocumentPaginator
     {
         text = a;
         textalayzer.SetText(a);
-        while (textalayzer.HasNext())
+        while (textalayzer.Tokenize())
         {
             int num = 0;
             int num2 = 0;
             // change holds the width already placed on the current line, so it is reset at the
             // start of each pass.
             change = default(Size);
-            while (num < textalayzer.GetFoundedList().Count)
+            while (num < textalayzer.GetItems().Count)
             {
-                if (textalayzer.GetFoundedList()[num].Content == ItemLayout.NEWLINE)
+                if (textalayzer.GetItems()[num].Content == ItemLayout.NewLine)
                 {
                     if (num2 != num)
                     {
@@ -96,7 +96,7 @@ internal sealed class DocumentPaginator
                     num2 = num;
                     continue;
                 }
-                Size fragment_block_line_size = GetFragmentBlockLineSize(textalayzer.GetFoundedList()[num]);
+                Size fragment_block_line_size = GetFragmentBlockLineSize(textalayzer.GetItems()[num]);
                 if (NeedToAppendFragmentToLine(fragment_block_line_size))
                 {
                     change.Width += fragment_block_line_size.Width;
@@ -110,7 +110,7 @@ internal sealed class DocumentPaginator
                     Write(num2, num - 1);
                     NewLine();
                 }
-                if (textalayzer.GetFoundedList()[num].Content == ItemLayout.DELIMITER)
+                if (textalayzer.GetItems()[num].Content == ItemLayout.Space)
                 {
                     num = SkipDelimiter(num);
                     num2 = num;
@@ -138,7 +138,7 @@ internal sealed class DocumentPaginator
     /// </summary>
     private int SkipDelimiter(int i)
     {
-        while (i < textalayzer.GetFoundedList().Count && textalayzer.GetFoundedList()[i].Content == ItemLayout.DELIMITER)
+        while (i < textalayzer.GetItems().Count && textalayzer.GetItems()[i].Content == ItemLayout.Space)
         {
             i++;
         }
@@ -185,8 +185,8 @@ internal sealed class DocumentPaginator
         }
         // Row is used as the start offset and Column as the end offset into the text, as in
         // GetSubstring.
-        int textStart = textalayzer.GetFoundedList()[start].Row;
-        int textEnd = textalayzer.GetFoundedList()[end].Column;
+        int textStart = textalayzer.GetItems()[start].Row;
+        int textEnd = textalayzer.GetItems()[end].Column;
         pdfBlock.DrawText(pdfMargin.X, pdfMargin.Y + y, text.Substring(textStart, textEnd - textStart));
     }
 
@@ -201,8 +201,8 @@ internal sealed class DocumentPaginator
         int num2 = 0;
         for (int i = start; i <= end; i++)
         {
-            MeasuredItem mockupTextFragment = textalayzer.GetFoundedList()[i];
-            if (mockupTextFragment.Content == ItemLayout.TEXT)
+            MeasuredItem mockupTextFragment = textalayzer.GetItems()[i];
+            if (mockupTextFragment.Content == ItemLayout.Word)
             {
                 num += mockupTextFragment.GetDesiredSize().Width;
                 num2++;
@@ -217,8 +217,8 @@ internal sealed class DocumentPaginator
             double num5 = pdfMargin.Y + y;
             for (int j = start; j <= end; j++)
             {
-                MeasuredItem mockupTextFragment2 = textalayzer.GetFoundedList()[j];
-                if (mockupTextFragment2.Content == ItemLayout.TEXT)
+                MeasuredItem mockupTextFragment2 = textalayzer.GetItems()[j];
+                if (mockupTextFragment2.Content == ItemLayout.Word)
                 {
                     pdfBlock.DrawText(num4, num5, text.Substring(mockupTextFragment2.Row, mockupTextFragment2.Column - mockupTextFragment2.Row));
                     num4 += mockupTextFragment2.GetDesiredSize().Width + num3;
