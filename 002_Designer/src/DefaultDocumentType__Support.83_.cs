@@ -5,7 +5,7 @@ internal sealed class DefaultDocumentType : ContextBase {
 	public override DocumentDescriptor CreateModel () {
 		// Builds the default document model from the context, with a name taken from the string
 		// table.
-		return context.__nc4279d0c7f62afcef7a0bebd(StringTable.ResolveString(-1319279750));
+		return context.GetDocumentDescriptor(StringTable.ResolveString(-1319279750));
 	}
 	
 	public override string GetDisplayName () {

@@ -24,7 +24,7 @@ internal sealed class PdfDocumentExporter : ProjectDocumentBase
         pageSource.Save(path);
     }
 
-    public override void Generate(IEnumerable<DocumentInfo> coreDocuments, string path)
+    public override void ApplyDocumentsName(IEnumerable<DocumentInfo> coreDocuments, string path)
     {
         CreateDocument();
         foreach (var coreDocument in coreDocuments)
@@ -45,13 +45,13 @@ internal sealed class PdfDocumentExporter : ProjectDocumentBase
     {
         // The captured panel belongs to the current document, so this must be set before the image
         // is taken and is reset after this document's content is laid out.
-        documentService.SetCurrentDocument(coreDocumentInfo);
+        documentService.RenderDocument(coreDocumentInfo);
         // Runs before any content so each document starts its own page.
         paginator.FlushPage();
         CreateDocumentLabel(coreDocumentInfo.Name);
         CreateContentImage();
         CreateNotes(coreDocumentInfo.GetData().GetNotes());
-        documentService.ResetCurrentDocument();
+        documentService.ResetRenderer();
     }
 
     private void CreateNotes(IEnumerable<Note> notes)
@@ -72,7 +72,7 @@ internal sealed class PdfDocumentExporter : ProjectDocumentBase
     private void CreateContentImage()
     {
         // Captures whichever document is current, so callers must set it first.
-        var renderTargetBitmap = ImageCapture.CaptureElement(documentService.GetConstructorPanel());
+        var renderTargetBitmap = ImageCapture.CaptureElement(documentService.GetCanvas());
         paginator.DrawImage(renderTargetBitmap);
         paginator.Layout(StringTable.ResolveString(-1319277933));
     }

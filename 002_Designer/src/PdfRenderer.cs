@@ -1,5 +1,7 @@
 using PdfSharp.Drawing;
+using PdfSharp.Fonts;
 using PdfSharp.Pdf;
+using System.IO;
 using System.Windows;
 using System.Windows.Media.Imaging;
 
@@ -12,15 +14,18 @@ sealed class PdfRenderer : IRenderer
     public PdfRenderer(XGraphics graphics)
     {
         _graphics = graphics;
+        // The Core build of PDFsharp looks up Verdana in the Windows fonts only when told to.
+        GlobalFontSettings.UseWindowsFontsUnderWindows = true;
         // Unicode encoding lets the PDF show text outside the single-byte range.
         var options = new XPdfFontOptions(PdfFontEncoding.Unicode, PdfFontEmbedding.Default);
         // Measuring and drawing share this one font, so measured sizes match the drawn text.
-        _font = new XFont("Verdana", 10, XFontStyle.Regular, options);
+        _font = new XFont("Verdana", 10, XFontStyleEx.Regular, options);
         _brush = XBrushes.Black;
     }
 
     public Size MeasureText(string result) {
-        return _graphics.MeasureString(result, _font).ToSize();
+        XSize size = _graphics.MeasureString(result, _font);
+        return new Size(size.Width, size.Height);
     }
     
     public void DrawText(double x, double y, string txt) {
@@ -28,7 +33,12 @@ sealed class PdfRenderer : IRenderer
     }
 
     public void DrawImage(BitmapSource image, double x, double y, double width, double height) {
-        var img = XImage.FromBitmapSource(image);
+        // The Core build reads images from a stream, so the bitmap goes through PNG.
+        var encoder = new PngBitmapEncoder();
+        encoder.Frames.Add(BitmapFrame.Create(image));
+        var stream = new MemoryStream();
+        encoder.Save(stream);
+        var img = XImage.FromStream(stream);
         _graphics.DrawImage(img, x, y, width, height);
     }
 }

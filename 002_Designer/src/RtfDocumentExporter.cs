@@ -25,7 +25,7 @@ internal sealed class RtfDocumentExporter : ProjectDocumentBase
         SaveAsRtf(flowDocument, fileName);
     }
 
-    public override void __nc99d45589a6723f30dabb06d(IEnumerable<DocumentInfo> documents, string fileName)
+    public override void ApplyDocumentsName(IEnumerable<DocumentInfo> documents, string fileName)
     {
         var flowDocument = new FlowDocument();
 
@@ -54,17 +54,17 @@ internal sealed class RtfDocumentExporter : ProjectDocumentBase
 
     private void AppendDocument(FlowDocument flowDocument, AbstractDocumentInfo document)
     {
-        documentService.aim(document);
+        documentService.RenderDocument(document);
 
         AppendTitle(document.Name, flowDocument);
         AppendImage(
-            ImageCapture.CaptureElement(documentService.aik())
+            ImageCapture.CaptureElement(documentService.GetCanvas())
              , flowDocument);
         AppendNotes(document.GetData()
-            .awg()
+            .GetNotes()
             , flowDocument);
 
-        documentService.ain();
+        documentService.ResetRenderer();
     }
 
     private void AppendTitle(string title, FlowDocument flowDocument)
@@ -79,7 +79,7 @@ internal sealed class RtfDocumentExporter : ProjectDocumentBase
 
     private void AppendImage(RenderTargetBitmap bitmap, FlowDocument flowDocument)
     {
-        var image = new Image();
+        var image = new System.Windows.Controls.Image();
         image.Source = bitmap;
 
         // Only wider bitmaps are scaled, keeping the aspect ratio; narrower ones keep their
