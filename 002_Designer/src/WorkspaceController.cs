@@ -610,7 +610,7 @@ internal sealed class WorkspaceController
                 if (scope == DocumentDescriptor.Current)
                     exporter.ApplyDocumentName(currentDocument, fileName);
                 else
-                    exporter.ApplyDocumentNames(documents.GetDocuments(), fileName);
+                    exporter.ApplyDocumentsName(documents.GetDocuments(), fileName);
             }
             catch (Exception e)
             {
