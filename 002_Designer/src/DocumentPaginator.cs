@@ -103,9 +103,9 @@ internal sealed class DocumentPaginator
                     num++;
                     continue;
                 }
-                // Only a run of more than one token is justified and flushed; a single token that
-                // overflows is kept as the start of the next line.
-                if (num - 1 > num2)
+                // The tokens placed so far are justified and flushed; the token that overflows is
+                // kept as the start of the next line.
+                if (num > num2)
                 {
                     Write(num2, num - 1);
                     NewLine();
