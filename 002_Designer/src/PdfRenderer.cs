@@ -17,7 +17,7 @@ sealed class PdfRenderer : IRenderer
         // The Core build of PDFsharp looks up Verdana in the Windows fonts only when told to.
         GlobalFontSettings.UseWindowsFontsUnderWindows = true;
         // Unicode encoding lets the PDF show text outside the single-byte range.
-        var options = new XPdfFontOptions(PdfFontEncoding.Unicode, PdfFontEmbedding.Default);
+        var options = new XPdfFontOptions(PdfFontEncoding.Unicode, PdfFontEmbedding.TryComputeSubset);
         // Measuring and drawing share this one font, so measured sizes match the drawn text.
         _font = new XFont("Verdana", 10, XFontStyleEx.Regular, options);
         _brush = XBrushes.Black;
