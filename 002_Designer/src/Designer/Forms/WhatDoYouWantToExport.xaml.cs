@@ -13,10 +13,10 @@ namespace Designer.Forms
     public sealed partial class WhatDoYouWantToExport : Window
     {
         /// <summary>
-        /// Starts as None so that closing the window any way other than OK (title bar close,
+        /// Starts as bDontExport so that closing the window any way other than OK (title bar close,
         /// Alt+F4, Escape) leaves the caller with "export nothing".
         /// </summary>
-        DocumentDescriptor _Result = DocumentDescriptor.None;
+        DocumentDescriptor _Result = DocumentDescriptor.bDontExport;
 
         //-----------------------------------------------------------------------------
         public WhatDoYouWantToExport()
@@ -45,7 +45,7 @@ namespace Designer.Forms
         {
             // IsChecked is a nullable bool, so it is compared with true; any state other than
             // checked, including null, counts as "Export all".
-            _Result = OptionOneRadio.IsChecked == true ? DocumentDescriptor.Current : DocumentDescriptor.All;
+            _Result = OptionOneRadio.IsChecked == true ? DocumentDescriptor.bExportCurrent : DocumentDescriptor.bExportAll;
             // The choice is stored before Close so the caller can read it through
             // GetSelectedExport after the dialog returns.
             Close();
@@ -55,8 +55,8 @@ namespace Designer.Forms
         private void CancelButton_Click(object sender, RoutedEventArgs e)
         //----------------------------------------------------------------------
         {
-            // Reset here so Cancel always yields None.
-            _Result = DocumentDescriptor.None;
+            // Reset here so Cancel always yields bDontExport.
+            _Result = DocumentDescriptor.bDontExport;
             Close();
         }
     }
