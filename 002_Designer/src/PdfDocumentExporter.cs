@@ -24,7 +24,7 @@ internal sealed class PdfDocumentExporter : ProjectDocumentBase
         pageSource.Save(path);
     }
 
-    public override void Generate(IEnumerable<DocumentInfo> coreDocuments, string path)
+    public override void ApplyDocumentsName(IEnumerable<DocumentInfo> coreDocuments, string path)
     {
         CreateDocument();
         foreach (var coreDocument in coreDocuments)
