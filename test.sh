@@ -9,5 +9,5 @@ sh 001_Iconifier/stubs/install.sh "$out"
 runner=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3" -name xunit.console.exe -path "*net48*" | head -n 1)
 # The tests' shortcut folders (ApplicationData, Desktop) live in a home of their own.
 home=$(mktemp -d)
-HOME="$home" MONO_IOMAP=all ProgramData="$home/ProgramData" xvfb-run -a mono "$runner" "$out/Iconifier.Tests.dll"
+HOME="$home" MONO_IOMAP=all ProgramData="$home/ProgramData" xvfb-run -a mono "$runner" "$out/Iconifier.Tests.dll" -noshadow
 rm -rf "$home"
