@@ -108,7 +108,7 @@ namespace Iconifier
         public static IconPackage CreateFromPinned()
         {
             IconPackage newPackage = new IconPackage();
-            newPackage.Name = "My current icons - " + DateTime.Now.ToShortDateString();
+            newPackage.Name = "My current icons - " + DateTime.Now.ToString("yyyy-MM-dd");
             newPackage.Author = Environment.UserName;
             newPackage.Icons = IconPackage.GetPinnedIcons();
             return newPackage;
@@ -121,7 +121,7 @@ namespace Iconifier
         public static IconPackage CreateFrom(string[] dictionaries)
         {
             IconPackage newPackage = new IconPackage();
-            newPackage.Name = "My current icons - " + DateTime.Now.ToShortDateString();
+            newPackage.Name = "My current icons - " + DateTime.Now.ToString("yyyy-MM-dd");
             newPackage.Author = Environment.UserName;
             newPackage.Icons = IconPackage.GetIcons(dictionaries);
             return newPackage;

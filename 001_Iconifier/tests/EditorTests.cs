@@ -93,11 +93,14 @@ namespace Iconifier.Tests
                 {
                     Ui.Click(ui.Main, "FromSelectionToolStripMenuItemClick");
                     Ui.Click(ui.Main, "FromPinnedCreatePackageToolStripMenuItemClick");
-                    Assert.Equal(new[] { "Selection", "Pinned" }, Names(ui));
+                    Assert.Equal("Selection", Names(ui)[0]);
                 },
                 Ui.Pick(taskbar: false, desktop: true),
                 f => { Assert.Equal("desk.exe", ((FormEditPackage)f).Package.Icons.Single().TargetExecutable); Save("Selection")(f); },
-                f => { Assert.Equal("Pinned App", ((FormEditPackage)f).Package.Icons.Single().Application); Save("Pinned")(f); });
+                f => { Assert.Equal("Pinned App", ((FormEditPackage)f).Package.Icons.Single().Application); Ui.Click(f, "ButtonOkClick"); });
+                IconPackageManager restarted = new IconPackageManager();
+                restarted.LoadPackages();
+                Assert.Contains(restarted.GetPackages(), p => p.Name.StartsWith("My current icons - ") && p.Icons.Single().Application == "Pinned App");
             }
         }
 
