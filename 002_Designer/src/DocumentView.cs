@@ -64,7 +64,7 @@ internal sealed class DocumentView
     public void RenderDocument(AbstractDocumentInfo documentInfo)
     {
         Document entity = documentInfo.GetData().CreateDocument();
-        drawerContext.ClearChildren();
+        drawerContext.Clear();
         entityElementDrawer.Draw(entity);
         documentInfo.SetRenderer(entityElementDrawer);
         canvas.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
@@ -73,6 +73,6 @@ internal sealed class DocumentView
 
     public void ResetRenderer()
     {
-        drawerContext.ClearChildren();
+        drawerContext.Clear();
     }
 }

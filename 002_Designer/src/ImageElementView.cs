@@ -35,7 +35,7 @@ sealed class ImageElementView : Grid
     {
         _path = path;
         // The stored place is kept and only the path changes.
-        _image.Source = _appResources.GetImageSource(_path, _imagePlace);
+        _image.Source = _appResources.LoadImage(_path, _imagePlace);
     }
 
     public Designer.Core.Entity.Image.ImagePlace GetPlace()
@@ -48,7 +48,7 @@ sealed class ImageElementView : Grid
         _path = path;
         _imagePlace = imagePlace;
         // Path and place are set together so the source is looked up once with both new values.
-        _image.Source = _appResources.GetImageSource(path, imagePlace);
+        _image.Source = _appResources.LoadImage(path, imagePlace);
     }
 
     public bool GetStretchToFit()
