@@ -172,7 +172,7 @@ internal sealed class CanvasInteraction : ToolBase
         // Rebuilds an element from the edited view and copies its position, size and dynamic
         // properties onto the existing element. The new element is used only as a data carrier and
         // keeps the group id.
-        Context.PageHost().CloseEditor();
+        Context.PageHost().Reset();
         Element created = Context.LayerManager().CreateElementFromControl(visual, new Point(element.X, element.Y));
         StoreProvider storeProvider = new StoreProvider(Context);
         storeProvider.GetStore(created).Arrange(created);

@@ -186,10 +186,6 @@ internal interface IActionScheduler
     void OnEndEdit(Action action);
     PropertiesEditor CreateEditor(FrameworkElement control);
     /// <summary>
-    /// Closes the editor CreateEditor opened.
-    /// </summary>
-    void CloseEditor();
-    /// <summary>
     /// Brings the scheduler back to its starting state.
     /// </summary>
     void Reset();

@@ -1,12 +1,101 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.ComponentModel;
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using Designer.Controls;
+using Designer.Core.Documents;
+using Designer.Core.Entity;
+using Designer.Core.Entity.Notes;
+using Designer.Forms;
+using Microsoft.Win32;
+using Button = System.Windows.Controls.Button;
+using ListBox = System.Windows.Controls.ListBox;
 
 namespace Designer
 {
     /// <summary>
-    /// The main window.
+    /// The main window: menu, toolbar, library, page and user-control lists, tabs of the open
+    /// documents, the canvas, notes and the property editor host. It keeps each callback that
+    /// WorkspaceController registers and calls it from the control of the job it carries.
     /// </summary>
-    public partial class Window1 : ClipboardViewerWindow
+    public partial class Window1 : ClipboardViewerWindow, IActionScheduler, IRequerySource
     {
+        private DesignSurface surface;
+        private WorkspaceController controller;
+        private DesignSurface.SurfaceServices services;
+        private ObservableCollection<DocumentViewModel> tabs = new ObservableCollection<DocumentViewModel>();
+        private ObservableCollection<Note> notes = new ObservableCollection<Note>();
+        private bool updatingNote;
+
+        /* The callbacks WorkspaceController registers, named by the job each carries. */
+        private Action<IElementInfo, int> insertElement;
+        private Func<UserControlDocumentInfo, bool> insertUserControl;
+        private Action openProject, savePage, saveProjectAs, saveProject, newPage, newProject,
+            exportImage, addNote, exportRtf, exportPdf, newUserControl, selectAll;
+        private Func<bool> saveWork;
+        private Action<DocumentViewModel> activateView;
+        private Func<DocumentViewModel, bool> closeView;
+        private Action<Note> removeNote, noteChanged;
+        private Action<Note, Note> moveNote;
+        private Action<AbstractDocumentInfo> showDocument;
+        private Action<DocumentInfo> deletePage;
+        private Action<AbstractDocumentInfo, string> renameDocument;
+        private Action<UserControlDocumentInfo> deleteUserControl;
+
+        /// <summary>
+        /// The command of each Tag of the Edit and Arrange menus and the toolbar, taken from the
+        /// loaded page's commands (named after the job each command does).
+        /// </summary>
+        private static readonly Dictionary<string, Func<DesignSurface.SurfaceServices, ICommand>> commands =
+            new Dictionary<string, Func<DesignSurface.SurfaceServices, ICommand>>
+        {
+            { "Undo", s => s.TempCommand2() }, { "Redo", s => s.TempCommand1() },
+            { "Cut", s => s.AutoCommand3() }, { "Copy", s => s.AutoCommand1() },
+            { "CopyDeep", s => s.AutoCommand2() }, { "Paste", s => s.Command() },
+            { "Delete", s => s.AutoCommand4() },
+            { "AlignLeft", s => s.AlignBottomCommand() }, { "AlignRight", s => s.AlignCenterCommand() },
+            { "AlignTop", s => s.DistributeHorizontallyCommand() }, { "AlignBottom", s => s.DistributeVerticallyCommand() },
+            { "CentreH", s => s.MatchWidthCommand() }, { "CentreV", s => s.MatchHeightCommand() },
+            { "DistributeH", s => s.GroupCommand() }, { "DistributeV", s => s.UngroupCommand() },
+            { "Forward", s => s.AutoCommand6() }, { "Backward", s => s.AutoCommand5() },
+            { "Group", s => s.BringToFrontCommand() }, { "Ungroup", s => s.SendToBackCommand() },
+            { "Lock", s => s.TempCommand3() }, { "Unlock", s => s.TempCommand4() },
+        };
+
+        public Window1()
+        {
+            InitializeComponent();
+            Tabs.ItemsSource = tabs;
+            NoteList.ItemsSource = notes;
+            LibraryList.ItemsSource = new ElementInfoRegistry().GetElementInfos();
+            StylePackages.ItemsSource = new ControlCatalog().GetRegistrations();
+            StylePackages.SelectedIndex = 0;
+            CanvasSetup.ApplyTextDefaults(DesignCanvas);
+
+            VisualLayerHost outlines = new VisualLayerHost();
+            outlines.IsHitTestVisible = false;
+            CanvasGrid.Children.Add(outlines);
+            GuideLinesLayer guideLines = new GuideLinesLayer();
+            guideLines.IsHitTestVisible = false;
+            SurfaceArea.Children.Add(guideLines);
+            PageSize pageSize = new PageSize();
+            PageSizeHost.Content = pageSize;
+
+            surface = new DesignSurface(this, this, DesignCanvas, CanvasGrid, CanvasScroll, outlines, guideLines, pageSize);
+            controller = new WorkspaceController(this, surface);
+            Loaded += delegate
+            {
+                new TrialNagPresenter(this).ShowLicenseNag();
+                // The nag closes the window when the trial is over.
+                if (IsVisible)
+                    controller.ResetWorkspace();
+            };
+        }
+
         /// <summary>
         /// Shows a message to the user.
         /// </summary>
@@ -14,5 +103,411 @@ namespace Designer
         {
             MessageBox.Show(this, message, Title);
         }
+
+        #region IRequerySource: paste is asked again when the clipboard changes
+
+        void IRequerySource.AddCanExecuteChanged(EventHandler handler) { AddClipboardChanged(handler); }
+        void IRequerySource.RemoveCanExecuteChanged(EventHandler handler) { RemoveClipboardChanged(handler); }
+
+        #endregion
+
+        #region Registrations of WorkspaceController
+
+        void IActionScheduler.OnLibraryElementAdded(Action<IElementInfo, int> action) { insertElement = action; }
+        void IActionScheduler.CanCloseUserControl(Func<UserControlDocumentInfo, bool> predicate) { insertUserControl = predicate; }
+        void IActionScheduler.OnStartup(Action action) { openProject = action; }
+        void IActionScheduler.OnNewDocument(Action action) { savePage = action; }
+        void IActionScheduler.OnSaveDocument(Action action) { saveProjectAs = action; }
+        void IActionScheduler.OnUndo(Action action) { saveProject = action; }
+        void IActionScheduler.OnUngroup(Action action) { newPage = action; }
+        void IActionScheduler.OnNewProject(Action action) { newProject = action; }
+        void IActionScheduler.CanCopy(Func<bool> predicate) { saveWork = predicate; }
+        void IActionScheduler.OnCut(Action action) { exportImage = action; }
+        void IActionScheduler.OnElementAdded(Action<DocumentViewModel> action) { activateView = action; }
+        void IActionScheduler.CanRemoveElement(Func<DocumentViewModel, bool> predicate) { closeView = predicate; }
+        void IActionScheduler.OnLayoutChanged(Action action) { addNote = action; }
+        void IActionScheduler.OnNoteAdded(Action<Note> action) { removeNote = action; }
+        void IActionScheduler.OnNotesSwapped(Action<Note, Note> action) { moveNote = action; }
+        void IActionScheduler.OnNoteChanged(Action<Note> action) { noteChanged = action; }
+        void IActionScheduler.OnPaste(Action action) { exportRtf = action; }
+        void IActionScheduler.OnSelectAll(Action action) { exportPdf = action; }
+        void IActionScheduler.OnDocumentOpened(Action<AbstractDocumentInfo> action) { showDocument = action; }
+        void IActionScheduler.OnDocumentSaved(Action<DocumentInfo> action) { deletePage = action; }
+        void IActionScheduler.OnDocumentTitleChanged(Action<AbstractDocumentInfo, string> action) { renameDocument = action; }
+        void IActionScheduler.OnIdle(Action action) { newUserControl = action; }
+        void IActionScheduler.OnUserControlOpened(Action<UserControlDocumentInfo> action) { deleteUserControl = action; }
+        void IActionScheduler.OnBeginEdit(Action action) { selectAll = action; }
+
+        /* Registrations WorkspaceController does not make. */
+        void IActionScheduler.OnShutdown(Action action) { }
+        void IActionScheduler.OnOpenDocument(Action action) { }
+        void IActionScheduler.OnCloseDocument(Action action) { }
+        void IActionScheduler.OnRedo(Action action) { }
+        void IActionScheduler.OnCopy(Action action) { }
+        void IActionScheduler.OnDelete(Action action) { }
+        void IActionScheduler.OnGroup(Action action) { }
+        void IActionScheduler.OnBringToFront(Action action) { }
+        void IActionScheduler.OnSendToBack(Action action) { }
+        void IActionScheduler.OnZoomIn(Action action) { }
+        void IActionScheduler.CanPaste(Func<bool> predicate) { }
+        void IActionScheduler.OnElementRemoved(Action<DocumentViewModel> action) { }
+        void IActionScheduler.CanSelectElement(Func<DocumentViewModel, bool> predicate) { }
+        void IActionScheduler.OnRefresh(Action action) { }
+        void IActionScheduler.OnNoteRemoved(Action<Note> action) { }
+        void IActionScheduler.OnNoteSelected(Action<Note> action) { }
+        void IActionScheduler.OnNotesMerged(Action<Note, Note> action) { }
+        void IActionScheduler.OnDocumentClosed(Action<AbstractDocumentInfo> action) { }
+        void IActionScheduler.OnDocumentActivated(Action<DocumentInfo> action) { }
+        void IActionScheduler.OnDocumentPathChanged(Action<AbstractDocumentInfo, string> action) { }
+        void IActionScheduler.OnBusy(Action action) { }
+        void IActionScheduler.OnUserControlClosed(Action<UserControlDocumentInfo> action) { }
+        void IActionScheduler.OnLibraryElementRemoved(Action<IElementInfo, int> action) { }
+        void IActionScheduler.CanOpenUserControl(Func<UserControlDocumentInfo, bool> predicate) { }
+        void IActionScheduler.OnEndEdit(Action action) { }
+
+        #endregion
+
+        #region Questions and answers
+
+        /// <summary>
+        /// The project file to open; null when cancelled.
+        /// </summary>
+        string IActionScheduler.GetTitle()
+        {
+            return AskPath(new OpenFileDialog(), ProjectFilter);
+        }
+
+        string IActionScheduler.GetSaveFilePath()
+        {
+            return AskPath(new SaveFileDialog(), ProjectFilter);
+        }
+
+        /// <summary>
+        /// The image file the page is exported to.
+        /// </summary>
+        string IActionScheduler.GetFilePath()
+        {
+            return AskPath(new SaveFileDialog(), "PNG image|*.png");
+        }
+
+        /// <summary>
+        /// The RTF file of the export.
+        /// </summary>
+        string IActionScheduler.GetStatusText()
+        {
+            return AskPath(new SaveFileDialog(), "RTF document|*.rtf");
+        }
+
+        /// <summary>
+        /// The PDF file of the export.
+        /// </summary>
+        string IActionScheduler.GetLabel()
+        {
+            return AskPath(new SaveFileDialog(), "PDF document|*.pdf");
+        }
+
+        string IActionScheduler.GetDescription()
+        {
+            return Title;
+        }
+
+        private const string ProjectFilter = "Designer project|*.dsgn|All files|*.*";
+
+        private string AskPath(FileDialog dialog, string filter)
+        {
+            dialog.Filter = filter;
+            if (dialog.ShowDialog(this) != true)
+                return null;
+            Title = "Designer - " + dialog.FileName;
+            return dialog.FileName;
+        }
+
+        /// <summary>
+        /// The save prompt: Yes saves, No discards, Cancel keeps the document open.
+        /// </summary>
+        EditorDescriptor IActionScheduler.GetEditor(string name)
+        {
+            switch (MessageBox.Show(this, "Save the changes to " + (name == string.Empty ? "the project" : name) + "?", Title, MessageBoxButton.YesNoCancel))
+            {
+                case MessageBoxResult.Yes: return EditorDescriptor.Yes;
+                case MessageBoxResult.No: return EditorDescriptor.No;
+                default: return EditorDescriptor.Cancel;
+            }
+        }
+
+        /// <summary>
+        /// Asks whether the named page is to be deleted.
+        /// </summary>
+        bool IActionScheduler.IsDocumentOpen(string path)
+        {
+            DoYouWantToDelete dialog = new DoYouWantToDelete { Owner = this };
+            dialog.SetMessage(path);
+            dialog.ShowDialog();
+            return dialog.IsConfirmed();
+        }
+
+        /// <summary>
+        /// Asks whether a user control used by the given number of pages is to be deleted.
+        /// </summary>
+        bool IActionScheduler.IsIndexValid(int index)
+        {
+            ControlIsUsedInDocuments dialog = new ControlIsUsedInDocuments { Owner = this };
+            dialog.SetCount(index);
+            dialog.ShowDialog();
+            return dialog.IsConfirmed();
+        }
+
+        DocumentDescriptor IActionScheduler.GetDocumentDescriptor(string path)
+        {
+            WhatDoYouWantToExport dialog = new WhatDoYouWantToExport { Owner = this, Text = path };
+            dialog.ShowDialog();
+            return dialog.GetSelectedExport();
+        }
+
+        /// <summary>
+        /// Reports an error of a job.
+        /// </summary>
+        void IActionScheduler.SetTitle(string title)
+        {
+            StatusText.Text = title;
+            IncreaseVersion(title);
+        }
+
+        #endregion
+
+        #region What WorkspaceController shows
+
+        PropertiesEditor IActionScheduler.CreateEditor(FrameworkElement control)
+        {
+            PropertiesEditor editor = surface.LayerManager().CreateEditor2(control);
+            if (editor != null)
+                editor.AttachTo(EditorHost);
+            return editor;
+        }
+
+        /// <summary>
+        /// Closes the property editor.
+        /// </summary>
+        void IActionScheduler.Reset()
+        {
+            EditorHost.Children.Clear();
+            CanvasScroll.Focus();
+        }
+
+        void IActionScheduler.Validate()
+        {
+            SurfaceArea.IsEnabled = true;
+        }
+
+        void IActionScheduler.ShowElement(DocumentViewModel element) { tabs.Add(element); }
+        void IActionScheduler.HideElement(DocumentViewModel element) { tabs.Remove(element); }
+        void IActionScheduler.SelectElement(DocumentViewModel element) { Tabs.SelectedItem = element; }
+        void IActionScheduler.DeselectElement(DocumentViewModel element) { if (Tabs.SelectedItem == element) Tabs.SelectedItem = null; }
+
+        /// <summary>
+        /// No document is left open.
+        /// </summary>
+        void IActionScheduler.ClearSelection()
+        {
+            BindCommands(null);
+            EditorHost.Children.Clear();
+            SurfaceArea.IsEnabled = false;
+        }
+
+        /// <summary>
+        /// The commands of the page just shown.
+        /// </summary>
+        void IActionScheduler.SetSelection(object selection)
+        {
+            BindCommands(selection as DesignSurface.SurfaceServices);
+        }
+
+        /// <summary>
+        /// The commands of a page being closed.
+        /// </summary>
+        void IActionScheduler.SetClipboard(object content)
+        {
+            if (content == services)
+                BindCommands(null);
+        }
+
+        private void BindCommands(DesignSurface.SurfaceServices value)
+        {
+            services = value;
+            List<object> sources = new List<object>();
+            sources.AddRange(EditMenu.Items.OfType<object>());
+            sources.AddRange(ArrangeMenu.Items.OfType<object>());
+            sources.AddRange(ToolBar.Items.OfType<object>());
+            foreach (object source in sources)
+            {
+                MenuItem item = source as MenuItem;
+                Button button = source as Button;
+                string tag = (item != null ? item.Tag : button != null ? button.Tag : null) as string;
+                if (tag == null || !commands.ContainsKey(tag))
+                    continue;
+                ICommand command = value == null ? null : commands[tag](value);
+                if (item != null) item.Command = command; else button.Command = command;
+            }
+        }
+
+        void IActionScheduler.AddNote(Note note)
+        {
+            notes.Add(note);
+            NoteList.SelectedItem = note;
+        }
+
+        void IActionScheduler.RemoveNote(Note note) { notes.Remove(note); }
+
+        void IActionScheduler.AddNotes(IEnumerable<Note> list)
+        {
+            notes.Clear();
+            foreach (Note note in list)
+                notes.Add(note);
+        }
+
+        void IActionScheduler.OpenDocuments(IEnumerable<DocumentInfo> documents) { PageList.ItemsSource = new List<DocumentInfo>(documents); }
+        void IActionScheduler.OpenUserControls(IEnumerable<UserControlDocumentInfo> userControls) { ControlList.ItemsSource = new List<UserControlDocumentInfo>(userControls); }
+        void IActionScheduler.OpenDocument(DocumentInfo document) { PageList.SelectedItem = document; }
+        void IActionScheduler.OpenUserControl(UserControlDocumentInfo userControl) { ControlList.SelectedItem = userControl; }
+
+        #endregion
+
+        #region Controls
+
+        private void NewProject_Click(object sender, RoutedEventArgs e) { newProject(); }
+        private void Open_Click(object sender, RoutedEventArgs e) { openProject(); }
+        private void Save_Click(object sender, RoutedEventArgs e) { saveProject(); }
+        private void SaveAs_Click(object sender, RoutedEventArgs e) { saveProjectAs(); }
+        private void SavePage_Click(object sender, RoutedEventArgs e) { savePage(); }
+        private void ExportPdf_Click(object sender, RoutedEventArgs e) { exportPdf(); }
+        private void ExportRtf_Click(object sender, RoutedEventArgs e) { exportRtf(); }
+        private void ExportImage_Click(object sender, RoutedEventArgs e) { exportImage(); }
+        private void SelectAll_Click(object sender, RoutedEventArgs e) { if (services != null) selectAll(); }
+        private void NewPage_Click(object sender, RoutedEventArgs e) { newPage(); }
+        private void NewControl_Click(object sender, RoutedEventArgs e) { newUserControl(); }
+        private void AddNote_Click(object sender, RoutedEventArgs e) { addNote(); }
+        private void Exit_Click(object sender, RoutedEventArgs e) { Close(); }
+
+        private void Register_Click(object sender, RoutedEventArgs e)
+        {
+            new Registration { Owner = this }.ShowDialog();
+        }
+
+        private void Library_Insert(object sender, MouseButtonEventArgs e)
+        {
+            IElementInfo info = LibraryList.SelectedItem as IElementInfo;
+            ElementRegistration package = StylePackages.SelectedItem as ElementRegistration;
+            if (info != null && services != null)
+                insertElement(info, package == null ? 0 : package.Id);
+        }
+
+        private void Library_Key(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Enter)
+                Library_Insert(sender, null);
+        }
+
+        private void DocumentList_Open(object sender, MouseButtonEventArgs e)
+        {
+            AbstractDocumentInfo info = ((ListBox)sender).SelectedItem as AbstractDocumentInfo;
+            if (info != null)
+                showDocument(info);
+        }
+
+        private void DeletePage_Click(object sender, RoutedEventArgs e)
+        {
+            DocumentInfo info = PageList.SelectedItem as DocumentInfo;
+            if (info != null)
+                deletePage(info);
+        }
+
+        private void DeleteControl_Click(object sender, RoutedEventArgs e)
+        {
+            UserControlDocumentInfo info = ControlList.SelectedItem as UserControlDocumentInfo;
+            if (info != null)
+                deleteUserControl(info);
+        }
+
+        private void InsertControl_Click(object sender, RoutedEventArgs e)
+        {
+            UserControlDocumentInfo info = ControlList.SelectedItem as UserControlDocumentInfo;
+            if (info != null && services != null && !insertUserControl(info))
+                StatusText.Text = "The user control cannot be placed here.";
+        }
+
+        /// <summary>
+        /// Renames the page or user control last selected in its list with the name typed in the box.
+        /// </summary>
+        private void Rename_Click(object sender, RoutedEventArgs e)
+        {
+            AbstractDocumentInfo info = (ControlList.IsKeyboardFocusWithin || PageList.SelectedItem == null ? ControlList.SelectedItem : PageList.SelectedItem) as AbstractDocumentInfo;
+            if (info != null && NameBox.Text.Length > 0)
+                renameDocument(info, NameBox.Text);
+            PageList.Items.Refresh();
+            ControlList.Items.Refresh();
+        }
+
+        private void Tabs_Selected(object sender, SelectionChangedEventArgs e)
+        {
+            if (e.OriginalSource == Tabs && Tabs.SelectedItem != null)
+                activateView((DocumentViewModel)Tabs.SelectedItem);
+        }
+
+        private void CloseTab_Click(object sender, RoutedEventArgs e)
+        {
+            closeView((DocumentViewModel)((FrameworkElement)sender).DataContext);
+        }
+
+        private void RemoveNote_Click(object sender, RoutedEventArgs e)
+        {
+            Note note = NoteList.SelectedItem as Note;
+            if (note != null)
+                removeNote(note);
+        }
+
+        /// <summary>
+        /// Moves the selected note one place up, before the note above it.
+        /// </summary>
+        private void NoteUp_Click(object sender, RoutedEventArgs e)
+        {
+            int index = NoteList.SelectedIndex;
+            if (index < 1)
+                return;
+            Note note = notes[index];
+            moveNote(note, notes[index - 1]);
+            notes.Move(index, index - 1);
+            NoteList.SelectedItem = note;
+        }
+
+        private void NoteList_Selected(object sender, SelectionChangedEventArgs e)
+        {
+            Note note = NoteList.SelectedItem as Note;
+            updatingNote = true;
+            NoteText.Text = note == null ? string.Empty : note.Text;
+            NoteText.IsEnabled = note != null;
+            updatingNote = false;
+        }
+
+        private void NoteText_Changed(object sender, TextChangedEventArgs e)
+        {
+            Note note = NoteList.SelectedItem as Note;
+            if (updatingNote || note == null)
+                return;
+            note.Text = NoteText.Text;
+            noteChanged(note);
+        }
+
+        /// <summary>
+        /// Closing asks to save what is modified; Cancel keeps the window open.
+        /// </summary>
+        protected override void OnClosing(CancelEventArgs e)
+        {
+            if (!e.Cancel && saveWork != null && !saveWork())
+                e.Cancel = true;
+            if (!e.Cancel)
+                base.OnClosing(e);
+        }
+
+        #endregion
     }
 }
