@@ -5,6 +5,7 @@ using System.Linq;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Documents;
 using System.Windows.Input;
 using Designer.Controls;
 using Designer.Core.Documents;
@@ -14,6 +15,7 @@ using Designer.Forms;
 using Microsoft.Win32;
 using Button = System.Windows.Controls.Button;
 using ListBox = System.Windows.Controls.ListBox;
+using ListBoxItem = System.Windows.Controls.ListBoxItem;
 
 namespace Designer
 {
@@ -30,6 +32,8 @@ namespace Designer
         private ObservableCollection<DocumentViewModel> tabs = new ObservableCollection<DocumentViewModel>();
         private ObservableCollection<Note> notes = new ObservableCollection<Note>();
         private bool updatingNote;
+        private bool changingTabs;
+        private Point dragStart;
 
         /* The callbacks WorkspaceController registers, named by the job each carries. */
         private Action<IElementInfo, int> insertElement;
@@ -187,7 +191,7 @@ namespace Designer
         /// </summary>
         string IActionScheduler.GetFilePath()
         {
-            return AskPath(new SaveFileDialog(), "PNG image|*.png");
+            return AskPath(new SaveFileDialog(), "PNG image|*.png|JPEG image|*.jpg|BMP image|*.bmp|TIFF image|*.tif|GIF image|*.gif");
         }
 
         /// <summary>
@@ -299,8 +303,9 @@ namespace Designer
             SurfaceArea.IsEnabled = true;
         }
 
-        void IActionScheduler.ShowElement(DocumentViewModel element) { tabs.Add(element); }
-        void IActionScheduler.HideElement(DocumentViewModel element) { tabs.Remove(element); }
+        /* WorkspaceController activates the tab itself after adding or removing one. */
+        void IActionScheduler.ShowElement(DocumentViewModel element) { changingTabs = true; tabs.Add(element); changingTabs = false; }
+        void IActionScheduler.HideElement(DocumentViewModel element) { changingTabs = true; tabs.Remove(element); changingTabs = false; }
         void IActionScheduler.SelectElement(DocumentViewModel element) { Tabs.SelectedItem = element; }
         void IActionScheduler.DeselectElement(DocumentViewModel element) { if (Tabs.SelectedItem == element) Tabs.SelectedItem = null; }
 
@@ -345,7 +350,7 @@ namespace Designer
                 string tag = (item != null ? item.Tag : button != null ? button.Tag : null) as string;
                 if (tag == null || !commands.ContainsKey(tag))
                     continue;
-                ICommand command = value == null ? null : commands[tag](value);
+                ICommand command = value == null ? new NullCommand() : commands[tag](value);
                 if (item != null) item.Command = command; else button.Command = command;
             }
         }
@@ -365,8 +370,28 @@ namespace Designer
                 notes.Add(note);
         }
 
-        void IActionScheduler.OpenDocuments(IEnumerable<DocumentInfo> documents) { PageList.ItemsSource = new List<DocumentInfo>(documents); }
-        void IActionScheduler.OpenUserControls(IEnumerable<UserControlDocumentInfo> userControls) { ControlList.ItemsSource = new List<UserControlDocumentInfo>(userControls); }
+        void IActionScheduler.OpenDocuments(IEnumerable<DocumentInfo> documents) { PageList.ItemsSource = Watch(documents); }
+        void IActionScheduler.OpenUserControls(IEnumerable<UserControlDocumentInfo> userControls) { ControlList.ItemsSource = Watch(userControls); }
+
+        /// <summary>
+        /// The lists are drawn again when a document's thumbnail or name changes.
+        /// </summary>
+        private List<T> Watch<T>(IEnumerable<T> infos) where T : AbstractDocumentInfo
+        {
+            List<T> list = new List<T>(infos);
+            foreach (T info in list)
+            {
+                info.PropertyChanged -= OnInfoChanged;
+                info.PropertyChanged += OnInfoChanged;
+            }
+            return list;
+        }
+
+        private void OnInfoChanged(object sender, PropertyChangedEventArgs e)
+        {
+            PageList.Items.Refresh();
+            ControlList.Items.Refresh();
+        }
         void IActionScheduler.OpenDocument(DocumentInfo document) { PageList.SelectedItem = document; }
         void IActionScheduler.OpenUserControl(UserControlDocumentInfo userControl) { ControlList.SelectedItem = userControl; }
 
@@ -393,23 +418,58 @@ namespace Designer
             new Registration { Owner = this }.ShowDialog();
         }
 
+        /// <summary>
+        /// The chosen element type, in the chosen style package, is placed by the next click on the
+        /// page, or where it is dropped.
+        /// </summary>
+        private bool InsertFromLibrary(IElementInfo info)
+        {
+            ElementRegistration package = StylePackages.SelectedItem as ElementRegistration;
+            if (info == null || services == null)
+                return false;
+            insertElement(info, package == null ? 0 : package.Id);
+            return true;
+        }
+
         private void Library_Insert(object sender, MouseButtonEventArgs e)
         {
-            IElementInfo info = LibraryList.SelectedItem as IElementInfo;
-            ElementRegistration package = StylePackages.SelectedItem as ElementRegistration;
-            if (info != null && services != null)
-                insertElement(info, package == null ? 0 : package.Id);
+            InsertFromLibrary(ListBoxItemFinder<IElementInfo>.GetItemAtPosition(LibraryList, e));
         }
 
         private void Library_Key(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Enter)
-                Library_Insert(sender, null);
+                InsertFromLibrary(LibraryList.SelectedItem as IElementInfo);
+        }
+
+        private void Library_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+            dragStart = e.GetPosition(LibraryList);
+        }
+
+        /// <summary>
+        /// Drags an element type from the library onto the page, its picture following the mouse.
+        /// </summary>
+        private void Library_Drag(object sender, MouseEventArgs e)
+        {
+            ListBoxItem item = ListBoxHelper.GetListBoxItem(LibraryList, e.OriginalSource as UIElement);
+            Vector moved = e.GetPosition(LibraryList) - dragStart;
+            if (e.LeftButton != MouseButtonState.Pressed || item == null || Math.Abs(moved.X) + Math.Abs(moved.Y) < 4
+                || !InsertFromLibrary(ListBoxItemFinder<IElementInfo>.GetItemFromElement(LibraryList, item)))
+                return;
+            DragPreviewAdorner preview = new DragPreviewAdorner(item);
+            AdornerLayer layer = AdornerLayer.GetAdornerLayer(item);
+            layer.Add(preview);
+            DragEventHandler follow = (o, a) => { Point p = a.GetPosition(item); preview.OffsetX = p.X; preview.OffsetY = p.Y; };
+            PreviewDragOver += follow;
+            DragDrop.DoDragDrop(item, item.DataContext, DragDropEffects.Copy);
+            PreviewDragOver -= follow;
+            layer.Remove(preview);
         }
 
         private void DocumentList_Open(object sender, MouseButtonEventArgs e)
         {
-            AbstractDocumentInfo info = ((ListBox)sender).SelectedItem as AbstractDocumentInfo;
+            AbstractDocumentInfo info = ListBoxItemFinder<AbstractDocumentInfo>.GetItemAtPosition((ListBox)sender, e);
             if (info != null)
                 showDocument(info);
         }
@@ -449,7 +509,7 @@ namespace Designer
 
         private void Tabs_Selected(object sender, SelectionChangedEventArgs e)
         {
-            if (e.OriginalSource == Tabs && Tabs.SelectedItem != null)
+            if (e.OriginalSource == Tabs && Tabs.SelectedItem != null && !changingTabs)
                 activateView((DocumentViewModel)Tabs.SelectedItem);
         }
 
