@@ -11,7 +11,7 @@ namespace Designer.Forms
         public NagScreen(Window owner, string message)
         {
             InitializeComponent();
-            HelpLink.NavigateUri = new Uri(StringTable.ResolveString(-1319287878));
+            HelpLink.NavigateUri = new Uri(StringTable.ResolveString(-1319287878), UriKind.RelativeOrAbsolute);
             LinkTextRun.Text = StringTable.ResolveString(-1319287878);
             _owner = owner;
             MessageRun.Text = message;
@@ -27,7 +27,7 @@ namespace Designer.Forms
         public NagScreen(Window owner, int daysLeft)
         {
             InitializeComponent();
-            HelpLink.NavigateUri = new Uri(StringTable.ResolveString(-1319287878));
+            HelpLink.NavigateUri = new Uri(StringTable.ResolveString(-1319287878), UriKind.RelativeOrAbsolute);
             LinkTextRun.Text = StringTable.ResolveString(-1319287878);
             _owner = owner;
 

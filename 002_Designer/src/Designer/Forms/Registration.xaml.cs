@@ -10,7 +10,7 @@ namespace Designer.Forms
         public Registration()
         {
             InitializeComponent();
-            HomepageLink.NavigateUri = new Uri(StringTable.ResolveString(-1319287878));
+            HomepageLink.NavigateUri = new Uri(StringTable.ResolveString(-1319287878), UriKind.RelativeOrAbsolute);
             HelpRun.Text = StringTable.ResolveString(-1319287878);
         }
 
