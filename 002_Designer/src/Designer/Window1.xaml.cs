@@ -34,6 +34,7 @@ namespace Designer
         private bool updatingNote;
         private bool changingTabs;
         private Point dragStart;
+        private ListBox lastList;
 
         /* The callbacks WorkspaceController registers, named by the job each carries. */
         private Action<IElementInfo, int> insertElement;
@@ -474,6 +475,14 @@ namespace Designer
                 showDocument(info);
         }
 
+        private void DocumentList_Selected(object sender, SelectionChangedEventArgs e)
+        {
+            lastList = (ListBox)sender;
+            AbstractDocumentInfo info = lastList.SelectedItem as AbstractDocumentInfo;
+            if (info != null)
+                NameBox.Text = info.Name;
+        }
+
         private void DeletePage_Click(object sender, RoutedEventArgs e)
         {
             DocumentInfo info = PageList.SelectedItem as DocumentInfo;
@@ -500,7 +509,7 @@ namespace Designer
         /// </summary>
         private void Rename_Click(object sender, RoutedEventArgs e)
         {
-            AbstractDocumentInfo info = (ControlList.IsKeyboardFocusWithin || PageList.SelectedItem == null ? ControlList.SelectedItem : PageList.SelectedItem) as AbstractDocumentInfo;
+            AbstractDocumentInfo info = lastList == null ? null : lastList.SelectedItem as AbstractDocumentInfo;
             if (info != null && NameBox.Text.Length > 0)
                 renameDocument(info, NameBox.Text);
             PageList.Items.Refresh();
