@@ -76,7 +76,6 @@ namespace Designer
             InitializeComponent();
             Tabs.ItemsSource = tabs;
             NoteList.ItemsSource = notes;
-            LibraryList.ItemsSource = new ElementInfoRegistry().GetElementInfos();
             StylePackages.ItemsSource = new ControlCatalog().GetRegistrations();
             StylePackages.SelectedIndex = 0;
             CanvasSetup.ApplyTextDefaults(DesignCanvas);
@@ -92,6 +91,7 @@ namespace Designer
 
             surface = new DesignSurface(this, this, DesignCanvas, CanvasGrid, CanvasScroll, outlines, guideLines, pageSize);
             controller = new WorkspaceController(this, surface);
+            LibraryList.ItemsSource = surface.LayerManager().GetElementInfos();
             Loaded += delegate
             {
                 new TrialNagPresenter(this).ShowLicenseNag();
