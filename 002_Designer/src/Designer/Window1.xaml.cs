@@ -29,7 +29,6 @@ namespace Designer
         private DesignSurface surface;
         private WorkspaceController controller;
         private DesignSurface.SurfaceServices services;
-        private ObservableCollection<DocumentViewModel> tabs = new ObservableCollection<DocumentViewModel>();
         private ObservableCollection<Note> notes = new ObservableCollection<Note>();
         private bool updatingNote;
         private bool changingTabs;
@@ -74,7 +73,6 @@ namespace Designer
         public Window1()
         {
             InitializeComponent();
-            Tabs.ItemsSource = tabs;
             NoteList.ItemsSource = notes;
             StylePackages.ItemsSource = new ControlCatalog().GetRegistrations();
             StylePackages.SelectedIndex = 0;
@@ -305,10 +303,22 @@ namespace Designer
         }
 
         /* WorkspaceController activates the tab itself after adding or removing one. */
-        void IActionScheduler.ShowElement(DocumentViewModel element) { changingTabs = true; tabs.Add(element); changingTabs = false; }
-        void IActionScheduler.HideElement(DocumentViewModel element) { changingTabs = true; tabs.Remove(element); changingTabs = false; }
-        void IActionScheduler.SelectElement(DocumentViewModel element) { Tabs.SelectedItem = element; }
-        void IActionScheduler.DeselectElement(DocumentViewModel element) { if (Tabs.SelectedItem == element) Tabs.SelectedItem = null; }
+        void IActionScheduler.ShowElement(DocumentViewModel element)
+        {
+            changingTabs = true;
+            // The tabs take no keyboard focus, so the keys stay with the page.
+            Tabs.Items.Add(new NoFocusTabItem { DataContext = element, Header = element, HeaderTemplate = (DataTemplate)FindResource("TabHeader") });
+            changingTabs = false;
+        }
+
+        void IActionScheduler.HideElement(DocumentViewModel element) { changingTabs = true; Tabs.Items.Remove(TabOf(element)); changingTabs = false; }
+        void IActionScheduler.SelectElement(DocumentViewModel element) { Tabs.SelectedItem = TabOf(element); }
+        void IActionScheduler.DeselectElement(DocumentViewModel element) { if (Tabs.SelectedItem == TabOf(element)) Tabs.SelectedItem = null; }
+
+        private NoFocusTabItem TabOf(DocumentViewModel element)
+        {
+            return Tabs.Items.OfType<NoFocusTabItem>().FirstOrDefault(tab => tab.DataContext == element);
+        }
 
         /// <summary>
         /// No document is left open.
@@ -519,7 +529,7 @@ namespace Designer
         private void Tabs_Selected(object sender, SelectionChangedEventArgs e)
         {
             if (e.OriginalSource == Tabs && Tabs.SelectedItem != null && !changingTabs)
-                activateView((DocumentViewModel)Tabs.SelectedItem);
+                activateView((DocumentViewModel)((NoFocusTabItem)Tabs.SelectedItem).DataContext);
         }
 
         private void CloseTab_Click(object sender, RoutedEventArgs e)
