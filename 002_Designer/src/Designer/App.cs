@@ -17,8 +17,13 @@ namespace Designer
         {
             App app = new App();
             app.DispatcherUnhandledException += app.OnUnhandledException;
-            TabletDeviceReleaser.ReleaseTabletDevices();
-            app.Run(new Window1());
+            // Created once the dispatcher runs, so a fault while building the window is reported too.
+            app.Startup += delegate
+            {
+                TabletDeviceReleaser.ReleaseTabletDevices();
+                new Window1().Show();
+            };
+            app.Run();
         }
 
         private void OnUnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
