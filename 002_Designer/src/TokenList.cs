@@ -38,7 +38,7 @@ internal sealed class TokenList
             if ((this.text[this.position] == '\r') || (this.text[this.position] == '\n'))
             {
                 this.position++;
-                if ((this.position < this.text.Length) && (this.text[this.position] == '\n'))
+                if ((this.text[start] == '\r') && (this.position < this.text.Length) && (this.text[this.position] == '\n'))
                 {
                     this.position++;
                 }
