@@ -1,0 +1,34 @@
+using System.Linq;
+using Xunit;
+
+// The words, spaces and line breaks a note's text is laid out in on PDF pages (issue 10).
+public class TextLayoutTests
+{
+    static ItemLayout[] Kinds(TokenList tokens)
+    {
+        return tokens.GetItems().Select(i => i.Content).ToArray();
+    }
+
+    [Fact]
+    public void ANoteSplitsIntoWordsSpacesAndLineBreaksOnce()
+    {
+        const string text = "Log in  now\r\n\r\nend";
+        var tokens = new TokenList();
+        tokens.SetText(text);
+        Assert.True(tokens.Tokenize());
+        Assert.Equal(new[] { ItemLayout.Word, ItemLayout.Space, ItemLayout.Word, ItemLayout.Space, ItemLayout.Space, ItemLayout.Word,
+            ItemLayout.NewLine, ItemLayout.NewLine, ItemLayout.Word }, Kinds(tokens));
+        MeasuredItem now = tokens.GetItems()[5];
+        Assert.Equal("now", text.Substring(now.Row, now.Column - now.Row));
+        Assert.False(tokens.Tokenize());
+    }
+
+    [Fact]
+    public void EachLoneLineFeedIsALineBreak()
+    {
+        var tokens = new TokenList();
+        tokens.SetText("a\n\nb\rc");
+        tokens.Tokenize();
+        Assert.Equal(new[] { ItemLayout.Word, ItemLayout.NewLine, ItemLayout.NewLine, ItemLayout.Word, ItemLayout.NewLine, ItemLayout.Word }, Kinds(tokens));
+    }
+}
