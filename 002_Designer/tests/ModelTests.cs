@@ -1,6 +1,8 @@
 using System.Linq;
 using System.Windows;
+using Designer.Core.Collection;
 using Designer.Core.Entity;
+using Designer.Core.Entity.Media;
 using Designer.Core.Entity.Notes;
 using Xunit;
 
@@ -101,5 +103,32 @@ public class ModelTests
         Assert.Equal(3, history.Peek());
         history.MoveBack();
         Assert.False(history.HasItems());
+    }
+
+    [Fact]
+    public void AnEditOfAnElementIsRecordedForUndoOnlyWhereItChangedSomething()
+    {
+        // The steps of the property editor (CanvasInteraction.ApplyStateChanges); undoing needs the canvas (WPF).
+        var history = new UndoRedoManager(null);
+        var label = new Label { Text = "a", Foreground = new SolidBrush(255, 1, 2, 3), Width = 50, Height = 20 };
+        Element before = label.Clone();
+        var size = new MoveResizeChange(history, label);
+        Element same = label.Clone();
+        Assert.Null(ElementDiffChange.CreateIfChanged(history, label, before, same));
+        Assert.True(size.MatchesState(history, same));
+        Label edited = (Label)label.Clone();
+        edited.Text = "b";
+        edited.Width = 60;
+        ElementDiffChange change = ElementDiffChange.CreateIfChanged(history, label, before, edited);
+        Assert.NotNull(change);
+        Assert.False(size.MatchesState(history, edited));
+        history.Push(change);
+        Assert.True(history.CanUndo() && history.HasChanges());
+
+        var list = new CheckboxList { Items = new ListE<CheckboxListItem> { new CheckboxListItem("x", false, false) } };
+        Element listBefore = list.Clone();
+        Assert.Null(ElementDiffChange.CreateIfChanged(history, list, listBefore, list.Clone()));
+        ((CheckboxList)listBefore).Items[0].IsChecked = true;
+        Assert.NotNull(ElementDiffChange.CreateIfChanged(history, list, listBefore, list));
     }
 }
