@@ -164,7 +164,13 @@ internal sealed class ElementCollection
     public void SetZIndex(Designer.Core.Entity.Element element, int zIndex)
     {
         this.elementsByZIndex.Remove(zIndex);
-        this.elementsByZIndex.Remove(element.ZIndex);
+        // Removed by value: when a set of z-indexes is applied in turn, the element's old key may
+        // already hold another element of the set.
+        int index = this.elementsByZIndex.IndexOfValue(element);
+        if (index > -1)
+        {
+            this.elementsByZIndex.RemoveAt(index);
+        }
         element.ZIndex = zIndex;
         this.elementsByZIndex.Add(zIndex, element);
     }
