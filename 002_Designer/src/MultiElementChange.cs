@@ -17,7 +17,9 @@ internal sealed class MultiElementChange : IMessageHandler, IChainedMessageHandl
         foreach (Element element in selected)
         {
             // Each element's id is removed from the map while it is recorded, so the ids can be
-            // mapped again on restore.
+            // mapped again on restore; an element without an id gets one first, so each entry has
+            // its own.
+            entity.GetElementId(element);
             int index = entity.RemoveElementId(element);
             mockupElements[num++] = new ElementEntry(index, element.Clone());
         }
