@@ -17,10 +17,12 @@ internal sealed class SameProjectPasteStrategy : IElementConverter
 
     /// <summary>
     /// A copy, so pasting the same clipboard data twice never puts one element on the page twice.
+    /// A picture copied with its data is already in the store, so only its element is taken.
     /// </summary>
     public Element ToElement(object value)
     {
-        Element element = value as Element;
+        Designer.Core.Clipboard.ImageWithData withData = value as Designer.Core.Clipboard.ImageWithData;
+        Element element = withData != null ? withData.Image : value as Element;
         return element != null ? element.Clone() : null;
     }
 
