@@ -83,7 +83,7 @@ namespace Designer
             CanvasGrid.Children.Add(outlines);
             GuideLinesLayer guideLines = new GuideLinesLayer();
             guideLines.IsHitTestVisible = false;
-            SurfaceArea.Children.Add(guideLines);
+            CanvasGrid.Children.Add(guideLines);
             PageSize pageSize = new PageSize();
             PageSizeHost.Content = pageSize;
 
