@@ -221,7 +221,8 @@ namespace Designer
             dialog.Filter = filter;
             if (dialog.ShowDialog(this) != true)
                 return null;
-            Title = "Designer - " + dialog.FileName;
+            if (filter == ProjectFilter)
+                Title = "Designer - " + dialog.FileName;
             return dialog.FileName;
         }
 
