@@ -575,6 +575,8 @@ namespace Designer
                 return;
             note.Text = NoteText.Text;
             noteChanged(note);
+            // Note raises no change notice, so the list is drawn again to show the new text.
+            NoteList.Items.Refresh();
         }
 
         /// <summary>
