@@ -337,6 +337,8 @@ namespace Designer
         void IActionScheduler.SetSelection(object selection)
         {
             BindCommands(selection as DesignSurface.SurfaceServices);
+            // A property editor left open belongs to the page before; its tool is no longer the page's.
+            EditorHost.Children.Clear();
         }
 
         /// <summary>
