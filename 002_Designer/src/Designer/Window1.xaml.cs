@@ -221,7 +221,8 @@ namespace Designer
             dialog.Filter = filter;
             if (dialog.ShowDialog(this) != true)
                 return null;
-            Title = "Designer - " + dialog.FileName;
+            if (filter == ProjectFilter)
+                Title = "Designer - " + dialog.FileName;
             return dialog.FileName;
         }
 
@@ -336,6 +337,8 @@ namespace Designer
         void IActionScheduler.SetSelection(object selection)
         {
             BindCommands(selection as DesignSurface.SurfaceServices);
+            // A property editor left open belongs to the page before; its tool is no longer the page's.
+            EditorHost.Children.Clear();
         }
 
         /// <summary>
@@ -574,6 +577,8 @@ namespace Designer
                 return;
             note.Text = NoteText.Text;
             noteChanged(note);
+            // Note raises no change notice, so the list is drawn again to show the new text.
+            NoteList.Items.Refresh();
         }
 
         /// <summary>
