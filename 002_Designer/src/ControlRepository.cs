@@ -13,7 +13,8 @@ internal sealed class ControlRepository
 
     /// <summary>
     /// Builds the view of a reference: a panel of the referenced control's elements, each at its
-    /// place. A reference to a control that is not here shows an empty panel.
+    /// place. A reference to a control that is not here shows an empty panel; a new reference,
+    /// not yet sized, takes the size of its control.
     /// </summary>
     public FrameworkElement bdg(ElementControlFactory factory, UserCompositControlReference reference)
     {
@@ -23,6 +24,11 @@ internal sealed class ControlRepository
         UserCompositControl control = GetUserControlById(reference.Id);
         if (control != null)
         {
+            if (reference.Width == 0 && reference.Height == 0)
+            {
+                panel.Width = control.Width;
+                panel.Height = control.Height;
+            }
             foreach (Element element in control.Items)
             {
                 panel.PlaceElement(factory.CreateControl(element), element.X, element.Y, element.Width, element.Height);
