@@ -243,10 +243,15 @@ public sealed class cx
     }
 
     /// <summary>
-    /// Opens an image entry for reading.
+    /// Opens an image entry for reading; an image the file does not hold (or no file yet) gives
+    /// no stream, so its view stays blank.
     /// </summary>
     public Stream ahs(string name)
     {
+        if (this.path == null || string.IsNullOrEmpty(name) || !this.ahu(name))
+        {
+            return null;
+        }
         return this.ahi(name);
     }
 
