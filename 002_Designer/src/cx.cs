@@ -112,6 +112,9 @@ public sealed class cx
     /// </summary>
     public Designer.Core.Entity.Version ahg(string path)
     {
+        // The attached file is closed (it opens again when touched), so the same file can be opened
+        // again.
+        this.ahl();
         Package opened = Package.Open(path, FileMode.Open, FileAccess.ReadWrite);
         Designer.Core.Entity.Version version;
         try
