@@ -112,6 +112,9 @@ public sealed class cx
     /// </summary>
     public Designer.Core.Entity.Version ahg(string path)
     {
+        // The attached file is closed (it opens again when touched), so the same file can be opened
+        // again.
+        this.ahl();
         Package opened = Package.Open(path, FileMode.Open, FileAccess.ReadWrite);
         Designer.Core.Entity.Version version;
         try
@@ -243,10 +246,15 @@ public sealed class cx
     }
 
     /// <summary>
-    /// Opens an image entry for reading.
+    /// Opens an image entry for reading; an image the file does not hold (or no file yet) gives
+    /// no stream, so its view stays blank.
     /// </summary>
     public Stream ahs(string name)
     {
+        if (this.path == null || string.IsNullOrEmpty(name) || !this.ahu(name))
+        {
+            return null;
+        }
         return this.ahi(name);
     }
 
