@@ -121,5 +121,25 @@ namespace Iconifier.Tests
                 foreach (Process process in restarted) process.Kill();
             }
         }
+
+        [Fact]
+        public void AWeeklyBackupIsMadeOnlyWhenTheLastOneIsOverAWeekOld()
+        {
+            using (Workspace ws = new Workspace())
+            {
+                Setup(ws);
+                Ui.Run(ui =>
+                {
+                    Config config = Ui.Get<Config>(ui.Main, "config");
+                    config.BackupInterval = BackupInterval.OnceAWeek;
+                    config.LastBackup = System.DateTime.Now.AddDays(-8);
+                    Select(ui, "P");
+                    Ui.Click(ui.Main, "ApplyPackageToolStripMenuItemClick");
+                    Ui.Click(ui.Main, "ApplyPackageToolStripMenuItemClick");
+                    Assert.Contains("Backup created: True", ui.Messages[0]);
+                    Assert.Contains("Backup created: False", ui.Messages[1]);
+                }, Ui.Pick(taskbar: true), Ui.Press(DialogResult.OK), Ui.Pick(taskbar: true), Ui.Press(DialogResult.OK));
+            }
+        }
     }
 }

@@ -63,5 +63,22 @@ namespace Iconifier.Tests
                 Ui.Run(ui => Assert.Equal(RestartMethod.RestartExplorer, Ui.Get<Config>(ui.Main, "config").RestartMethod));
             }
         }
+
+        [Fact]
+        public void AStartWithABrokenConfigurationAndPackageReportsBothAndGoesOnWithTheRest()
+        {
+            using (Workspace ws = new Workspace())
+            {
+                ws.Package("Good");
+                Directory.CreateDirectory(Path.Combine("packages", "Bad"));
+                File.WriteAllText(Path.Combine("packages", "Bad", "package.xml"), "<IconPackage>");
+                File.WriteAllText("config.xml", "not xml");
+                Ui.Run(ui =>
+                {
+                    Assert.Equal(new[] { "Good" }, Ui.Get<PackageListBox>(ui.Main, "listBoxPackages").Items.Cast<IconPackage>().Select(p => p.Name));
+                    Assert.Equal(BackupInterval.EveryTime, Ui.Get<Config>(ui.Main, "config").BackupInterval);
+                }, Ui.Press(DialogResult.OK), Ui.Press(DialogResult.OK));
+            }
+        }
     }
 }

@@ -132,12 +132,13 @@ namespace Iconifier.Tests
             foreach (Action<Form> answer in answers) ui.answers.Enqueue(answer);
             Thread thread = new Thread(() =>
             {
-                ui.Main = new MainForm();
+                // Started first, so messages shown while the main form is built are answered too.
                 System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
                 timer.Tick += (s, e) => ui.Answer();
+                timer.Start();
+                ui.Main = new MainForm();
                 ui.Main.Shown += (s, e) =>
                 {
-                    timer.Start();
                     ui.Main.BeginInvoke(new Action(() =>
                     {
                         try { steps(ui); }
