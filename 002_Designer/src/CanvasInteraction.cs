@@ -60,24 +60,24 @@ internal sealed class CanvasInteraction : ToolBase
         Context.ScrollViewer().PreviewKeyDown += OnPreviewKeyDown;
         // Each handler registered here has a matching removal in OnDeactivate; keep the two lists
         // in step.
-        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetLabel().OnSelectionChanged));
-        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetTextBox().OnSelectionChanged));
-        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetButton().OnSelectionChanged));
-        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetCheckbox().OnSelectionChanged));
-        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetCheckboxList().OnSelectionChanged));
-        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetRadioButton().OnSelectionChanged));
-        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetAccordion().OnSelectionChanged));
-        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetGroupbox().OnSelectionChanged));
-        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetRadioButtonList().OnSelectionChanged));
-        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetTextBlock().OnSelectionChanged));
-        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetDropDownList().OnSelectionChanged));
-        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetListBox().OnSelectionChanged));
-        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetInfobox().OnSelectionChanged));
-        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetTextBlockEditor().OnSelectionChanged));
-        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetImage().OnSelectionChanged));
-        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetWindow().OnSelectionChanged));
-        selectionManager.AddManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetMenuHorizontal().OnSelectionChanged));
-        selectionManager.AddManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetMenuVertical().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand1().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand2().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand3().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand4().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand5().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand6().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().TempCommand3().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().TempCommand4().OnSelectionChanged));
+        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignBottomCommand().OnSelectionChanged));
+        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignCenterCommand().OnSelectionChanged));
+        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().DistributeHorizontallyCommand().OnSelectionChanged));
+        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().DistributeVerticallyCommand().OnSelectionChanged));
+        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().MatchWidthCommand().OnSelectionChanged));
+        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().MatchHeightCommand().OnSelectionChanged));
+        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().BringToFrontCommand().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().SendToBackCommand().OnSelectionChanged));
+        selectionManager.AddManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GroupCommand().OnSelectionChanged));
+        selectionManager.AddManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().UngroupCommand().OnSelectionChanged));
     }
 
     protected override void OnDeactivate()
@@ -91,24 +91,24 @@ internal sealed class CanvasInteraction : ToolBase
         Context.Canvas().MouseLeftButtonUp -= OnMouseLeftButtonUp;
         Context.Canvas().MouseMove -= OnMouseMove;
         Context.ScrollViewer().PreviewKeyDown -= OnPreviewKeyDown;
-        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetLabel().OnSelectionChanged));
-        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetTextBox().OnSelectionChanged));
-        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetButton().OnSelectionChanged));
-        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetCheckbox().OnSelectionChanged));
-        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetCheckboxList().OnSelectionChanged));
-        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetRadioButton().OnSelectionChanged));
-        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetAccordion().OnSelectionChanged));
-        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetGroupbox().OnSelectionChanged));
-        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetRadioButtonList().OnSelectionChanged));
-        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetTextBlock().OnSelectionChanged));
-        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetDropDownList().OnSelectionChanged));
-        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetListBox().OnSelectionChanged));
-        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetInfobox().OnSelectionChanged));
-        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetTextBlockEditor().OnSelectionChanged));
-        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetImage().OnSelectionChanged));
-        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetWindow().OnSelectionChanged));
-        selectionManager.RemoveManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetMenuHorizontal().OnSelectionChanged));
-        selectionManager.RemoveManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GetMenuVertical().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand1().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand2().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand3().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand4().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand5().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand6().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().TempCommand3().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().TempCommand4().OnSelectionChanged));
+        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignBottomCommand().OnSelectionChanged));
+        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignCenterCommand().OnSelectionChanged));
+        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().DistributeHorizontallyCommand().OnSelectionChanged));
+        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().DistributeVerticallyCommand().OnSelectionChanged));
+        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().MatchWidthCommand().OnSelectionChanged));
+        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().MatchHeightCommand().OnSelectionChanged));
+        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().BringToFrontCommand().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().SendToBackCommand().OnSelectionChanged));
+        selectionManager.RemoveManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GroupCommand().OnSelectionChanged));
+        selectionManager.RemoveManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().UngroupCommand().OnSelectionChanged));
     }
 
     private void OnPreviewMouseLeftButtonDown(object a, MouseButtonEventArgs b)

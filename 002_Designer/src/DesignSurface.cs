@@ -199,30 +199,6 @@ internal sealed class DesignSurface
             return this.tempCommand4;
         }
 
-        /// <summary>
-        /// The names the canvas tool uses: paste, then the eighteen selection-enabled commands, each
-        /// returning the command of the slot it enables.
-        /// </summary>
-        public ICommand PasteElements() { return this.command; }
-        public ArrangeCommand GetLabel() { return this.autoCommand1; }
-        public GridSnapOnHandler GetTextBox() { return this.autoCommand2; }
-        public SendToBackCommand GetButton() { return this.autoCommand3; }
-        public ElementExecuteHandler GetCheckbox() { return this.autoCommand4; }
-        public ApplyLayoutAction GetCheckboxList() { return this.autoCommand5; }
-        public ElementExecuteHandlerB GetRadioButton() { return this.autoCommand6; }
-        public BringToFrontCommand GetAccordion() { return this.tempCommand3; }
-        public ApplyStep GetGroupbox() { return this.tempCommand4; }
-        public ActionCommandHandler GetRadioButtonList() { return this.alignBottomCommand; }
-        public ActionCommandHandler GetTextBlock() { return this.alignCenterCommand; }
-        public ActionCommandHandler GetDropDownList() { return this.distributeHorizontallyCommand; }
-        public ActionCommandHandler GetListBox() { return this.distributeVerticallyCommand; }
-        public ActionCommandHandler GetInfobox() { return this.matchWidthCommand; }
-        public ActionCommandHandler GetTextBlockEditor() { return this.matchHeightCommand; }
-        public ActionCommandHandler GetImage() { return this.bringToFrontCommand; }
-        public ActionCommandHandler GetWindow() { return this.sendToBackCommand; }
-        public ActionCommandHandler GetMenuHorizontal() { return this.groupCommand; }
-        public ActionCommandHandler GetMenuVertical() { return this.ungroupCommand; }
-
         public bool IsActive()
         {
             return this.active;
