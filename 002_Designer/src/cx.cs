@@ -47,7 +47,7 @@ public sealed class cx
     }
 
     /// <summary>
-    /// Detaches the file without writing; a temporary file is deleted.
+    /// Closes and detaches the file; a temporary file is deleted.
     /// </summary>
     public void ahb()
     {
