@@ -491,8 +491,8 @@ internal sealed class ImageClipboardConverter : IElementConverter
     public object FromElement(Designer.Core.Entity.Element element)
     {
         Designer.Core.Entity.Image image = element as Designer.Core.Entity.Image;
-        // Only pictures stored in the package are embedded; other elements go to the clipboard as
-        // they are.
+        // Only pictures stored in the package are embedded; every element goes to the clipboard as
+        // a copy, so later edits do not reach it.
         if (image != null && image.Place == Designer.Core.Entity.Image.ImagePlace.Pack)
         {
             byte[] array = null;
@@ -520,10 +520,10 @@ internal sealed class ImageClipboardConverter : IElementConverter
             // When no bitmap view exists the plain element is copied without data.
             if (array != null)
             {
-                return new ImageWithData(image, array);
+                return new ImageWithData((Designer.Core.Entity.Image)image.Clone(), array);
             }
         }
-        return element;
+        return element.Clone();
     }
 
     public Designer.Core.Entity.Element ToElement(object object_0)

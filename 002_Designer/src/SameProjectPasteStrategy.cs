@@ -1,7 +1,7 @@
 using Designer.Core.Entity;
 
 /// <summary>
-/// Clipboard converter for copies within one project: the elements go to the clipboard as they are
+/// Clipboard converter for copies within one project: the elements go to the clipboard as copies
 /// and come back as copies, since their pictures are already in the project's image store.
 /// </summary>
 internal sealed class SameProjectPasteStrategy : IElementConverter
@@ -10,9 +10,12 @@ internal sealed class SameProjectPasteStrategy : IElementConverter
     {
     }
 
+    /// <summary>
+    /// A copy, so a move or edit made after Copy does not reach what is pasted later.
+    /// </summary>
     public object FromElement(Element element)
     {
-        return element;
+        return element.Clone();
     }
 
     /// <summary>
