@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Designer.Core.Collection;
 using Designer.Core.Entity;
 
@@ -18,6 +19,18 @@ sealed class LayoutService
             gr.Add(elem);
             elem.GroupId = counter;
             map[elem] = gr;
+        }
+    }
+
+    /// <summary>
+    /// Pasted copies form groups of their own: one new group for each group they were copied from,
+    /// while ungrouped ones stay ungrouped.
+    /// </summary>
+    public void AddToNewGroups(IEnumerable<Element> copies)
+    {
+        foreach (IGrouping<int, Element> copiedGroup in copies.Where(elem => elem.GroupId != 0).GroupBy(elem => elem.GroupId))
+        {
+            AddToNewGroup(copiedGroup);
         }
     }
 

@@ -102,6 +102,8 @@ internal sealed class PasteCommand : ICommand
 
         if (collection != null)
         {
+            // Copies of grouped elements leave their originals' group for new groups of their own.
+            designerControl.LayoutService().AddToNewGroups(collection);
             command.SelectElements(collection);
             // One undo entry covers the whole pasted batch.
             designerControl.UndoManager().Push(new ElementBatch(designerControl.UndoManager(), collection));
