@@ -88,6 +88,24 @@ internal sealed class ControlRepository
         return false;
     }
 
+    /// <summary>
+    /// Whether a reference to the control may be placed among a page's elements: not in the
+    /// control itself nor in a control it places (a control here reads its page's elements), whose
+    /// view would then place itself without end. The insert path refuses the same
+    /// (WorkspaceController).
+    /// </summary>
+    public bool CanPlace(string id, IEnumerable<Element> page)
+    {
+        foreach (UserCompositControl control in controls.Values)
+        {
+            if (control.Items == page && (control.Id == id || ContainsReference(id, control.Id)))
+            {
+                return false;
+            }
+        }
+        return ContainsDocument(id);
+    }
+
     public UserCompositControl GetUserControlById(string id)
     {
         UserCompositControl control;

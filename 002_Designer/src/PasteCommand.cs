@@ -70,11 +70,12 @@ internal sealed class PasteCommand : ICommand
                     foreach (object obj in data.Entities)
                     {
                         // Control references bypass the converter. They are kept only if the hover
-                        // target contains that document, and are dropped silently otherwise.
+                        // target contains that document and the page is neither that control nor one
+                        // it places, and are dropped silently otherwise.
                         UserCompositControlReference refrence = obj as UserCompositControlReference;
                         if (refrence != null)
                         {
-                            if (designerControl.HoverTarget().ContainsDocument(refrence.Id))
+                            if (designerControl.HoverTarget().CanPlace(refrence.Id, designerControl.ElementEditor().GetElements()))
                                 collctn.Add(refrence);
                         }
                         else
