@@ -103,11 +103,12 @@ internal sealed class PageSizeController
     }
 
     /// <summary>
-    /// A width the validator rejects is ignored, and no callback is raised.
+    /// A width the validator rejects is ignored, and no callback is raised. Undo puts a size back
+    /// without the validator, since the element that grew the page may still stick out of it.
     /// </summary>
-    public void SetWidth(double width)
+    public void SetWidth(double width, bool validate = true)
     {
-        if (this.boundsValidator.IsValidWidth(width))
+        if (!validate || this.boundsValidator.IsValidWidth(width))
         {
             this.canvasHost.SetWidth(width);
             this.documentState.SetCanvasWidth(width);
@@ -115,9 +116,9 @@ internal sealed class PageSizeController
         }
     }
 
-    public void SetHeight(double height)
+    public void SetHeight(double height, bool validate = true)
     {
-        if (this.boundsValidator.IsValidHeight(height))
+        if (!validate || this.boundsValidator.IsValidHeight(height))
         {
             this.canvasHost.SetHeight(height);
             this.documentState.SetCanvasHeight(height);

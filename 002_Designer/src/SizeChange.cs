@@ -15,8 +15,8 @@ internal sealed class SizeChange : IMessageHandler, IChainedMessageHandler
     public void HandleMessage(UndoRedoManager manager)
     {
         PageSizeController page = manager.GetContext().DocumentView();
-        page.SetWidth(width);
-        page.SetHeight(height);
+        page.SetWidth(width, false);
+        page.SetHeight(height, false);
     }
 
     public IMessageHandler GetNextHandler(UndoRedoManager manager)
