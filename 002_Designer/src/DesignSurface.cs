@@ -329,7 +329,7 @@ internal sealed class DesignSurface
         this.canvasHost.SetWidth(state.GetCanvasWidth());
         this.canvasHost.SetHeight(state.GetCanvasHeight());
         this.documentView = new PageSizeController(state.GetElementStore(), this.canvasHost, state);
-        this.pageSize.Bind(this.documentView);
+        this.pageSize.Bind(state, this.documentView);
         this.elementEditor.RefreshViews();
         // Each loaded document starts with a new canvas interaction tool, and the previous tool is
         // deactivated.

@@ -5,15 +5,17 @@ using System.Windows.Input;
 namespace Designer.Controls
 {
     /// <summary>
-    /// The page width and height fields of the window. Bound to the loaded page's
+    /// The page width and height fields of the window. Bound to the loaded page's state and
     /// PageSizeController: Enter or leaving a field applies the typed size, the Up and Down keys
-    /// step it by 10, and a size the controller applies is shown back.
+    /// step it by 10, and a size the controller applies is shown back. A size changed here goes to
+    /// the page's undo stack, which marks the page modified.
     /// </summary>
     internal sealed class PageSize : StackPanel
     {
         private TextBox width = new TextBox();
         private TextBox height = new TextBox();
         private PageSizeController controller;
+        private DocumentState state;
 
         public PageSize()
         {
@@ -22,16 +24,19 @@ namespace Designer.Controls
             height.MinWidth = 50;
             Children.Add(width);
             Children.Add(height);
-            width.KeyDown += (s, e) => OnKey(e, true);
-            height.KeyDown += (s, e) => OnKey(e, false);
-            width.LostFocus += (s, e) => Apply(true);
-            height.LostFocus += (s, e) => Apply(false);
+            // The text box handles Up and Down itself before KeyDown, and keeps the logical focus
+            // inside the toolbar when the keyboard focus leaves.
+            width.PreviewKeyDown += (s, e) => OnKey(e, true);
+            height.PreviewKeyDown += (s, e) => OnKey(e, false);
+            width.LostKeyboardFocus += (s, e) => Apply(true);
+            height.LostKeyboardFocus += (s, e) => Apply(false);
             IsEnabled = false;
         }
 
-        public void Bind(PageSizeController pageSizeController)
+        public void Bind(DocumentState documentState, PageSizeController pageSizeController)
         {
             Unbind();
+            state = documentState;
             controller = pageSizeController;
             controller.AddWidthChanged(ShowWidth);
             controller.AddHeightChanged(ShowHeight);
@@ -73,11 +78,11 @@ namespace Designer.Controls
             }
             else if (e.Key == Key.Up)
             {
-                if (isWidth) controller.IncreaseWidth(); else controller.IncreaseHeight();
+                Change(() => { if (isWidth) controller.IncreaseWidth(); else controller.IncreaseHeight(); });
             }
             else if (e.Key == Key.Down)
             {
-                if (isWidth) controller.DecreaseWidth(); else controller.DecreaseHeight();
+                Change(() => { if (isWidth) controller.DecreaseWidth(); else controller.DecreaseHeight(); });
             }
             else
             {
@@ -98,10 +103,23 @@ namespace Designer.Controls
             double value;
             if (double.TryParse((isWidth ? width : height).Text, NumberStyles.Float, CultureInfo.CurrentCulture, out value))
             {
-                if (isWidth) controller.SetWidth(value); else controller.SetHeight(value);
+                Change(() => { if (isWidth) controller.SetWidth(value); else controller.SetHeight(value); });
             }
             ShowWidth(controller.GetWidth());
             ShowHeight(controller.GetHeight());
+        }
+
+        /// <summary>
+        /// Makes a change and, when it changed the size, pushes the size before it for undo.
+        /// </summary>
+        private void Change(System.Action change)
+        {
+            double oldWidth = controller.GetWidth(), oldHeight = controller.GetHeight();
+            change();
+            if (oldWidth != controller.GetWidth() || oldHeight != controller.GetHeight())
+            {
+                state.GetUndoStack().Push(new SizeChange(oldWidth, oldHeight));
+            }
         }
     }
 }
