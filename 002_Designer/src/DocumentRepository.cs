@@ -288,6 +288,8 @@ internal sealed class DocumentRepository
             // The stream is closed even when serialization throws.
             stream.Close();
         }
+        // Closing the archive writes the entry to the file, which stays attached.
+        this.archive.ahl();
     }
 
     public void SaveDocumentsInfo(Designer.Core.Documents.DocumentsInfoList documentsInfo, Designer.Core.Entity.Project project)
@@ -316,7 +318,8 @@ internal sealed class DocumentRepository
         {
             this.Upgrade(project);
         }
-
+        // Closing the archive writes the index and the stamp to the file, which stays attached.
+        this.archive.ahl();
     }
 
     private void Upgrade(Designer.Core.Entity.Project project)
