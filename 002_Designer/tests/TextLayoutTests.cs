@@ -31,4 +31,13 @@ public class TextLayoutTests
         tokens.Tokenize();
         Assert.Equal(new[] { ItemLayout.Word, ItemLayout.NewLine, ItemLayout.NewLine, ItemLayout.Word, ItemLayout.NewLine, ItemLayout.Word }, Kinds(tokens));
     }
+
+    // Issue 16: the PDF export lays out each note's text; a note added and never typed in is empty text.
+    [Fact]
+    public void ANoteNeverTypedInIsLaidOutAsNoText()
+    {
+        var tokens = new TokenList();
+        tokens.SetText(new NoteListModel().CreateNote().Text);
+        Assert.False(tokens.Tokenize());
+    }
 }

@@ -8,6 +8,9 @@ namespace Designer.Core.Entity.Notes
     [Serializable]
     public class Note
     {
-        public string Text { get; set; }
+        /// <summary>
+        /// Empty until the note is typed in, so the exports read a new note as empty text.
+        /// </summary>
+        public string Text { get; set; } = string.Empty;
     }
 }
