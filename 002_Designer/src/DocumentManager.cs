@@ -108,6 +108,11 @@ sealed class DocumentManager
         }
     }
 
+    public string GetFilePath()
+    {
+        return _fileSavingPresenter.GetFilePath();
+    }
+
     public bool IsOpen()
     {
         return _fileSavingPresenter.IsSavedFile();

@@ -110,7 +110,6 @@ internal sealed class DocumentRepository
     /// </summary>
     public void SaveAs(string path)
     {
-        this.filePath = path;
         if (this.archive.aha() == path)
         {
             return;
@@ -135,12 +134,14 @@ internal sealed class DocumentRepository
             }
 
             this.archive.ahg(path);
+            this.filePath = path;
             return;
         }
 
         if (!this.archive.agy())
         {
             this.archive.ahc(path);
+            this.filePath = path;
         }
     }
 

@@ -282,6 +282,14 @@ internal sealed class WorkspaceController
         }
     }
 
+    /// <summary>
+    /// The project file opened or saved last; null for a new project.
+    /// </summary>
+    public string GetFilePath()
+    {
+        return documents.GetFilePath();
+    }
+
     public void LoadProject(string fullFileName)
     {
         if (fullFileName == null)

@@ -221,9 +221,16 @@ namespace Designer
             dialog.Filter = filter;
             if (dialog.ShowDialog(this) != true)
                 return null;
-            if (filter == ProjectFilter)
-                Title = "Designer - " + dialog.FileName;
             return dialog.FileName;
+        }
+
+        /// <summary>
+        /// The title names the project file once it is opened or saved; a new project has none.
+        /// </summary>
+        private void ShowProjectFile()
+        {
+            string path = controller.GetFilePath();
+            Title = path == null ? "Designer" : "Designer - " + path;
         }
 
         /// <summary>
@@ -413,11 +420,11 @@ namespace Designer
 
         #region Controls
 
-        private void NewProject_Click(object sender, RoutedEventArgs e) { newProject(); }
-        private void Open_Click(object sender, RoutedEventArgs e) { openProject(); }
-        private void Save_Click(object sender, RoutedEventArgs e) { saveProject(); }
-        private void SaveAs_Click(object sender, RoutedEventArgs e) { saveProjectAs(); }
-        private void SavePage_Click(object sender, RoutedEventArgs e) { savePage(); }
+        private void NewProject_Click(object sender, RoutedEventArgs e) { newProject(); ShowProjectFile(); }
+        private void Open_Click(object sender, RoutedEventArgs e) { openProject(); ShowProjectFile(); }
+        private void Save_Click(object sender, RoutedEventArgs e) { saveProject(); ShowProjectFile(); }
+        private void SaveAs_Click(object sender, RoutedEventArgs e) { saveProjectAs(); ShowProjectFile(); }
+        private void SavePage_Click(object sender, RoutedEventArgs e) { savePage(); ShowProjectFile(); }
         private void ExportPdf_Click(object sender, RoutedEventArgs e) { exportPdf(); }
         private void ExportRtf_Click(object sender, RoutedEventArgs e) { exportRtf(); }
         private void ExportImage_Click(object sender, RoutedEventArgs e) { exportImage(); }
@@ -538,6 +545,7 @@ namespace Designer
         private void CloseTab_Click(object sender, RoutedEventArgs e)
         {
             closeView((DocumentViewModel)((FrameworkElement)sender).DataContext);
+            ShowProjectFile();
         }
 
         private void RemoveNote_Click(object sender, RoutedEventArgs e)
