@@ -7,7 +7,9 @@ internal sealed class TabletDeviceReleaser {
 		System.Windows.Input.TabletDeviceCollection devices = System.Windows.Input.Tablet.TabletDevices;
 		if (devices.Count > 0) {
 			System.Type inputManagerType = typeof(System.Windows.Input.InputManager);
-			object provider = inputManagerType.InvokeMember(StringTable.ResolveString(-1319288764), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.GetProperty, null, System.Windows.Input.InputManager.Current, null);
+			// A property its hidden name does not find gives no provider, so the devices are left as they are.
+			System.Reflection.PropertyInfo providerProperty = inputManagerType.GetProperty(StringTable.ResolveString(-1319288764), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+			object provider = providerProperty == null ? null : providerProperty.GetValue(System.Windows.Input.InputManager.Current, null);
 			if (provider != null) {
 				System.Type providerType = provider.GetType();
 				while (devices.Count > 0) {
