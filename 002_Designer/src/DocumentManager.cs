@@ -389,6 +389,11 @@ sealed class DocumentManager
         _fileSavingPresenter.CreateTemporal();
     }
 
+    public void DiscardTemporal()
+    {
+        _fileSavingPresenter.DiscardTemporal();
+    }
+
     public Guid GetProjectGuid()
     {
         return _project.Guid;

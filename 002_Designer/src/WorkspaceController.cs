@@ -96,7 +96,14 @@ internal sealed class WorkspaceController
             designerWindow.OpenDocument(document);
         }));
         window.OnNewProject(new Action(ResetWorkspace));
-        window.CanCopy(new Func<bool>(SaveWork));
+        // Closing: once nothing is cancelled, the temporary file of a project never saved under a
+        // name is removed.
+        window.CanCopy(new Func<bool>(() => {
+            if (!SaveWork())
+                return false;
+            documents.DiscardTemporal();
+            return true;
+        }));
         window.OnCut(new Action(ExportImage));
         window.OnElementAdded(new Action<DocumentViewModel>(ActivateView));
         window.CanRemoveElement(new Func<DocumentViewModel, bool>(CloseView));
