@@ -108,6 +108,11 @@ sealed class DocumentManager
         }
     }
 
+    public string GetFilePath()
+    {
+        return _fileSavingPresenter.GetFilePath();
+    }
+
     public bool IsOpen()
     {
         return _fileSavingPresenter.IsSavedFile();
@@ -382,6 +387,11 @@ sealed class DocumentManager
     public void FlushRepository()
     {
         _fileSavingPresenter.CreateTemporal();
+    }
+
+    public void DiscardTemporal()
+    {
+        _fileSavingPresenter.DiscardTemporal();
     }
 
     public Guid GetProjectGuid()

@@ -110,7 +110,6 @@ internal sealed class DocumentRepository
     /// </summary>
     public void SaveAs(string path)
     {
-        this.filePath = path;
         if (this.archive.aha() == path)
         {
             return;
@@ -135,12 +134,14 @@ internal sealed class DocumentRepository
             }
 
             this.archive.ahg(path);
+            this.filePath = path;
             return;
         }
 
         if (!this.archive.agy())
         {
             this.archive.ahc(path);
+            this.filePath = path;
         }
     }
 
@@ -288,6 +289,8 @@ internal sealed class DocumentRepository
             // The stream is closed even when serialization throws.
             stream.Close();
         }
+        // Closing the archive writes the entry to the file, which stays attached.
+        this.archive.ahl();
     }
 
     public void SaveDocumentsInfo(Designer.Core.Documents.DocumentsInfoList documentsInfo, Designer.Core.Entity.Project project)
@@ -316,7 +319,8 @@ internal sealed class DocumentRepository
         {
             this.Upgrade(project);
         }
-
+        // Closing the archive writes the index and the stamp to the file, which stays attached.
+        this.archive.ahl();
     }
 
     private void Upgrade(Designer.Core.Entity.Project project)
