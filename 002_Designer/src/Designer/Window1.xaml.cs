@@ -285,16 +285,22 @@ namespace Designer
         {
             PropertiesEditor editor = surface.LayerManager().CreateEditor2(control);
             if (editor != null)
+            {
                 editor.AttachTo(EditorHost);
+                // The page's tool is off while the editor is open, so the page's commands (and Select
+                // all, the library, Insert user control) wait until it closes.
+                BindCommands(null);
+            }
             return editor;
         }
 
         /// <summary>
-        /// Closes the property editor.
+        /// Closes the property editor; the page's commands are back.
         /// </summary>
         void IActionScheduler.Reset()
         {
             EditorHost.Children.Clear();
+            BindCommands(surface.Services());
             CanvasScroll.Focus();
         }
 
