@@ -16,13 +16,13 @@ namespace Designer.Controls.EntityView
 
         public Brush ForegroundBrush
         {
-            get { return Foreground; }
+            get { return BrushValue.Get(this, ForegroundProperty); }
             set { BrushValue.Set(this, ForegroundProperty, value); }
         }
 
         public Brush BackgroundBrush
         {
-            get { return Background; }
+            get { return BrushValue.Get(this, BackgroundProperty); }
             set { BrushValue.Set(this, BackgroundProperty, value); }
         }
     }

@@ -19,7 +19,7 @@ namespace Designer.Controls.EntityView
 
         public Brush BackgroundBrush
         {
-            get { return Bar.Background; }
+            get { return BrushValue.Get(Bar, BackgroundProperty); }
             set { BrushValue.Set(Bar, BackgroundProperty, value); }
         }
     }

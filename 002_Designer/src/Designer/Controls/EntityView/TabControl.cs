@@ -14,7 +14,7 @@ namespace Designer.Controls.EntityView
 
         public Brush BackgroundBrush
         {
-            get { return Background; }
+            get { return BrushValue.Get(this, BackgroundProperty); }
             set { BrushValue.Set(this, BackgroundProperty, value); }
         }
     }

@@ -30,7 +30,7 @@ namespace Designer.Controls.EntityView
 
         public Brush ForegroundBrush
         {
-            get { return title.Foreground; }
+            get { return BrushValue.Get(title, TextBlock.ForegroundProperty); }
             set { BrushValue.Set(title, TextBlock.ForegroundProperty, value); }
         }
 
