@@ -144,6 +144,8 @@ internal sealed class SelectionTool : IInputHandler {
 
     private void MoveElements(double x, double y) {
         if (mouseState.GetSelectedElements().Count > 0) {
+            // The mover takes the selection as it is at this key, locked elements left out.
+            manipulateElementShape = new ElementMover(root, mouseState);
             ICountedCollection<Element> toMove = manipulateElementShape.GetMovingElements();
             if (toMove.Count > 0) {
                 root.UndoManager().Push(new MoveElementsCommand(root.UndoManager(), toMove));
