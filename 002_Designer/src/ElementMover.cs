@@ -194,7 +194,8 @@ internal sealed class ElementMover
         this.lastMoveX = newX;
         this.lastMoveY = newY;
 
-        bool r = newX != 0.0 || newY != 0.0;
+        // With nothing to move (only locked elements selected) nothing has moved.
+        bool r = all.Count > 0 && (newX != 0.0 || newY != 0.0);
         if (r) {
             SightingLines(newX, newY);
         }

@@ -747,7 +747,8 @@ internal sealed class SelectionManager : IDisposable
 
     /// <summary>
     /// Only elements whose state actually changes are recorded, so undo restores just those; the
-    /// undo entry holds the opposite state.
+    /// undo entry holds the opposite state. The adorners follow at once: a locked element has its
+    /// outline only, no resize thumbs.
     /// </summary>
     private void SetLocked(bool locked)
     {
@@ -760,6 +761,7 @@ internal sealed class SelectionManager : IDisposable
                 current.IsLocked = locked;
             }
         }
+        this.adornerManager.Refresh();
         if (list.Count > 0)
         {
             this.surface.UndoManager().Push(new LockElementsOperation(this.surface.UndoManager(), list, !locked));
