@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Packaging;
+using System.Reflection;
+using System.Resources;
 using System.Xml.Serialization;
 
 /// <summary>
@@ -246,14 +248,19 @@ public sealed class cx
     }
 
     /// <summary>
-    /// Opens an image entry for reading; an image the file does not hold (or no file yet) gives
-    /// no stream, so its view stays blank.
+    /// Opens an image entry for reading. An image the file does not hold (or no file yet) is read
+    /// from the program's own pictures, its WPF resources (a new image element's, ImagePlace.Internal);
+    /// one found in neither gives no stream, so its view stays blank.
     /// </summary>
     public Stream ahs(string name)
     {
         if (this.path == null || string.IsNullOrEmpty(name) || !this.ahu(name))
         {
-            return null;
+            // The build keeps them in <assembly>.g.resources under the lower-case path without the
+            // leading slash.
+            Assembly assembly = typeof(cx).Assembly;
+            ResourceSet pictures = new ResourceSet(assembly.GetManifestResourceStream(assembly.GetName().Name + ".g.resources"));
+            return pictures.GetObject((name ?? string.Empty).TrimStart('/').ToLowerInvariant()) as Stream;
         }
         return this.ahi(name);
     }

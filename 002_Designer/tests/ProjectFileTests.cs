@@ -57,6 +57,19 @@ public class ProjectFileTests
     }
 
     [Fact]
+    public void APictureTheFileDoesNotHoldIsReadFromTheProgramsOwn()
+    {
+        // A new image element's picture (ImagePlace.Internal) as ImageStore.LoadImage reads it; decoding it needs WPF.
+        var project = new cx();
+        project.ahd();
+        foreach (cx file in new[] { new cx(), project })
+            using (var reader = new BinaryReader(file.ahs("/Resources/Intent1.PNG")))
+                Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, reader.ReadBytes(4));
+        Assert.Null(project.ahs("$img1_gone.png"));
+        project.ahr();
+    }
+
+    [Fact]
     public void AFileThatIsNoProjectLeavesTheOpenProjectAsItWas()
     {
         string junk = Write("no package");
