@@ -477,8 +477,10 @@ namespace Designer
             if (e.LeftButton != MouseButtonState.Pressed || item == null || Math.Abs(moved.X) + Math.Abs(moved.Y) < 4
                 || !InsertFromLibrary(ListBoxItemFinder<IElementInfo>.GetItemFromElement(LibraryList, item)))
                 return;
-            DragPreviewAdorner preview = new DragPreviewAdorner(item);
-            AdornerLayer layer = AdornerLayer.GetAdornerLayer(item);
+            // The preview is drawn in the window's adorner layer, over the page, not in the list's own
+            // (clipped to the list); it lets the drop through to the page under the mouse.
+            DragPreviewAdorner preview = new DragPreviewAdorner(item) { IsHitTestVisible = false };
+            AdornerLayer layer = AdornerLayer.GetAdornerLayer((UIElement)Content);
             layer.Add(preview);
             DragEventHandler follow = (o, a) => { Point p = a.GetPosition(item); preview.OffsetX = p.X; preview.OffsetY = p.Y; };
             PreviewDragOver += follow;
