@@ -292,16 +292,22 @@ namespace Designer
         {
             PropertiesEditor editor = surface.LayerManager().CreateEditor2(control);
             if (editor != null)
+            {
                 editor.AttachTo(EditorHost);
+                // The page's tool is off while the editor is open, so the page's commands (and Select
+                // all, the library, Insert user control) wait until it closes.
+                BindCommands(null);
+            }
             return editor;
         }
 
         /// <summary>
-        /// Closes the property editor.
+        /// Closes the property editor; the page's commands are back.
         /// </summary>
         void IActionScheduler.Reset()
         {
             EditorHost.Children.Clear();
+            BindCommands(surface.Services());
             CanvasScroll.Focus();
         }
 
@@ -478,8 +484,10 @@ namespace Designer
             if (e.LeftButton != MouseButtonState.Pressed || item == null || Math.Abs(moved.X) + Math.Abs(moved.Y) < 4
                 || !InsertFromLibrary(ListBoxItemFinder<IElementInfo>.GetItemFromElement(LibraryList, item)))
                 return;
-            DragPreviewAdorner preview = new DragPreviewAdorner(item);
-            AdornerLayer layer = AdornerLayer.GetAdornerLayer(item);
+            // The preview is drawn in the window's adorner layer, over the page, not in the list's own
+            // (clipped to the list); it lets the drop through to the page under the mouse.
+            DragPreviewAdorner preview = new DragPreviewAdorner(item) { IsHitTestVisible = false };
+            AdornerLayer layer = AdornerLayer.GetAdornerLayer((UIElement)Content);
             layer.Add(preview);
             DragEventHandler follow = (o, a) => { Point p = a.GetPosition(item); preview.OffsetX = p.X; preview.OffsetY = p.Y; };
             PreviewDragOver += follow;
