@@ -43,7 +43,7 @@ internal sealed class DocumentView
     {
         BitmapImage bitmapImage = new BitmapImage();
         bitmapImage.BeginInit();
-        bitmapImage.UriSource = new Uri("Designer;component/Images/background.png", System.UriKind.RelativeOrAbsolute);
+        bitmapImage.UriSource = new Uri("pack://application:,,,/Designer;component/Images/background.png", System.UriKind.RelativeOrAbsolute);
         bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
         bitmapImage.EndInit();
         bitmapImage.Freeze();
