@@ -76,7 +76,7 @@ internal sealed class PasteCommand : ICommand
                         if (refrence != null)
                         {
                             if (designerControl.HoverTarget().CanPlace(refrence.Id, designerControl.ElementEditor().GetElements()))
-                                collctn.Add(refrence);
+                                collctn.Add(refrence.Clone());
                         }
                         else
                         {
