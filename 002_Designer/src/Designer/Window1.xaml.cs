@@ -521,7 +521,8 @@ namespace Designer
         private void DeleteControl_Click(object sender, RoutedEventArgs e)
         {
             UserControlDocumentInfo info = ControlList.SelectedItem as UserControlDocumentInfo;
-            if (info != null)
+            // Waits, like the page's commands, until the property editor is closed; with no page open none is.
+            if (info != null && EditorHost.Children.Count == 0)
                 deleteUserControl(info);
         }
 
@@ -552,7 +553,9 @@ namespace Designer
 
         private void CloseTab_Click(object sender, RoutedEventArgs e)
         {
-            closeView((DocumentViewModel)((FrameworkElement)sender).DataContext);
+            // No on an emptied user control deletes it, so this too waits for the property editor.
+            if (EditorHost.Children.Count == 0)
+                closeView((DocumentViewModel)((FrameworkElement)sender).DataContext);
             ShowProjectFile();
         }
 
