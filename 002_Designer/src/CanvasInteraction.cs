@@ -117,6 +117,8 @@ internal sealed class CanvasInteraction : ToolBase
         // record are taken first so the edit can be undone as one step.
         if (b.ClickCount == 2 && selectionManager.HasHitElement())
         {
+            // Like every press on the canvas, this one is kept from the element's view.
+            b.Handled = true;
             Element element = selectionManager.GetHitElement();
             beforeChange = element.Clone();
             mockupChangeSize = new MoveResizeChange(Context.UndoManager(), element);

@@ -21,19 +21,21 @@ sealed class ElementInsertTool : ToolBase
 
     protected override void OnActivate()
     {
-        Context.Canvas().MouseLeftButtonDown += OnDesignerCanvasMouseDown;
+        Context.Canvas().PreviewMouseLeftButtonDown += OnDesignerCanvasMouseDown;
         Context.Canvas().Drop += DesignerCanvasDrop;
     }
 
     protected override void OnDeactivate()
     {
-        Context.Canvas().MouseLeftButtonDown -= OnDesignerCanvasMouseDown;
+        Context.Canvas().PreviewMouseLeftButtonDown -= OnDesignerCanvasMouseDown;
         Context.Canvas().Drop -= DesignerCanvasDrop;
     }
 
     private void OnDesignerCanvasMouseDown(object o, MouseButtonEventArgs e)
     {
+        // Taken before an element's view under the mouse, as CanvasInteraction takes it.
         var p = e.GetPosition(Context.Canvas());
+        e.Handled = true;
         AddElementToDocument(p);
     }
 
