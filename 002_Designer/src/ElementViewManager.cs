@@ -152,7 +152,11 @@ sealed class ElementViewManager
     public Dictionary<Element, int> BringToFront(ICountedCollection<Element> elements)
     {
         _changedZIndexes.Clear();
-        foreach (var element in elements)
+        // The highest element moves first, so neighbouring elements each go one step up and keep
+        // their order.
+        var ordered = new List<Element>(elements);
+        ordered.Sort((first, second) => second.ZIndex.CompareTo(first.ZIndex));
+        foreach (var element in ordered)
         {
             MoveForward(element);
         }

@@ -510,8 +510,18 @@ internal sealed class SelectionManager : IDisposable
         this.surface.UndoManager().Push(new ZOrderSnapshot(this.surface.UndoManager(), listDepth));
     }
 
+    /// <summary>
+    /// Does nothing when any selected element is already topmost, as SendBackward at the bottom.
+    /// </summary>
     public void BringForward()
     {
+        foreach (Designer.Core.Entity.Element current in this.selectedElements)
+        {
+            if (current.ZIndex == this.surface.ElementEditor().NextZIndex() - 1)
+            {
+                return;
+            }
+        }
         Dictionary<Designer.Core.Entity.Element, int> listDepth = this.surface.ElementEditor().BringToFront(this.selectedElements);
         this.surface.UndoManager().Push(new ZOrderSnapshot(this.surface.UndoManager(), listDepth));
     }
