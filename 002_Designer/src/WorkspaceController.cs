@@ -502,7 +502,11 @@ internal sealed class WorkspaceController
 
                 try
                 {
-                    documents.UpdateDocument(document);
+                    // A project of an older format is saved whole, as Save does.
+                    if (documents.NeedsUpgrade())
+                        documents.SaveAll();
+                    else
+                        documents.UpdateDocument(document);
                 }
                 catch (Exception e)
                 {
