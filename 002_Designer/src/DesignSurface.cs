@@ -540,7 +540,7 @@ internal sealed class ImageClipboardConverter : IElementConverter
                 BitmapFrame frame = BitmapFrame.Create(stream);
                 this.surface.ImageCache().SaveBitmap(frame, imageWithData.Image.Path);
             }
-            return imageWithData.Image.Clone();
+            return imageWithData.Image;
         }
         Designer.Core.Entity.Image image = object_0 as Designer.Core.Entity.Image;
         // A package picture that arrives without data and whose image is not in the store is
@@ -550,7 +550,6 @@ internal sealed class ImageClipboardConverter : IElementConverter
             this.hasMissingImage = true;
             return null;
         }
-        Designer.Core.Entity.Element element = object_0 as Designer.Core.Entity.Element;
-        return element != null ? element.Clone() : null;
+        return object_0 as Designer.Core.Entity.Element;
     }
 }

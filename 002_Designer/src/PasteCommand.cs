@@ -67,6 +67,8 @@ internal sealed class PasteCommand : ICommand
 
                     List<Element> collctn = new List<Element>();
 
+                    // Each paste places copies: in this process the clipboard gives back the very
+                    // objects it holds, so pasting twice would put one element on the page twice.
                     foreach (object obj in data.Entities)
                     {
                         // Control references bypass the converter. They are kept only if the hover
@@ -82,7 +84,7 @@ internal sealed class PasteCommand : ICommand
                         {
                             Element element = creator.ToElement(obj);
                             if (element != null)
-                                collctn.Add(element);
+                                collctn.Add(element.Clone());
                         }
                     }
                     // Placement is skipped when nothing survived filtering, so collection stays
