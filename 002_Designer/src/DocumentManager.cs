@@ -160,6 +160,12 @@ sealed class DocumentManager
 
     public void UpdateDocument(AbstractDocumentInfo documentInfo)
     {
+        // A project of an older format is saved whole, so it is upgraded only once complete.
+        if (NeedsUpgrade())
+        {
+            SaveAll();
+            return;
+        }
         lock (_syncObject)
         {
             documentInfo.ApplyChange(_stockUnsavedDocumentsVisitor);

@@ -502,11 +502,7 @@ internal sealed class WorkspaceController
 
                 try
                 {
-                    // A project of an older format is saved whole, as Save does.
-                    if (documents.NeedsUpgrade())
-                        documents.SaveAll();
-                    else
-                        documents.UpdateDocument(document);
+                    documents.UpdateDocument(document);
                 }
                 catch (Exception e)
                 {
