@@ -53,11 +53,7 @@ public sealed class cx
     /// </summary>
     public void ahb()
     {
-        if (this.package != null)
-        {
-            this.package.Close();
-            this.package = null;
-        }
+        this.ahl();
         if (this.temporal)
         {
             File.Delete(this.path);
