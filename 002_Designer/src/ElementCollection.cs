@@ -76,8 +76,15 @@ internal sealed class ElementCollection
     {
         this.groups.RemoveElement(element);
         this.elements.Remove(element);
-        // The element is looked up by value because its ZIndex may no longer match the key it was
-        // stored under.
+        this.RemoveFromZOrder(element);
+    }
+
+    /// <summary>
+    /// The element is looked up by value because its ZIndex may no longer match the key it was
+    /// stored under.
+    /// </summary>
+    private void RemoveFromZOrder(Designer.Core.Entity.Element element)
+    {
         int index = this.elementsByZIndex.IndexOfValue(element);
         if (index > -1)
         {
@@ -166,11 +173,7 @@ internal sealed class ElementCollection
         this.elementsByZIndex.Remove(zIndex);
         // Removed by value: when a set of z-indexes is applied in turn, the element's old key may
         // already hold another element of the set.
-        int index = this.elementsByZIndex.IndexOfValue(element);
-        if (index > -1)
-        {
-            this.elementsByZIndex.RemoveAt(index);
-        }
+        this.RemoveFromZOrder(element);
         element.ZIndex = zIndex;
         this.elementsByZIndex.Add(zIndex, element);
     }
