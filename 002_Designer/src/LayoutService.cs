@@ -48,8 +48,7 @@ sealed class LayoutService
     {
         foreach (Element elem in elements)
         {
-            RemoveElement(elem);
-            elem.GroupId = 0;
+            SetGroupId(elem, 0);
         }
     }
 
