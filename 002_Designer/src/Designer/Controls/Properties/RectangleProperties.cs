@@ -5,7 +5,7 @@ namespace Designer.Controls.Properties
     /// <summary>
     /// Editor of a rectangle: its background.
     /// </summary>
-    internal sealed class RectangleProperties : FieldEditor
+    internal class RectangleProperties : FieldEditor
     {
         public RectangleProperties(FrameworkElement control)
         {

@@ -3,14 +3,13 @@ using System.Windows;
 namespace Designer.Controls.Properties
 {
     /// <summary>
-    /// Editor of a scrollbar, horizontal or vertical: its background.
+    /// Editor of a scrollbar, horizontal or vertical: its background, as a rectangle's.
     /// </summary>
-    internal sealed class ScrollbarProperties : FieldEditor
+    internal sealed class ScrollbarProperties : RectangleProperties
     {
         public ScrollbarProperties(FrameworkElement control)
+            : base(control)
         {
-            IBackgroundStyled view = (IBackgroundStyled)control;
-            AddBrush("Background", () => view.BackgroundBrush, value => view.BackgroundBrush = value);
         }
     }
 }
