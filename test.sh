@@ -2,7 +2,6 @@
 # Builds both programs and runs all their tests (under Mono, on a virtual display).
 set -e
 cd "$(dirname "$0")"
-dotnet build 002_Designer/Designer.csproj -nologo -v q
 dotnet build 001_Iconifier/tests/Iconifier.Tests.csproj -nologo -v q
 dotnet build 002_Designer/tests/Designer.Tests.csproj -nologo -v q
 out=001_Iconifier/tests/bin/Debug/net48
