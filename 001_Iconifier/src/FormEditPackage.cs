@@ -92,7 +92,7 @@ namespace Iconifier {
         private void DisplayIcon() {
             Icon icon = SelectedIcon;
             updating = true;
-            foreach (Control control in new Control[] { textBoxApplication, textBoxTargetExecutable, comboBoxType, textBoxIconName, buttonBrowse, numericUpDownIndex, comboBoxMatches, buttonRemoveIcon })
+            foreach (Control control in new Control[] { textBoxApplication, textBoxTargetExecutable, comboBoxType, textBoxIconName, buttonBrowse, numericUpDownIndex, buttonRemoveIcon })
                 control.Enabled = icon != null;
             textBoxApplication.Text = icon != null ? icon.Application : "";
             textBoxTargetExecutable.Text = icon != null ? icon.TargetExecutable : "";
@@ -503,9 +503,6 @@ namespace Iconifier {
             ((System.ComponentModel.ISupportInitialize)(numericUpDownIndex)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(pictureBoxPreview)).EndInit();
             ResumeLayout(false);
-            Loader.First.load_resources(this);
-            Loader.Second.load_resources(this);
-            Loader.Third.load_resources(this);
         }
     }
 }
