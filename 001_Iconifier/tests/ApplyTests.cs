@@ -11,13 +11,6 @@ namespace Iconifier.Tests
 {
     public class ApplyTests
     {
-        private static ShellLink Read(string path)
-        {
-            ShellLink link = new ShellLink();
-            link.Open(path);
-            return link;
-        }
-
         /// <summary>
         /// A package for Notepad (an .ico file) and Calc (a resource, two targets), with a pinned
         /// Notepad, a pinned Other and a Calc on the desktop.
@@ -31,12 +24,6 @@ namespace Iconifier.Tests
                 new Icon { Application = "Calc", TargetExecutable = "calc.exe;calc2.exe", Type = IconType.Resource, Name = "shell32.dll", Index = 5 });
         }
 
-        private static void Select(Ui ui, string name)
-        {
-            PackageListBox list = Ui.Get<PackageListBox>(ui.Main, "listBoxPackages");
-            list.SelectedItem = list.Items.Cast<IconPackage>().Single(p => p.Name == name);
-        }
-
         [Fact]
         public void ApplyBacksUpThenWritesTheIconsOfTheMatchingShortcutsOnly()
         {
@@ -47,14 +34,14 @@ namespace Iconifier.Tests
                 byte[] otherBytes = File.ReadAllBytes(other);
                 Ui.Run(ui =>
                 {
-                    Select(ui, "P");
+                    ui.Select("P");
                     Ui.Click(ui.Main, "ApplyPackageToolStripMenuItemClick");
                     Assert.Contains("Backup created: True", ui.Messages.Single());
                 }, Ui.Pick(taskbar: true, desktop: true), Ui.Press(DialogResult.OK));
-                ShellLink notepad = Read(Path.Combine(IconPackage.TASKBAR_ICON_PATH, "Notepad.lnk"));
+                ShellLink notepad = Workspace.Read(Path.Combine(IconPackage.TASKBAR_ICON_PATH, "Notepad.lnk"));
                 Assert.Equal(Path.Combine(package.FullName, "n.ico"), notepad.IconPath);
                 Assert.Equal("/opt/notepad.exe", notepad.Target);
-                ShellLink calc = Read(Path.Combine(Workspace.Desktop, "Calc.lnk"));
+                ShellLink calc = Workspace.Read(Path.Combine(Workspace.Desktop, "Calc.lnk"));
                 Assert.Equal("shell32.dll", calc.IconPath);
                 Assert.Equal(5, calc.IconIndex);
                 Assert.Equal(otherBytes, File.ReadAllBytes(other));
@@ -70,7 +57,7 @@ namespace Iconifier.Tests
                 Setup(ws);
                 Ui.Run(ui =>
                 {
-                    Select(ui, "P");
+                    ui.Select("P");
                     Ui.Get<TabControl>(ui.Main, "tabControl1").SelectedIndex = 1;
                     ListView icons = Ui.Get<ListView>(ui.Main, "listViewPackageIcons");
                     icons.Items.Cast<ListViewItem>().Single(i => i.Text == "Calc").Selected = true;
@@ -78,8 +65,8 @@ namespace Iconifier.Tests
                     Ui.Click(ui.Main, "ApplySelectedToolStripMenuItemClick");
                     Assert.Single(ui.Messages);
                 }, Ui.Pick(taskbar: false), Ui.Pick(taskbar: true, desktop: true), Ui.Press(DialogResult.OK));
-                Assert.Equal("", Read(Path.Combine(IconPackage.TASKBAR_ICON_PATH, "Notepad.lnk")).IconPath);
-                Assert.Equal("shell32.dll", Read(Path.Combine(Workspace.Desktop, "Calc.lnk")).IconPath);
+                Assert.Equal("", Workspace.Read(Path.Combine(IconPackage.TASKBAR_ICON_PATH, "Notepad.lnk")).IconPath);
+                Assert.Equal("shell32.dll", Workspace.Read(Path.Combine(Workspace.Desktop, "Calc.lnk")).IconPath);
             }
         }
 
@@ -91,14 +78,14 @@ namespace Iconifier.Tests
                 IconPackage package = Setup(ws);
                 package.Apply(new[] { IconPackage.TASKBAR_ICON_PATH }, RestartMethod.NotifyChange, null);
                 string notepad = Path.Combine(IconPackage.TASKBAR_ICON_PATH, "Notepad.lnk");
-                Assert.NotEqual("", Read(notepad).IconPath);
+                Assert.NotEqual("", Workspace.Read(notepad).IconPath);
                 Ui.Run(ui =>
                 {
                     Ui.Click(ui.Main, "RestoreDefaultIconsToolStripMenuItemClick");
                     Assert.StartsWith("Your icons where successfully restored!", ui.Messages.Last());
                 }, Ui.Press(DialogResult.OK), Ui.Pick(taskbar: true), Ui.Press(DialogResult.OK));
-                Assert.Equal("", Read(notepad).IconPath);
-                Assert.Equal(0, Read(notepad).IconIndex);
+                Assert.Equal("", Workspace.Read(notepad).IconPath);
+                Assert.Equal(0, Workspace.Read(notepad).IconIndex);
             }
         }
 
@@ -133,7 +120,7 @@ namespace Iconifier.Tests
                     Config config = Ui.Get<Config>(ui.Main, "config");
                     config.BackupInterval = BackupInterval.OnceAWeek;
                     config.LastBackup = System.DateTime.Now.AddDays(-8);
-                    Select(ui, "P");
+                    ui.Select("P");
                     Ui.Click(ui.Main, "ApplyPackageToolStripMenuItemClick");
                     Ui.Click(ui.Main, "ApplyPackageToolStripMenuItemClick");
                     Assert.Contains("Backup created: True", ui.Messages[0]);

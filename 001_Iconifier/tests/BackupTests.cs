@@ -66,9 +66,7 @@ namespace Iconifier.Tests
                     f.Close();
                 },
                 Ui.Pick(taskbar: false, custom: true), Ui.Press(DialogResult.OK));
-                ShellLink applied = new ShellLink();
-                applied.Open(link);
-                Assert.Equal(7, applied.IconIndex);
+                Assert.Equal(7, Workspace.Read(link).IconIndex);
                 Assert.Empty(Directory.GetFiles("backups"));
             }
         }

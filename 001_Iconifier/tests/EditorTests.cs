@@ -8,11 +8,6 @@ namespace Iconifier.Tests
 {
     public class EditorTests
     {
-        private static string[] Names(Ui ui)
-        {
-            return Ui.Get<PackageListBox>(ui.Main, "listBoxPackages").Items.Cast<IconPackage>().Select(p => p.Name).ToArray();
-        }
-
         private static void SetText(Form form, string field, string text)
         {
             Ui.Get<Control>(form, field).Text = text;
@@ -93,7 +88,7 @@ namespace Iconifier.Tests
                 {
                     Ui.Click(ui.Main, "FromSelectionToolStripMenuItemClick");
                     Ui.Click(ui.Main, "FromPinnedCreatePackageToolStripMenuItemClick");
-                    Assert.Equal("Selection", Names(ui)[0]);
+                    Assert.Equal("Selection", ui.Names()[0]);
                 },
                 Ui.Pick(taskbar: false, desktop: true),
                 f => { Assert.Equal("desk.exe", ((FormEditPackage)f).Package.Icons.Single().TargetExecutable); Save("Selection")(f); },
@@ -117,7 +112,7 @@ namespace Iconifier.Tests
                     Assert.Equal("Old", old.Name);
                     Assert.Single(old.Icons);
                     Ui.Click(ui.Main, "EditToolStripMenuItemClick");
-                    Assert.Equal(new[] { "New" }, Names(ui));
+                    Assert.Equal(new[] { "New" }, ui.Names());
                 },
                 f => { SetText(f, "textBoxName", "Changed"); Ui.Click(f, "ButtonRemoveIconClick"); Ui.Get<Button>(f, "buttonCancel").PerformClick(); },
                 Save("New"));
@@ -135,7 +130,7 @@ namespace Iconifier.Tests
                 Ui.Run(ui =>
                 {
                     Ui.Click(ui.Main, "FromScratchToolStripMenuItemClick");
-                    Assert.Equal(new[] { "Same" }, Names(ui));
+                    Assert.Equal(new[] { "Same" }, ui.Names());
                     Assert.Empty(Ui.Get<PackageListBox>(ui.Main, "listBoxPackages").Items.Cast<IconPackage>().Single().Icons);
                     Assert.Equal(2, ui.Messages.Count);
                 },

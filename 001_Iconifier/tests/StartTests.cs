@@ -20,7 +20,7 @@ namespace Iconifier.Tests
                 {
                     PackageListBox list = Ui.Get<PackageListBox>(ui.Main, "listBoxPackages");
                     Assert.Equal(2, list.Items.Count);
-                    list.SelectedIndex = list.Items.IndexOf(list.Items.Cast<IconPackage>().Single(p => p.Name == "Second"));
+                    ui.Select("Second");
                     Assert.Equal("Second", Ui.Get<Label>(ui.Main, "labelPackageName").Text);
                     Assert.StartsWith("by Author Second, ", Ui.Get<Label>(ui.Main, "labelPackageAuthor").Text);
                     Assert.Equal("(c) Second\r\n\r\nSecond@example.org\r\n\r\nAbout Second", Ui.Get<RichTextBox>(ui.Main, "textBoxPackageInfo").Text.Replace("\n", "\r\n").Replace("\r\r", "\r"));
@@ -42,11 +42,9 @@ namespace Iconifier.Tests
                 IconPackage gone = ws.Package("Gone");
                 Ui.Run(ui =>
                 {
-                    PackageListBox list = Ui.Get<PackageListBox>(ui.Main, "listBoxPackages");
-                    list.ClearSelected();
-                    list.SelectedIndex = list.Items.IndexOf(list.Items.Cast<IconPackage>().Single(p => p.Name == "Gone"));
+                    ui.Select("Gone");
                     Ui.Click(ui.Main, "DeleteToolStripMenuItemClick");
-                    Assert.Equal(new[] { "Keep" }, list.Items.Cast<IconPackage>().Select(p => p.Name));
+                    Assert.Equal(new[] { "Keep" }, ui.Names());
                 }, Ui.Press(DialogResult.Yes));
                 Assert.False(Directory.Exists(gone.FullName));
                 Assert.True(File.Exists(Path.Combine("packages", "Keep", "package.xml")));
@@ -75,7 +73,7 @@ namespace Iconifier.Tests
                 File.WriteAllText("config.xml", "not xml");
                 Ui.Run(ui =>
                 {
-                    Assert.Equal(new[] { "Good" }, Ui.Get<PackageListBox>(ui.Main, "listBoxPackages").Items.Cast<IconPackage>().Select(p => p.Name));
+                    Assert.Equal(new[] { "Good" }, ui.Names());
                     Assert.Equal(BackupInterval.EveryTime, Ui.Get<Config>(ui.Main, "config").BackupInterval);
                 }, Ui.Press(DialogResult.OK), Ui.Press(DialogResult.OK));
             }

@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Iconifier;
+using vbAccelerator.Components.Shell;
 using Xunit;
 
 // The tests share the process's working folder and the pinned-shortcut folders: one at a time.
@@ -49,6 +50,14 @@ namespace Iconifier.Tests
                     System.Drawing.Icon.FromHandle(bitmap.GetHicon()).Save(stream);
             }
             return path;
+        }
+
+        /// <summary>Reads a shortcut through the shell-link class.</summary>
+        public static ShellLink Read(string path)
+        {
+            ShellLink link = new ShellLink();
+            link.Open(path);
+            return link;
         }
 
         /// <summary>Writes a shortcut the way Windows does, through the shell-link class.</summary>
@@ -109,6 +118,14 @@ namespace Iconifier.Tests
         public static T Get<T>(object o, string field) { return (T)o.GetType().GetField(field, Any).GetValue(o); }
         public static object Call(object o, string method, params object[] args) { return o.GetType().GetMethod(method, Any).Invoke(o, args); }
         public static void Click(object o, string handler) { Call(o, handler, null, EventArgs.Empty); }
+
+        /// <summary>The names in the main window's package list, and choosing one of them.</summary>
+        public string[] Names() { return Get<PackageListBox>(Main, "listBoxPackages").Items.Cast<IconPackage>().Select(p => p.Name).ToArray(); }
+        public void Select(string name)
+        {
+            PackageListBox list = Get<PackageListBox>(Main, "listBoxPackages");
+            list.SelectedItem = list.Items.Cast<IconPackage>().Single(p => p.Name == name);
+        }
 
         /// <summary>Answers a message box with the given button.</summary>
         public static Action<Form> Press(DialogResult result) { return f => { f.DialogResult = result; f.Close(); }; }
