@@ -94,6 +94,8 @@ namespace Iconifier.Tests
         {
             using (Workspace ws = new Workspace())
             {
+                // The restart ends every process named explorer: the test runs only where it starts the one there is.
+                Assert.Empty(Process.GetProcessesByName("explorer"));
                 Process explorer = Process.Start(Path.Combine(ws.Root, "explorer.exe"));
                 Thread.Sleep(300);
                 Ui.Run(ui =>
