@@ -20,6 +20,7 @@ internal sealed class SelectionAdorner2 : Adorner
     private VisualCollection visuals;
     private Thumb left, right, top, bottom;
     private MoveResizeChange change;
+    private ElementResizer resizer;
 
     public SelectionAdorner2(DesignSurface surface, UIElement adornedElement, Element element, AdornerOptions options)
         : base(adornedElement)
@@ -27,6 +28,7 @@ internal sealed class SelectionAdorner2 : Adorner
         this.surface = surface;
         this.element = element;
         this.visuals = new VisualCollection(this);
+        this.resizer = new StoreProvider(surface).GetStore(element);
         if ((options & AdornerOptions.Horizontal) != 0)
         {
             left = AddThumb(Cursors.SizeWE, (resizer, e) => resizer.GetRightBounds(element, element.Width - e.HorizontalChange));
@@ -51,7 +53,7 @@ internal sealed class SelectionAdorner2 : Adorner
         };
         thumb.DragDelta += delegate(object sender, DragDeltaEventArgs e)
         {
-            Rect rect = bounds(new StoreProvider(surface).GetStore(element), e);
+            Rect rect = bounds(resizer, e);
             surface.ElementEditor().MoveElement(element, rect.X, rect.Y);
             surface.ElementEditor().SetElementWidth(element, rect.Width);
             surface.ElementEditor().SetElementHeight(element, rect.Height);
