@@ -142,7 +142,11 @@ sealed class ElementViewManager
         // The change map is reset for each call and the same dictionary is returned, so callers
         // must read it before the next reorder.
         _changedZIndexes.Clear();
-        foreach (var element in elements)
+        // The lowest element moves first, so neighbouring elements each go one step down and keep
+        // their order.
+        var ordered = new List<Element>(elements);
+        ordered.Sort((first, second) => first.ZIndex.CompareTo(second.ZIndex));
+        foreach (var element in ordered)
         {
             MoveBackward(element);
         }
