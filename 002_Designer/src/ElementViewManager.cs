@@ -144,9 +144,7 @@ sealed class ElementViewManager
         _changedZIndexes.Clear();
         // The lowest element moves first, so neighbouring elements each go one step down and keep
         // their order.
-        var ordered = new List<Element>(elements);
-        ordered.Sort((first, second) => first.ZIndex.CompareTo(second.ZIndex));
-        foreach (var element in ordered)
+        foreach (var element in OrderedByZIndex(elements))
         {
             MoveBackward(element);
         }
@@ -158,13 +156,20 @@ sealed class ElementViewManager
         _changedZIndexes.Clear();
         // The highest element moves first, so neighbouring elements each go one step up and keep
         // their order.
-        var ordered = new List<Element>(elements);
-        ordered.Sort((first, second) => second.ZIndex.CompareTo(first.ZIndex));
+        var ordered = OrderedByZIndex(elements);
+        ordered.Reverse();
         foreach (var element in ordered)
         {
             MoveForward(element);
         }
         return _changedZIndexes;
+    }
+
+    static List<Element> OrderedByZIndex(ICountedCollection<Element> elements)
+    {
+        var ordered = new List<Element>(elements);
+        ordered.Sort((first, second) => first.ZIndex.CompareTo(second.ZIndex));
+        return ordered;
     }
 
     public int NextZIndex()
