@@ -78,13 +78,12 @@ namespace Iconifier
                             {
                                 tokens = line.Split(new char[] { '|' });
                                 // Only lines with exactly one '|' are used; a target containing
-                                // '|' makes the whole line be ignored.
-                                if (tokens.Length == 2)
+                                // '|' makes the whole line be ignored. A name already read, in
+                                // any case, is skipped, as AddApplications skips known ones.
+                                if (tokens.Length == 2 && !this.ContainsApplication(tokens[0]))
                                 {
                                     this.Add(tokens[0]);
-                                    // Keys are lower-cased so lookups ignore case; a duplicate
-                                    // name throws here and the outer catch stops reading the rest
-                                    // of the file.
+                                    // Keys are lower-cased so lookups ignore case.
                                     this.applicationsAndTargets.Add(tokens[0].ToLower(), tokens[1]);
                                 }
                             }

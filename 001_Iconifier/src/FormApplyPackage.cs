@@ -78,10 +78,15 @@ namespace Iconifier {
                 return;
             }
 
-            // A missing or unreadable folder throws here, leaving the click handler before the
-            // choices are saved, TargetDirectories is set or the dialog closes.
-            var subDirs = Directory.GetDirectories(dir, "*", SearchOption.AllDirectories);
-            dirs.AddRange(subDirs);
+            // A missing folder, or one with an unreadable folder at any depth, adds no subfolders;
+            // the folder itself stays listed, and the jobs skip a missing one as they do without
+            // subdirectories.
+            try {
+                var subDirs = Directory.GetDirectories(dir, "*", SearchOption.AllDirectories);
+                dirs.AddRange(subDirs);
+            } catch (IOException) {
+            } catch (UnauthorizedAccessException) {
+            }
         }
 
         private void ButtonApplyClick(object sender, EventArgs e) {

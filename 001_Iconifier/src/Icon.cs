@@ -123,8 +123,15 @@ namespace Iconifier
         #region Methods
         public void SetPreview(System.Drawing.Icon icon)
         {
+            // Every caller hands over a freshly extracted icon: it is disposed once copied into the
+            // new preview, and the previous preview is disposed before it is dropped.
+            if (this.Preview != null)
+                this.Preview.Dispose();
             if (icon != null)
+            {
                 this.Preview = icon.ToBitmap();
+                icon.Dispose();
+            }
             else
                 this.Preview = null;
         }

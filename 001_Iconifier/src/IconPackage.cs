@@ -180,8 +180,10 @@ namespace Iconifier
         /// <returns>Returns the icon package stored in the file.</returns>
         public static IconPackage Load(string name)
         {
-            // Path "packages\\Foo\\package.xml" gives FullName "packages\\Foo"; the comment is
+            // Path "packages\\Foo\\package.xml" gives FullName "<working folder>\\packages\\Foo",
+            // full like GenerateFullName's, so a save finds the package in place; the comment is
             // normalised to CRLF so a text box shows its line breaks.
+            name = Path.GetFullPath(name);
             IconPackage package = SerializationHelper.Deserialize<IconPackage>(name);
             package.FullName = name.Substring(0, name.Length - Path.GetFileName(name).Length).TrimEnd('\\', Path.DirectorySeparatorChar);
             package.Comment = package.Comment.Replace("\r\n", "\n").Replace("\n", "\r\n");
@@ -347,7 +349,7 @@ namespace Iconifier
                             {
                                 shellLink.Open(file.FullName);
                             }
-                            catch { continue; }
+                            catch { shellLink.Dispose(); continue; }
                             string name2 = Path.GetFileNameWithoutExtension(shellLink.Target);
                             int i = -1;
                             foreach (Icon icon in this.Icons)

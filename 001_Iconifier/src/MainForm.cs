@@ -144,40 +144,45 @@ namespace Iconifier
         private void EditPackage(IconPackage package, bool createNew)
         {
             // The main form stays hidden while the modal editor is open and is shown again
-            // afterwards.
+            // afterwards, also when the editor or the manager throws.
             this.Hide();
 
-            using (FormEditPackage frmEditPackage = new FormEditPackage(package, this.packageManager, createNew))
+            try
             {
-                // Nothing changes unless the editor returns OK. A new package is added, or
-                // replaces an existing one when the editor reports Overwrote. An edited package
-                // replaces its old instance. The list box follows through the manager's events.
-                if (frmEditPackage.ShowDialog() == DialogResult.OK)
+                using (FormEditPackage frmEditPackage = new FormEditPackage(package, this.packageManager, createNew))
                 {
-                    if (createNew)
+                    // Nothing changes unless the editor returns OK. A new package is added, or
+                    // replaces an existing one when the editor reports Overwrote. An edited package
+                    // replaces its old instance. The list box follows through the manager's events.
+                    if (frmEditPackage.ShowDialog() == DialogResult.OK)
                     {
-                        if (frmEditPackage.Overwrote)
+                        if (createNew)
                         {
-                            // The first list entry whose Name equals the edited package's Name is
-                            // replaced. The comparison is case-sensitive.
-                            foreach (IconPackage iconPackage in this.listBoxPackages.Items)
+                            if (frmEditPackage.Overwrote)
                             {
-                                if (iconPackage.Name == frmEditPackage.Package.Name)
+                                // The first list entry whose Name equals the edited package's Name is
+                                // replaced. The comparison is case-sensitive.
+                                foreach (IconPackage iconPackage in this.listBoxPackages.Items)
                                 {
-                                    this.packageManager.UpdatePackage(iconPackage, frmEditPackage.Package);
-                                    break;
+                                    if (iconPackage.Name == frmEditPackage.Package.Name)
+                                    {
+                                        this.packageManager.UpdatePackage(iconPackage, frmEditPackage.Package);
+                                        break;
+                                    }
                                 }
                             }
+                            else
+                                this.packageManager.AddPackage(frmEditPackage.Package);
                         }
                         else
-                            this.packageManager.AddPackage(frmEditPackage.Package);
+                            this.packageManager.UpdatePackage(package, frmEditPackage.Package);
                     }
-                    else
-                        this.packageManager.UpdatePackage(package, frmEditPackage.Package);
                 }
             }
-
-            this.Show();
+            finally
+            {
+                this.Show();
+            }
         }
 
         /// <summary>

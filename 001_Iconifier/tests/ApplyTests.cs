@@ -71,6 +71,25 @@ namespace Iconifier.Tests
         }
 
         [Fact]
+        public void AMissingCustomFolderIsSkippedWhenSubdirectoriesAreIncluded()
+        {
+            using (Workspace ws = new Workspace())
+            {
+                Setup(ws);
+                Ui.Run(ui =>
+                {
+                    Config config = Ui.Get<Config>(ui.Main, "config");
+                    config.CustomFolders.Add(Path.Combine(ws.Root, "gone"));
+                    config.ApplyPackageInlcudeSubDirs = true;
+                    ui.Select("P");
+                    Ui.Click(ui.Main, "ApplyPackageToolStripMenuItemClick");
+                    Assert.StartsWith("The package was successfully applied!", ui.Messages.Single());
+                }, Ui.Pick(taskbar: true, custom: true), Ui.Press(DialogResult.OK));
+                Assert.NotEqual("", Workspace.Read(Path.Combine(IconPackage.TASKBAR_ICON_PATH, "Notepad.lnk")).IconPath);
+            }
+        }
+
+        [Fact]
         public void RestoreDefaultIconsEmptiesTheIconLocationOfThePinnedShortcuts()
         {
             using (Workspace ws = new Workspace())

@@ -122,6 +122,38 @@ namespace Iconifier.Tests
         }
 
         [Fact]
+        public void APackageLoadedFromARelativePathIsSavedInPlace()
+        {
+            using (Workspace ws = new Workspace())
+            {
+                ws.Package("Rel", Workspace.FileIcon("Notepad", "notepad.exe", ws.Ico("n.ico", Color.Red)));
+                IconPackage package = IconPackage.Load(Path.Combine("packages", "Rel", "package.xml"));
+                package.Author = "Changed";
+                package.PackAndSave(new IconPackageManager());
+                Assert.Contains("<Author>Changed</Author>", File.ReadAllText(Path.Combine("packages", "Rel", "package.xml")));
+            }
+        }
+
+        [Fact]
+        public void TheMainWindowComesBackWhenTheEditorFailsToOpen()
+        {
+            using (Workspace ws = new Workspace())
+            {
+                // A pinned shortcut whose icon is a resource id: a negative index the editor refuses.
+                var link = Workspace.Read(Workspace.Link(IconPackage.TASKBAR_ICON_PATH, "Calc", "/opt/calc.exe"));
+                link.IconPath = "shell32.dll";
+                link.IconIndex = -3;
+                link.Save();
+                Ui.Run(ui =>
+                {
+                    Ui.Click(ui.Main, "FromPinnedCreatePackageToolStripMenuItemClick");
+                    Assert.StartsWith("Unable to create a new package", ui.Messages.Single());
+                    Assert.True(ui.Main.Visible);
+                }, Ui.Press(DialogResult.OK));
+            }
+        }
+
+        [Fact]
         public void AnEmptyNameIsRefusedAndANewPackageOfAListedNameReplacesItWhenAllowed()
         {
             using (Workspace ws = new Workspace())
