@@ -370,11 +370,19 @@ sealed class DocumentManager
 
     public IEnumerable<UserControlDocumentInfo> SaveUserControls()
     {
-        foreach (var userControlInfo in _project.UserControlsInfo)
+        lock (_syncObject)
         {
-            _opendingDocument(userControlInfo);
+            foreach (var userControlInfo in _project.UserControlsInfo)
+            {
+                // As for documents: only saved entries with no loaded state are read, so a new
+                // control has no part to read and an open one keeps its edits.
+                if (userControlInfo.IsInPackage() && userControlInfo.GetData() == null)
+                {
+                    _opendingDocument(userControlInfo);
+                }
+            }
+            return _project.UserControlsInfo;
         }
-        return _project.UserControlsInfo;
     }
 
     public UserControlDocumentInfo FindUserControlById(string id)

@@ -110,7 +110,7 @@ internal sealed class DocumentRepository
     /// </summary>
     public void SaveAs(string path)
     {
-        if (this.archive.aha() == path)
+        if (string.Equals(this.archive.aha(), path, StringComparison.OrdinalIgnoreCase))
         {
             return;
         }
@@ -207,12 +207,17 @@ internal sealed class DocumentRepository
     private DocumentsInfoList ReadDocumentsInfo()
     {
         Stream stream = this.archive.ahi("Documents.xml");
-
-        System.Xml.Serialization.XmlSerializer serializer = GetDocumentsInfoSerializer();
-        System.Xml.XmlReader xmlReader = XmlReader.Create(stream);
-        DocumentsInfoList documentsInfo = serializer.Deserialize(xmlReader) as DocumentsInfoList;
-        stream.Close();
-        return documentsInfo;
+        try
+        {
+            System.Xml.Serialization.XmlSerializer serializer = GetDocumentsInfoSerializer();
+            System.Xml.XmlReader xmlReader = XmlReader.Create(stream);
+            DocumentsInfoList documentsInfo = serializer.Deserialize(xmlReader) as DocumentsInfoList;
+            return documentsInfo;
+        }
+        finally
+        {
+            stream.Close();
+        }
     }
 
     private Designer.Core.Documents.UserControlsInfoList ReadUserControlsInfo()
@@ -230,11 +235,17 @@ internal sealed class DocumentRepository
     public Designer.Core.Entity.Document ReadDocument(string name)
     {
         Stream stream = this.archive.ahi(name);
-        System.Xml.Serialization.XmlSerializer serializer = GetDocumentSerializer();
-        System.Xml.XmlReader xmlReader = XmlReader.Create(stream);
-        Designer.Core.Entity.Document document = serializer.Deserialize(xmlReader) as Designer.Core.Entity.Document;
-        stream.Close();
-        return document;
+        try
+        {
+            System.Xml.Serialization.XmlSerializer serializer = GetDocumentSerializer();
+            System.Xml.XmlReader xmlReader = XmlReader.Create(stream);
+            Designer.Core.Entity.Document document = serializer.Deserialize(xmlReader) as Designer.Core.Entity.Document;
+            return document;
+        }
+        finally
+        {
+            stream.Close();
+        }
     }
 
     /// <summary>
