@@ -38,7 +38,9 @@ sealed class PdfRenderer : IRenderer
         encoder.Frames.Add(BitmapFrame.Create(image));
         var stream = new MemoryStream();
         encoder.Save(stream);
-        var img = XImage.FromStream(stream);
-        _graphics.DrawImage(img, x, y, width, height);
+        // The image's data goes into the PDF when it is drawn, so the image can go right after.
+        using (var img = XImage.FromStream(stream)) {
+            _graphics.DrawImage(img, x, y, width, height);
+        }
     }
 }

@@ -55,7 +55,7 @@ namespace Designer.Controls.EntityView {
         protected override void OnRender(DrawingContext dc) {
             // A transparent fill makes the whole rectangle hit-testable, not just the arrow
             // outline.
-            dc.DrawRectangle(Brushes.Transparent, null, new Rect(0, 0, Width, Height));
+            dc.DrawRectangle(Brushes.Transparent, null, new Rect(0, 0, ActualWidth, ActualHeight));
             dc.DrawGeometry(brush, new Pen(brush, 1.5), geometry);
         }
     }

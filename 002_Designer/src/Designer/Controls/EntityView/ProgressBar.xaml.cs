@@ -65,7 +65,7 @@ namespace Designer.Controls.EntityView
         /// </summary>
         protected override Size ArrangeOverride(Size arrangeBounds)
         {
-            double completed = (Value * arrangeBounds.Width) / (Maximum - Minimum);
+            double completed = Maximum == Minimum ? 0 : ((Value - Minimum) * arrangeBounds.Width) / (Maximum - Minimum);
             // These two properties only affect render, not arrange, so setting them here does not
             // queue another arrange pass.
             this.SetValue(CompletedProperty, completed);

@@ -19,18 +19,26 @@ namespace Designer.Controls.EntityView.HandDrawn
         /// StartX, StartY, EndX and EndY are fractions of the arranged size, not pixels. OnRender
         /// multiplies them by width and height, so StartX 0.5 on a 200-wide element gives x = 100.
         /// </summary>
-        public static readonly DependencyProperty StartXProperty = DependencyProperty.Register(StringTable.ResolveString(-1319282544), typeof(double), typeof(FreeLineHanddrawn), new PropertyMetadata((object) 0.0));
+        public static readonly DependencyProperty StartXProperty = DependencyProperty.Register(StringTable.ResolveString(-1319282544), typeof(double), typeof(FreeLineHanddrawn), new FrameworkPropertyMetadata((object) 0.0, FrameworkPropertyMetadataOptions.AffectsRender, OnEndpointChanged));
 
-        public static readonly DependencyProperty StartYProperty = DependencyProperty.Register(StringTable.ResolveString(-1319282551), typeof(double), typeof(FreeLineHanddrawn), new PropertyMetadata((object) 0.0));
+        public static readonly DependencyProperty StartYProperty = DependencyProperty.Register(StringTable.ResolveString(-1319282551), typeof(double), typeof(FreeLineHanddrawn), new FrameworkPropertyMetadata((object) 0.0, FrameworkPropertyMetadataOptions.AffectsRender, OnEndpointChanged));
 
-        public static readonly DependencyProperty EndXProperty = DependencyProperty.Register(StringTable.ResolveString(-1319282554), typeof(double), typeof(FreeLineHanddrawn), new PropertyMetadata((object) 0.0));
+        public static readonly DependencyProperty EndXProperty = DependencyProperty.Register(StringTable.ResolveString(-1319282554), typeof(double), typeof(FreeLineHanddrawn), new FrameworkPropertyMetadata((object) 0.0, FrameworkPropertyMetadataOptions.AffectsRender, OnEndpointChanged));
 
-        public static readonly DependencyProperty EndYProperty = DependencyProperty.Register(StringTable.ResolveString(-1319282433), typeof(double), typeof(FreeLineHanddrawn), new PropertyMetadata((object) 0.0));
+        public static readonly DependencyProperty EndYProperty = DependencyProperty.Register(StringTable.ResolveString(-1319282433), typeof(double), typeof(FreeLineHanddrawn), new FrameworkPropertyMetadata((object) 0.0, FrameworkPropertyMetadataOptions.AffectsRender, OnEndpointChanged));
 
         /// <summary>
         /// The default of 2 becomes the pen width used in OnRender.
         /// </summary>
         public static readonly DependencyProperty StrokeThicknessProperty = DependencyProperty.Register(StringTable.ResolveString(-1319282444), typeof(double), typeof(FreeLineHanddrawn), new PropertyMetadata((object) 2.0));
+
+        /// <summary>
+        /// A moved endpoint clears _redraw so the next OnRender rebuilds the line.
+        /// </summary>
+        private static void OnEndpointChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((FreeLineHanddrawn)d)._redraw = false;
+        }
 
         public double GetStartX()
         {
@@ -125,7 +133,11 @@ namespace Designer.Controls.EntityView.HandDrawn
 
 
                 Vector unit = vector;
-                unit.Normalize();
+                // A zero-length line has no direction, so its one point stays at the start.
+                if (total > 0)
+                {
+                    unit.Normalize();
+                }
                 // This is the unit normal to the line. The jitter moves each point along it, so
                 // the wobble stays across the stroke whatever the line's direction.
                 Vector vertical = new Vector(unit.Y,-unit.X);
@@ -146,7 +158,7 @@ namespace Designer.Controls.EntityView.HandDrawn
                 } while (current < total);
 
                 this._streamContext.Close();
-                
+                this._redraw = true;
             }
 
             // The transparent fill draws nothing; only the pen stroke shows.

@@ -41,7 +41,15 @@ namespace Designer.Controls.EntityView.HandDrawn
             SetValue(BorderBrushProperty, value);
         }
 
-        public static readonly DependencyProperty BorderThicknessProperty = DependencyProperty.Register(StringTable.ResolveString(-1319281478), typeof(Thickness), typeof(RectangleHandDrawn), new FrameworkPropertyMetadata(new Thickness(1, 1, 1, 1), FrameworkPropertyMetadataOptions.AffectsRender));
+        public static readonly DependencyProperty BorderThicknessProperty = DependencyProperty.Register(StringTable.ResolveString(-1319281478), typeof(Thickness), typeof(RectangleHandDrawn), new FrameworkPropertyMetadata(new Thickness(1, 1, 1, 1), FrameworkPropertyMetadataOptions.AffectsRender, OnBorderThicknessChanged));
+
+        /// <summary>
+        /// The sides' strokes are part of the cached geometry, so a new thickness clears _redraw.
+        /// </summary>
+        private static void OnBorderThicknessChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((RectangleHandDrawn)d)._redraw = false;
+        }
 
         public Thickness GetBorderThickness()
         {
@@ -243,7 +251,7 @@ namespace Designer.Controls.EntityView.HandDrawn
 
                 this._streamContext.Close();
                 // Once frozen, the geometry cannot change. It is reused on later renders until an
-                // arrange with a new size clears _redraw.
+                // arrange with a new size or a new BorderThickness clears _redraw.
                 this._geometry.Freeze();
 
                 this._redraw = true;
