@@ -71,6 +71,7 @@ public class ClipboardViewerWindow : Window
     /// </summary>
     protected override void OnSourceInitialized(EventArgs e)
     {
+        base.OnSourceInitialized(e);
         HwndSource source = PresentationSource.FromVisual(this) as HwndSource;
         if (source != null)
         {
@@ -83,12 +84,16 @@ public class ClipboardViewerWindow : Window
     }
 
     /// <summary>
-    /// Leaves the chain before closing, so the viewers before and after this window stay linked.
+    /// Leaves the chain when the close is not cancelled, so the viewers before and after this
+    /// window stay linked.
     /// </summary>
     protected override void OnClosing(CancelEventArgs e)
     {
-        ChangeClipboardChain(windowHandle, nextClipboardViewer);
         base.OnClosing(e);
+        if (!e.Cancel)
+        {
+            ChangeClipboardChain(windowHandle, nextClipboardViewer);
+        }
     }
 
     private IntPtr WndProc(

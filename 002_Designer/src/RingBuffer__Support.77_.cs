@@ -80,7 +80,7 @@ internal sealed class RingBuffer<T> {
 	/// be collected.
 	/// </summary>
 	public void Reset () {
-		int index = head;
+		int index = head - 1;
 		for (int i = 0; i < position; i++) {
 			if (index < 0) {
 				index = capacity - 1;

@@ -32,10 +32,11 @@ internal sealed class SelectionAdornerManager
 
     /// <summary>
     /// A fresh slot starts empty; Refresh gives it a handle. Selecting an already-selected element
-    /// replaces its slot without releasing the old handle.
+    /// releases its old slot first, as Release does.
     /// </summary>
     public void Select(Element element)
     {
+        Release(element);
         selectionSlots[element] = new SelectionSlot();
     }
 

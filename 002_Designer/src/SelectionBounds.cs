@@ -37,7 +37,7 @@ internal sealed class SelectionBounds
     public void ComputeBounds(ICountedCollection<Element> elements)
     {
         topLeft = new Point(double.MaxValue, double.MaxValue);
-        bottomRight = new Point(0, 0);
+        bottomRight = new Point(double.MinValue, double.MinValue);
         foreach (Element orderProbe in elements) {
             Rect position = orderProbe.ExternalRect;
             if (position.X < topLeft.X) {

@@ -723,10 +723,8 @@ internal sealed class SelectionManager : IDisposable
         List<Designer.Core.Entity.Element> sorted = new List<Designer.Core.Entity.Element>((IEnumerable<Designer.Core.Entity.Element>)this.selectedElements);
         sorted.Sort((Designer.Core.Entity.Element first, Designer.Core.Entity.Element second) => position(first).CompareTo(position(second)));
         double num = 0.0;
-        // The end starts at 0, so with all elements at negative positions the span, and with it
-        // the gap, is measured from 0.
         double start = double.MaxValue;
-        double end = 0.0;
+        double end = double.MinValue;
         foreach (Designer.Core.Entity.Element current in sorted)
         {
             double elementSize = size(current);

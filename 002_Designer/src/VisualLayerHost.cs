@@ -35,17 +35,16 @@ internal sealed class VisualLayerHost : UIElement
     }
 
     /// <summary>
-    /// Adding the same element twice throws, but only after the visual has already been added to
-    /// both collections.
+    /// Adding the same element twice throws before the visual is added anywhere.
     /// </summary>
     public void AddChild(UIElement uIElement, ElementOutlineVisual drawingVisualResizer)
     {
-        drawingVisualResizers.Add(drawingVisualResizer);
-        visualCollection.Add(drawingVisualResizer);
         if (drawingVisualResizerForElement.ContainsKey(uIElement))
         {
             throw new Exception("ERROR_That_can_not_be_here");
         }
+        drawingVisualResizers.Add(drawingVisualResizer);
+        visualCollection.Add(drawingVisualResizer);
         drawingVisualResizerForElement[uIElement] = drawingVisualResizer;
     }
 
