@@ -223,13 +223,18 @@ internal sealed class DocumentRepository
     private Designer.Core.Documents.UserControlsInfoList ReadUserControlsInfo()
     {
         Stream stream = this.archive.ahi("UserCompositControls.xml");
-
-        System.Xml.Serialization.XmlSerializer serializer = GetUserControlsSerializer();
-        System.Xml.XmlReader xmlReader = XmlReader.Create(stream);
-        Designer.Core.Documents.UserControlsInfoList userControlsInfo = serializer.Deserialize(xmlReader) as
-             Designer.Core.Documents.UserControlsInfoList;
-        stream.Close();
-        return userControlsInfo;
+        try
+        {
+            System.Xml.Serialization.XmlSerializer serializer = GetUserControlsSerializer();
+            System.Xml.XmlReader xmlReader = XmlReader.Create(stream);
+            Designer.Core.Documents.UserControlsInfoList userControlsInfo = serializer.Deserialize(xmlReader) as
+                 Designer.Core.Documents.UserControlsInfoList;
+            return userControlsInfo;
+        }
+        finally
+        {
+            stream.Close();
+        }
     }
 
     public Designer.Core.Entity.Document ReadDocument(string name)

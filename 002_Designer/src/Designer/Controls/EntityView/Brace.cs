@@ -69,7 +69,7 @@ namespace Designer.Controls.EntityView {
         }
 
         protected override void OnRender(DrawingContext dc) {
-            dc.DrawRectangle(Brushes.Transparent, null, new Rect(0, 0, Width, Height));
+            dc.DrawRectangle(Brushes.Transparent, null, new Rect(0, 0, ActualWidth, ActualHeight));
             dc.DrawGeometry(brush, new Pen(brush, 1.5), geometry);
         }
     }
