@@ -66,11 +66,11 @@ namespace Iconifier
             {
                 using (FileStream fs = new FileStream(FileName, FileMode.Open, FileAccess.Read))
                 {
-                    using (TextReader echo = new StreamReader(fs, Encoding.UTF8))
+                    using (TextReader reader = new StreamReader(fs, Encoding.UTF8))
                     {
                         string line = "";
                         string[] tokens = null;
-                        while ((line = echo.ReadLine()) != null)
+                        while ((line = reader.ReadLine()) != null)
                         {
                             // Lines starting with ';' are treated as comments and empty lines are
                             // skipped.
@@ -128,7 +128,7 @@ namespace Iconifier
             int added = 0;
             using (FileStream fs = new FileStream(FileName, FileMode.Append, FileAccess.Write))
             {
-                using (TextWriter echo = new StreamWriter(fs, Encoding.UTF8))
+                using (TextWriter writer = new StreamWriter(fs, Encoding.UTF8))
                 {
                     foreach (Icon icon in package.Icons)
                     {
@@ -136,7 +136,7 @@ namespace Iconifier
                         {
                             // The line break goes before each entry, so the file needs no trailing
                             // newline and each new entry starts on a line of its own.
-                            echo.Write("\r\n" + icon.Application + "|" + icon.TargetExecutable);
+                            writer.Write("\r\n" + icon.Application + "|" + icon.TargetExecutable);
                             this.AddApplicationAndTarget(icon.Application, icon.TargetExecutable);
                             added++;
                         }
