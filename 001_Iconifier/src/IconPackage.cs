@@ -116,14 +116,14 @@ namespace Iconifier
         /// <summary>
         /// This function retrieves settings for all icons in certain locations and returns them as a new package.
         /// </summary>
-        /// <param name="dictionaries">The directories containing the links.</param>
+        /// <param name="directories">The directories containing the links.</param>
         /// <returns>Returns a fresh icon package with the data pulled from disk.</returns>
-        public static IconPackage CreateFrom(string[] dictionaries)
+        public static IconPackage CreateFrom(string[] directories)
         {
             IconPackage newPackage = new IconPackage();
             newPackage.Name = "My current icons - " + DateTime.Now.ToString("yyyy-MM-dd");
             newPackage.Author = Environment.UserName;
-            newPackage.Icons = IconPackage.GetIcons(dictionaries);
+            newPackage.Icons = IconPackage.GetIcons(directories);
             return newPackage;
         }
         /// <summary>
