@@ -275,19 +275,19 @@ namespace Iconifier
                     if (string.IsNullOrEmpty(icon.Name)) icon.Type = IconType.Default;
                     else
                     {
-                        string s1 = dir.FullName;
-                        string s2 = (icon.Type == IconType.File ? icon.Name : icon.TargetExecutable);
+                        string packageDir = dir.FullName;
+                        string iconFile = (icon.Type == IconType.File ? icon.Name : icon.TargetExecutable);
                         // An icon whose path already lies inside the package folder is kept as it
                         // is.
-                        if (Path.Combine(FullName, s2).StartsWith(s1))
+                        if (Path.Combine(FullName, iconFile).StartsWith(packageDir))
                         {
-                            packagedFiles.Add(Path.Combine(FullName, s2));
+                            packagedFiles.Add(Path.Combine(FullName, iconFile));
                         }
                         else
                         {
                             // Copies under the file's own name and adds a counter on a clash, e.g.
                             // "app.ico", then "app.1.ico", "app.2.ico".
-                            string name = Path.Combine(s1, Path.GetFileNameWithoutExtension(s2));
+                            string name = Path.Combine(packageDir, Path.GetFileNameWithoutExtension(iconFile));
                             string fileName = name + ".ico";
                             int j = 1;
                             while (File.Exists(fileName))
