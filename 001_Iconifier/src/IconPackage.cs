@@ -350,7 +350,7 @@ namespace Iconifier
                                 shellLink.Open(file.FullName);
                             }
                             catch { shellLink.Dispose(); continue; }
-                            string name2 = Path.GetFileNameWithoutExtension(shellLink.Target);
+                            string targetName = Path.GetFileNameWithoutExtension(shellLink.Target);
                             int i = -1;
                             foreach (Icon icon in this.Icons)
                             {
@@ -365,9 +365,9 @@ namespace Iconifier
                                 }
                                 foreach (string executable in icon.TargetExecutableList)
                                 {
-                                    string name1 = Path.GetFileNameWithoutExtension(executable.Trim());
+                                    string executableName = Path.GetFileNameWithoutExtension(executable.Trim());
 
-                                    if (string.Compare(name1, name2, true) == 0)
+                                    if (string.Compare(executableName, targetName, true) == 0)
                                     {
                                         switch (icon.Type)
                                         {
