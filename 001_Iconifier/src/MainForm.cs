@@ -257,9 +257,9 @@ namespace Iconifier
                 this.listViewPackageIcons.Items.Clear();
                 this.imageListIcons.Images.Clear();
 
-                int iecounter = 0;
+                int imageCount = 0;
                 int index = 0;
-                int iicounter = 0;
+                int iconIndex = 0;
 
                 foreach (Icon icon in this.selectedPackage.Icons)
                 {
@@ -270,8 +270,8 @@ namespace Iconifier
                         // behind the package index once a preview is missing. An index of -1 shows
                         // the item without an image. Example: previews for icons 0 and 2 but not 1
                         // give image indices 0, -1, 1.
-                        index = iecounter;
-                        iecounter++;
+                        index = imageCount;
+                        imageCount++;
                     }
                     else
                         index = -1;
@@ -284,9 +284,9 @@ namespace Iconifier
                     // sorts its items in ascending order, so the order on screen differs from
                     // package order, and ApplySelected reads this Tag to tell the package which
                     // icons to apply.
-                    item.Tag = iicounter;
+                    item.Tag = iconIndex;
 
-                    iicounter++;
+                    iconIndex++;
                 }
 
                 this.listViewPackageIcons.EndUpdate();
