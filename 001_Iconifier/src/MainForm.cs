@@ -222,7 +222,7 @@ namespace Iconifier
                         // whole number of tiles. Example: a 517-pixel box gives ceil(13.97) = 14
                         // tiles, which is 518 pixels. With the box 32 pixels high, only the row at
                         // y = 0 is drawn.
-                        int width = (int)Math.Ceiling((double)(this.pictureBoxPackage.Width / 37.0f)) * 37;
+                        int width = (int)Math.Ceiling(this.pictureBoxPackage.Width / 37.0f) * 37;
                         int height = this.pictureBoxPackage.Height;
 
                         Bitmap bitmap = new Bitmap(width, height);
