@@ -447,12 +447,12 @@ namespace Iconifier
         {
             try
             {
-                using (FormApplyPackage frmPackageMessage = new FormApplyPackage(FormApplyPackageLayout.CreatePackage, this.config))
+                using (FormApplyPackage frmCreatePackage = new FormApplyPackage(FormApplyPackageLayout.CreatePackage, this.config))
                 {
-                    if (frmPackageMessage.ShowDialog() != DialogResult.OK)
+                    if (frmCreatePackage.ShowDialog() != DialogResult.OK)
                         return;
 
-                    IconPackage package = IconPackage.CreateFrom(frmPackageMessage.TargetDirectories);
+                    IconPackage package = IconPackage.CreateFrom(frmCreatePackage.TargetDirectories);
 
                     this.EditPackage(package, true);
                 }
