@@ -134,9 +134,9 @@ namespace Iconifier
         public static void HandleException(string message, Exception ex)
         {
             string errMsg = ex.Message;
-            Exception intEx = ex;
-            while ((intEx = intEx.InnerException) != null)
-                errMsg += "\n\n" + intEx.Message;
+            Exception innerEx = ex;
+            while ((innerEx = innerEx.InnerException) != null)
+                errMsg += "\n\n" + innerEx.Message;
 
             MessageBox.Show(message + "\n\nError:\n" + errMsg, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
         }
