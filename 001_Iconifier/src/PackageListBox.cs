@@ -48,9 +48,9 @@ namespace Iconifier
                             {
                                 // Icons repeat cyclically when the row holds more slots than the
                                 // package has icons, e.g. 3 icons give slots 0,1,2,0,1,2.
-                                var tmpImage = package.Icons[i % package.Icons.Count].Preview;
-                                if (tmpImage != null)
-                                    e.Graphics.DrawImage(tmpImage,
+                                var preview = package.Icons[i % package.Icons.Count].Preview;
+                                if (preview != null)
+                                    e.Graphics.DrawImage(preview,
                                                          e.Bounds.Left + ((i + 1) * IconPadding) + (i * IconSize),
                                                          e.Bounds.Top + 4 + (int)measuredString.Height);
                             }
