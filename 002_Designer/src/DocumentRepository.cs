@@ -28,12 +28,12 @@ internal sealed class DocumentRepository
 {
     private string filePath;
 
-    private cx archive;
+    private ProjectFile archive;
 
     private ImageStore imageStore;
     public DocumentRepository()
     {
-        this.archive = new cx();
+        this.archive = new ProjectFile();
         this.imageStore = new ImageStore(this.archive);
         this.filePath = null;
     }
@@ -57,12 +57,12 @@ internal sealed class DocumentRepository
 
     public bool IsSavedFile()
     {
-        return this.archive.agy() && !this.archive.agz();
+        return this.archive.IsAttached() && !this.archive.IsTemporary();
     }
 
     public bool IsTemporal()
     {
-        return this.archive.agy() && this.archive.agz();
+        return this.archive.IsAttached() && this.archive.IsTemporary();
     }
     /// <summary>
     /// Built once and cached. Every registered element type is added as an allowed item type of
@@ -110,15 +110,15 @@ internal sealed class DocumentRepository
     /// </summary>
     public void SaveAs(string path)
     {
-        if (string.Equals(this.archive.aha(), path, StringComparison.OrdinalIgnoreCase))
+        if (string.Equals(this.archive.GetPath(), path, StringComparison.OrdinalIgnoreCase))
         {
             return;
         }
 
-        if (this.archive.agy())
+        if (this.archive.IsAttached())
         {
-            bool isTemporal = this.archive.agz();
-            this.archive.ahl();
+            bool isTemporal = this.archive.IsTemporary();
+            this.archive.Close();
 
             // File.Delete does nothing if the file is absent; it is needed because Move and Copy
             // fail when the target exists.
@@ -126,21 +126,21 @@ internal sealed class DocumentRepository
            
             if (isTemporal)
             {
-                File.Move(this.archive.aha(), path);
+                File.Move(this.archive.GetPath(), path);
             }
             else
             {
-                File.Copy(this.archive.aha(), path);
+                File.Copy(this.archive.GetPath(), path);
             }
 
-            this.archive.ahg(path);
+            this.archive.Open(path);
             this.filePath = path;
             return;
         }
 
-        if (!this.archive.agy())
+        if (!this.archive.IsAttached())
         {
-            this.archive.ahc(path);
+            this.archive.CreateNew(path);
             this.filePath = path;
         }
     }
@@ -162,7 +162,7 @@ internal sealed class DocumentRepository
     public Designer.Core.Entity.Project Open(string path)
     {
         this.WaitForSerializers();
-        Designer.Core.Entity.Version version = this.archive.ahg(path);
+        Designer.Core.Entity.Version version = this.archive.Open(path);
         Designer.Core.Entity.Project project = null;
         if (version.DocumentFormatVersion > 5)
         {
@@ -188,7 +188,7 @@ internal sealed class DocumentRepository
 
     internal static void Initialize()
     {
-        cx.ahe();
+        ProjectFile.BuildVersionSerializer();
         GetDocumentsInfoSerializer();
         GetDocumentSerializer();
         GetUserControlsSerializer();
@@ -206,7 +206,7 @@ internal sealed class DocumentRepository
     }
     private DocumentsInfoList ReadDocumentsInfo()
     {
-        Stream stream = this.archive.ahi("Documents.xml");
+        Stream stream = this.archive.OpenEntry("Documents.xml");
         try
         {
             System.Xml.Serialization.XmlSerializer serializer = GetDocumentsInfoSerializer();
@@ -222,7 +222,7 @@ internal sealed class DocumentRepository
 
     private Designer.Core.Documents.UserControlsInfoList ReadUserControlsInfo()
     {
-        Stream stream = this.archive.ahi("UserCompositControls.xml");
+        Stream stream = this.archive.OpenEntry("UserCompositControls.xml");
         try
         {
             System.Xml.Serialization.XmlSerializer serializer = GetUserControlsSerializer();
@@ -239,7 +239,7 @@ internal sealed class DocumentRepository
 
     public Designer.Core.Entity.Document ReadDocument(string name)
     {
-        Stream stream = this.archive.ahi(name);
+        Stream stream = this.archive.OpenEntry(name);
         try
         {
             System.Xml.Serialization.XmlSerializer serializer = GetDocumentSerializer();
@@ -259,17 +259,17 @@ internal sealed class DocumentRepository
     /// </summary>
     public void RemoveUnusedImages(HashSet<string> usedImages)
     {
-        if (this.archive.agy() && !this.archive.agz())
+        if (this.archive.IsAttached() && !this.archive.IsTemporary())
         {
-            IEnumerable<String> names = this.archive.ahq();
+            IEnumerable<String> names = this.archive.GetEntryNames();
             foreach (string name in names)
             {
                 if (name.StartsWith("/$img") && !usedImages.Contains(name))
                 {
-                    this.archive.ahp(name);
+                    this.archive.DeleteEntry(name);
                 }
             }
-            this.archive.ahl();
+            this.archive.Close();
         }
     }
 
@@ -278,19 +278,19 @@ internal sealed class DocumentRepository
     /// </summary>
     public void DiscardTemporal()
     {			
-        if (this.archive.agy())
+        if (this.archive.IsAttached())
         {
-			if(this.archive.agz())
+			if(this.archive.IsTemporary())
 			{
-				this.archive.ahl();
-				this.archive.ahr();
+				this.archive.Close();
+				this.archive.DeleteTemporary();
 			}
         }
     }
 
     public void SaveDocument(Designer.Core.Entity.Document document, string name)
     {
-        Stream stream = this.archive.ahh(name);
+        Stream stream = this.archive.CreateXmlEntry(name);
         try
         {
             this.WriteDocument(document, stream);
@@ -306,7 +306,7 @@ internal sealed class DocumentRepository
             stream.Close();
         }
         // Closing the archive writes the entry to the file, which stays attached.
-        this.archive.ahl();
+        this.archive.Close();
     }
 
     public void SaveDocumentsInfo(Designer.Core.Documents.DocumentsInfoList documentsInfo, Designer.Core.Entity.Project project)
@@ -323,7 +323,7 @@ internal sealed class DocumentRepository
 
     private void SaveXml(Designer.Core.Entity.Project project, object content, string name, System.Xml.Serialization.XmlSerializer serializer)
     {
-        Stream stream = this.archive.ahh(name);
+        Stream stream = this.archive.CreateXmlEntry(name);
         XmlTextWriter xmlWriter = new XmlTextWriter(stream, Encoding.UTF8);
         xmlWriter.Formatting = Formatting.Indented;
         serializer.Serialize(xmlWriter, content);
@@ -336,30 +336,30 @@ internal sealed class DocumentRepository
             this.Upgrade(project);
         }
         // Closing the archive writes the index and the stamp to the file, which stays attached.
-        this.archive.ahl();
+        this.archive.Close();
     }
 
     private void Upgrade(Designer.Core.Entity.Project project)
     {
-        this.archive.aht();
+        this.archive.WriteVersion();
         project.NeedUpgrade = false;
     }
 
     public void DeleteEntry(string name)
     {
-        this.archive.ahp(name);
+        this.archive.DeleteEntry(name);
     }
 
     public void Reset()
     {
         filePath = null;
-        archive.ahb();
+        archive.Detach();
         // Resetting the counter makes a new project number its images from 1.
         imageStore.ResetCounter();
     }
 
     public void CreateTemporal()
     {
-        archive.ahd();
+        archive.CreateTemporary();
     }
 }

@@ -11,12 +11,12 @@ using System.Windows.Media;
 
 public sealed class ImageStore
 {
-    private cx archive;
+    private ProjectFile archive;
     private int imageCounter;
 
-    public ImageStore(cx manager)
+    public ImageStore(ProjectFile projectFile)
     {
-        archive = manager;
+        archive = projectFile;
     }
 
     /// <summary>
@@ -26,7 +26,7 @@ public sealed class ImageStore
     public void RefreshImageCounter()
     {
         imageCounter = 0;
-        IEnumerable<string> files = archive.ahq();
+        IEnumerable<string> files = archive.GetEntryNames();
 
         Regex regex = new Regex(@"\$img([0-9]+)_");
         foreach (string file in files)
@@ -42,13 +42,13 @@ public sealed class ImageStore
     public string AddImageFile(string filePath)
     {
         // When no archive is open, one is created on demand before the file is added.
-        if (!archive.agy())
-            archive.ahd();
+        if (!archive.IsAttached())
+            archive.CreateTemporary();
 
         // in document is stored an URL like $imgINDEX_filename
         string url = CreateImageName(System.IO.Path.GetFileName(filePath));
         
-        archive.ahm(filePath, url);
+        archive.CopyFileToEntry(filePath, url);
 
         return url;
     }
@@ -71,12 +71,12 @@ public sealed class ImageStore
 
     public void SaveBitmap(BitmapSource image, string url)
     {
-        if (!archive.agy())
-            archive.ahd();
+        if (!archive.IsAttached())
+            archive.CreateTemporary();
 
         PngBitmapEncoder encoder = new PngBitmapEncoder();
         encoder.Frames.Add(BitmapFrame.Create(image));
-        Stream outputStream = archive.aho(url);
+        Stream outputStream = archive.CreateImageEntry(url);
         encoder.Save(outputStream);
         outputStream.Close();
     }
@@ -96,7 +96,7 @@ public sealed class ImageStore
         }
         else
         {
-            stream = archive.ahs(url);
+            stream = archive.OpenImageEntry(url);
             bitmap.StreamSource = stream;
         }
 
@@ -130,6 +130,6 @@ public sealed class ImageStore
     }
     public bool ContainsImage(string url)
     {
-        return archive.agy() && archive.ahu(url);
+        return archive.IsAttached() && archive.EntryExists(url);
     }
 }

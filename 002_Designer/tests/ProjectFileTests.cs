@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using Xunit;
 
-// The project file, a package of entries (issue 9).
+// The project file, a package of entries.
 public class ProjectFileTests
 {
     static string Write(string text)
@@ -15,23 +15,23 @@ public class ProjectFileTests
     [Fact]
     public void ANewProjectSavedUnderANameOpensAgainWithItsEntries()
     {
-        var project = new cx();
-        project.ahd();
-        string temporary = project.aha();
-        using (var writer = new StreamWriter(project.ahh("Documents.xml"))) writer.Write("<pages/>");
+        var project = new ProjectFile();
+        project.CreateTemporary();
+        string temporary = project.GetPath();
+        using (var writer = new StreamWriter(project.CreateXmlEntry("Documents.xml"))) writer.Write("<pages/>");
         // Save as (DocumentRepository.SaveAs): flush, move the temporary file, attach it; then close.
         string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".project");
-        project.ahl();
+        project.Close();
         File.Move(temporary, path);
-        project.ahg(path);
-        Assert.False(project.agz());
-        project.ahb();
+        project.Open(path);
+        Assert.False(project.IsTemporary());
+        project.Detach();
 
-        var opened = new cx();
-        Assert.Equal(Designer.Core.Entity.Version.Current, opened.ahg(path).DocumentFormatVersion);
-        using (var reader = new StreamReader(opened.ahi("Documents.xml"))) Assert.Equal("<pages/>", reader.ReadToEnd());
-        Assert.Contains("/Documents.xml", opened.ahq());
-        opened.ahb();
+        var opened = new ProjectFile();
+        Assert.Equal(Designer.Core.Entity.Version.Current, opened.Open(path).DocumentFormatVersion);
+        using (var reader = new StreamReader(opened.OpenEntry("Documents.xml"))) Assert.Equal("<pages/>", reader.ReadToEnd());
+        Assert.Contains("/Documents.xml", opened.GetEntryNames());
+        opened.Detach();
         File.Delete(path);
     }
 
@@ -39,20 +39,20 @@ public class ProjectFileTests
     public void ImagesAreKeptInsideTheProjectFileAndNumberedOnAfterOpening()
     {
         string image = Write("image bytes");
-        var project = new cx();
+        var project = new ProjectFile();
         string url = new ImageStore(project).AddImageFile(image);
         Assert.Equal("$img1_" + Path.GetFileName(image), url);
-        project.ahl();
+        project.Close();
 
-        var opened = new cx();
-        opened.ahg(project.aha());
+        var opened = new ProjectFile();
+        opened.Open(project.GetPath());
         var images = new ImageStore(opened);
         Assert.True(images.ContainsImage(url));
-        using (var reader = new StreamReader(opened.ahs(url))) Assert.Equal("image bytes", reader.ReadToEnd());
+        using (var reader = new StreamReader(opened.OpenImageEntry(url))) Assert.Equal("image bytes", reader.ReadToEnd());
         images.RefreshImageCounter();
         Assert.StartsWith("$img2_", images.AddImageFile(image));
-        opened.ahl();
-        project.ahr();
+        opened.Close();
+        project.DeleteTemporary();
         File.Delete(image);
     }
 
@@ -60,27 +60,27 @@ public class ProjectFileTests
     public void APictureTheFileDoesNotHoldIsReadFromTheProgramsOwn()
     {
         // A new image element's picture (ImagePlace.Internal) as ImageStore.LoadImage reads it; decoding it needs WPF.
-        var project = new cx();
-        project.ahd();
-        foreach (cx file in new[] { new cx(), project })
-            using (var reader = new BinaryReader(file.ahs("/Resources/Intent1.PNG")))
+        var project = new ProjectFile();
+        project.CreateTemporary();
+        foreach (ProjectFile file in new[] { new ProjectFile(), project })
+            using (var reader = new BinaryReader(file.OpenImageEntry("/Resources/Intent1.PNG")))
                 Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, reader.ReadBytes(4));
-        Assert.Null(project.ahs("$img1_gone.png"));
-        project.ahr();
+        Assert.Null(project.OpenImageEntry("$img1_gone.png"));
+        project.DeleteTemporary();
     }
 
     [Fact]
     public void AFileThatIsNoProjectLeavesTheOpenProjectAsItWas()
     {
         string junk = Write("no package");
-        var project = new cx();
-        project.ahd();
-        string temporary = project.aha();
-        Assert.ThrowsAny<Exception>(() => project.ahg(junk));
-        Assert.Equal(temporary, project.aha());
-        Assert.True(project.agz());
-        Assert.True(project.ahu("Version.xml"));
-        project.ahr();
+        var project = new ProjectFile();
+        project.CreateTemporary();
+        string temporary = project.GetPath();
+        Assert.ThrowsAny<Exception>(() => project.Open(junk));
+        Assert.Equal(temporary, project.GetPath());
+        Assert.True(project.IsTemporary());
+        Assert.True(project.EntryExists("Version.xml"));
+        project.DeleteTemporary();
         Assert.False(File.Exists(temporary));
         File.Delete(junk);
     }

@@ -9,10 +9,10 @@ using System.Xml.Serialization;
 /// <summary>
 /// The project file: a package whose parts are the index lists, one entry per page or user
 /// control, the images and the format stamp. A new project lives in a temporary file until it is
-/// saved under a name. The package is opened when a part is first touched and closed by ahl, so
+/// saved under a name. The package is opened when a part is first touched and closed by Close, so
 /// the file can be moved or copied between the two.
 /// </summary>
-public sealed class cx
+public sealed class ProjectFile
 {
     private static readonly Uri VersionPart = new Uri("/Version.xml", UriKind.Relative);
 
@@ -27,7 +27,7 @@ public sealed class cx
     /// <summary>
     /// Whether a file is attached.
     /// </summary>
-    public bool agy()
+    public bool IsAttached()
     {
         return this.path != null;
     }
@@ -35,7 +35,7 @@ public sealed class cx
     /// <summary>
     /// Whether the attached file is the temporary one of an unsaved project.
     /// </summary>
-    public bool agz()
+    public bool IsTemporary()
     {
         return this.temporal;
     }
@@ -43,7 +43,7 @@ public sealed class cx
     /// <summary>
     /// The attached file.
     /// </summary>
-    public string aha()
+    public string GetPath()
     {
         return this.path;
     }
@@ -51,9 +51,9 @@ public sealed class cx
     /// <summary>
     /// Closes and detaches the file; a temporary file is deleted.
     /// </summary>
-    public void ahb()
+    public void Detach()
     {
-        this.ahl();
+        this.Close();
         if (this.temporal)
         {
             File.Delete(this.path);
@@ -65,7 +65,7 @@ public sealed class cx
     /// <summary>
     /// Creates a new project file at the path.
     /// </summary>
-    public void ahc(string path)
+    public void CreateNew(string path)
     {
         this.Create(path, false);
     }
@@ -73,7 +73,7 @@ public sealed class cx
     /// <summary>
     /// Creates a new temporary project file.
     /// </summary>
-    public void ahd()
+    public void CreateTemporary()
     {
         this.Create(Path.GetTempFileName(), true);
     }
@@ -81,7 +81,7 @@ public sealed class cx
     /// <summary>
     /// Builds the format stamp's serializer ahead of the first use.
     /// </summary>
-    public static void ahe()
+    public static void BuildVersionSerializer()
     {
         GetVersionSerializer();
     }
@@ -97,22 +97,22 @@ public sealed class cx
 
     private void Create(string path, bool temporal)
     {
-        this.ahb();
+        this.Detach();
         this.package = Package.Open(path, FileMode.Create, FileAccess.ReadWrite);
         this.path = path;
         this.temporal = temporal;
-        this.aht();
+        this.WriteVersion();
     }
 
     /// <summary>
     /// Attaches the project file at the path and returns its format stamp. The file is read before
     /// the one attached now is let go, so a file that cannot be read leaves the project as it was.
     /// </summary>
-    public Designer.Core.Entity.Version ahg(string path)
+    public Designer.Core.Entity.Version Open(string path)
     {
         // The attached file is closed (it opens again when touched), so the same file can be opened
         // again.
-        this.ahl();
+        this.Close();
         Package opened = Package.Open(path, FileMode.Open, FileAccess.ReadWrite);
         Designer.Core.Entity.Version version;
         try
@@ -127,7 +127,7 @@ public sealed class cx
             opened.Close();
             throw;
         }
-        this.ahb();
+        this.Detach();
         this.package = opened;
         this.path = path;
         this.temporal = false;
@@ -137,7 +137,7 @@ public sealed class cx
     /// <summary>
     /// Opens an XML entry for writing, replacing what it held.
     /// </summary>
-    public Stream ahh(string name)
+    public Stream CreateXmlEntry(string name)
     {
         return this.CreatePart(name, System.Net.Mime.MediaTypeNames.Text.Xml);
     }
@@ -145,7 +145,7 @@ public sealed class cx
     /// <summary>
     /// Opens an entry for reading.
     /// </summary>
-    public Stream ahi(string name)
+    public Stream OpenEntry(string name)
     {
         return this.GetPackage().GetPart(ToPartUri(name)).GetStream(FileMode.Open, FileAccess.Read);
     }
@@ -181,7 +181,7 @@ public sealed class cx
     /// <summary>
     /// Writes everything to the file and closes it; the next entry touched opens it again.
     /// </summary>
-    public void ahl()
+    public void Close()
     {
         if (this.package != null)
         {
@@ -193,9 +193,9 @@ public sealed class cx
     /// <summary>
     /// Copies a file into the entry.
     /// </summary>
-    public void ahm(string filePath, string name)
+    public void CopyFileToEntry(string filePath, string name)
     {
-        using (Stream target = this.aho(name))
+        using (Stream target = this.CreateImageEntry(name))
         using (Stream source = File.OpenRead(filePath))
         {
             source.CopyTo(target);
@@ -205,12 +205,12 @@ public sealed class cx
     /// <summary>
     /// Opens an image entry for writing, replacing what it held.
     /// </summary>
-    public Stream aho(string name)
+    public Stream CreateImageEntry(string name)
     {
         return this.CreatePart(name, System.Net.Mime.MediaTypeNames.Application.Octet);
     }
 
-    public void ahp(string name)
+    public void DeleteEntry(string name)
     {
         this.GetPackage().DeletePart(ToPartUri(name));
     }
@@ -218,7 +218,7 @@ public sealed class cx
     /// <summary>
     /// The part URIs of the entries, each with its leading slash; none while no file is attached.
     /// </summary>
-    public IEnumerable<string> ahq()
+    public IEnumerable<string> GetEntryNames()
     {
         List<string> names = new List<string>();
         if (this.path == null)
@@ -235,9 +235,9 @@ public sealed class cx
     /// <summary>
     /// Deletes the temporary file once it is closed, and detaches it.
     /// </summary>
-    public void ahr()
+    public void DeleteTemporary()
     {
-        this.ahl();
+        this.Close();
         File.Delete(this.path);
         this.path = null;
         this.temporal = false;
@@ -248,25 +248,25 @@ public sealed class cx
     /// from the program's own pictures, its WPF resources (a new image element's, ImagePlace.Internal);
     /// one found in neither gives no stream, so its view stays blank.
     /// </summary>
-    public Stream ahs(string name)
+    public Stream OpenImageEntry(string name)
     {
-        if (this.path == null || string.IsNullOrEmpty(name) || !this.ahu(name))
+        if (this.path == null || string.IsNullOrEmpty(name) || !this.EntryExists(name))
         {
             // The build keeps them in <assembly>.g.resources under the lower-case path without the
             // leading slash.
-            Assembly assembly = typeof(cx).Assembly;
+            Assembly assembly = typeof(ProjectFile).Assembly;
             ResourceSet pictures = new ResourceSet(assembly.GetManifestResourceStream(assembly.GetName().Name + ".g.resources"));
             return pictures.GetObject((name ?? string.Empty).TrimStart('/').ToLowerInvariant()) as Stream;
         }
-        return this.ahi(name);
+        return this.OpenEntry(name);
     }
 
     /// <summary>
     /// Stamps the file with the format this build writes.
     /// </summary>
-    public void aht()
+    public void WriteVersion()
     {
-        Stream stream = this.ahh(VersionPart.OriginalString);
+        Stream stream = this.CreateXmlEntry(VersionPart.OriginalString);
         try
         {
             GetVersionSerializer().Serialize(stream, new Designer.Core.Entity.Version { DocumentFormatVersion = Designer.Core.Entity.Version.Current });
@@ -277,7 +277,7 @@ public sealed class cx
         }
     }
 
-    public bool ahu(string name)
+    public bool EntryExists(string name)
     {
         return this.GetPackage().PartExists(ToPartUri(name));
     }
