@@ -16,7 +16,7 @@ internal sealed class ControlRepository
     /// place. A reference to a control that is not here shows an empty panel; a new reference,
     /// not yet sized, takes the size of its control.
     /// </summary>
-    public FrameworkElement bdg(ElementControlFactory factory, UserCompositControlReference reference)
+    public FrameworkElement CreateReferenceView(ElementControlFactory factory, UserCompositControlReference reference)
     {
         AbsolutePanel panel = new AbsolutePanel();
         panel.Width = reference.Width;
@@ -121,7 +121,7 @@ internal sealed class ControlRepository
     /// <summary>
     /// Forgets a deleted control.
     /// </summary>
-    public void bdp(string id)
+    public void Remove(string id)
     {
         controls.Remove(id);
     }

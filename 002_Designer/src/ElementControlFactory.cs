@@ -56,7 +56,7 @@ internal sealed class ElementControlFactory {
 		// References are built by the repository, so SetReferenceResolver must be called before
 		// one is created. They also get no catalog style.
 		if (reference != null) {
-			control = controlRepository.bdg(this, reference);
+			control = controlRepository.CreateReferenceView(this, reference);
 			// The view carries the id, so the reference can be read back from it.
 			AttachedDataProperties.SetAttachedData(control, reference.Id);
 		} else {

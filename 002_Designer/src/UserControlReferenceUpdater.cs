@@ -39,7 +39,7 @@ internal sealed class UserControlReferenceUpdater {
 			// its references elsewhere are gone.
 			documentRemoved((Designer.Core.Documents.AbstractDocumentInfo)current);
 			documentManager.CloseDocument(current);
-			controlRepository.bdp(current.Id);
+			controlRepository.Remove(current.Id);
 		}
 		// Controls that lost references but survived are re-synchronised once at the end rather
 		// than per removal.
