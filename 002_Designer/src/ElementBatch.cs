@@ -23,8 +23,8 @@ internal sealed class ElementBatch : IMessageHandler, IChainedMessageHandler
         int i = 0;
         foreach (Element element in elements)
         {
-            int number = undoRedoManager.GetElementId(element);
-            entries[i++] = new ElementEntry(number, element);
+            int id = undoRedoManager.GetElementId(element);
+            entries[i++] = new ElementEntry(id, element);
         }
     }
 
@@ -38,7 +38,7 @@ internal sealed class ElementBatch : IMessageHandler, IChainedMessageHandler
         Element element;
         foreach (ElementEntry entry in this.entries)
         {
-            element = undoRedoManager.GetElement(entry.Index());
+            element = undoRedoManager.GetElement(entry.Id());
             viewManager.RemoveElement(element);
             undoRedoManager.RemoveElementId(element);
         }

@@ -13,36 +13,36 @@ internal sealed class ElementDiffChange : IMessageHandler, IChainedMessageHandle
     private int id;
     private DynamicObject diff;
 
-    private ElementDiffChange(int a, DynamicObject b)
+    private ElementDiffChange(int id, DynamicObject diff)
     {
-        id = a;
-        diff = b;
+        this.id = id;
+        this.diff = diff;
     }
 
-    public void HandleMessage(UndoRedoManager entity)
+    public void HandleMessage(UndoRedoManager manager)
     {
-        Element element = entity.GetElement(id);
-        entity.GetContext().ElementEditor().UpdateElementData(element, diff);
+        Element element = manager.GetElement(id);
+        manager.GetContext().ElementEditor().UpdateElementData(element, diff);
     }
 
-    public IMessageHandler GetNextHandler(UndoRedoManager entity)
+    public IMessageHandler GetNextHandler(UndoRedoManager manager)
     {
         // The inverse diff is built from the element's current values for the same members, so it
         // has to be made before this diff is applied.
-        Element element = entity.GetElement(id);
+        Element element = manager.GetElement(id);
         return new ElementDiffChange(id, element.CreateDiff(diff));
     }
     /// <returns>
     /// Может вернуть null, если объект изменений пуст.
     /// </returns>
-    public static ElementDiffChange CreateIfChanged(UndoRedoManager entity, Element a, Element result, Element diff)
+    public static ElementDiffChange CreateIfChanged(UndoRedoManager manager, Element element, Element before, Element after)
     {
-        int index = entity.GetElementId(a);
+        int id = manager.GetElementId(element);
         // A null diff means nothing changed, and callers must then skip pushing a command.
-        DynamicObject changes = result.CreateDiff(diff);
+        DynamicObject changes = before.CreateDiff(after);
         if (changes != null)
         {
-            return new ElementDiffChange(index, changes);
+            return new ElementDiffChange(id, changes);
         }
         return null;
 	}

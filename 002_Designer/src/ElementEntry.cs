@@ -1,18 +1,18 @@
 /// <summary>
-/// Pairs an element with an index.
+/// Pairs an element with its id.
 /// </summary>
 internal sealed class ElementEntry {
-	private readonly int index;
+	private readonly int id;
 	
 	private readonly Designer.Core.Entity.Element element;
 	
-	public ElementEntry (int index, Designer.Core.Entity.Element element) {
-		this.index = index;
+	public ElementEntry (int id, Designer.Core.Entity.Element element) {
+		this.id = id;
 		this.element = element;
 	}
 	
-	public int Index () {
-		return index;
+	public int Id () {
+		return id;
 	}
 	
 	public Designer.Core.Entity.Element Element () {

@@ -11,48 +11,48 @@ internal sealed class MoveResizeChange : IMessageHandler, IChainedMessageHandler
     private Point point;
     private double width;
     private double height;
-    public MoveResizeChange(UndoRedoManager entity, Element a)
+    public MoveResizeChange(UndoRedoManager manager, Element element)
     {
-        id = entity.GetElementId(a);
-        SaveState(entity, a);
+        id = manager.GetElementId(element);
+        SaveState(manager, element);
     }
 
     /// <summary>
     /// Takes the current state of the element with this id; used to build the inverse before this
     /// change is applied.
     /// </summary>
-    public MoveResizeChange(UndoRedoManager entity, int a)
+    public MoveResizeChange(UndoRedoManager manager, int elementId)
     {
-        id = a;
-        Element element = entity.GetElement(a);
-        SaveState(entity, element);
+        id = elementId;
+        Element element = manager.GetElement(elementId);
+        SaveState(manager, element);
     }
-    private void SaveState(UndoRedoManager entity, Element a)
+    private void SaveState(UndoRedoManager manager, Element element)
     {
-        point = new Point(a.X, a.Y);
-        width = a.Width;
-        height = a.Height;
+        point = new Point(element.X, element.Y);
+        width = element.Width;
+        height = element.Height;
     }
 
-    public void HandleMessage(UndoRedoManager entity)
+    public void HandleMessage(UndoRedoManager manager)
     {
-        Element element = entity.GetElement(id);
+        Element element = manager.GetElement(id);
         // Applies the move before the width and height, in that order, on the same element.
-        entity.GetContext().ElementEditor().MoveElement(element, point.X, point.Y);
-        entity.GetContext().ElementEditor().SetElementWidth(element, width);
-        entity.GetContext().ElementEditor().SetElementHeight(element, height);
+        manager.GetContext().ElementEditor().MoveElement(element, point.X, point.Y);
+        manager.GetContext().ElementEditor().SetElementWidth(element, width);
+        manager.GetContext().ElementEditor().SetElementHeight(element, height);
     }
 
-    public IMessageHandler GetNextHandler(UndoRedoManager entity)
+    public IMessageHandler GetNextHandler(UndoRedoManager manager)
     {
         // The undo command captures the live state before this change is applied, so calling them
         // in that order swaps the two states.
-        return new MoveResizeChange(entity, id);
+        return new MoveResizeChange(manager, id);
     }
 
-    public bool MatchesState(UndoRedoManager entity, Element a)
+    public bool MatchesState(UndoRedoManager manager, Element element)
     {
         // Exact double equality is used, so any tiny difference counts as a change.
-        return a.X == point.X && a.Y == point.Y && a.Width == width && a.Height == height;
+        return element.X == point.X && element.Y == point.Y && element.Width == width && element.Height == height;
     }
 }

@@ -10,39 +10,39 @@ internal sealed class MultiElementChange : IMessageHandler, IChainedMessageHandl
 {
     private readonly ElementEntry[] mockupElements;
 
-    public MultiElementChange(UndoRedoManager entity, ICountedCollection<Element> selected)
+    public MultiElementChange(UndoRedoManager manager, ICountedCollection<Element> selected)
     {
         mockupElements = new ElementEntry[selected.Count];
-        int num = 0;
+        int i = 0;
         foreach (Element element in selected)
         {
             // Each element's id is removed from the map while it is recorded, so the ids can be
             // mapped again on restore; an element without an id gets one first, so each entry has
             // its own.
-            entity.GetElementId(element);
-            int index = entity.RemoveElementId(element);
-            mockupElements[num++] = new ElementEntry(index, element.Clone());
+            manager.GetElementId(element);
+            int id = manager.RemoveElementId(element);
+            mockupElements[i++] = new ElementEntry(id, element.Clone());
         }
     }
 
-    public MultiElementChange(UndoRedoManager entity, ElementEntry[] a)
+    public MultiElementChange(UndoRedoManager manager, ElementEntry[] entries)
     {
-        mockupElements = a;
+        mockupElements = entries;
     }
 
-    public void HandleMessage(UndoRedoManager entity)
+    public void HandleMessage(UndoRedoManager manager)
     {
-        ElementViewManager filler = entity.GetContext().ElementEditor();
-        foreach (ElementEntry obj in mockupElements)
+        ElementViewManager viewManager = manager.GetContext().ElementEditor();
+        foreach (ElementEntry entry in mockupElements)
         {
-            filler.RestoreElement(obj.Element());
+            viewManager.RestoreElement(entry.Element());
             // The old id is mapped again after the element is restored, so other commands that
             // refer to it by id still find it.
-            entity.MapElementId(obj.Index(), obj.Element());
+            manager.MapElementId(entry.Id(), entry.Element());
         }
     }
 
-    public IMessageHandler GetNextHandler(UndoRedoManager entity)
+    public IMessageHandler GetNextHandler(UndoRedoManager manager)
     {
         return new ElementBatch(mockupElements);
     }

@@ -7,31 +7,31 @@ internal sealed class RotateChange : IMessageHandler, IChainedMessageHandler
 {
     private int id;
     private double angle;
-    public RotateChange(UndoRedoManager entity, Element a)
+    public RotateChange(UndoRedoManager manager, Element element)
     {
-        id = entity.GetElementId(a);
-        angle = a.Angle;
+        id = manager.GetElementId(element);
+        angle = element.Angle;
     }
 
-    public RotateChange(UndoRedoManager entity, int a)
+    public RotateChange(UndoRedoManager manager, int elementId)
     {
-        id = a;
-        angle = entity.GetElement(a).Angle;
+        id = elementId;
+        angle = manager.GetElement(elementId).Angle;
     }
 
-    public void HandleMessage(UndoRedoManager entity)
+    public void HandleMessage(UndoRedoManager manager)
     {
-        entity.GetContext().ElementEditor().RotateElement(entity.GetElement(id), angle);
+        manager.GetContext().ElementEditor().RotateElement(manager.GetElement(id), angle);
     }
 
-    public IMessageHandler GetNextHandler(UndoRedoManager entity)
+    public IMessageHandler GetNextHandler(UndoRedoManager manager)
     {
         // Records the angle the element has now, so it must be created before HandleMessage runs.
-        return new RotateChange(entity, id);
+        return new RotateChange(manager, id);
     }
 
-    public bool MatchesAngle(Element a)
+    public bool MatchesAngle(Element element)
     {
-        return angle == a.Angle;
+        return angle == element.Angle;
     }
 }
