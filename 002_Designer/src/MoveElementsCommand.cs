@@ -10,12 +10,8 @@ internal sealed class MoveElementsCommand : IMessageHandler, IChainedMessageHand
 	public MoveElementsCommand (UndoRedoManager manager, ICountedCollection<Designer.Core.Entity.Element> elements) {
 		moves = new MoveElementsCommand.ElementMove[elements.Count];
 		int index = 0;
-		int id;
-		MoveElementsCommand.ElementMove move;
 		foreach (Designer.Core.Entity.Element element in elements) {
-			id = manager.GetElementId(element);
-			move = new MoveElementsCommand.ElementMove(id, new System.Windows.Point(element.X, element.Y));
-			moves[index++] = move;
+			moves[index++] = new MoveElementsCommand.ElementMove(manager.GetElementId(element), new System.Windows.Point(element.X, element.Y));
 		}
 	}
 	

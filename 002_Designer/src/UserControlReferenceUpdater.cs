@@ -37,7 +37,7 @@ internal sealed class UserControlReferenceUpdater {
 			RemoveReferencesFromUserControls(current);
 			// Each removed control is reported, closed and dropped from the repository only after
 			// its references elsewhere are gone.
-			documentRemoved((Designer.Core.Documents.AbstractDocumentInfo)current);
+			documentRemoved(current);
 			documentManager.CloseDocument(current);
 			controlRepository.Remove(current.Id);
 		}
@@ -54,7 +54,7 @@ internal sealed class UserControlReferenceUpdater {
 		DocumentState state;
 		System.Collections.Generic.List<Designer.Core.Entity.UserCompositControlReference> references;
 		foreach (Designer.Core.Documents.UserControlDocumentInfo userControl in documentManager.GetUserControls()) {
-			if ((object)userControl != (object)removed) {
+			if (userControl != removed) {
 				state = userControl.GetData();
 				references = state.GetElementStore().GetReferences(removed.Id);
 				if (references.Count > 0) {
@@ -92,7 +92,7 @@ internal sealed class UserControlReferenceUpdater {
 	private void RemoveReferences (System.Collections.Generic.IEnumerable<Designer.Core.Entity.UserCompositControlReference> references, Designer.Core.Documents.AbstractDocumentInfo document) {
 		// The open document is edited through the editor so the canvas updates. Other documents
 		// are changed directly in their model.
-		if ((object)document == (object)activeDocument) {
+		if (document == activeDocument) {
 			foreach (Designer.Core.Entity.UserCompositControlReference reference in references) {
 				designSurface.ElementEditor().RemoveElement(reference);
 			}
