@@ -5,9 +5,9 @@ using Designer.Core.Entity.Notes;
 
 sealed class DocumentState
 {
-    private UndoRedoManager designerCanvas;
-    private ElementCollection documentController;
-    private NoteListModel noteController;
+    private UndoRedoManager undoStack;
+    private ElementCollection elementStore;
+    private NoteListModel noteStore;
     private DesignSurface.SurfaceServices activeTool;
 
     private double width = 800;
@@ -20,12 +20,12 @@ sealed class DocumentState
 
     public DocumentState()
     {
-        documentController = new ElementCollection();
-        designerCanvas = new UndoRedoManager(null);
-        noteController = new NoteListModel();
+        elementStore = new ElementCollection();
+        undoStack = new UndoRedoManager(null);
+        noteStore = new NoteListModel();
 
-        designerCanvas.AddChangedListener(UpdateHasAnyUndo);
-        noteController.DirtyChanged += NoteControllerHasAnyUndoChanged;
+        undoStack.AddChangedListener(UpdateHasAnyUndo);
+        noteStore.DirtyChanged += NoteStoreDirtyChanged;
     }
 
     public void AddModifiedListener(Action<bool> hasAnyUndoChangedAction)
@@ -78,14 +78,14 @@ sealed class DocumentState
         this.offsetY = value;
     }
 
-    private void NoteControllerHasAnyUndoChanged(bool hasAnyUndo)
+    private void NoteStoreDirtyChanged(bool hasAnyUndo)
     {
         UpdateHasAnyUndo(null, null);
     }
 
-    private void UpdateHasAnyUndo(object o, EventArgs e)
+    private void UpdateHasAnyUndo(object sender, EventArgs e)
     {
-        bool hasAnyUndo = noteController.IsDirty() || designerCanvas.HasChanges();
+        bool hasAnyUndo = noteStore.IsDirty() || undoStack.HasChanges();
 
         if (this.hasAnyUndo != hasAnyUndo)
         {
@@ -105,11 +105,11 @@ sealed class DocumentState
 
         foreach (Element element in document.Elements)
         {
-            this.documentController.Add(element);
+            this.elementStore.Add(element);
         }
         foreach (Note note in document.Notes)
         {
-            this.noteController.AddNote(note);
+            this.noteStore.AddNote(note);
         }
     }
 
@@ -119,20 +119,20 @@ sealed class DocumentState
 
         document.SetSize(width, height);
         
-        document.Elements = documentController.GetElements();
-        document.Notes = noteController.GetNotes();
+        document.Elements = elementStore.GetElements();
+        document.Notes = noteStore.GetNotes();
 
         return document;
     }
 
     public UndoRedoManager GetUndoStack()
     {
-        return this.designerCanvas;
+        return this.undoStack;
     }
 
     public ElementCollection GetElementStore()
     {
-        return this.documentController;
+        return this.elementStore;
     }
 
     public DesignSurface.SurfaceServices GetActiveTool()
@@ -147,17 +147,17 @@ sealed class DocumentState
 
     public IEnumerable<Note> GetNotes()
     {
-        return this.noteController.GetNotes();
+        return this.noteStore.GetNotes();
     }
 
     public NoteListModel GetNoteStore()
     {
-        return this.noteController;
+        return this.noteStore;
     }
 
     public void Reset()
     {
-        this.designerCanvas.Clear();
-        this.noteController.SetDirty(false);
+        this.undoStack.Clear();
+        this.noteStore.SetDirty(false);
     }
 }
