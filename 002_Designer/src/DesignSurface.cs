@@ -318,7 +318,7 @@ internal sealed class DesignSurface
             this.documentState.SetScrollY(this.scrollViewer.ContentVerticalOffset);
         }
         this.documentState = state;
-        this.services = state.GetActiveTool();
+        this.services = state.GetServices();
         this.layoutService = state.GetElementStore().GetLayoutService();
         this.elementEditor = new ElementViewManager(this.canvasHost, this.layerManager, state.GetElementStore());
         this.undoManager = state.GetUndoStack();

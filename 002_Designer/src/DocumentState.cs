@@ -8,7 +8,7 @@ sealed class DocumentState
     private UndoRedoManager undoStack;
     private ElementCollection elementStore;
     private NoteListModel noteStore;
-    private DesignSurface.SurfaceServices activeTool;
+    private DesignSurface.SurfaceServices services;
 
     private double width = 800;
     private double height = 600;
@@ -135,14 +135,14 @@ sealed class DocumentState
         return this.elementStore;
     }
 
-    public DesignSurface.SurfaceServices GetActiveTool()
+    public DesignSurface.SurfaceServices GetServices()
     {
-        return this.activeTool;
+        return this.services;
     }
 
-    public void SetActiveTool(DesignSurface.SurfaceServices value)
+    public void SetServices(DesignSurface.SurfaceServices value)
     {
-        this.activeTool = value;
+        this.services = value;
     }
 
     public IEnumerable<Note> GetNotes()

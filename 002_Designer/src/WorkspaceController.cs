@@ -435,7 +435,7 @@ internal sealed class WorkspaceController
     {
         designerWindow.Validate();
         DocumentState state = document.GetData();
-        state.SetActiveTool(surface.CreateServices());
+        state.SetServices(surface.CreateServices());
 
         DocumentViewModel view = views.CreateView(document);
         designerWindow.ShowElement(view);
@@ -540,7 +540,7 @@ internal sealed class WorkspaceController
         if (currentDocument == view.GetDocument())
         {
             // The active tool is handed to the window before it is closed.
-            designerWindow.SetClipboard(view.GetDocument().GetData().GetActiveTool());
+            designerWindow.SetClipboard(view.GetDocument().GetData().GetServices());
             surface.CloseCurrentTool();
             currentDocument = null;
         }
