@@ -28,11 +28,7 @@ internal sealed class ElementInfoRegistry
         list.Add(new TextElementInfo<Designer.Core.Entity.TextBox, Designer.Controls.EntityView.TextBox>("TextBox", "[Empty]", "TextBox", false));
         list.Add(new ButtonInfo());
         list.Add(new CheckBox());
-        string fieldName = "CheckboxList";
-        string description = "Checkbox list";
-        Type visualizerType = typeof(Designer.Controls.EntityView.CheckboxList);
-        Type entityType = typeof(Designer.Core.Entity.CheckboxList);
-        list.Add(new ElementInfo(fieldName, description, visualizerType, entityType, CreateCheckboxListEntity, CreateCheckboxListEntityFromControl, CreateCheckboxListControl, UpdateCheckboxListControl, CreateCheckboxListEditor));
+        list.Add(new ElementInfo("CheckboxList", "Checkbox list", typeof(Designer.Controls.EntityView.CheckboxList), typeof(Designer.Core.Entity.CheckboxList), CreateCheckboxListEntity, CreateCheckboxListEntityFromControl, CreateCheckboxListControl, UpdateCheckboxListControl, CreateCheckboxListEditor));
         list.Add(new RadioButton());
         list.Add(new RadioButtonList());
         list.Add(new TextBlock());
