@@ -95,7 +95,7 @@ internal sealed class ElementControlFactory {
 		}
 	}
 	
-	public PropertiesEditor CreateEditor2 (System.Windows.FrameworkElement control) {
+	public PropertiesEditor CreateEditor (System.Windows.FrameworkElement control) {
 		return GetInfoForControl(control).CreateEditor(control);
 	}
 	

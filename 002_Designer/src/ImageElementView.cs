@@ -10,14 +10,14 @@ using Designer.Core.Entity;
 sealed class ImageElementView : Grid
 {
     System.Windows.Controls.Image _image;
-    ImageStore _appResources;
+    ImageStore _imageStore;
     Designer.Core.Entity.Image.ImagePlace _imagePlace;
     bool _stretchToFit;
     string _path;
 
-    public ImageElementView(ImageStore appResources, Designer.Core.Entity.Image.ImagePlace imagePlace)
+    public ImageElementView(ImageStore imageStore, Designer.Core.Entity.Image.ImagePlace imagePlace)
     {
-        _appResources = appResources;
+        _imageStore = imageStore;
         _imagePlace = imagePlace;
 
         _image = new System.Windows.Controls.Image();
@@ -35,7 +35,7 @@ sealed class ImageElementView : Grid
     {
         _path = path;
         // The stored place is kept and only the path changes.
-        _image.Source = _appResources.LoadImage(_path, _imagePlace);
+        _image.Source = _imageStore.LoadImage(_path, _imagePlace);
     }
 
     public Designer.Core.Entity.Image.ImagePlace GetPlace()
@@ -48,7 +48,7 @@ sealed class ImageElementView : Grid
         _path = path;
         _imagePlace = imagePlace;
         // Path and place are set together so the source is looked up once with both new values.
-        _image.Source = _appResources.LoadImage(path, imagePlace);
+        _image.Source = _imageStore.LoadImage(path, imagePlace);
     }
 
     public bool GetStretchToFit()

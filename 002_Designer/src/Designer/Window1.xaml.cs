@@ -290,7 +290,7 @@ namespace Designer
 
         PropertiesEditor IActionScheduler.CreateEditor(FrameworkElement control)
         {
-            PropertiesEditor editor = surface.LayerManager().CreateEditor2(control);
+            PropertiesEditor editor = surface.LayerManager().CreateEditor(control);
             if (editor != null)
             {
                 editor.AttachTo(EditorHost);
