@@ -61,8 +61,7 @@ internal sealed class ImageCapture
             transformToDevice = PresentationSource.FromVisual(Application.Current.MainWindow).CompositionTarget.TransformToDevice;
         }
 
-        RenderTargetBitmap result = new RenderTargetBitmap((int)(bitmapSize.Width * transformToDevice.M11), (int)(bitmapSize.Height * transformToDevice.M22), 96 * transformToDevice.M11, 96 * transformToDevice.M22, PixelFormats.Pbgra32);
-        return result;
+        return new RenderTargetBitmap((int)(bitmapSize.Width * transformToDevice.M11), (int)(bitmapSize.Height * transformToDevice.M22), 96 * transformToDevice.M11, 96 * transformToDevice.M22, PixelFormats.Pbgra32);
     }
 
     /// <summary>

@@ -15,8 +15,7 @@ public static class StructMarshal
             int size = Marshal.SizeOf(typeof(T));
             buffer = Marshal.AllocHGlobal(size);
             Marshal.Copy(bytes, 0, buffer, size);
-            object result = Marshal.PtrToStructure(buffer, typeof(T));
-            return (T)result;
+            return (T)Marshal.PtrToStructure(buffer, typeof(T));
         }
         finally
         {
