@@ -174,9 +174,9 @@ internal sealed class DocumentRepository
         else
         {
             Designer.Core.Entity.Document document = this.ReadDocument("document");
-            DocumentInfo info3 = new DocumentInfo(1, "Default");
-            info3.GetData().LoadDocument(document);
-            project = new Designer.Core.Entity.Project(info3);
+            DocumentInfo info = new DocumentInfo(1, "Default");
+            info.GetData().LoadDocument(document);
+            project = new Designer.Core.Entity.Project(info);
             project.NeedUpgrade = true;
         }
 
