@@ -2,7 +2,7 @@ using System.Linq;
 using Designer.Core.Entity;
 using Xunit;
 
-// Copy and paste within the project (issue 15).
+// Copy and paste within the project.
 public class ClipboardTests
 {
     [Fact]

@@ -6,7 +6,7 @@ using Designer.Core.Entity.Media;
 using Designer.Core.Entity.Notes;
 using Xunit;
 
-// The page's elements, their groups, the notes of a page and the undo history (issue 6).
+// The page's elements, their groups, the notes of a page and the undo history.
 public class ModelTests
 {
     static ElementCollection Page(params Element[] elements)
