@@ -3,7 +3,7 @@ internal sealed class ApplyLayoutAction : ActionHandlerBase {
 	}
 	
 	protected override void ApplyTo (CanvasInteraction interaction) {
-		// Despite the class name, this aligns the selected elements to the right.
-		interaction.AlignRight();
+		// Despite the class name, this sends the selected elements one step backward.
+		interaction.SendBackward();
 	}
 }

@@ -1,5 +1,5 @@
 /// <summary>
-/// Handler that rotates the current canvas interaction to the right.
+/// Handler that unlocks the selected elements of the current canvas interaction.
 /// </summary>
 internal sealed class ApplyStep : ActionHandlerBase
 {
@@ -10,6 +10,6 @@ internal sealed class ApplyStep : ActionHandlerBase
 
     protected override void ApplyTo(CanvasInteraction canvasInteraction)
     {
-        canvasInteraction.RotateRight();
+        canvasInteraction.Unlock();
     }
 }

@@ -10,6 +10,6 @@ internal sealed class ArrangeCommand : ActionHandlerBase
     /// </summary>
     protected override void ApplyTo(CanvasInteraction interaction)
     {
-        interaction.SetGridSnapOff();
+        interaction.Copy();
     }
 }

@@ -10,6 +10,6 @@ internal sealed class BringToFrontCommand : ActionHandlerBase
     /// </summary>
     protected override void ApplyTo(CanvasInteraction interaction)
     {
-        interaction.RotateLeft();
+        interaction.Lock();
     }
 }

@@ -260,96 +260,92 @@ internal sealed class CanvasInteraction : ToolBase
         selectionManager.ClearSelection();
     }
 
-    /// <summary>
-    /// These public names do not match the selection-manager calls they make; callers get the
-    /// behaviour of the called method.
-    /// </summary>
-    public void SetGridSnapOff()
+    public void Copy()
     {
         selectionManager.CopySelection(false);
     }
 
-    public void SetGridSnapOn()
+    public void CopyDeep()
     {
         selectionManager.CopySelection(true);
     }
 
-    public void ClearSelection()
+    public void Cut()
     {
         selectionManager.CutToClipboard();
     }
 
-    public void AlignLeft()
+    public void Delete()
     {
         selectionManager.CutSelection();
     }
 
-    public void AlignRight()
+    public void SendBackward()
     {
         selectionManager.SendBackward();
     }
 
-    public void AlignTop()
+    public void BringForward()
     {
         selectionManager.BringForward();
     }
 
-    public void AlignBottom()
+    public void AlignLeft()
     {
         selectionManager.AlignLeft();
     }
 
-    public void AlignCenter()
+    public void AlignRight()
     {
         selectionManager.AlignRight();
     }
 
-    public void DistributeHorizontally()
+    public void AlignTop()
     {
         selectionManager.AlignTop();
     }
 
-    public void DistributeVertically()
+    public void AlignBottom()
     {
         selectionManager.AlignBottom();
     }
 
-    public void MatchWidth()
+    public void AlignHorizontalCenters()
     {
         selectionManager.AlignHorizontalCenters();
     }
 
-    public void MatchHeight()
+    public void AlignVerticalCenters()
     {
         selectionManager.AlignVerticalCenters();
     }
 
-    public void BringToFront()
+    public void Group()
     {
         selectionManager.SendToBack();
     }
 
-    public void SendToBack()
+    public void Ungroup()
     {
         selectionManager.BringToFront();
     }
 
-    public void GroupElements()
+    public void DistributeHorizontally()
     {
         selectionManager.DistributeHorizontally();
     }
 
-    public void UngroupElements()
+    public void DistributeVertically()
     {
         selectionManager.DistributeVertically();
     }
 
-    public void RotateLeft()
+    public void Lock()
     {
         selectionManager.Lock();
     }
 
-    public void RotateRight()
+    public void Unlock()
     {
         selectionManager.Unlock();
     }

@@ -293,16 +293,16 @@ internal sealed class DesignSurface
         ApplyLayoutAction autoCommand5 = new ApplyLayoutAction(this);
         ElementExecuteHandlerB autoCommand6 = new ElementExecuteHandlerB(this);
         return new SurfaceServices(command, autoCommand1, autoCommand2, autoCommand3, autoCommand4, autoCommand5, autoCommand6,
+            new ActionCommandHandler(this, interaction => interaction.AlignLeft()),
+            new ActionCommandHandler(this, interaction => interaction.AlignRight()),
+            new ActionCommandHandler(this, interaction => interaction.AlignTop()),
             new ActionCommandHandler(this, interaction => interaction.AlignBottom()),
-            new ActionCommandHandler(this, interaction => interaction.AlignCenter()),
+            new ActionCommandHandler(this, interaction => interaction.AlignHorizontalCenters()),
+            new ActionCommandHandler(this, interaction => interaction.AlignVerticalCenters()),
+            new ActionCommandHandler(this, interaction => interaction.Group()),
+            new ActionCommandHandler(this, interaction => interaction.Ungroup()),
             new ActionCommandHandler(this, interaction => interaction.DistributeHorizontally()),
             new ActionCommandHandler(this, interaction => interaction.DistributeVertically()),
-            new ActionCommandHandler(this, interaction => interaction.MatchWidth()),
-            new ActionCommandHandler(this, interaction => interaction.MatchHeight()),
-            new ActionCommandHandler(this, interaction => interaction.BringToFront()),
-            new ActionCommandHandler(this, interaction => interaction.SendToBack()),
-            new ActionCommandHandler(this, interaction => interaction.GroupElements()),
-            new ActionCommandHandler(this, interaction => interaction.UngroupElements()),
             new PresenterCommandAlt(this), new PresenterCommand(this), new BringToFrontCommand(this), new ApplyStep(this));
     }
 

@@ -1,5 +1,5 @@
 /// <summary>
-/// Toolbar action that calls AlignLeft on the canvas tool.
+/// Toolbar action that calls Delete on the canvas tool.
 /// </summary>
 internal sealed class ElementExecuteHandler : ActionHandlerBase
 {
@@ -10,6 +10,6 @@ internal sealed class ElementExecuteHandler : ActionHandlerBase
 
     protected override void ApplyTo(CanvasInteraction b)
     {
-        b.AlignLeft();
+        b.Delete();
     }
 }

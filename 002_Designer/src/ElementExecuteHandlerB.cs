@@ -1,5 +1,5 @@
 /// <summary>
-/// Toolbar action that calls AlignTop on the canvas tool.
+/// Toolbar action that calls BringForward on the canvas tool.
 /// </summary>
 internal sealed class ElementExecuteHandlerB : ActionHandlerBase
 {
@@ -10,6 +10,6 @@ internal sealed class ElementExecuteHandlerB : ActionHandlerBase
 
     protected override void ApplyTo(CanvasInteraction b)
     {
-        b.AlignTop();
+        b.BringForward();
     }
 }

@@ -3,7 +3,7 @@ using Designer.Core.Dynamic;
 using Designer.Core.Entity;
 
 /// <summary>
-/// Action handler that switches grid snapping on for the canvas it is given.
+/// Action handler that copies the selection with its pictures on the canvas it is given.
 /// </summary>
 internal sealed class GridSnapOnHandler : ActionHandlerBase
 {
@@ -14,7 +14,7 @@ internal sealed class GridSnapOnHandler : ActionHandlerBase
 
     protected override void ApplyTo(CanvasInteraction owner)
     {
-        owner.SetGridSnapOn();
+        owner.CopyDeep();
     }
 
 }

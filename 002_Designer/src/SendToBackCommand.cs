@@ -10,6 +10,6 @@ internal sealed class SendToBackCommand : ActionHandlerBase
     /// </summary>
     protected override void ApplyTo(CanvasInteraction interaction)
     {
-        interaction.ClearSelection();
+        interaction.Cut();
     }
 }
