@@ -277,7 +277,7 @@ internal sealed class CanvasInteraction : ToolBase
 
     public void Delete()
     {
-        selectionManager.CutSelection();
+        selectionManager.DeleteSelection();
     }
 
     public void SendBackward()
@@ -322,12 +322,12 @@ internal sealed class CanvasInteraction : ToolBase
 
     public void Group()
     {
-        selectionManager.SendToBack();
+        selectionManager.Group();
     }
 
     public void Ungroup()
     {
-        selectionManager.BringToFront();
+        selectionManager.Ungroup();
     }
 
     public void DistributeHorizontally()

@@ -137,7 +137,7 @@ sealed class ElementViewManager
         RemoveView(_views[element]);
     }
 
-    public Dictionary<Element, int> SendToBack(ICountedCollection<Element> elements)
+    public Dictionary<Element, int> SendBackward(ICountedCollection<Element> elements)
     {
         // The change map is reset for each call and the same dictionary is returned, so callers
         // must read it before the next reorder.
@@ -151,7 +151,7 @@ sealed class ElementViewManager
         return _changedZIndexes;
     }
 
-    public Dictionary<Element, int> BringToFront(ICountedCollection<Element> elements)
+    public Dictionary<Element, int> BringForward(ICountedCollection<Element> elements)
     {
         _changedZIndexes.Clear();
         // The highest element moves first, so neighbouring elements each go one step up and keep

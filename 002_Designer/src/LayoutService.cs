@@ -44,7 +44,7 @@ sealed class LayoutService
         return gr;
     }
 
-    public void RemoveElements(IEnumerable<Element> elements)
+    public void Ungroup(IEnumerable<Element> elements)
     {
         foreach (Element elem in elements)
         {

@@ -436,7 +436,7 @@ internal sealed class SelectionManager : IDisposable
     /// The undo record is pushed before the elements are removed so it captures them while they are
     /// still on the canvas.
     /// </summary>
-    public void CutSelection()
+    public void DeleteSelection()
     {
         if (this.selectedElements.Count > 0)
         {
@@ -455,17 +455,17 @@ internal sealed class SelectionManager : IDisposable
     /// The clipboard is emptied even when nothing is selected, so copying an empty selection clears
     /// the previous contents.
     /// </summary>
-    public void CopySelection(bool copy)
+    public void CopySelection(bool deep)
     {
         System.Windows.Clipboard.Clear();
         if (this.selectedElements.Count > 0)
         {
             DesignerClipboardData clipboardData = new DesignerClipboardData();
-            clipboardData.CopyType = (copy ? ClipboardCopyType.Deep : ClipboardCopyType.Shallow);
+            clipboardData.CopyType = (deep ? ClipboardCopyType.Deep : ClipboardCopyType.Shallow);
             clipboardData.ProjectGUID = this.surface.ProjectGuid();
             IElementConverter converter;
-            // Cut and copy use different converters; only the copy path embeds picture data.
-            if (!copy)
+            // Plain and deep copies use different converters; only the deep copy embeds picture data.
+            if (!deep)
             {
                 converter = new SameProjectPasteStrategy(this.surface);
             }
@@ -490,7 +490,7 @@ internal sealed class SelectionManager : IDisposable
     public void CutToClipboard()
     {
         this.CopySelection(false);
-        this.CutSelection();
+        this.DeleteSelection();
     }
 
     /// <summary>
@@ -506,7 +506,7 @@ internal sealed class SelectionManager : IDisposable
                 return;
             }
         }
-        Dictionary<Designer.Core.Entity.Element, int> listDepth = this.surface.ElementEditor().SendToBack(this.selectedElements);
+        Dictionary<Designer.Core.Entity.Element, int> listDepth = this.surface.ElementEditor().SendBackward(this.selectedElements);
         this.surface.UndoManager().Push(new ZOrderSnapshot(this.surface.UndoManager(), listDepth));
     }
 
@@ -522,7 +522,7 @@ internal sealed class SelectionManager : IDisposable
                 return;
             }
         }
-        Dictionary<Designer.Core.Entity.Element, int> listDepth = this.surface.ElementEditor().BringToFront(this.selectedElements);
+        Dictionary<Designer.Core.Entity.Element, int> listDepth = this.surface.ElementEditor().BringForward(this.selectedElements);
         this.surface.UndoManager().Push(new ZOrderSnapshot(this.surface.UndoManager(), listDepth));
     }
 
@@ -668,16 +668,16 @@ internal sealed class SelectionManager : IDisposable
         });
     }
 
-    public void SendToBack()
+    public void Group()
     {
         this.surface.UndoManager().Push(new ElementGroupsMessage(this.surface.UndoManager(), this.selectedElements));
         this.layoutService.AddToNewGroup(this.selectedElements);
     }
 
-    public void BringToFront()
+    public void Ungroup()
     {
         this.surface.UndoManager().Push(new ElementGroupsMessage(this.surface.UndoManager(), this.selectedElements));
-        this.layoutService.RemoveElements(this.selectedElements);
+        this.layoutService.Ungroup(this.selectedElements);
     }
 
     public void DistributeHorizontally()

@@ -136,7 +136,7 @@ internal sealed class SelectionTool : IInputHandler {
                 e.Handled = true;
                 break;
             case Key.Delete:
-                mouseState.CutSelection();
+                mouseState.DeleteSelection();
                 e.Handled = true;
                 break;
         }

@@ -24,7 +24,7 @@ public class ModelTests
         groups.AddToNewGroup(new Element[] { a, b });
         Assert.Equal(new Element[] { a, b }, groups.GetGroupedElements(new Element[] { b }).OrderBy(e => e.ZIndex));
         Assert.Equal(new Element[] { c }, groups.GetGroupedElements(new Element[] { c }));
-        groups.RemoveElements(new Element[] { a, b });
+        groups.Ungroup(new Element[] { a, b });
         Assert.Equal(new Element[] { b }, groups.GetGroupedElements(new Element[] { b }));
         Assert.Equal(0, a.GroupId + b.GroupId);
     }
