@@ -60,24 +60,24 @@ internal sealed class CanvasInteraction : ToolBase
         Context.ScrollViewer().PreviewKeyDown += OnPreviewKeyDown;
         // Each handler registered here has a matching removal in OnDeactivate; keep the two lists
         // in step.
-        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand1().OnSelectionChanged));
-        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand2().OnSelectionChanged));
-        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand3().OnSelectionChanged));
-        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand4().OnSelectionChanged));
-        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand5().OnSelectionChanged));
-        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand6().OnSelectionChanged));
-        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().TempCommand3().OnSelectionChanged));
-        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().TempCommand4().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().CopyCommand().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().CopyDeepCommand().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().CutCommand().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().DeleteCommand().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().SendBackwardCommand().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().BringForwardCommand().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().LockCommand().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().UnlockCommand().OnSelectionChanged));
+        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignLeftCommand().OnSelectionChanged));
+        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignRightCommand().OnSelectionChanged));
+        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignTopCommand().OnSelectionChanged));
         selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignBottomCommand().OnSelectionChanged));
-        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignCenterCommand().OnSelectionChanged));
-        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().DistributeHorizontallyCommand().OnSelectionChanged));
-        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().DistributeVerticallyCommand().OnSelectionChanged));
-        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().MatchWidthCommand().OnSelectionChanged));
-        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().MatchHeightCommand().OnSelectionChanged));
-        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().BringToFrontCommand().OnSelectionChanged));
-        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().SendToBackCommand().OnSelectionChanged));
-        selectionManager.AddManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GroupCommand().OnSelectionChanged));
-        selectionManager.AddManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().UngroupCommand().OnSelectionChanged));
+        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignHorizontalCentersCommand().OnSelectionChanged));
+        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignVerticalCentersCommand().OnSelectionChanged));
+        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GroupCommand().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().UngroupCommand().OnSelectionChanged));
+        selectionManager.AddManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().DistributeHorizontallyCommand().OnSelectionChanged));
+        selectionManager.AddManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().DistributeVerticallyCommand().OnSelectionChanged));
     }
 
     protected override void OnDeactivate()
@@ -91,24 +91,24 @@ internal sealed class CanvasInteraction : ToolBase
         Context.Canvas().MouseLeftButtonUp -= OnMouseLeftButtonUp;
         Context.Canvas().MouseMove -= OnMouseMove;
         Context.ScrollViewer().PreviewKeyDown -= OnPreviewKeyDown;
-        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand1().OnSelectionChanged));
-        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand2().OnSelectionChanged));
-        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand3().OnSelectionChanged));
-        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand4().OnSelectionChanged));
-        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand5().OnSelectionChanged));
-        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand6().OnSelectionChanged));
-        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().TempCommand3().OnSelectionChanged));
-        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().TempCommand4().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().CopyCommand().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().CopyDeepCommand().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().CutCommand().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().DeleteCommand().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().SendBackwardCommand().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().BringForwardCommand().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().LockCommand().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().UnlockCommand().OnSelectionChanged));
+        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignLeftCommand().OnSelectionChanged));
+        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignRightCommand().OnSelectionChanged));
+        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignTopCommand().OnSelectionChanged));
         selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignBottomCommand().OnSelectionChanged));
-        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignCenterCommand().OnSelectionChanged));
-        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().DistributeHorizontallyCommand().OnSelectionChanged));
-        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().DistributeVerticallyCommand().OnSelectionChanged));
-        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().MatchWidthCommand().OnSelectionChanged));
-        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().MatchHeightCommand().OnSelectionChanged));
-        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().BringToFrontCommand().OnSelectionChanged));
-        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().SendToBackCommand().OnSelectionChanged));
-        selectionManager.RemoveManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GroupCommand().OnSelectionChanged));
-        selectionManager.RemoveManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().UngroupCommand().OnSelectionChanged));
+        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignHorizontalCentersCommand().OnSelectionChanged));
+        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignVerticalCentersCommand().OnSelectionChanged));
+        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GroupCommand().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().UngroupCommand().OnSelectionChanged));
+        selectionManager.RemoveManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().DistributeHorizontallyCommand().OnSelectionChanged));
+        selectionManager.RemoveManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().DistributeVerticallyCommand().OnSelectionChanged));
     }
 
     private void OnPreviewMouseLeftButtonDown(object a, MouseButtonEventArgs b)

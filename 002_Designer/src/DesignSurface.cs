@@ -25,108 +25,128 @@ internal sealed class DesignSurface
     /// </summary>
     public sealed class SurfaceServices
     {
-        private ICommand command;
+        private ICommand pasteCommand;
 
-        private ArrangeCommand autoCommand1;
+        private ArrangeCommand copyCommand;
 
-        private GridSnapOnHandler autoCommand2;
+        private GridSnapOnHandler copyDeepCommand;
 
-        private SendToBackCommand autoCommand3;
+        private SendToBackCommand cutCommand;
 
-        private ElementExecuteHandler autoCommand4;
+        private ElementExecuteHandler deleteCommand;
 
-        private ApplyLayoutAction autoCommand5;
+        private ApplyLayoutAction sendBackwardCommand;
 
-        private ElementExecuteHandlerB autoCommand6;
+        private ElementExecuteHandlerB bringForwardCommand;
+
+        private ActionCommandHandler alignLeftCommand;
+
+        private ActionCommandHandler alignRightCommand;
+
+        private ActionCommandHandler alignTopCommand;
 
         private ActionCommandHandler alignBottomCommand;
 
-        private ActionCommandHandler alignCenterCommand;
+        private ActionCommandHandler alignHorizontalCentersCommand;
 
-        private ActionCommandHandler distributeHorizontallyCommand;
-
-        private ActionCommandHandler distributeVerticallyCommand;
-
-        private ActionCommandHandler matchWidthCommand;
-
-        private ActionCommandHandler matchHeightCommand;
-
-        private ActionCommandHandler bringToFrontCommand;
-
-        private ActionCommandHandler sendToBackCommand;
+        private ActionCommandHandler alignVerticalCentersCommand;
 
         private ActionCommandHandler groupCommand;
 
         private ActionCommandHandler ungroupCommand;
 
-        private PresenterCommandAlt tempCommand1;
+        private ActionCommandHandler distributeHorizontallyCommand;
 
-        private PresenterCommand tempCommand2;
+        private ActionCommandHandler distributeVerticallyCommand;
 
-        private BringToFrontCommand tempCommand3;
+        private PresenterCommandAlt redoCommand;
 
-        private ApplyStep tempCommand4;
+        private PresenterCommand undoCommand;
+
+        private BringToFrontCommand lockCommand;
+
+        private ApplyStep unlockCommand;
 
         private bool active;
 
-        public SurfaceServices(ICommand command, ArrangeCommand autoCommands1, GridSnapOnHandler autoCommands2, SendToBackCommand autoCommands3, ElementExecuteHandler autoCommands4, ApplyLayoutAction autoCommands5, ElementExecuteHandlerB autoCommands6, ActionCommandHandler noArgumentCommands1, ActionCommandHandler noArgumentCommands2, ActionCommandHandler noArgumentCommands3, ActionCommandHandler noArgumentCommands4, ActionCommandHandler noArgumentCommands5, ActionCommandHandler noArgumentCommands6, ActionCommandHandler noArgumentCommands7, ActionCommandHandler noArgumentCommands8, ActionCommandHandler noArgumentCommands9, ActionCommandHandler noArgumentCommands10, PresenterCommandAlt tempCommands1, PresenterCommand tempCommands2, BringToFrontCommand tempCommands3, ApplyStep tempCommands4)
+        public SurfaceServices(ICommand pasteCommand, ArrangeCommand copyCommand, GridSnapOnHandler copyDeepCommand, SendToBackCommand cutCommand, ElementExecuteHandler deleteCommand, ApplyLayoutAction sendBackwardCommand, ElementExecuteHandlerB bringForwardCommand, ActionCommandHandler alignLeftCommand, ActionCommandHandler alignRightCommand, ActionCommandHandler alignTopCommand, ActionCommandHandler alignBottomCommand, ActionCommandHandler alignHorizontalCentersCommand, ActionCommandHandler alignVerticalCentersCommand, ActionCommandHandler groupCommand, ActionCommandHandler ungroupCommand, ActionCommandHandler distributeHorizontallyCommand, ActionCommandHandler distributeVerticallyCommand, PresenterCommandAlt redoCommand, PresenterCommand undoCommand, BringToFrontCommand lockCommand, ApplyStep unlockCommand)
         {
-            this.command = command;
-            this.autoCommand1 = autoCommands1;
-            this.autoCommand2 = autoCommands2;
-            this.autoCommand3 = autoCommands3;
-            this.autoCommand4 = autoCommands4;
-            this.autoCommand5 = autoCommands5;
-            this.autoCommand6 = autoCommands6;
-            this.alignBottomCommand = noArgumentCommands1;
-            this.alignCenterCommand = noArgumentCommands2;
-            this.distributeHorizontallyCommand = noArgumentCommands3;
-            this.distributeVerticallyCommand = noArgumentCommands4;
-            this.matchWidthCommand = noArgumentCommands5;
-            this.matchHeightCommand = noArgumentCommands6;
-            this.bringToFrontCommand = noArgumentCommands7;
-            this.sendToBackCommand = noArgumentCommands8;
-            this.groupCommand = noArgumentCommands9;
-            this.ungroupCommand = noArgumentCommands10;
-            this.tempCommand1 = tempCommands1;
-            this.tempCommand2 = tempCommands2;
-            this.tempCommand3 = tempCommands3;
-            this.tempCommand4 = tempCommands4;
+            this.pasteCommand = pasteCommand;
+            this.copyCommand = copyCommand;
+            this.copyDeepCommand = copyDeepCommand;
+            this.cutCommand = cutCommand;
+            this.deleteCommand = deleteCommand;
+            this.sendBackwardCommand = sendBackwardCommand;
+            this.bringForwardCommand = bringForwardCommand;
+            this.alignLeftCommand = alignLeftCommand;
+            this.alignRightCommand = alignRightCommand;
+            this.alignTopCommand = alignTopCommand;
+            this.alignBottomCommand = alignBottomCommand;
+            this.alignHorizontalCentersCommand = alignHorizontalCentersCommand;
+            this.alignVerticalCentersCommand = alignVerticalCentersCommand;
+            this.groupCommand = groupCommand;
+            this.ungroupCommand = ungroupCommand;
+            this.distributeHorizontallyCommand = distributeHorizontallyCommand;
+            this.distributeVerticallyCommand = distributeVerticallyCommand;
+            this.redoCommand = redoCommand;
+            this.undoCommand = undoCommand;
+            this.lockCommand = lockCommand;
+            this.unlockCommand = unlockCommand;
         }
 
-        public ICommand Command()
+        public ICommand PasteCommand()
         {
-            return this.command;
+            return this.pasteCommand;
         }
 
-        public ArrangeCommand AutoCommand1()
+        public ArrangeCommand CopyCommand()
         {
-            return this.autoCommand1;
+            return this.copyCommand;
         }
 
-        public GridSnapOnHandler AutoCommand2()
+        public GridSnapOnHandler CopyDeepCommand()
         {
-            return this.autoCommand2;
+            return this.copyDeepCommand;
         }
 
-        public SendToBackCommand AutoCommand3()
+        public SendToBackCommand CutCommand()
         {
-            return this.autoCommand3;
+            return this.cutCommand;
         }
 
-        public ElementExecuteHandler AutoCommand4()
+        public ElementExecuteHandler DeleteCommand()
         {
-            return this.autoCommand4;
+            return this.deleteCommand;
         }
 
-        public ApplyLayoutAction AutoCommand5()
+        public ApplyLayoutAction SendBackwardCommand()
         {
-            return this.autoCommand5;
+            return this.sendBackwardCommand;
         }
 
-        public ElementExecuteHandlerB AutoCommand6()
+        public ElementExecuteHandlerB BringForwardCommand()
         {
-            return this.autoCommand6;
+            return this.bringForwardCommand;
+        }
+
+        public ActionCommandHandler AlignLeftCommand()
+        {
+            return this.alignLeftCommand;
+        }
+
+        public ActionCommandHandler AlignRightCommand()
+        {
+            return this.alignRightCommand;
+        }
+
+        public ActionCommandHandler AlignVerticalCentersCommand()
+        {
+            return this.alignVerticalCentersCommand;
+        }
+
+        public ActionCommandHandler AlignHorizontalCentersCommand()
+        {
+            return this.alignHorizontalCentersCommand;
         }
 
         public ActionCommandHandler AlignBottomCommand()
@@ -134,39 +154,9 @@ internal sealed class DesignSurface
             return this.alignBottomCommand;
         }
 
-        public ActionCommandHandler AlignCenterCommand()
+        public ActionCommandHandler AlignTopCommand()
         {
-            return this.alignCenterCommand;
-        }
-
-        public ActionCommandHandler MatchHeightCommand()
-        {
-            return this.matchHeightCommand;
-        }
-
-        public ActionCommandHandler MatchWidthCommand()
-        {
-            return this.matchWidthCommand;
-        }
-
-        public ActionCommandHandler DistributeVerticallyCommand()
-        {
-            return this.distributeVerticallyCommand;
-        }
-
-        public ActionCommandHandler DistributeHorizontallyCommand()
-        {
-            return this.distributeHorizontallyCommand;
-        }
-
-        public ActionCommandHandler BringToFrontCommand()
-        {
-            return this.bringToFrontCommand;
-        }
-
-        public ActionCommandHandler SendToBackCommand()
-        {
-            return this.sendToBackCommand;
+            return this.alignTopCommand;
         }
 
         public ActionCommandHandler GroupCommand()
@@ -179,24 +169,34 @@ internal sealed class DesignSurface
             return this.ungroupCommand;
         }
 
-        public PresenterCommand TempCommand2()
+        public ActionCommandHandler DistributeHorizontallyCommand()
         {
-            return this.tempCommand2;
+            return this.distributeHorizontallyCommand;
         }
 
-        public PresenterCommandAlt TempCommand1()
+        public ActionCommandHandler DistributeVerticallyCommand()
         {
-            return this.tempCommand1;
+            return this.distributeVerticallyCommand;
         }
 
-        public BringToFrontCommand TempCommand3()
+        public PresenterCommand UndoCommand()
         {
-            return this.tempCommand3;
+            return this.undoCommand;
         }
 
-        public ApplyStep TempCommand4()
+        public PresenterCommandAlt RedoCommand()
         {
-            return this.tempCommand4;
+            return this.redoCommand;
+        }
+
+        public BringToFrontCommand LockCommand()
+        {
+            return this.lockCommand;
+        }
+
+        public ApplyStep UnlockCommand()
+        {
+            return this.unlockCommand;
         }
 
         public bool IsActive()
@@ -285,14 +285,14 @@ internal sealed class DesignSurface
     /// </summary>
     public SurfaceServices CreateServices()
     {
-        PasteCommand command = new PasteCommand(this, this.page);
-        ArrangeCommand autoCommand1 = new ArrangeCommand(this);
-        GridSnapOnHandler autoCommand2 = new GridSnapOnHandler(this);
-        SendToBackCommand autoCommand3 = new SendToBackCommand(this);
-        ElementExecuteHandler autoCommand4 = new ElementExecuteHandler(this);
-        ApplyLayoutAction autoCommand5 = new ApplyLayoutAction(this);
-        ElementExecuteHandlerB autoCommand6 = new ElementExecuteHandlerB(this);
-        return new SurfaceServices(command, autoCommand1, autoCommand2, autoCommand3, autoCommand4, autoCommand5, autoCommand6,
+        PasteCommand pasteCommand = new PasteCommand(this, this.page);
+        ArrangeCommand copyCommand = new ArrangeCommand(this);
+        GridSnapOnHandler copyDeepCommand = new GridSnapOnHandler(this);
+        SendToBackCommand cutCommand = new SendToBackCommand(this);
+        ElementExecuteHandler deleteCommand = new ElementExecuteHandler(this);
+        ApplyLayoutAction sendBackwardCommand = new ApplyLayoutAction(this);
+        ElementExecuteHandlerB bringForwardCommand = new ElementExecuteHandlerB(this);
+        return new SurfaceServices(pasteCommand, copyCommand, copyDeepCommand, cutCommand, deleteCommand, sendBackwardCommand, bringForwardCommand,
             new ActionCommandHandler(this, interaction => interaction.AlignLeft()),
             new ActionCommandHandler(this, interaction => interaction.AlignRight()),
             new ActionCommandHandler(this, interaction => interaction.AlignTop()),

@@ -57,17 +57,17 @@ namespace Designer
         private static readonly Dictionary<string, Func<DesignSurface.SurfaceServices, ICommand>> commands =
             new Dictionary<string, Func<DesignSurface.SurfaceServices, ICommand>>
         {
-            { "Undo", s => s.TempCommand2() }, { "Redo", s => s.TempCommand1() },
-            { "Cut", s => s.AutoCommand3() }, { "Copy", s => s.AutoCommand1() },
-            { "CopyDeep", s => s.AutoCommand2() }, { "Paste", s => s.Command() },
-            { "Delete", s => s.AutoCommand4() },
-            { "AlignLeft", s => s.AlignBottomCommand() }, { "AlignRight", s => s.AlignCenterCommand() },
-            { "AlignTop", s => s.DistributeHorizontallyCommand() }, { "AlignBottom", s => s.DistributeVerticallyCommand() },
-            { "CentreH", s => s.MatchWidthCommand() }, { "CentreV", s => s.MatchHeightCommand() },
-            { "DistributeH", s => s.GroupCommand() }, { "DistributeV", s => s.UngroupCommand() },
-            { "Forward", s => s.AutoCommand6() }, { "Backward", s => s.AutoCommand5() },
-            { "Group", s => s.BringToFrontCommand() }, { "Ungroup", s => s.SendToBackCommand() },
-            { "Lock", s => s.TempCommand3() }, { "Unlock", s => s.TempCommand4() },
+            { "Undo", s => s.UndoCommand() }, { "Redo", s => s.RedoCommand() },
+            { "Cut", s => s.CutCommand() }, { "Copy", s => s.CopyCommand() },
+            { "CopyDeep", s => s.CopyDeepCommand() }, { "Paste", s => s.PasteCommand() },
+            { "Delete", s => s.DeleteCommand() },
+            { "AlignLeft", s => s.AlignLeftCommand() }, { "AlignRight", s => s.AlignRightCommand() },
+            { "AlignTop", s => s.AlignTopCommand() }, { "AlignBottom", s => s.AlignBottomCommand() },
+            { "CentreH", s => s.AlignHorizontalCentersCommand() }, { "CentreV", s => s.AlignVerticalCentersCommand() },
+            { "DistributeH", s => s.DistributeHorizontallyCommand() }, { "DistributeV", s => s.DistributeVerticallyCommand() },
+            { "Forward", s => s.BringForwardCommand() }, { "Backward", s => s.SendBackwardCommand() },
+            { "Group", s => s.GroupCommand() }, { "Ungroup", s => s.UngroupCommand() },
+            { "Lock", s => s.LockCommand() }, { "Unlock", s => s.UnlockCommand() },
         };
 
         public Window1()
