@@ -175,7 +175,7 @@ internal sealed class CanvasInteraction : ToolBase
         // properties onto the existing element. The new element is used only as a data carrier and
         // keeps the group id.
         Context.PageHost().Reset();
-        Element created = Context.LayerManager().CreateElementFromControl(visual, new Point(element.X, element.Y));
+        Element created = Context.ControlFactory().CreateElementFromControl(visual, new Point(element.X, element.Y));
         StoreProvider storeProvider = new StoreProvider(Context);
         storeProvider.GetStore(created).Arrange(created);
         created.GroupId = element.GroupId;

@@ -218,9 +218,9 @@ internal sealed class DesignSurface
 
     private IActionScheduler pageHost;
 
-    private VisualLayerHost sidePanel;
+    private VisualLayerHost outlineLayer;
 
-    private GuideLinesLayer statusBar;
+    private GuideLinesLayer guideLines;
 
     private PageSize pageSize;
 
@@ -232,7 +232,7 @@ internal sealed class DesignSurface
 
     private CanvasHost canvasHost;
 
-    private ElementControlFactory layerManager;
+    private ElementControlFactory controlFactory;
 
     private SurfaceServices services;
 
@@ -244,23 +244,23 @@ internal sealed class DesignSurface
 
     private PageSizeController documentView;
 
-    private ControlRepository hoverTarget;
+    private ControlRepository userControls;
 
     private Guid projectGuid;
 
     private IRequerySource page;
 
-    public DesignSurface(IRequerySource page, IActionScheduler typeManager, System.Windows.Controls.Canvas canvas, System.Windows.Controls.Grid grid, System.Windows.Controls.ScrollViewer scrollViewer, VisualLayerHost owner, GuideLinesLayer parameters, PageSize pageSize)
+    public DesignSurface(IRequerySource page, IActionScheduler pageHost, System.Windows.Controls.Canvas canvas, System.Windows.Controls.Grid grid, System.Windows.Controls.ScrollViewer scrollViewer, VisualLayerHost outlineLayer, GuideLinesLayer guideLines, PageSize pageSize)
     {
-        this.pageHost = typeManager;
+        this.pageHost = pageHost;
         this.page = page;
         this.canvas = canvas;
         this.grid = grid;
         this.scrollViewer = scrollViewer;
-        this.sidePanel = owner;
-        this.statusBar = parameters;
+        this.outlineLayer = outlineLayer;
+        this.guideLines = guideLines;
         this.canvasHost = new CanvasHost(canvas);
-        this.layerManager = new ElementControlFactory(this.canvasHost);
+        this.controlFactory = new ElementControlFactory(this.canvasHost);
         this.pageSize = pageSize;
     }
 
@@ -320,7 +320,7 @@ internal sealed class DesignSurface
         this.documentState = state;
         this.services = state.GetActiveTool();
         this.layoutService = state.GetElementStore().GetLayoutService();
-        this.elementEditor = new ElementViewManager(this.canvasHost, this.layerManager, state.GetElementStore());
+        this.elementEditor = new ElementViewManager(this.canvasHost, this.controlFactory, state.GetElementStore());
         this.undoManager = state.GetUndoStack();
         // Undo context is set before views are built and the tool is activated, since both can
         // push undo entries.
@@ -373,9 +373,9 @@ internal sealed class DesignSurface
         return this.services;
     }
 
-    public ElementControlFactory LayerManager()
+    public ElementControlFactory ControlFactory()
     {
-        return this.layerManager;
+        return this.controlFactory;
     }
 
     public System.Windows.Controls.Canvas Canvas()
@@ -398,14 +398,14 @@ internal sealed class DesignSurface
         return this.elementEditor;
     }
 
-    public VisualLayerHost SidePanel()
+    public VisualLayerHost OutlineLayer()
     {
-        return this.sidePanel;
+        return this.outlineLayer;
     }
 
-    public GuideLinesLayer StatusBar()
+    public GuideLinesLayer GuideLines()
     {
-        return this.statusBar;
+        return this.guideLines;
     }
 
     public ToolBase CurrentTool()
@@ -433,22 +433,22 @@ internal sealed class DesignSurface
     }
 
     /// <summary>
-    /// Also hands the store to the layer manager so new image views can read from it.
+    /// Also hands the store to the control factory so new image views can read from it.
     /// </summary>
     public void SetImageCache(ImageStore store)
     {
         this.imageCache = store;
-        this.layerManager.SetImageStore(this.imageCache);
+        this.controlFactory.SetImageStore(this.imageCache);
     }
 
-    public void SetHoverTarget(ControlRepository target)
+    public void SetUserControls(ControlRepository controls)
     {
-        this.hoverTarget = target;
+        this.userControls = controls;
     }
 
-    public ControlRepository HoverTarget()
+    public ControlRepository UserControls()
     {
-        return this.hoverTarget;
+        return this.userControls;
     }
 
     public System.Windows.Input.Cursor GetCanvasCursor()

@@ -205,7 +205,7 @@ internal sealed class ElementMover
 
     private void SightingLines(double newX, double newY)
     {
-        this.root.StatusBar().Clear();
+        this.root.GuideLines().Clear();
         bool horisontalLineBlocked = (newX == verticalSnapOffset);
         bool verticalLineBlocked = (newY == horizontalSnapOffset);
 
@@ -220,7 +220,7 @@ internal sealed class ElementMover
                         } else {
                             top += it.Height;
                         }
-                        root.StatusBar().AddLine(line_x.position, bottom, it.X, top);
+                        root.GuideLines().AddLine(line_x.position, bottom, it.X, top);
 
                         if (this.verticalSnapTicks == 0 && !horisontalLineBlocked) {
                             horisontalLineBlocked = true;
@@ -242,7 +242,7 @@ internal sealed class ElementMover
                         } else {
                             right += it.Width;
                         }
-                        root.StatusBar().AddLine(x, column_x.start, right, it.Y);
+                        root.GuideLines().AddLine(x, column_x.start, right, it.Y);
 
                         if (this.horizontalSnapTicks == 0 && !verticalLineBlocked) {
                             verticalLineBlocked = true;
@@ -260,7 +260,7 @@ internal sealed class ElementMover
 
     public void EndMove()
     {
-        root.StatusBar().Clear();
+        root.GuideLines().Clear();
     }
     #endregion
     #region Public accessors 

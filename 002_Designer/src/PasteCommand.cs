@@ -71,13 +71,13 @@ internal sealed class PasteCommand : ICommand
                     // objects it holds, so pasting twice would put one element on the page twice.
                     foreach (object obj in data.Entities)
                     {
-                        // Control references bypass the converter. They are kept only if the hover
-                        // target contains that document and the page is neither that control nor one
+                        // Control references bypass the converter. They are kept only if the user
+                        // controls contain that document and the page is neither that control nor one
                         // it places, and are dropped silently otherwise.
                         UserCompositControlReference refrence = obj as UserCompositControlReference;
                         if (refrence != null)
                         {
-                            if (designerControl.HoverTarget().CanPlace(refrence.Id, designerControl.ElementEditor().GetElements()))
+                            if (designerControl.UserControls().CanPlace(refrence.Id, designerControl.ElementEditor().GetElements()))
                                 collctn.Add(refrence.Clone());
                         }
                         else

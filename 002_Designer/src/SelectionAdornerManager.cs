@@ -104,13 +104,13 @@ internal sealed class SelectionAdornerManager
     private VisualSelectionHandle _singleArrows(Element selectedElement)
     {
         UIElement element = pageEditor.ElementEditor().GetView(selectedElement);
-        pageEditor.SidePanel().AddChild(element, new ElementOutlineVisual(selectedElement));
+        pageEditor.OutlineLayer().AddChild(element, new ElementOutlineVisual(selectedElement));
         return new VisualSelectionHandle(element);
     }
 
     private void _invalidateVisual()
     {
-        pageEditor.SidePanel().InvalidateVisual();
+        pageEditor.OutlineLayer().InvalidateVisual();
     }
 
     private sealed class SelectionSlot
@@ -164,7 +164,7 @@ internal sealed class SelectionAdornerManager
 
         public void Release(DesignSurface pageEditor)
         {
-            pageEditor.SidePanel().RemoveChild(drawingVisualResizer);
+            pageEditor.OutlineLayer().RemoveChild(drawingVisualResizer);
             drawingVisualResizer = null;
         }
     }

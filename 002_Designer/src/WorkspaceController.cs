@@ -35,8 +35,8 @@ internal sealed class WorkspaceController
 
         documents = new DocumentManager();
         surface.SetImageCache(documents.GetImageSourceProvider());
-        surface.SetHoverTarget(controls);
-        surface.LayerManager().SetReferenceResolver(controls);
+        surface.SetUserControls(controls);
+        surface.ControlFactory().SetReferenceResolver(controls);
         synchronizer = new UserControlSynchronizer(controls, documents);
         views = new DocumentViewRegistry();
 
@@ -46,7 +46,7 @@ internal sealed class WorkspaceController
         // control. Otherwise the template is inserted at index 0. The template's info
         // is set before these checks either way.
         window.CanCloseUserControl(new Func<UserControlDocumentInfo, bool>((UserControlDocumentInfo info) => {
-            surface.LayerManager().GetUserControlReferenceInfo().UserControlDocumentInfo = info;
+            surface.ControlFactory().GetUserControlReferenceInfo().UserControlDocumentInfo = info;
             if (currentDocument == info || info.GetData().GetElementStore().GetElements().Count == 0)
                 return false;
 
@@ -56,7 +56,7 @@ internal sealed class WorkspaceController
                 return false;
             }
 
-            InsertElement(surface.LayerManager().GetUserControlReferenceInfo(), 0);
+            InsertElement(surface.ControlFactory().GetUserControlReferenceInfo(), 0);
             return true;
         }));
         window.OnStartup(new Action(() => {
@@ -119,7 +119,7 @@ internal sealed class WorkspaceController
         window.OnNoteChanged(new Action<Note>(UpdateNote));
         window.OnPaste(new Action(() => {
             ProjectSaveDialog dialog = new ProjectSaveDialog(designerWindow);
-            Export(dialog, new RtfDocumentExporter(surface.ImageCache(), surface.HoverTarget()));
+            Export(dialog, new RtfDocumentExporter(surface.ImageCache(), surface.UserControls()));
         }));
         window.OnSelectAll(new Action(ExportPdf));
         window.OnDocumentOpened(new Action<AbstractDocumentInfo>(ShowDocument));
@@ -386,7 +386,7 @@ internal sealed class WorkspaceController
     private void ExportPdf()
     {
         DefaultDocumentType dialog = new DefaultDocumentType(designerWindow);
-        Export(dialog, new PdfDocumentExporter(surface.ImageCache(), surface.HoverTarget()));
+        Export(dialog, new PdfDocumentExporter(surface.ImageCache(), surface.UserControls()));
     }
 
     #endregion

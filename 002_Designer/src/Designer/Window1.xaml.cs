@@ -89,7 +89,7 @@ namespace Designer
 
             surface = new DesignSurface(this, this, DesignCanvas, CanvasGrid, CanvasScroll, outlines, guideLines, pageSize);
             controller = new WorkspaceController(this, surface);
-            LibraryList.ItemsSource = surface.LayerManager().GetElementInfos();
+            LibraryList.ItemsSource = surface.ControlFactory().GetElementInfos();
             Loaded += delegate
             {
                 new TrialNagPresenter(this).ShowLicenseNag();
@@ -290,7 +290,7 @@ namespace Designer
 
         PropertiesEditor IActionScheduler.CreateEditor(FrameworkElement control)
         {
-            PropertiesEditor editor = surface.LayerManager().CreateEditor2(control);
+            PropertiesEditor editor = surface.ControlFactory().CreateEditor2(control);
             if (editor != null)
             {
                 editor.AttachTo(EditorHost);
