@@ -181,20 +181,20 @@ internal sealed class SelectionManager : IDisposable
         this.mouseDownPoint = point;
         if (this.hasHitElement)
         {
-            bool flag = (Keyboard.Modifiers & ModifierKeys.Shift) == ModifierKeys.Shift;
-            bool flag2 = (Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control;
+            bool isShift = (Keyboard.Modifiers & ModifierKeys.Shift) == ModifierKeys.Shift;
+            bool isCtrl = (Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control;
             if (this.selectedElements.Contains(this.hitElement))
             {
                 // Ctrl on a selected element toggles it off at once; no pending single selection
                 // is set.
-                if (flag2)
+                if (isCtrl)
                 {
                     this.RemoveFromSelection(this.hitElement);
                     this.UpdateSelectionState();
                     return;
                 }
                 // Shift on a selected element leaves the selection as it is.
-                if (!flag)
+                if (!isShift)
                 {
                     this.pendingSingleSelection = true;
                     return;
@@ -202,7 +202,7 @@ internal sealed class SelectionManager : IDisposable
             }
             else
             {
-                if (!flag && !flag2)
+                if (!isShift && !isCtrl)
                 {
                     // A plain click on an element that belongs to a group selects every item of
                     // that group instead of the element alone.
@@ -260,12 +260,12 @@ internal sealed class SelectionManager : IDisposable
     /// </summary>
     private void SelectSingle(Designer.Core.Entity.Element element)
     {
-        bool flag = false;
+        bool wasSelected = false;
         foreach (Designer.Core.Entity.Element current in this.selectedElements)
         {
             if (current == element)
             {
-                flag = true;
+                wasSelected = true;
             }
             else
             {
@@ -274,7 +274,7 @@ internal sealed class SelectionManager : IDisposable
         }
         this.selectedElements.Clear();
         this.selectedElements.Add(element);
-        if (!flag)
+        if (!wasSelected)
         {
             this.adornerManager.Select(element);
         }
@@ -286,25 +286,25 @@ internal sealed class SelectionManager : IDisposable
     /// </summary>
     private void SetSelection(ICountedCollection<Designer.Core.Entity.Element> elements)
     {
-        HashSet<Designer.Core.Entity.Element> hashSet = new HashSet<Designer.Core.Entity.Element>((IEnumerable<Designer.Core.Entity.Element>)elements);
+        HashSet<Designer.Core.Entity.Element> toSelect = new HashSet<Designer.Core.Entity.Element>(elements);
         foreach (Designer.Core.Entity.Element current in this.selectedElements)
         {
-            if (!hashSet.Contains(current))
+            if (!toSelect.Contains(current))
             {
                 this.adornerManager.Release(current);
             }
             else
             {
-                hashSet.Remove(current);
+                toSelect.Remove(current);
             }
         }
-        foreach (Designer.Core.Entity.Element current2 in hashSet)
+        foreach (Designer.Core.Entity.Element element in toSelect)
         {
-            this.adornerManager.Select(current2);
+            this.adornerManager.Select(element);
         }
         // The list is copied, so later changes to the caller's collection do not change the
         // selection.
-        this.selectedElements = new ListE<Designer.Core.Entity.Element>((IEnumerable<Designer.Core.Entity.Element>)elements);
+        this.selectedElements = new ListE<Designer.Core.Entity.Element>(elements);
     }
 
     /// <summary>
@@ -560,12 +560,12 @@ internal sealed class SelectionManager : IDisposable
             // Aligns the right edge of the outer rectangle to the bounds maximum. Example: maximum
             // X 300 and width 50 give a target X of 250.
             double target = bounds.GetMaxPoint().X - externalRect.Width;
-            bool flag = target != externalRect.X;
+            bool moved = target != externalRect.X;
             // The outer rectangle can differ from the element's own position, so the offset
             // between them is kept. Example: element X 12, outer X 10, target 250 gives a new X of
             // 252.
             this.surface.ElementEditor().SetElementX(element, target - externalRect.X + element.X);
-            return flag;
+            return moved;
         });
     }
 
@@ -580,26 +580,26 @@ internal sealed class SelectionManager : IDisposable
         {
             Rect externalRect = element.ExternalRect;
             double target = bounds.GetMaxPoint().Y - externalRect.Height;
-            bool flag = target != externalRect.Y;
+            bool moved = target != externalRect.Y;
             this.surface.ElementEditor().SetElementY(element, target - externalRect.Y + element.Y);
-            return flag;
+            return moved;
         });
     }
 
     private bool AlignElementLeft(Designer.Core.Entity.Element element, SelectionBounds bounds)
     {
         Rect externalRect = element.ExternalRect;
-        bool flag = externalRect.X != bounds.GetMinPoint().X;
+        bool moved = externalRect.X != bounds.GetMinPoint().X;
         this.surface.ElementEditor().SetElementX(element, bounds.GetMinPoint().X - externalRect.X + element.X);
-        return flag;
+        return moved;
     }
 
     private bool AlignElementTop(Designer.Core.Entity.Element element, SelectionBounds bounds)
     {
         Rect externalRect = element.ExternalRect;
-        bool flag = externalRect.Y != bounds.GetMinPoint().Y;
+        bool moved = externalRect.Y != bounds.GetMinPoint().Y;
         this.surface.ElementEditor().SetElementY(element, bounds.GetMinPoint().Y - externalRect.Y + element.Y);
-        return flag;
+        return moved;
     }
 
     /// <summary>
@@ -615,22 +615,22 @@ internal sealed class SelectionManager : IDisposable
         double largestPosition = 0.0;
         foreach (Designer.Core.Entity.Element current in this.selectedElements)
         {
-            double num = size(current);
-            if (num > largestSize)
+            double elementSize = size(current);
+            if (elementSize > largestSize)
             {
-                largestSize = num;
+                largestSize = elementSize;
                 largestPosition = position(current);
             }
         }
-        bool flag = false;
-        double num2 = largestPosition + largestSize / 2.0;
-        foreach (Designer.Core.Entity.Element current2 in this.selectedElements)
+        bool moved = false;
+        double center = largestPosition + largestSize / 2.0;
+        foreach (Designer.Core.Entity.Element element in this.selectedElements)
         {
-            double num3 = num2 - size(current2) / 2.0;
-            flag = (flag || position(current2) != num3);
-            setPosition(current2, num3);
+            double target = center - size(element) / 2.0;
+            moved = (moved || position(element) != target);
+            setPosition(element, target);
         }
-        if (flag)
+        if (moved)
         {
             this.surface.UndoManager().Push(command);
         }
@@ -720,34 +720,34 @@ internal sealed class SelectionManager : IDisposable
     private void DistributeElements(Func<Designer.Core.Entity.Element, double> position, Func<Designer.Core.Entity.Element, double> size, Action<Designer.Core.Entity.Element, double> setPosition)
     {
         MoveElementsCommand command = new MoveElementsCommand(this.surface.UndoManager(), this.selectedElements);
-        List<Designer.Core.Entity.Element> sorted = new List<Designer.Core.Entity.Element>((IEnumerable<Designer.Core.Entity.Element>)this.selectedElements);
+        List<Designer.Core.Entity.Element> sorted = new List<Designer.Core.Entity.Element>(this.selectedElements);
         sorted.Sort((Designer.Core.Entity.Element first, Designer.Core.Entity.Element second) => position(first).CompareTo(position(second)));
-        double num = 0.0;
+        double totalSize = 0.0;
         double start = double.MaxValue;
         double end = double.MinValue;
         foreach (Designer.Core.Entity.Element current in sorted)
         {
             double elementSize = size(current);
             double elementPosition = position(current);
-            num += elementSize;
+            totalSize += elementSize;
             start = Math.Min(start, elementPosition);
             end = Math.Max(end, elementPosition + elementSize);
         }
         // With a single element the divisor is 0 and the gap becomes infinite or not a number; it
         // is only added after that element has been placed.
-        double num2 = (end - start - num) / (double)(sorted.Count - 1);
-        bool flag = false;
-        foreach (Designer.Core.Entity.Element current2 in sorted)
+        double gap = (end - start - totalSize) / (sorted.Count - 1);
+        bool moved = false;
+        foreach (Designer.Core.Entity.Element element in sorted)
         {
             // The first element is placed at the start, so only later elements can report a move.
-            if (position(current2) != start)
+            if (position(element) != start)
             {
-                flag = true;
+                moved = true;
             }
-            setPosition(current2, start);
-            start += size(current2) + num2;
+            setPosition(element, start);
+            start += size(element) + gap;
         }
-        if (flag)
+        if (moved)
         {
             this.surface.UndoManager().Push(command);
         }
