@@ -29,35 +29,35 @@ internal sealed class AbsolutePanel : Panel
         return list[index].Element();
     }
 
-    public void PlaceElement(UIElement a, double b, double c, double d, double e)
+    public void PlaceElement(UIElement element, double left, double top, double width, double height)
     {
-        list.Add(new ElementBounds(a, b, c, d, e));
-        base.Children.Add(a);
+        list.Add(new ElementBounds(element, left, top, width, height));
+        base.Children.Add(element);
     }
 
-    protected override System.Windows.Size MeasureOverride(System.Windows.Size a)
+    protected override System.Windows.Size MeasureOverride(System.Windows.Size availableSize)
     {
         // The panel reports its own Width and Height as its desired size; when they are unset
         // these are NaN.
         System.Windows.Size result = new System.Windows.Size(Width, Height);
         foreach (ElementBounds item in list)
         {
-            item.Element().Measure(a);
+            item.Element().Measure(availableSize);
         }
         return result;
     }
 
-    protected override System.Windows.Size ArrangeOverride(System.Windows.Size a)
+    protected override System.Windows.Size ArrangeOverride(System.Windows.Size finalSize)
     {
         foreach (ElementBounds item in list)
         {
             // Each child gets exactly the bounds it was placed with, whatever it measured.
             item.Element().Arrange(new Rect(new Point(item.Left(), item.Top()), new System.Windows.Size(item.Width(), item.Height())));
         }
-        return a;
+        return finalSize;
     }
 
-    protected override void OnRender(DrawingContext a)
+    protected override void OnRender(DrawingContext drawingContext)
     {
     }
 }

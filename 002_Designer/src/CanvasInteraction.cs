@@ -18,8 +18,8 @@ internal sealed class CanvasInteraction : ToolBase
     /// The canvas text font: the system message font.
     /// </summary>
     public static string FontFamilyName = SystemFonts.MessageFontFamily.Source;
-    public CanvasInteraction(DesignSurface a)
-        : base(a)
+    public CanvasInteraction(DesignSurface surface)
+        : base(surface)
     {
         InitializeFromSelector();
     }
@@ -43,13 +43,13 @@ internal sealed class CanvasInteraction : ToolBase
     /// The old handler is detached before the new one is kept, so only one handler listens at a
     /// time.
     /// </summary>
-    private void ChangeState(IInputHandler a)
+    private void ChangeState(IInputHandler handler)
     {
         if (state != null)
         {
             state.OnMouseLeave();
         }
-        state = a;
+        state = handler;
     }
 
     protected override void OnActivate()
@@ -245,9 +245,9 @@ internal sealed class CanvasInteraction : ToolBase
         }
     }
 
-    public void SelectElements(ICountedCollection<Element> a)
+    public void SelectElements(ICountedCollection<Element> elements)
     {
-        selectionManager.ReplaceSelection(a);
+        selectionManager.ReplaceSelection(elements);
     }
 
     public void SelectAll()

@@ -473,9 +473,9 @@ internal sealed class ImageClipboardConverter : IElementConverter
 
     private bool hasMissingImage;
 
-    public ImageClipboardConverter(DesignSurface environment1)
+    public ImageClipboardConverter(DesignSurface surface)
     {
-        this.surface = environment1;
+        this.surface = surface;
     }
 
     /// <summary>
@@ -526,9 +526,9 @@ internal sealed class ImageClipboardConverter : IElementConverter
         return element.Clone();
     }
 
-    public Designer.Core.Entity.Element ToElement(object object_0)
+    public Designer.Core.Entity.Element ToElement(object value)
     {
-        ImageWithData imageWithData = object_0 as ImageWithData;
+        ImageWithData imageWithData = value as ImageWithData;
         if (imageWithData != null && imageWithData.Image.Place == Designer.Core.Entity.Image.ImagePlace.Pack)
         {
             // Bytes are decoded into the store only when the path is not there yet, so an existing
@@ -542,7 +542,7 @@ internal sealed class ImageClipboardConverter : IElementConverter
             }
             return imageWithData.Image;
         }
-        Designer.Core.Entity.Image image = object_0 as Designer.Core.Entity.Image;
+        Designer.Core.Entity.Image image = value as Designer.Core.Entity.Image;
         // A package picture that arrives without data and whose image is not in the store is
         // dropped, and the flag is set.
         if (image != null && image.Place == Designer.Core.Entity.Image.ImagePlace.Pack && !this.surface.ImageCache().ContainsImage(image.Path))
@@ -550,6 +550,6 @@ internal sealed class ImageClipboardConverter : IElementConverter
             this.hasMissingImage = true;
             return null;
         }
-        return object_0 as Designer.Core.Entity.Element;
+        return value as Designer.Core.Entity.Element;
     }
 }

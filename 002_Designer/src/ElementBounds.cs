@@ -11,13 +11,13 @@ internal sealed class ElementBounds
     private double wide;
     private double height;
     private UIElement element;
-    public ElementBounds(UIElement uIElement, double num, double num2, double num3, double num4)
+    public ElementBounds(UIElement element, double left, double top, double width, double height)
     {
-        this.left = num;
-        this.top = num2;
-        this.wide = num3;
-        this.height = num4;
-        this.element = uIElement;
+        this.left = left;
+        this.top = top;
+        this.wide = width;
+        this.height = height;
+        this.element = element;
     }
     public double Left()
     {

@@ -3,13 +3,13 @@
 /// </summary>
 internal sealed class ElementExecuteHandler : ActionHandlerBase
 {
-    public ElementExecuteHandler(DesignSurface a)
-        : base(a)
+    public ElementExecuteHandler(DesignSurface surface)
+        : base(surface)
     {
     }
 
-    protected override void ApplyTo(CanvasInteraction b)
+    protected override void ApplyTo(CanvasInteraction interaction)
     {
-        b.Delete();
+        interaction.Delete();
     }
 }

@@ -3,13 +3,13 @@
 /// </summary>
 internal sealed class ElementExecuteHandlerB : ActionHandlerBase
 {
-    public ElementExecuteHandlerB(DesignSurface a)
-        : base(a)
+    public ElementExecuteHandlerB(DesignSurface surface)
+        : base(surface)
     {
     }
 
-    protected override void ApplyTo(CanvasInteraction b)
+    protected override void ApplyTo(CanvasInteraction interaction)
     {
-        b.BringForward();
+        interaction.BringForward();
     }
 }

@@ -12,9 +12,9 @@ internal sealed class GridSnapOnHandler : ActionHandlerBase
     {
     }
 
-    protected override void ApplyTo(CanvasInteraction owner)
+    protected override void ApplyTo(CanvasInteraction interaction)
     {
-        owner.CopyDeep();
+        interaction.CopyDeep();
     }
 
 }

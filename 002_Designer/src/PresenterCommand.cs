@@ -22,10 +22,10 @@ internal sealed class PresenterCommand : ICommand
     /// </summary>
     public void Execute(object parameter)
     {
-        CanvasInteraction x = pageEditor.CurrentTool() as CanvasInteraction;
-        if (x != null)
+        CanvasInteraction interaction = pageEditor.CurrentTool() as CanvasInteraction;
+        if (interaction != null)
         {
-            x.DeselectAll();
+            interaction.DeselectAll();
         }
         pageEditor.UndoManager().Undo();
     }
