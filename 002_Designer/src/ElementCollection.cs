@@ -134,15 +134,14 @@ internal sealed class ElementCollection
     /// </summary>
     private bool ContainsPoint(Designer.Core.Entity.Element element, Point point)
     {
-        Point[] pointArray = element.Rotated();
+        Point[] corners = element.Rotated();
         for (int i = 0; i < 4; i++)
         {
-            int index = i;
-            int num3 = (i + 1) & 3;
-            Vector vector = new Vector(pointArray[num3].X - pointArray[index].X, pointArray[num3].Y - pointArray[index].Y);
-            Vector vector2 = new Vector(point.X - pointArray[index].X, point.Y - pointArray[index].Y);
-            double num4 = (vector2.X * vector.Y) - (vector.X * vector2.Y);
-            if (num4 >= 0.0)
+            int next = (i + 1) & 3;
+            Vector vector = new Vector(corners[next].X - corners[i].X, corners[next].Y - corners[i].Y);
+            Vector vector2 = new Vector(point.X - corners[i].X, point.Y - corners[i].Y);
+            double cross = (vector2.X * vector.Y) - (vector.X * vector2.Y);
+            if (cross >= 0.0)
             {
                 return false;
             }

@@ -85,12 +85,12 @@ internal sealed class ElementMover
         columns = new List<SnapGuide>(visible_w_z.Count * 2);
 
         foreach (Element decided in visible_w_z) {
-            double posY = Math.Floor(decided.X);
-            double posX = Math.Floor(decided.Y);
-            lines.Add(new SnapGuide(posY, posX, decided.Height));
-            lines.Add(new SnapGuide(Math.Floor(decided.X + decided.Width), posX, decided.Height));
-            columns.Add(new SnapGuide(posY, posX, decided.Width));
-            columns.Add(new SnapGuide(posY, Math.Floor(decided.Y + decided.Height), decided.Width));
+            double x = Math.Floor(decided.X);
+            double y = Math.Floor(decided.Y);
+            lines.Add(new SnapGuide(x, y, decided.Height));
+            lines.Add(new SnapGuide(Math.Floor(decided.X + decided.Width), y, decided.Height));
+            columns.Add(new SnapGuide(x, y, decided.Width));
+            columns.Add(new SnapGuide(x, Math.Floor(decided.Y + decided.Height), decided.Width));
         }
         lines.Sort((a, b) => a.position.CompareTo(b.position));
         columns.Sort((a, b) => a.start.CompareTo(b.start));

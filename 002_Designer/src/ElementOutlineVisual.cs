@@ -50,7 +50,7 @@ internal sealed class ElementOutlineVisual : DrawingVisual, IDisposable
             points = element.Rotated();
             isDirty = false;
             DrawingContext drawingContext = RenderOpen();
-            _drawRectangleAndEllipse(drawingContext);
+            DrawOutline(drawingContext);
             drawingContext.Close();
             Transform = null;
         }
@@ -60,7 +60,7 @@ internal sealed class ElementOutlineVisual : DrawingVisual, IDisposable
         }
     }
 
-    private void _drawRectangleAndEllipse(DrawingContext drawingContext)
+    private void DrawOutline(DrawingContext drawingContext)
     {
         // Guidelines offset by half a pixel snap the 1-pixel dashed line to device pixels so it
         // stays sharp.

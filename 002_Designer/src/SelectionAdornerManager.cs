@@ -58,7 +58,7 @@ internal sealed class SelectionAdornerManager
                 if (slot.IsAdorned() || slot.IsEmpty())
                 {
                     slot.Release(pageEditor);
-                    slot.Assign(_singleArrows(selectedElement), false);
+                    slot.Assign(AddOutline(selectedElement), false);
                 }
             }
             else
@@ -66,10 +66,10 @@ internal sealed class SelectionAdornerManager
                 if (!slot.IsAdorned())
                 {
                     slot.Release(pageEditor);
-                    slot.Assign(_adorner(selectedElement), true);
+                    slot.Assign(AddAdorner(selectedElement), true);
                 }
             }
-            _invalidateVisual();
+            InvalidateOutlineLayer();
             return;
         }
         foreach (KeyValuePair<Element, SelectionSlot> component in selectionSlots)
@@ -79,17 +79,17 @@ internal sealed class SelectionAdornerManager
             if (slot.IsAdorned() || slot.IsEmpty())
             {
                 slot.Release(pageEditor);
-                slot.Assign(_singleArrows(selectedElement), false);
+                slot.Assign(AddOutline(selectedElement), false);
             }
         }
-        _invalidateVisual();
+        InvalidateOutlineLayer();
     }
 
     /// <summary>
     /// An adorner is added only if the element has none yet, so repeated calls never stack
     /// adorners.
     /// </summary>
-    private AdornerSelectionHandle _adorner(Element selectedElement)
+    private AdornerSelectionHandle AddAdorner(Element selectedElement)
     {
         UIElement element = pageEditor.ElementEditor().GetView(selectedElement);
         AdornerLayer layer = AdornerLayer.GetAdornerLayer(element);
@@ -101,14 +101,14 @@ internal sealed class SelectionAdornerManager
         return new AdornerSelectionHandle(element);
     }
 
-    private VisualSelectionHandle _singleArrows(Element selectedElement)
+    private VisualSelectionHandle AddOutline(Element selectedElement)
     {
         UIElement element = pageEditor.ElementEditor().GetView(selectedElement);
         pageEditor.OutlineLayer().AddChild(element, new ElementOutlineVisual(selectedElement));
         return new VisualSelectionHandle(element);
     }
 
-    private void _invalidateVisual()
+    private void InvalidateOutlineLayer()
     {
         pageEditor.OutlineLayer().InvalidateVisual();
     }
