@@ -18,8 +18,8 @@ internal sealed class CanvasInteraction : ToolBase
     /// The canvas text font: the system message font.
     /// </summary>
     public static string FontFamilyName = SystemFonts.MessageFontFamily.Source;
-    public CanvasInteraction(DesignSurface a)
-        : base(a)
+    public CanvasInteraction(DesignSurface surface)
+        : base(surface)
     {
         InitializeFromSelector();
     }
@@ -43,13 +43,13 @@ internal sealed class CanvasInteraction : ToolBase
     /// The old handler is detached before the new one is kept, so only one handler listens at a
     /// time.
     /// </summary>
-    private void ChangeState(IInputHandler a)
+    private void ChangeState(IInputHandler handler)
     {
         if (state != null)
         {
             state.OnMouseLeave();
         }
-        state = a;
+        state = handler;
     }
 
     protected override void OnActivate()
@@ -60,24 +60,24 @@ internal sealed class CanvasInteraction : ToolBase
         Context.ScrollViewer().PreviewKeyDown += OnPreviewKeyDown;
         // Each handler registered here has a matching removal in OnDeactivate; keep the two lists
         // in step.
-        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand1().OnSelectionChanged));
-        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand2().OnSelectionChanged));
-        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand3().OnSelectionChanged));
-        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand4().OnSelectionChanged));
-        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand5().OnSelectionChanged));
-        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand6().OnSelectionChanged));
-        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().TempCommand3().OnSelectionChanged));
-        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().TempCommand4().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().CopyCommand().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().CopyDeepCommand().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().CutCommand().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().DeleteCommand().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().SendBackwardCommand().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().BringForwardCommand().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().LockCommand().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().UnlockCommand().OnSelectionChanged));
+        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignLeftCommand().OnSelectionChanged));
+        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignRightCommand().OnSelectionChanged));
+        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignTopCommand().OnSelectionChanged));
         selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignBottomCommand().OnSelectionChanged));
-        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignCenterCommand().OnSelectionChanged));
-        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().DistributeHorizontallyCommand().OnSelectionChanged));
-        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().DistributeVerticallyCommand().OnSelectionChanged));
-        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().MatchWidthCommand().OnSelectionChanged));
-        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().MatchHeightCommand().OnSelectionChanged));
-        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().BringToFrontCommand().OnSelectionChanged));
-        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().SendToBackCommand().OnSelectionChanged));
-        selectionManager.AddManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GroupCommand().OnSelectionChanged));
-        selectionManager.AddManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().UngroupCommand().OnSelectionChanged));
+        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignHorizontalCentersCommand().OnSelectionChanged));
+        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignVerticalCentersCommand().OnSelectionChanged));
+        selectionManager.AddMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GroupCommand().OnSelectionChanged));
+        selectionManager.AddSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().UngroupCommand().OnSelectionChanged));
+        selectionManager.AddManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().DistributeHorizontallyCommand().OnSelectionChanged));
+        selectionManager.AddManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().DistributeVerticallyCommand().OnSelectionChanged));
     }
 
     protected override void OnDeactivate()
@@ -91,24 +91,24 @@ internal sealed class CanvasInteraction : ToolBase
         Context.Canvas().MouseLeftButtonUp -= OnMouseLeftButtonUp;
         Context.Canvas().MouseMove -= OnMouseMove;
         Context.ScrollViewer().PreviewKeyDown -= OnPreviewKeyDown;
-        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand1().OnSelectionChanged));
-        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand2().OnSelectionChanged));
-        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand3().OnSelectionChanged));
-        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand4().OnSelectionChanged));
-        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand5().OnSelectionChanged));
-        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AutoCommand6().OnSelectionChanged));
-        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().TempCommand3().OnSelectionChanged));
-        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().TempCommand4().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().CopyCommand().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().CopyDeepCommand().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().CutCommand().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().DeleteCommand().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().SendBackwardCommand().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().BringForwardCommand().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().LockCommand().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().UnlockCommand().OnSelectionChanged));
+        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignLeftCommand().OnSelectionChanged));
+        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignRightCommand().OnSelectionChanged));
+        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignTopCommand().OnSelectionChanged));
         selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignBottomCommand().OnSelectionChanged));
-        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignCenterCommand().OnSelectionChanged));
-        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().DistributeHorizontallyCommand().OnSelectionChanged));
-        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().DistributeVerticallyCommand().OnSelectionChanged));
-        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().MatchWidthCommand().OnSelectionChanged));
-        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().MatchHeightCommand().OnSelectionChanged));
-        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().BringToFrontCommand().OnSelectionChanged));
-        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().SendToBackCommand().OnSelectionChanged));
-        selectionManager.RemoveManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GroupCommand().OnSelectionChanged));
-        selectionManager.RemoveManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().UngroupCommand().OnSelectionChanged));
+        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignHorizontalCentersCommand().OnSelectionChanged));
+        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().AlignVerticalCentersCommand().OnSelectionChanged));
+        selectionManager.RemoveMultiSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().GroupCommand().OnSelectionChanged));
+        selectionManager.RemoveSelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().UngroupCommand().OnSelectionChanged));
+        selectionManager.RemoveManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().DistributeHorizontallyCommand().OnSelectionChanged));
+        selectionManager.RemoveManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().DistributeVerticallyCommand().OnSelectionChanged));
     }
 
     private void OnPreviewMouseLeftButtonDown(object a, MouseButtonEventArgs b)
@@ -175,7 +175,7 @@ internal sealed class CanvasInteraction : ToolBase
         // properties onto the existing element. The new element is used only as a data carrier and
         // keeps the group id.
         Context.PageHost().Reset();
-        Element created = Context.LayerManager().CreateElementFromControl(visual, new Point(element.X, element.Y));
+        Element created = Context.ControlFactory().CreateElementFromControl(visual, new Point(element.X, element.Y));
         StoreProvider storeProvider = new StoreProvider(Context);
         storeProvider.GetStore(created).Arrange(created);
         created.GroupId = element.GroupId;
@@ -245,9 +245,9 @@ internal sealed class CanvasInteraction : ToolBase
         }
     }
 
-    public void SelectElements(ICountedCollection<Element> a)
+    public void SelectElements(ICountedCollection<Element> elements)
     {
-        selectionManager.ReplaceSelection(a);
+        selectionManager.ReplaceSelection(elements);
     }
 
     public void SelectAll()
@@ -260,96 +260,92 @@ internal sealed class CanvasInteraction : ToolBase
         selectionManager.ClearSelection();
     }
 
-    /// <summary>
-    /// These public names do not match the selection-manager calls they make; callers get the
-    /// behaviour of the called method.
-    /// </summary>
-    public void SetGridSnapOff()
+    public void Copy()
     {
         selectionManager.CopySelection(false);
     }
 
-    public void SetGridSnapOn()
+    public void CopyDeep()
     {
         selectionManager.CopySelection(true);
     }
 
-    public void ClearSelection()
+    public void Cut()
     {
         selectionManager.CutToClipboard();
     }
 
-    public void AlignLeft()
+    public void Delete()
     {
-        selectionManager.CutSelection();
+        selectionManager.DeleteSelection();
     }
 
-    public void AlignRight()
+    public void SendBackward()
     {
         selectionManager.SendBackward();
     }
 
-    public void AlignTop()
+    public void BringForward()
     {
         selectionManager.BringForward();
     }
 
-    public void AlignBottom()
+    public void AlignLeft()
     {
         selectionManager.AlignLeft();
     }
 
-    public void AlignCenter()
+    public void AlignRight()
     {
         selectionManager.AlignRight();
     }
 
-    public void DistributeHorizontally()
+    public void AlignTop()
     {
         selectionManager.AlignTop();
     }
 
-    public void DistributeVertically()
+    public void AlignBottom()
     {
         selectionManager.AlignBottom();
     }
 
-    public void MatchWidth()
+    public void AlignHorizontalCenters()
     {
         selectionManager.AlignHorizontalCenters();
     }
 
-    public void MatchHeight()
+    public void AlignVerticalCenters()
     {
         selectionManager.AlignVerticalCenters();
     }
 
-    public void BringToFront()
+    public void Group()
     {
-        selectionManager.SendToBack();
+        selectionManager.Group();
     }
 
-    public void SendToBack()
+    public void Ungroup()
     {
-        selectionManager.BringToFront();
+        selectionManager.Ungroup();
     }
 
-    public void GroupElements()
+    public void DistributeHorizontally()
     {
         selectionManager.DistributeHorizontally();
     }
 
-    public void UngroupElements()
+    public void DistributeVertically()
     {
         selectionManager.DistributeVertically();
     }
 
-    public void RotateLeft()
+    public void Lock()
     {
         selectionManager.Lock();
     }
 
-    public void RotateRight()
+    public void Unlock()
     {
         selectionManager.Unlock();
     }

@@ -1,15 +1,15 @@
 /// <summary>
-/// Toolbar action that calls AlignLeft on the canvas tool.
+/// Toolbar action that calls Delete on the canvas tool.
 /// </summary>
 internal sealed class ElementExecuteHandler : ActionHandlerBase
 {
-    public ElementExecuteHandler(DesignSurface a)
-        : base(a)
+    public ElementExecuteHandler(DesignSurface surface)
+        : base(surface)
     {
     }
 
-    protected override void ApplyTo(CanvasInteraction b)
+    protected override void ApplyTo(CanvasInteraction interaction)
     {
-        b.AlignLeft();
+        interaction.Delete();
     }
 }

@@ -1,15 +1,15 @@
 /// <summary>
-/// Toolbar action that calls AlignTop on the canvas tool.
+/// Toolbar action that calls BringForward on the canvas tool.
 /// </summary>
 internal sealed class ElementExecuteHandlerB : ActionHandlerBase
 {
-    public ElementExecuteHandlerB(DesignSurface a)
-        : base(a)
+    public ElementExecuteHandlerB(DesignSurface surface)
+        : base(surface)
     {
     }
 
-    protected override void ApplyTo(CanvasInteraction b)
+    protected override void ApplyTo(CanvasInteraction interaction)
     {
-        b.AlignTop();
+        interaction.BringForward();
     }
 }

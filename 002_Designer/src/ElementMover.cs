@@ -85,12 +85,12 @@ internal sealed class ElementMover
         columns = new List<SnapGuide>(visible_w_z.Count * 2);
 
         foreach (Element decided in visible_w_z) {
-            double posY = Math.Floor(decided.X);
-            double posX = Math.Floor(decided.Y);
-            lines.Add(new SnapGuide(posY, posX, decided.Height));
-            lines.Add(new SnapGuide(Math.Floor(decided.X + decided.Width), posX, decided.Height));
-            columns.Add(new SnapGuide(posY, posX, decided.Width));
-            columns.Add(new SnapGuide(posY, Math.Floor(decided.Y + decided.Height), decided.Width));
+            double x = Math.Floor(decided.X);
+            double y = Math.Floor(decided.Y);
+            lines.Add(new SnapGuide(x, y, decided.Height));
+            lines.Add(new SnapGuide(Math.Floor(decided.X + decided.Width), y, decided.Height));
+            columns.Add(new SnapGuide(x, y, decided.Width));
+            columns.Add(new SnapGuide(x, Math.Floor(decided.Y + decided.Height), decided.Width));
         }
         lines.Sort((a, b) => a.position.CompareTo(b.position));
         columns.Sort((a, b) => a.start.CompareTo(b.start));
@@ -205,7 +205,7 @@ internal sealed class ElementMover
 
     private void SightingLines(double newX, double newY)
     {
-        this.root.StatusBar().Clear();
+        this.root.GuideLines().Clear();
         bool horisontalLineBlocked = (newX == verticalSnapOffset);
         bool verticalLineBlocked = (newY == horizontalSnapOffset);
 
@@ -220,7 +220,7 @@ internal sealed class ElementMover
                         } else {
                             top += it.Height;
                         }
-                        root.StatusBar().AddLine(line_x.position, bottom, it.X, top);
+                        root.GuideLines().AddLine(line_x.position, bottom, it.X, top);
 
                         if (this.verticalSnapTicks == 0 && !horisontalLineBlocked) {
                             horisontalLineBlocked = true;
@@ -242,7 +242,7 @@ internal sealed class ElementMover
                         } else {
                             right += it.Width;
                         }
-                        root.StatusBar().AddLine(x, column_x.start, right, it.Y);
+                        root.GuideLines().AddLine(x, column_x.start, right, it.Y);
 
                         if (this.horizontalSnapTicks == 0 && !verticalLineBlocked) {
                             verticalLineBlocked = true;
@@ -260,7 +260,7 @@ internal sealed class ElementMover
 
     public void EndMove()
     {
-        root.StatusBar().Clear();
+        root.GuideLines().Clear();
     }
     #endregion
     #region Public accessors 

@@ -3,7 +3,7 @@ using Designer.Core.Dynamic;
 using Designer.Core.Entity;
 
 /// <summary>
-/// Action handler that switches grid snapping on for the canvas it is given.
+/// Action handler that copies the selection with its pictures on the canvas it is given.
 /// </summary>
 internal sealed class GridSnapOnHandler : ActionHandlerBase
 {
@@ -12,9 +12,9 @@ internal sealed class GridSnapOnHandler : ActionHandlerBase
     {
     }
 
-    protected override void ApplyTo(CanvasInteraction owner)
+    protected override void ApplyTo(CanvasInteraction interaction)
     {
-        owner.SetGridSnapOn();
+        interaction.CopyDeep();
     }
 
 }

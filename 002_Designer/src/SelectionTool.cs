@@ -45,8 +45,8 @@ internal sealed class SelectionTool : IInputHandler {
 
         Boolean isShift = (Keyboard.Modifiers & ModifierKeys.Shift) == ModifierKeys.Shift;
         if (e.Key == Key.Insert && isShift || e.Key == Key.V && isCtrl) {
-            if (root.Services().Command().CanExecute(null)) {
-                root.Services().Command().Execute(null);
+            if (root.Services().PasteCommand().CanExecute(null)) {
+                root.Services().PasteCommand().Execute(null);
             }
             e.Handled = true;
             return;
@@ -136,7 +136,7 @@ internal sealed class SelectionTool : IInputHandler {
                 e.Handled = true;
                 break;
             case Key.Delete:
-                mouseState.CutSelection();
+                mouseState.DeleteSelection();
                 e.Handled = true;
                 break;
         }
