@@ -5,7 +5,7 @@ using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
 using Xunit;
 
-// The pages of the PDF export (issue 10); the text on them needs PdfRenderer, whose IRenderer names a WPF type.
+// The pages of the PDF export; the text on them needs PdfRenderer, whose IRenderer names a WPF type.
 public class PdfPageTests
 {
     [Fact]

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// The words, spaces and line breaks a note's text is laid out in on PDF pages (issue 10).
+// The words, spaces and line breaks a note's text is laid out in on PDF pages.
 public class TextLayoutTests
 {
     static ItemLayout[] Kinds(TokenList tokens)
@@ -32,7 +32,7 @@ public class TextLayoutTests
         Assert.Equal(new[] { ItemLayout.Word, ItemLayout.NewLine, ItemLayout.NewLine, ItemLayout.Word, ItemLayout.NewLine, ItemLayout.Word }, Kinds(tokens));
     }
 
-    // Issue 16: the PDF export lays out each note's text; a note added and never typed in is empty text.
+    // The PDF export lays out each note's text; a note added and never typed in is empty text.
     [Fact]
     public void ANoteNeverTypedInIsLaidOutAsNoText()
     {
