@@ -183,10 +183,8 @@ internal sealed class DocumentPaginator
         {
             return;
         }
-        // Row is used as the start offset and Column as the end offset into the text, as in
-        // GetSubstring.
-        int textStart = textalayzer.GetItems()[start].Row;
-        int textEnd = textalayzer.GetItems()[end].Column;
+        int textStart = textalayzer.GetItems()[start].Start;
+        int textEnd = textalayzer.GetItems()[end].End;
         pdfBlock.DrawText(pdfMargin.X, pdfMargin.Y + y, text.Substring(textStart, textEnd - textStart));
     }
 
@@ -220,7 +218,7 @@ internal sealed class DocumentPaginator
                 MeasuredItem mockupTextFragment2 = textalayzer.GetItems()[j];
                 if (mockupTextFragment2.Content == ItemLayout.Word)
                 {
-                    pdfBlock.DrawText(num4, num5, text.Substring(mockupTextFragment2.Row, mockupTextFragment2.Column - mockupTextFragment2.Row));
+                    pdfBlock.DrawText(num4, num5, text.Substring(mockupTextFragment2.Start, mockupTextFragment2.End - mockupTextFragment2.Start));
                     num4 += mockupTextFragment2.GetDesiredSize().Width + num3;
                 }
             }
@@ -250,7 +248,7 @@ internal sealed class DocumentPaginator
 
     private string GetSubstring(MeasuredItem fragment)
     {
-        return text.Substring(fragment.Row, fragment.Column - fragment.Row);
+        return text.Substring(fragment.Start, fragment.End - fragment.Start);
     }
 
     public void DrawImage(BitmapSource a)

@@ -2,21 +2,21 @@ using System.Windows;
 using Designer.Core.Entity;
 
 /// <summary>
-/// Pairs a grid cell position with its content. The desired size starts at zero until a measure
-/// pass sets it.
+/// Pairs a token's start and end offsets in the text with its kind. The desired size starts at
+/// zero until a measure pass sets it.
 /// </summary>
 internal sealed class MeasuredItem
 {
-    public int Row;
-    public int Column;
+    public int Start;
+    public int End;
     public ItemLayout Content;
 
     private Size desiredSize;
 
-    public MeasuredItem(int row, int column, ItemLayout content)
+    public MeasuredItem(int start, int end, ItemLayout content)
     {
-        this.Row = row;
-        this.Column = column;
+        this.Start = start;
+        this.End = end;
         this.Content = content;
         this.desiredSize = new Size();
     }

@@ -19,7 +19,7 @@ public class TextLayoutTests
         Assert.Equal(new[] { ItemLayout.Word, ItemLayout.Space, ItemLayout.Word, ItemLayout.Space, ItemLayout.Space, ItemLayout.Word,
             ItemLayout.NewLine, ItemLayout.NewLine, ItemLayout.Word }, Kinds(tokens));
         MeasuredItem now = tokens.GetItems()[5];
-        Assert.Equal("now", text.Substring(now.Row, now.Column - now.Row));
+        Assert.Equal("now", text.Substring(now.Start, now.End - now.Start));
         Assert.False(tokens.Tokenize());
     }
 
