@@ -21,11 +21,11 @@ internal sealed class DocumentPaginator
     private string text;
     private TokenList textalayzer = new TokenList();
     private Size change;
-    public DocumentPaginator(ILayoutMeasurerProvider a)
+    public DocumentPaginator(ILayoutMeasurerProvider pageSource)
     {
         // The measurer is taken before Initialization so NewPage can open the first page; every
         // later page also comes from it.
-        pdfApp = a;
+        pdfApp = pageSource;
         Initialization();
     }
 
@@ -34,9 +34,9 @@ internal sealed class DocumentPaginator
         return pdfMarginWidth;
     }
 
-    public void SetMargin(double a)
+    public void SetMargin(double margin)
     {
-        pdfMarginWidth = a;
+        pdfMarginWidth = margin;
         UpdatePdfMargin();
     }
 
@@ -46,8 +46,8 @@ internal sealed class DocumentPaginator
         NewPage();
         // The line height is measured once from a single digit, so every line gets the same height
         // whatever it holds.
-        Size a = pdfBlock.MeasureText("1");
-        pdf_lineheight = a.Height;
+        Size digitSize = pdfBlock.MeasureText("1");
+        pdf_lineheight = digitSize.Height;
         // The default margin equals one line height, so it scales with the font the renderer uses.
         pdfMarginWidth = pdf_lineheight;
         UpdatePdfMargin();
@@ -57,11 +57,11 @@ internal sealed class DocumentPaginator
     {
         // Margins follow the size of the current page; pages are assumed to share one size, since
         // this runs only on a margin change and at start.
-        Size a = currentPage.ComputeSize();
+        Size pageSize = currentPage.ComputeSize();
         pdfMargin.X = pdfMarginWidth;
         pdfMargin.Y = pdfMarginWidth;
-        pdfMargin.Width = a.Width - pdfMarginWidth * 2;
-        pdfMargin.Height = a.Height - pdfMarginWidth * 2;
+        pdfMargin.Width = pageSize.Width - pdfMarginWidth * 2;
+        pdfMargin.Height = pageSize.Height - pdfMarginWidth * 2;
     }
 
     /// <summary>
@@ -69,64 +69,64 @@ internal sealed class DocumentPaginator
     /// line start, a token that no longer fits flushes the line as justified text, and delimiters
     /// at a line start are skipped.
     /// </summary>
-    public void Layout(string a)
+    public void Layout(string text)
     {
-        text = a;
-        textalayzer.SetText(a);
+        this.text = text;
+        textalayzer.SetText(text);
         while (textalayzer.Tokenize())
         {
-            int num = 0;
-            int num2 = 0;
+            int index = 0;
+            int lineStart = 0;
             // change holds the width already placed on the current line, so it is reset at the
             // start of each pass.
             change = default(Size);
-            while (num < textalayzer.GetItems().Count)
+            while (index < textalayzer.GetItems().Count)
             {
-                if (textalayzer.GetItems()[num].Content == ItemLayout.NewLine)
+                if (textalayzer.GetItems()[index].Content == ItemLayout.NewLine)
                 {
-                    if (num2 != num)
+                    if (lineStart != index)
                     {
                         // A line ended by an explicit newline is drawn as one plain substring, not
                         // justified.
-                        LineBreak(num2, num - 1);
+                        LineBreak(lineStart, index - 1);
                     }
                     NewLine();
-                    num++;
-                    num = SkipDelimiter(num);
-                    num2 = num;
+                    index++;
+                    index = SkipDelimiter(index);
+                    lineStart = index;
                     continue;
                 }
-                Size fragment_block_line_size = GetFragmentBlockLineSize(textalayzer.GetItems()[num]);
+                Size fragment_block_line_size = GetFragmentBlockLineSize(textalayzer.GetItems()[index]);
                 if (NeedToAppendFragmentToLine(fragment_block_line_size))
                 {
                     change.Width += fragment_block_line_size.Width;
-                    num++;
+                    index++;
                     continue;
                 }
                 // The tokens placed so far are justified and flushed; the token that overflows is
                 // kept as the start of the next line.
-                if (num > num2)
+                if (index > lineStart)
                 {
-                    Write(num2, num - 1);
+                    Write(lineStart, index - 1);
                     NewLine();
                 }
-                if (textalayzer.GetItems()[num].Content == ItemLayout.Space)
+                if (textalayzer.GetItems()[index].Content == ItemLayout.Space)
                 {
-                    num = SkipDelimiter(num);
-                    num2 = num;
+                    index = SkipDelimiter(index);
+                    lineStart = index;
                     continue;
                 }
                 // The overflowing token opens the new line, so its width becomes the starting
                 // width.
                 change = fragment_block_line_size;
-                num2 = num;
-                num++;
+                lineStart = index;
+                index++;
             }
             // Tokens left at the end of a pass are drawn unjustified, like the last line of a
             // paragraph.
-            if (num != num2)
+            if (index != lineStart)
             {
-                LineBreak(num2, num - 1);
+                LineBreak(lineStart, index - 1);
                 NewLine();
             }
         }
@@ -195,31 +195,30 @@ internal sealed class DocumentPaginator
     /// </summary>
     private void Write(int start, int end)
     {
-        double num = 0.0;
-        int num2 = 0;
+        double wordsWidth = 0.0;
+        int wordCount = 0;
         for (int i = start; i <= end; i++)
         {
-            MeasuredItem mockupTextFragment = textalayzer.GetItems()[i];
-            if (mockupTextFragment.Content == ItemLayout.Word)
+            MeasuredItem fragment = textalayzer.GetItems()[i];
+            if (fragment.Content == ItemLayout.Word)
             {
-                num += mockupTextFragment.GetDesiredSize().Width;
-                num2++;
+                wordsWidth += fragment.GetDesiredSize().Width;
+                wordCount++;
             }
         }
         // With no text tokens in range nothing is drawn, which also avoids dividing by zero.
-        if (num2 != 0)
+        if (wordCount != 0)
         {
-            Size size = pdfMargin.Size;
-            double num3 = (size.Width - num) / (double)num2;
-            double num4 = pdfMargin.X;
-            double num5 = pdfMargin.Y + y;
+            double gap = (pdfMargin.Size.Width - wordsWidth) / wordCount;
+            double x = pdfMargin.X;
+            double lineTop = pdfMargin.Y + y;
             for (int j = start; j <= end; j++)
             {
-                MeasuredItem mockupTextFragment2 = textalayzer.GetItems()[j];
-                if (mockupTextFragment2.Content == ItemLayout.Word)
+                MeasuredItem fragment = textalayzer.GetItems()[j];
+                if (fragment.Content == ItemLayout.Word)
                 {
-                    pdfBlock.DrawText(num4, num5, text.Substring(mockupTextFragment2.Start, mockupTextFragment2.End - mockupTextFragment2.Start));
-                    num4 += mockupTextFragment2.GetDesiredSize().Width + num3;
+                    pdfBlock.DrawText(x, lineTop, text.Substring(fragment.Start, fragment.End - fragment.Start));
+                    x += fragment.GetDesiredSize().Width + gap;
                 }
             }
         }
@@ -251,16 +250,16 @@ internal sealed class DocumentPaginator
         return text.Substring(fragment.Start, fragment.End - fragment.Start);
     }
 
-    public void DrawImage(BitmapSource a)
+    public void DrawImage(BitmapSource image)
     {
         // The image is scaled to fit inside the margin box and centred horizontally; it moves to a
         // new page when the rest of the current page is too short.
-        Size bestSize = SizeFitter.ScaleToFit(new Size(a.PixelWidth, a.PixelHeight), pdfMargin.Size);
+        Size bestSize = SizeFitter.ScaleToFit(new Size(image.PixelWidth, image.PixelHeight), pdfMargin.Size);
         if (pdfMargin.Height - y < bestSize.Height)
         {
             NewPage();
         }
-        this.pdfBlock.DrawImage(a, (this.pdfMargin.Size.Width - bestSize.Width) / 2 + this.pdfMargin.X, this.pdfMargin.Y + this.y, bestSize.Width, bestSize.Height);
+        this.pdfBlock.DrawImage(image, (this.pdfMargin.Size.Width - bestSize.Width) / 2 + this.pdfMargin.X, this.pdfMargin.Y + this.y, bestSize.Width, bestSize.Height);
         y += bestSize.Height;
     }
 }
