@@ -19,8 +19,8 @@ internal sealed class DocumentPaginator
     private Rect pdfMargin;
     private double pdfMarginWidth;
     private string text;
-    private TokenList textalayzer = new TokenList();
-    private Size change;
+    private TokenList tokens = new TokenList();
+    private Size lineSize;
     public DocumentPaginator(ILayoutMeasurerProvider pageSource)
     {
         // The measurer is taken before Initialization so NewPage can open the first page; every
@@ -72,17 +72,17 @@ internal sealed class DocumentPaginator
     public void Layout(string text)
     {
         this.text = text;
-        textalayzer.SetText(text);
-        while (textalayzer.Tokenize())
+        tokens.SetText(text);
+        while (tokens.Tokenize())
         {
             int index = 0;
             int lineStart = 0;
-            // change holds the width already placed on the current line, so it is reset at the
+            // lineSize holds the width already placed on the current line, so it is reset at the
             // start of each pass.
-            change = default(Size);
-            while (index < textalayzer.GetItems().Count)
+            lineSize = default(Size);
+            while (index < tokens.GetItems().Count)
             {
-                if (textalayzer.GetItems()[index].Content == ItemLayout.NewLine)
+                if (tokens.GetItems()[index].Content == ItemLayout.NewLine)
                 {
                     if (lineStart != index)
                     {
@@ -96,10 +96,10 @@ internal sealed class DocumentPaginator
                     lineStart = index;
                     continue;
                 }
-                Size fragment_block_line_size = GetFragmentBlockLineSize(textalayzer.GetItems()[index]);
+                Size fragment_block_line_size = GetFragmentBlockLineSize(tokens.GetItems()[index]);
                 if (NeedToAppendFragmentToLine(fragment_block_line_size))
                 {
-                    change.Width += fragment_block_line_size.Width;
+                    lineSize.Width += fragment_block_line_size.Width;
                     index++;
                     continue;
                 }
@@ -110,7 +110,7 @@ internal sealed class DocumentPaginator
                     Write(lineStart, index - 1);
                     NewLine();
                 }
-                if (textalayzer.GetItems()[index].Content == ItemLayout.Space)
+                if (tokens.GetItems()[index].Content == ItemLayout.Space)
                 {
                     index = SkipDelimiter(index);
                     lineStart = index;
@@ -118,7 +118,7 @@ internal sealed class DocumentPaginator
                 }
                 // The overflowing token opens the new line, so its width becomes the starting
                 // width.
-                change = fragment_block_line_size;
+                lineSize = fragment_block_line_size;
                 lineStart = index;
                 index++;
             }
@@ -138,7 +138,7 @@ internal sealed class DocumentPaginator
     /// </summary>
     private int SkipDelimiter(int i)
     {
-        while (i < textalayzer.GetItems().Count && textalayzer.GetItems()[i].Content == ItemLayout.Space)
+        while (i < tokens.GetItems().Count && tokens.GetItems()[i].Content == ItemLayout.Space)
         {
             i++;
         }
@@ -156,7 +156,7 @@ internal sealed class DocumentPaginator
         {
             NewPage();
         }
-        change = default(Size);
+        lineSize = default(Size);
     }
     /// <summary>
     /// Проверка возможности вставки текста в текущую строчку.
@@ -165,7 +165,7 @@ internal sealed class DocumentPaginator
     {
         // The comparison is strict, so a fragment that would fill the width exactly starts a new
         // line.
-        return change.Width + size.Width < pdfMargin.Width;
+        return lineSize.Width + size.Width < pdfMargin.Width;
     }
     /// <summary>
     /// Измерение размера блока текста.
@@ -183,8 +183,8 @@ internal sealed class DocumentPaginator
         {
             return;
         }
-        int textStart = textalayzer.GetItems()[start].Start;
-        int textEnd = textalayzer.GetItems()[end].End;
+        int textStart = tokens.GetItems()[start].Start;
+        int textEnd = tokens.GetItems()[end].End;
         pdfBlock.DrawText(pdfMargin.X, pdfMargin.Y + y, text.Substring(textStart, textEnd - textStart));
     }
 
@@ -199,7 +199,7 @@ internal sealed class DocumentPaginator
         int wordCount = 0;
         for (int i = start; i <= end; i++)
         {
-            MeasuredItem fragment = textalayzer.GetItems()[i];
+            MeasuredItem fragment = tokens.GetItems()[i];
             if (fragment.Content == ItemLayout.Word)
             {
                 wordsWidth += fragment.GetDesiredSize().Width;
@@ -214,7 +214,7 @@ internal sealed class DocumentPaginator
             double lineTop = pdfMargin.Y + y;
             for (int j = start; j <= end; j++)
             {
-                MeasuredItem fragment = textalayzer.GetItems()[j];
+                MeasuredItem fragment = tokens.GetItems()[j];
                 if (fragment.Content == ItemLayout.Word)
                 {
                     pdfBlock.DrawText(x, lineTop, text.Substring(fragment.Start, fragment.End - fragment.Start));
