@@ -5,9 +5,9 @@ internal sealed class PdfPageSource : ILayoutMeasurerProvider
 {
     private PdfDocument doc;
 
-    public PdfPageSource(PdfDocument a)
+    public PdfPageSource(PdfDocument document)
     {
-        doc = a;
+        doc = document;
     }
 
     /// <summary>
@@ -21,8 +21,8 @@ internal sealed class PdfPageSource : ILayoutMeasurerProvider
         return new PdfPageAdapter(pdfPage);
     }
 
-    public void Save(string a)
+    public void Save(string path)
     {
-        doc.Save(a);
+        doc.Save(path);
     }
 }

@@ -23,13 +23,13 @@ sealed class PdfRenderer : IRenderer
         _brush = XBrushes.Black;
     }
 
-    public Size MeasureText(string result) {
-        XSize size = _graphics.MeasureString(result, _font);
+    public Size MeasureText(string text) {
+        XSize size = _graphics.MeasureString(text, _font);
         return new Size(size.Width, size.Height);
     }
     
-    public void DrawText(double x, double y, string txt) {
-        _graphics.DrawString(txt, _font, _brush, x, y, XStringFormats.TopLeft);
+    public void DrawText(double x, double y, string text) {
+        _graphics.DrawString(text, _font, _brush, x, y, XStringFormats.TopLeft);
     }
 
     public void DrawImage(BitmapSource image, double x, double y, double width, double height) {

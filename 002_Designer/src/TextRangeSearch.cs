@@ -9,9 +9,9 @@ internal sealed class TextRangeSearch
     private int from;
     private int to;
 
-    public TextRangeSearch(TextElement textElemet, int from, int to)
+    public TextRangeSearch(TextElement textElement, int from, int to)
     {
-        this.textElement = textElemet;
+        this.textElement = textElement;
         this.from = from;
         this.to = to;
     }
