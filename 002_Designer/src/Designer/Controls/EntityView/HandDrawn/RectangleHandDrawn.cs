@@ -84,10 +84,10 @@ namespace Designer.Controls.EntityView.HandDrawn
         }
 
         /// <summary>
-        /// Despite the name, this draws the top edge from x to width - 2. Each step is 20 to 23 px
+        /// Draws the top edge from x to width - 2. Each step is 20 to 23 px
         /// and y jitters by -1 or 0.
         /// </summary>
-        private Point DrawBottomLeftCorner(double x, double y)
+        private Point DrawTopEdge(double x, double y)
         {
             var maxX = this._lastArrangeSize.Width - 2;
             this._streamContext.LineTo(new Point(x, y), true, false);
@@ -112,10 +112,10 @@ namespace Designer.Controls.EntityView.HandDrawn
         }
 
         /// <summary>
-        /// Despite the name, this draws the bottom edge leftwards back to target. The last point is
+        /// Draws the bottom edge leftwards back to target. The last point is
         /// forced to target's y so the closed figure ends exactly at its start.
         /// </summary>
-        private Point DrawTopRightCorner(double x, double y, Point target)
+        private Point DrawBottomEdge(double x, double y, Point target)
         {
             this._streamContext.LineTo(new Point(x, y), true, false);
             double yRef;
@@ -140,10 +140,10 @@ namespace Designer.Controls.EntityView.HandDrawn
         }
 
         /// <summary>
-        /// This draws the right edge down to height - 2, with x jittering by -1 or 0, using the
+        /// Draws the right edge down to height - 2, with x jittering by -1 or 0, using the
         /// same skip rule as the top edge.
         /// </summary>
-        private Point DrawBottomRightCorner(double x, double y)
+        private Point DrawRightEdge(double x, double y)
         {
             var maxY = this._lastArrangeSize.Height - 2;
             this._streamContext.LineTo(new Point(x, y), true, false);
@@ -166,9 +166,9 @@ namespace Designer.Controls.EntityView.HandDrawn
         }
 
         /// <summary>
-        /// This draws the left edge upward to y = 2. The height argument is not read.
+        /// Draws the left edge upward to y = 2. The height argument is not read.
         /// </summary>
-        private Point DrawTopLeftCorner(double height, double x, double y)
+        private Point DrawLeftEdge(double height, double x, double y)
         {
             this._streamContext.LineTo(new Point(x, y), true, false);
             double xRef;
@@ -209,7 +209,7 @@ namespace Designer.Controls.EntityView.HandDrawn
                 // side shows fill but no border. The pen is always 2 px wide.
                 if (thickness.Left > 0)
                 {
-                    lastPoint = DrawTopLeftCorner(this._lastArrangeSize.Height - 2, 2, this._lastArrangeSize.Height - 2);
+                    lastPoint = DrawLeftEdge(this._lastArrangeSize.Height - 2, 2, this._lastArrangeSize.Height - 2);
                 }
                 else
                 {
@@ -219,7 +219,7 @@ namespace Designer.Controls.EntityView.HandDrawn
 
                 if (thickness.Top > 0)
                 {
-                    lastPoint = DrawBottomLeftCorner(lastPoint.X, lastPoint.Y);
+                    lastPoint = DrawTopEdge(lastPoint.X, lastPoint.Y);
                 }
                 else
                 {
@@ -229,7 +229,7 @@ namespace Designer.Controls.EntityView.HandDrawn
 
                 if (thickness.Right > 0)
                 {
-                    lastPoint = DrawBottomRightCorner(lastPoint.X, lastPoint.Y);
+                    lastPoint = DrawRightEdge(lastPoint.X, lastPoint.Y);
                 }
                 else
                 {
@@ -240,7 +240,7 @@ namespace Designer.Controls.EntityView.HandDrawn
                 if (thickness.Bottom > 0)
                 {
                     // The start point is passed as the target so the bottom edge closes onto it.
-                    DrawTopRightCorner(lastPoint.X, lastPoint.Y, start);
+                    DrawBottomEdge(lastPoint.X, lastPoint.Y, start);
                 }
                 else
                 {
