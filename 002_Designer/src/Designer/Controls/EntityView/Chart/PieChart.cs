@@ -14,11 +14,11 @@ namespace Designer.Controls.EntityView.Chart {
         private double radiusY;
 
         /// <summary>
-        /// These values are angles in degrees, not percentages, counter-clockwise from the positive
+        /// The angles in degrees where the slices end, counter-clockwise from the positive
         /// x-axis. Each slice runs clockwise from the previous angle to the next one, and the first
         /// starts at 100.
         /// </summary>
-        private static readonly double[] percentageOfWholePie = new[] { 45d, -50d, -170d, -260d };
+        private static readonly double[] sliceEndAngles = new[] { 45d, -50d, -170d, -260d };
 
         private static readonly Brush[] pieBrush = new Brush[]
         {
@@ -33,7 +33,7 @@ namespace Designer.Controls.EntityView.Chart {
                 new FrameworkPropertyMetadata(typeof(PieChart)));
         }
 
-        private StreamGeometry[] arrGeometry = new StreamGeometry[percentageOfWholePie.Length];
+        private StreamGeometry[] arrGeometry = new StreamGeometry[sliceEndAngles.Length];
         public PieChart() {
 
         }
@@ -45,12 +45,11 @@ namespace Designer.Controls.EntityView.Chart {
             radiusY = (arrangeBounds.Height - 1) / 2d;
             centerPoint = new Point(arrangeBounds.Width / 2d, arrangeBounds.Height / 2d);
 
-            double percentageDegrees = 100;
-            Point PointB = GetCoordinatesFromDegrees(percentageDegrees);
+            double previousDegrees = 100;
+            Point PointB = GetCoordinatesFromDegrees(previousDegrees);
 
             int index = 0;
-            foreach (double percentageShare in percentageOfWholePie) {
-                double percentageDegree = percentageShare;
+            foreach (double degrees in sliceEndAngles) {
 
                 StreamGeometry streamGeometry = new StreamGeometry();
                 using (StreamGeometryContext ctx = streamGeometry.Open()) {
@@ -59,18 +58,18 @@ namespace Designer.Controls.EntityView.Chart {
                     ctx.LineTo(PointB, true, false);
 
 
-                    Point pointC = GetCoordinatesFromDegrees(percentageDegree);
+                    Point pointC = GetCoordinatesFromDegrees(degrees);
 
                     // The large-arc flag is set when the angle gap exceeds 180. For example, -50
                     // to -170 is a 120 gap, so the small arc is used.
-                    ctx.ArcTo(pointC, new Size(radiusX, radiusY), 0d, Math.Abs(percentageDegrees - percentageDegree) > 180, SweepDirection.Clockwise, false, false);
+                    ctx.ArcTo(pointC, new Size(radiusX, radiusY), 0d, Math.Abs(previousDegrees - degrees) > 180, SweepDirection.Clockwise, false, false);
 
                     ctx.LineTo(centerPoint, true, false);
 
                     // Each slice starts where the previous one ended, so the slices sit edge to
                     // edge.
                     PointB = pointC;
-                    percentageDegrees = percentageDegree;
+                    previousDegrees = degrees;
                     ctx.Close();
                 }
                 streamGeometry.Freeze();
@@ -91,7 +90,7 @@ namespace Designer.Controls.EntityView.Chart {
             int i = 0;
             foreach (StreamGeometry streamGeometry in arrGeometry) {
                 // The brush index matches the slice index, so pieBrush must be at least as long as
-                // percentageOfWholePie.
+                // sliceEndAngles.
                 drawingContext.DrawGeometry(pieBrush[i++], defaultLinePen, streamGeometry);
             }
             // Redraws the outer outline over the slices.
