@@ -19,18 +19,18 @@ namespace Designer.Controls.EntityView.HandDrawn
         /// StartX, StartY, EndX and EndY are fractions of the arranged size, not pixels. OnRender
         /// multiplies them by width and height, so StartX 0.5 on a 200-wide element gives x = 100.
         /// </summary>
-        public static readonly DependencyProperty StartXProperty = DependencyProperty.Register(StringTable.ResolveString(-1319282544), typeof(double), typeof(FreeLineHanddrawn), new FrameworkPropertyMetadata((object) 0.0, FrameworkPropertyMetadataOptions.AffectsRender, OnEndpointChanged));
+        public static readonly DependencyProperty StartXProperty = DependencyProperty.Register(StringTable.ResolveString(-1319282544), typeof(double), typeof(FreeLineHanddrawn), new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.AffectsRender, OnEndpointChanged));
 
-        public static readonly DependencyProperty StartYProperty = DependencyProperty.Register(StringTable.ResolveString(-1319282551), typeof(double), typeof(FreeLineHanddrawn), new FrameworkPropertyMetadata((object) 0.0, FrameworkPropertyMetadataOptions.AffectsRender, OnEndpointChanged));
+        public static readonly DependencyProperty StartYProperty = DependencyProperty.Register(StringTable.ResolveString(-1319282551), typeof(double), typeof(FreeLineHanddrawn), new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.AffectsRender, OnEndpointChanged));
 
-        public static readonly DependencyProperty EndXProperty = DependencyProperty.Register(StringTable.ResolveString(-1319282554), typeof(double), typeof(FreeLineHanddrawn), new FrameworkPropertyMetadata((object) 0.0, FrameworkPropertyMetadataOptions.AffectsRender, OnEndpointChanged));
+        public static readonly DependencyProperty EndXProperty = DependencyProperty.Register(StringTable.ResolveString(-1319282554), typeof(double), typeof(FreeLineHanddrawn), new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.AffectsRender, OnEndpointChanged));
 
-        public static readonly DependencyProperty EndYProperty = DependencyProperty.Register(StringTable.ResolveString(-1319282433), typeof(double), typeof(FreeLineHanddrawn), new FrameworkPropertyMetadata((object) 0.0, FrameworkPropertyMetadataOptions.AffectsRender, OnEndpointChanged));
+        public static readonly DependencyProperty EndYProperty = DependencyProperty.Register(StringTable.ResolveString(-1319282433), typeof(double), typeof(FreeLineHanddrawn), new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.AffectsRender, OnEndpointChanged));
 
         /// <summary>
         /// The default of 2 becomes the pen width used in OnRender.
         /// </summary>
-        public static readonly DependencyProperty StrokeThicknessProperty = DependencyProperty.Register(StringTable.ResolveString(-1319282444), typeof(double), typeof(FreeLineHanddrawn), new PropertyMetadata((object) 2.0));
+        public static readonly DependencyProperty StrokeThicknessProperty = DependencyProperty.Register(StringTable.ResolveString(-1319282444), typeof(double), typeof(FreeLineHanddrawn), new PropertyMetadata(2.0));
 
         /// <summary>
         /// A moved endpoint clears _redraw so the next OnRender rebuilds the line.
