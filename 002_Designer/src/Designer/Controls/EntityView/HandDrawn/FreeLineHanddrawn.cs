@@ -10,7 +10,7 @@ namespace Designer.Controls.EntityView.HandDrawn
         {
         }
 
-		private SolidColorBrush _backgroundBrush = new SolidColorBrush(new Color() { A=255,R=128,G=128,B=128 });
+		private SolidColorBrush _strokeBrush = new SolidColorBrush(new Color() { A=255,R=128,G=128,B=128 });
         private static Random _random = new Random();
 
         #region Dependency Properties
@@ -162,7 +162,7 @@ namespace Designer.Controls.EntityView.HandDrawn
             }
 
             // The transparent fill draws nothing; only the pen stroke shows.
-            dc.DrawGeometry(Brushes.Transparent,new Pen(this._backgroundBrush, this.GetStrokeThickness()),this._geometry);
+            dc.DrawGeometry(Brushes.Transparent,new Pen(this._strokeBrush, this.GetStrokeThickness()),this._geometry);
             base.OnRender(dc);
         }
     }
