@@ -123,66 +123,66 @@ internal interface IActionScheduler
     /// Each On method registers a callback for that event, and each Can method registers a
     /// predicate that decides whether the operation may run.
     /// </summary>
-    void OnStartup(Action action);
+    void OnOpenProject(Action action);
     void OnShutdown(Action action);
-    void OnNewDocument(Action action);
+    void OnSavePage(Action action);
     void OnNewProject(Action action);
     void OnOpenDocument(Action action);
-    void OnSaveDocument(Action action);
+    void OnSaveProjectAs(Action action);
     void OnCloseDocument(Action action);
-    void OnUndo(Action action);
+    void OnSaveProject(Action action);
     void OnRedo(Action action);
-    void OnCut(Action action);
+    void OnExportImage(Action action);
     void OnCopy(Action action);
-    void OnPaste(Action action);
+    void OnExportRtf(Action action);
     void OnDelete(Action action);
-    void OnSelectAll(Action action);
+    void OnExportPdf(Action action);
     void OnGroup(Action action);
-    void OnUngroup(Action action);
+    void OnNewPage(Action action);
     void OnBringToFront(Action action);
     void OnSendToBack(Action action);
     void OnZoomIn(Action action);
     /// <summary>
-    /// The predicate is asked whether copying is currently allowed.
+    /// The predicate is asked whether the window may close.
     /// </summary>
-    void CanCopy(Func<bool> predicate);
+    void CanClose(Func<bool> predicate);
     void CanPaste(Func<bool> predicate);
-    void OnElementAdded(Action<DocumentViewModel> action);
+    void OnActivateView(Action<DocumentViewModel> action);
     void OnElementRemoved(Action<DocumentViewModel> action);
     /// <summary>
-    /// The predicate receives the element and returns false to keep it from being removed.
+    /// The callback receives the view and returns false when its closing is cancelled.
     /// </summary>
-    void CanRemoveElement(Func<DocumentViewModel, bool> predicate);
+    void OnCloseView(Func<DocumentViewModel, bool> action);
     void CanSelectElement(Func<DocumentViewModel, bool> predicate);
-    void OnLayoutChanged(Action action);
+    void OnAddNote(Action action);
     void OnRefresh(Action action);
-    void OnNoteAdded(Action<Note> action);
+    void OnRemoveNote(Action<Note> action);
     void OnNoteRemoved(Action<Note> action);
     void OnNoteChanged(Action<Note> action);
     void OnNoteSelected(Action<Note> action);
     /// <summary>
-    /// Callbacks receive both notes involved in the swap or merge.
+    /// Callbacks receive both notes involved in the move or merge.
     /// </summary>
-    void OnNotesSwapped(Action<Note, Note> action);
+    void OnMoveNote(Action<Note, Note> action);
     void OnNotesMerged(Action<Note, Note> action);
     void OnDocumentOpened(Action<AbstractDocumentInfo> action);
     void OnDocumentClosed(Action<AbstractDocumentInfo> action);
-    void OnDocumentSaved(Action<DocumentInfo> action);
+    void OnDeletePage(Action<DocumentInfo> action);
     void OnDocumentActivated(Action<DocumentInfo> action);
     void OnDocumentTitleChanged(Action<AbstractDocumentInfo, string> action);
     void OnDocumentPathChanged(Action<AbstractDocumentInfo, string> action);
-    void OnIdle(Action action);
+    void OnNewUserControl(Action action);
     void OnBusy(Action action);
-    void OnUserControlOpened(Action<UserControlDocumentInfo> action);
+    void OnDeleteUserControl(Action<UserControlDocumentInfo> action);
     void OnUserControlClosed(Action<UserControlDocumentInfo> action);
     /// <summary>
     /// The integer passed with the element is its position in the library.
     /// </summary>
-    void OnLibraryElementAdded(Action<IElementInfo, int> action);
+    void OnInsertElement(Action<IElementInfo, int> action);
     void OnLibraryElementRemoved(Action<IElementInfo, int> action);
-    void CanCloseUserControl(Func<UserControlDocumentInfo, bool> predicate);
+    void OnInsertUserControl(Func<UserControlDocumentInfo, bool> action);
     void CanOpenUserControl(Func<UserControlDocumentInfo, bool> predicate);
-    void OnBeginEdit(Action action);
+    void OnSelectAll(Action action);
     void OnEndEdit(Action action);
     PropertiesEditor CreateEditor(FrameworkElement control);
     /// <summary>

@@ -41,11 +41,11 @@ internal sealed class WorkspaceController
         views = new DocumentViewRegistry();
 
         /* Add events handler to Core project. */
-        window.OnLibraryElementAdded(new Action<IElementInfo, int>(InsertElement));
+        window.OnInsertElement(new Action<IElementInfo, int>(InsertElement));
         // Refuses when info is the current document, has no elements, or places the current user
         // control. Otherwise the template is inserted at index 0. The template's info
         // is set before these checks either way.
-        window.CanCloseUserControl(new Func<UserControlDocumentInfo, bool>((UserControlDocumentInfo info) => {
+        window.OnInsertUserControl(new Func<UserControlDocumentInfo, bool>((UserControlDocumentInfo info) => {
             surface.LayerManager().GetUserControlReferenceInfo().UserControlDocumentInfo = info;
             if (currentDocument == info || info.GetData().GetElementStore().GetElements().Count == 0)
                 return false;
@@ -59,7 +59,7 @@ internal sealed class WorkspaceController
             InsertElement(surface.LayerManager().GetUserControlReferenceInfo(), 0);
             return true;
         }));
-        window.OnStartup(new Action(() => {
+        window.OnOpenProject(new Action(() => {
             string fileName = designerWindow.GetTitle();
             // A null title or a cancelled save prompt skips loading.
             if (fileName == null || !SaveWork())
@@ -67,13 +67,13 @@ internal sealed class WorkspaceController
 
             LoadProject(fileName);
         }));
-        window.OnNewDocument(new Action(SaveClick));
-        window.OnSaveDocument(new Action(() => {
+        window.OnSavePage(new Action(SaveClick));
+        window.OnSaveProjectAs(new Action(() => {
             string fileName = designerWindow.GetSaveFilePath();
             if (!string.IsNullOrEmpty(fileName))
                 documents.MergeProject(fileName);
         }));
-        window.OnUndo(new Action(() => {
+        window.OnSaveProject(new Action(() => {
             try
             {
                 // With no project file yet, a Save As path must be chosen. Cancelling it aborts.
@@ -89,7 +89,7 @@ internal sealed class WorkspaceController
                 designerWindow.SetTitle(StringTable.ResolveString(-1319285014) + e.Message);
             }
         }));
-        window.OnUngroup(new Action(() => {
+        window.OnNewPage(new Action(() => {
             DocumentInfo document = documents.CreateDocument();
             OpenInView(document);
             UpdateDocumentList();
@@ -98,32 +98,32 @@ internal sealed class WorkspaceController
         window.OnNewProject(new Action(ResetWorkspace));
         // Closing: once nothing is cancelled, the temporary file of a project never saved under a
         // name is removed.
-        window.CanCopy(new Func<bool>(() => {
+        window.CanClose(new Func<bool>(() => {
             if (!SaveWork())
                 return false;
             documents.DiscardTemporal();
             return true;
         }));
-        window.OnCut(new Action(ExportImage));
-        window.OnElementAdded(new Action<DocumentViewModel>(ActivateView));
-        window.CanRemoveElement(new Func<DocumentViewModel, bool>(CloseView));
-        window.OnLayoutChanged(new Action(() => {
+        window.OnExportImage(new Action(ExportImage));
+        window.OnActivateView(new Action<DocumentViewModel>(ActivateView));
+        window.OnCloseView(new Func<DocumentViewModel, bool>(CloseView));
+        window.OnAddNote(new Action(() => {
             if (HasDocumnetOpen())
             {
                 Note note = currentDocument.GetData().GetNoteStore().CreateNote();
                 designerWindow.AddNote(note);
             }
         }));
-        window.OnNoteAdded(new Action<Note>(RemoveNote));
-        window.OnNotesSwapped(new Action<Note, Note>(SwapNotes));
+        window.OnRemoveNote(new Action<Note>(RemoveNote));
+        window.OnMoveNote(new Action<Note, Note>(SwapNotes));
         window.OnNoteChanged(new Action<Note>(UpdateNote));
-        window.OnPaste(new Action(() => {
+        window.OnExportRtf(new Action(() => {
             ProjectSaveDialog dialog = new ProjectSaveDialog(designerWindow);
             Export(dialog, new RtfDocumentExporter(surface.ImageCache(), surface.HoverTarget()));
         }));
-        window.OnSelectAll(new Action(ExportPdf));
+        window.OnExportPdf(new Action(ExportPdf));
         window.OnDocumentOpened(new Action<AbstractDocumentInfo>(ShowDocument));
-        window.OnDocumentSaved(new Action<DocumentInfo>((DocumentInfo info) =>
+        window.OnDeletePage(new Action<DocumentInfo>((DocumentInfo info) =>
         {
             if (designerWindow.IsDocumentOpen(info.Name))
             {
@@ -141,8 +141,8 @@ internal sealed class WorkspaceController
             }
         }));
         window.OnDocumentTitleChanged(new Action<AbstractDocumentInfo, string>(RenameDocument));
-        window.OnIdle(new Action(CreateUserControl));
-        window.OnUserControlOpened(new Action<UserControlDocumentInfo>((UserControlDocumentInfo info) => {
+        window.OnNewUserControl(new Action(CreateUserControl));
+        window.OnDeleteUserControl(new Action<UserControlDocumentInfo>((UserControlDocumentInfo info) => {
             ICountedCollection<DocumentInfo> modifiedDocs = documents.FindDocuments(info.Id);
             // Checked only when some documents use this control. Otherwise the edit goes ahead
             // without asking.
@@ -151,7 +151,7 @@ internal sealed class WorkspaceController
 
             EditUserControl(info);
         }));
-        window.OnBeginEdit(new Action(SelectAll));
+        window.OnSelectAll(new Action(SelectAll));
 
         // Captured on the constructing thread. Thumbnail renders are posted back to it, so this
         // controller needs to be built on the UI thread.

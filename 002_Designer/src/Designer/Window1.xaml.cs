@@ -40,7 +40,7 @@ namespace Designer
         private Func<UserControlDocumentInfo, bool> insertUserControl;
         private Action openProject, savePage, saveProjectAs, saveProject, newPage, newProject,
             exportImage, addNote, exportRtf, exportPdf, newUserControl, selectAll;
-        private Func<bool> saveWork;
+        private Func<bool> canClose;
         private Action<DocumentViewModel> activateView;
         private Func<DocumentViewModel, bool> closeView;
         private Action<Note> removeNote, noteChanged;
@@ -116,30 +116,30 @@ namespace Designer
 
         #region Registrations of WorkspaceController
 
-        void IActionScheduler.OnLibraryElementAdded(Action<IElementInfo, int> action) { insertElement = action; }
-        void IActionScheduler.CanCloseUserControl(Func<UserControlDocumentInfo, bool> predicate) { insertUserControl = predicate; }
-        void IActionScheduler.OnStartup(Action action) { openProject = action; }
-        void IActionScheduler.OnNewDocument(Action action) { savePage = action; }
-        void IActionScheduler.OnSaveDocument(Action action) { saveProjectAs = action; }
-        void IActionScheduler.OnUndo(Action action) { saveProject = action; }
-        void IActionScheduler.OnUngroup(Action action) { newPage = action; }
+        void IActionScheduler.OnInsertElement(Action<IElementInfo, int> action) { insertElement = action; }
+        void IActionScheduler.OnInsertUserControl(Func<UserControlDocumentInfo, bool> action) { insertUserControl = action; }
+        void IActionScheduler.OnOpenProject(Action action) { openProject = action; }
+        void IActionScheduler.OnSavePage(Action action) { savePage = action; }
+        void IActionScheduler.OnSaveProjectAs(Action action) { saveProjectAs = action; }
+        void IActionScheduler.OnSaveProject(Action action) { saveProject = action; }
+        void IActionScheduler.OnNewPage(Action action) { newPage = action; }
         void IActionScheduler.OnNewProject(Action action) { newProject = action; }
-        void IActionScheduler.CanCopy(Func<bool> predicate) { saveWork = predicate; }
-        void IActionScheduler.OnCut(Action action) { exportImage = action; }
-        void IActionScheduler.OnElementAdded(Action<DocumentViewModel> action) { activateView = action; }
-        void IActionScheduler.CanRemoveElement(Func<DocumentViewModel, bool> predicate) { closeView = predicate; }
-        void IActionScheduler.OnLayoutChanged(Action action) { addNote = action; }
-        void IActionScheduler.OnNoteAdded(Action<Note> action) { removeNote = action; }
-        void IActionScheduler.OnNotesSwapped(Action<Note, Note> action) { moveNote = action; }
+        void IActionScheduler.CanClose(Func<bool> predicate) { canClose = predicate; }
+        void IActionScheduler.OnExportImage(Action action) { exportImage = action; }
+        void IActionScheduler.OnActivateView(Action<DocumentViewModel> action) { activateView = action; }
+        void IActionScheduler.OnCloseView(Func<DocumentViewModel, bool> action) { closeView = action; }
+        void IActionScheduler.OnAddNote(Action action) { addNote = action; }
+        void IActionScheduler.OnRemoveNote(Action<Note> action) { removeNote = action; }
+        void IActionScheduler.OnMoveNote(Action<Note, Note> action) { moveNote = action; }
         void IActionScheduler.OnNoteChanged(Action<Note> action) { noteChanged = action; }
-        void IActionScheduler.OnPaste(Action action) { exportRtf = action; }
-        void IActionScheduler.OnSelectAll(Action action) { exportPdf = action; }
+        void IActionScheduler.OnExportRtf(Action action) { exportRtf = action; }
+        void IActionScheduler.OnExportPdf(Action action) { exportPdf = action; }
         void IActionScheduler.OnDocumentOpened(Action<AbstractDocumentInfo> action) { showDocument = action; }
-        void IActionScheduler.OnDocumentSaved(Action<DocumentInfo> action) { deletePage = action; }
+        void IActionScheduler.OnDeletePage(Action<DocumentInfo> action) { deletePage = action; }
         void IActionScheduler.OnDocumentTitleChanged(Action<AbstractDocumentInfo, string> action) { renameDocument = action; }
-        void IActionScheduler.OnIdle(Action action) { newUserControl = action; }
-        void IActionScheduler.OnUserControlOpened(Action<UserControlDocumentInfo> action) { deleteUserControl = action; }
-        void IActionScheduler.OnBeginEdit(Action action) { selectAll = action; }
+        void IActionScheduler.OnNewUserControl(Action action) { newUserControl = action; }
+        void IActionScheduler.OnDeleteUserControl(Action<UserControlDocumentInfo> action) { deleteUserControl = action; }
+        void IActionScheduler.OnSelectAll(Action action) { selectAll = action; }
 
         /* Registrations WorkspaceController does not make. */
         void IActionScheduler.OnShutdown(Action action) { }
@@ -605,7 +605,7 @@ namespace Designer
         /// </summary>
         protected override void OnClosing(CancelEventArgs e)
         {
-            if (!e.Cancel && saveWork != null && !saveWork())
+            if (!e.Cancel && canClose != null && !canClose())
                 e.Cancel = true;
             if (!e.Cancel)
                 base.OnClosing(e);
