@@ -123,7 +123,7 @@ internal sealed class CanvasInteraction : ToolBase
             beforeChange = element.Clone();
             mockupChangeSize = new MoveResizeChange(Context.UndoManager(), element);
             FrameworkElement selectedUIElement = (FrameworkElement)Context.ElementEditor().GetView(element);
-            PropertiesEditor entityViewLib = Context.PageHost().CreateEditor(selectedUIElement);
+            PropertiesEditor entityViewLib = Context.PageHost().OpenEditor(selectedUIElement);
             // When the element has no editor the snapshots are cleared and the tool stays active.
             if (entityViewLib == null)
             {
@@ -174,7 +174,7 @@ internal sealed class CanvasInteraction : ToolBase
         // Rebuilds an element from the edited view and copies its position, size and dynamic
         // properties onto the existing element. The new element is used only as a data carrier and
         // keeps the group id.
-        Context.PageHost().Reset();
+        Context.PageHost().CloseEditor();
         Element created = Context.LayerManager().CreateElementFromControl(visual, new Point(element.X, element.Y));
         StoreProvider storeProvider = new StoreProvider(Context);
         storeProvider.GetStore(created).Arrange(created);

@@ -184,11 +184,11 @@ internal interface IActionScheduler
     void CanOpenUserControl(Func<UserControlDocumentInfo, bool> predicate);
     void OnSelectAll(Action action);
     void OnEndEdit(Action action);
-    PropertiesEditor CreateEditor(FrameworkElement control);
+    PropertiesEditor OpenEditor(FrameworkElement control);
     /// <summary>
-    /// Brings the scheduler back to its starting state.
+    /// Closes the property editor.
     /// </summary>
-    void Reset();
+    void CloseEditor();
     EditorDescriptor GetEditor(string name);
     string GetTitle();
     string GetDescription();

@@ -288,7 +288,7 @@ namespace Designer
 
         #region What WorkspaceController shows
 
-        PropertiesEditor IActionScheduler.CreateEditor(FrameworkElement control)
+        PropertiesEditor IActionScheduler.OpenEditor(FrameworkElement control)
         {
             PropertiesEditor editor = surface.LayerManager().CreateEditor2(control);
             if (editor != null)
@@ -304,7 +304,7 @@ namespace Designer
         /// <summary>
         /// Closes the property editor; the page's commands are back.
         /// </summary>
-        void IActionScheduler.Reset()
+        void IActionScheduler.CloseEditor()
         {
             EditorHost.Children.Clear();
             BindCommands(surface.Services());
