@@ -9,6 +9,6 @@ internal sealed class DefaultDocumentType : ContextBase {
 	}
 	
 	public override string GetDisplayName () {
-		return context.GetLabel();
+		return context.GetPdfFilePath();
 	}
 }

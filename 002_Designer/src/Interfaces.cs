@@ -189,17 +189,17 @@ internal interface IActionScheduler
     /// Closes the property editor.
     /// </summary>
     void CloseEditor();
-    EditorDescriptor GetEditor(string name);
-    string GetTitle();
+    EditorDescriptor AskSaveChanges(string name);
+    string GetOpenFilePath();
     string GetDescription();
-    string GetFilePath();
+    string GetImageFilePath();
     /// <summary>
     /// Asks where to save the project; null or empty when the user cancels.
     /// </summary>
     string GetSaveFilePath();
-    string GetStatusText();
-    string GetLabel();
-    void SetTitle(string title);
+    string GetRtfFilePath();
+    string GetPdfFilePath();
+    void ShowError(string message);
     void SetSelection(object selection);
     void SetClipboard(object content);
     void ShowElement(DocumentViewModel element);
@@ -214,12 +214,12 @@ internal interface IActionScheduler
     void OpenUserControl(UserControlDocumentInfo userControl);
     void ClearSelection();
     void Validate();
-    bool IsDocumentOpen(string path);
+    bool ConfirmDeletePage(string name);
     void OpenUserControls(IEnumerable<UserControlDocumentInfo> userControls);
     /// <summary>
-    /// Use this to check a position before passing it to operations that take an index.
+    /// Asks whether a user control used by the given number of pages is to be deleted.
     /// </summary>
-    bool IsIndexValid(int index);
+    bool ConfirmDeleteUserControl(int count);
     DocumentDescriptor GetDocumentDescriptor(string path);
 }
 

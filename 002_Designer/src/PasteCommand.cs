@@ -97,7 +97,7 @@ internal sealed class PasteCommand : ICommand
                     {
                         Designer.Window1 secondSide = window as Designer.Window1;
                         if (secondSide != null)
-                            secondSide.IncreaseVersion(Resources.SErrorPaste);
+                            secondSide.ShowMessage(Resources.SErrorPaste);
                     }
                 }
             }

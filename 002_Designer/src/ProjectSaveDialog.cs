@@ -15,6 +15,6 @@ internal sealed class ProjectSaveDialog : ContextBase
 
     public override string GetDisplayName()
     {
-        return context.GetStatusText();
+        return context.GetRtfFilePath();
     }
 }

@@ -60,8 +60,8 @@ internal sealed class WorkspaceController
             return true;
         }));
         window.OnOpenProject(new Action(() => {
-            string fileName = designerWindow.GetTitle();
-            // A null title or a cancelled save prompt skips loading.
+            string fileName = designerWindow.GetOpenFilePath();
+            // A cancelled open dialog or save prompt skips loading.
             if (fileName == null || !SaveWork())
                 return;
 
@@ -86,7 +86,7 @@ internal sealed class WorkspaceController
             }
             catch (Exception e)
             {
-                designerWindow.SetTitle(StringTable.ResolveString(-1319285014) + e.Message);
+                designerWindow.ShowError(StringTable.ResolveString(-1319285014) + e.Message);
             }
         }));
         window.OnNewPage(new Action(() => {
@@ -125,7 +125,7 @@ internal sealed class WorkspaceController
         window.OnDocumentOpened(new Action<AbstractDocumentInfo>(ShowDocument));
         window.OnDeletePage(new Action<DocumentInfo>((DocumentInfo info) =>
         {
-            if (designerWindow.IsDocumentOpen(info.Name))
+            if (designerWindow.ConfirmDeletePage(info.Name))
             {
                 try
                 {
@@ -134,7 +134,7 @@ internal sealed class WorkspaceController
                 }
                 catch (Exception)
                 {
-                    designerWindow.SetTitle("Error: Document " + info.Name);
+                    designerWindow.ShowError("Error: Document " + info.Name);
                     return;
                 }
                 UpdateDocumentList();
@@ -146,7 +146,7 @@ internal sealed class WorkspaceController
             ICountedCollection<DocumentInfo> modifiedDocs = documents.FindDocuments(info.Id);
             // Checked only when some documents use this control. Otherwise the edit goes ahead
             // without asking.
-            if (modifiedDocs.Count != 0 && !designerWindow.IsIndexValid(modifiedDocs.Count))
+            if (modifiedDocs.Count != 0 && !designerWindow.ConfirmDeleteUserControl(modifiedDocs.Count))
                 return;
 
             EditUserControl(info);
@@ -187,7 +187,7 @@ internal sealed class WorkspaceController
             }
             catch (Exception)
             {
-                designerWindow.SetTitle(StringTable.ResolveString(-1319286410));
+                designerWindow.ShowError(StringTable.ResolveString(-1319286410));
                 return;
             }
         }
@@ -230,7 +230,7 @@ internal sealed class WorkspaceController
         }
         catch (Exception)
         {
-            designerWindow.SetTitle(StringTable.ResolveString(-1319285080) + document.Name);
+            designerWindow.ShowError(StringTable.ResolveString(-1319285080) + document.Name);
             return;
         }
 
@@ -305,7 +305,7 @@ internal sealed class WorkspaceController
         Project newProject = null;
         try
         {
-            // On failure the error goes to the title and controls keep their previous content.
+            // On failure the error is shown and controls keep their previous content.
             newProject = documents.LoadProject(fullFileName);
             surface.SetProjectGuid(documents.GetProjectGuid());
             designerWindow.OpenDocuments(newProject.DocumentsInfo);
@@ -313,7 +313,7 @@ internal sealed class WorkspaceController
         }
         catch (Exception e)
         {
-            designerWindow.SetTitle(StringTable.ResolveString(-1319285099) + e.Message);
+            designerWindow.ShowError(StringTable.ResolveString(-1319285099) + e.Message);
             return;
         }
 
@@ -359,7 +359,7 @@ internal sealed class WorkspaceController
         }
         catch (Exception e)
         {
-            designerWindow.SetTitle(StringTable.ResolveString(-1319285014) + e.Message);
+            designerWindow.ShowError(StringTable.ResolveString(-1319285014) + e.Message);
         }
     }
 
@@ -368,7 +368,7 @@ internal sealed class WorkspaceController
         if (!HasDocumnetOpen())
             return;
 
-        string fileName = designerWindow.GetFilePath();
+        string fileName = designerWindow.GetImageFilePath();
         if (fileName != null)
         {
             try
@@ -378,7 +378,7 @@ internal sealed class WorkspaceController
             }
             catch (Exception e)
             {
-                designerWindow.SetTitle(string.Format(StringTable.ResolveString(-1319285045), e.Message));
+                designerWindow.ShowError(string.Format(StringTable.ResolveString(-1319285045), e.Message));
             }
         }
     }
@@ -461,7 +461,7 @@ internal sealed class WorkspaceController
         }
 
         AbstractDocumentInfo document = view.GetDocument();
-        switch (designerWindow.GetEditor(view.Name))
+        switch (designerWindow.AskSaveChanges(view.Name))
         {
             case EditorDescriptor.Cancel:
                 return false;
@@ -506,7 +506,7 @@ internal sealed class WorkspaceController
                 }
                 catch (Exception e)
                 {
-                    designerWindow.SetTitle(StringTable.ResolveString(-1319285014) + e.Message);
+                    designerWindow.ShowError(StringTable.ResolveString(-1319285014) + e.Message);
                     return false;
                 }
                 CloseViewWithoutSaving(view);
@@ -629,7 +629,7 @@ internal sealed class WorkspaceController
             }
             catch (Exception e)
             {
-                designerWindow.SetTitle(string.Format(StringTable.ResolveString(-1319285205), e.Message));
+                designerWindow.ShowError(string.Format(StringTable.ResolveString(-1319285205), e.Message));
             }
         }
     }
@@ -651,7 +651,7 @@ internal sealed class WorkspaceController
         if (documents.HasPendingChanges())
         {
             // Only Cancel aborts. With Yes, the Save As result does not change the return value.
-            switch (designerWindow.GetEditor(string.Empty))
+            switch (designerWindow.AskSaveChanges(string.Empty))
             {
                 case EditorDescriptor.Cancel:
                     return false;
@@ -675,7 +675,7 @@ internal sealed class WorkspaceController
         }
         catch (Exception e)
         {
-            designerWindow.SetTitle(StringTable.ResolveString(-1319285232) + e.Message);
+            designerWindow.ShowError(StringTable.ResolveString(-1319285232) + e.Message);
         }
     }
 

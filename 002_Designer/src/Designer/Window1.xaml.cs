@@ -102,7 +102,7 @@ namespace Designer
         /// <summary>
         /// Shows a message to the user.
         /// </summary>
-        public void IncreaseVersion(string message)
+        public void ShowMessage(string message)
         {
             MessageBox.Show(this, message, Title);
         }
@@ -175,7 +175,7 @@ namespace Designer
         /// <summary>
         /// The project file to open; null when cancelled.
         /// </summary>
-        string IActionScheduler.GetTitle()
+        string IActionScheduler.GetOpenFilePath()
         {
             return AskPath(new OpenFileDialog(), ProjectFilter);
         }
@@ -188,7 +188,7 @@ namespace Designer
         /// <summary>
         /// The image file the page is exported to.
         /// </summary>
-        string IActionScheduler.GetFilePath()
+        string IActionScheduler.GetImageFilePath()
         {
             return AskPath(new SaveFileDialog(), "PNG image|*.png|JPEG image|*.jpg|BMP image|*.bmp|TIFF image|*.tif|GIF image|*.gif");
         }
@@ -196,7 +196,7 @@ namespace Designer
         /// <summary>
         /// The RTF file of the export.
         /// </summary>
-        string IActionScheduler.GetStatusText()
+        string IActionScheduler.GetRtfFilePath()
         {
             return AskPath(new SaveFileDialog(), "RTF document|*.rtf");
         }
@@ -204,7 +204,7 @@ namespace Designer
         /// <summary>
         /// The PDF file of the export.
         /// </summary>
-        string IActionScheduler.GetLabel()
+        string IActionScheduler.GetPdfFilePath()
         {
             return AskPath(new SaveFileDialog(), "PDF document|*.pdf");
         }
@@ -236,7 +236,7 @@ namespace Designer
         /// <summary>
         /// The save prompt: Yes saves, No discards, Cancel keeps the document open.
         /// </summary>
-        EditorDescriptor IActionScheduler.GetEditor(string name)
+        EditorDescriptor IActionScheduler.AskSaveChanges(string name)
         {
             switch (MessageBox.Show(this, "Save the changes to " + (name == string.Empty ? "the project" : name) + "?", Title, MessageBoxButton.YesNoCancel))
             {
@@ -249,10 +249,10 @@ namespace Designer
         /// <summary>
         /// Asks whether the named page is to be deleted.
         /// </summary>
-        bool IActionScheduler.IsDocumentOpen(string path)
+        bool IActionScheduler.ConfirmDeletePage(string name)
         {
             DoYouWantToDelete dialog = new DoYouWantToDelete { Owner = this };
-            dialog.SetMessage(path);
+            dialog.SetMessage(name);
             dialog.ShowDialog();
             return dialog.IsConfirmed();
         }
@@ -260,10 +260,10 @@ namespace Designer
         /// <summary>
         /// Asks whether a user control used by the given number of pages is to be deleted.
         /// </summary>
-        bool IActionScheduler.IsIndexValid(int index)
+        bool IActionScheduler.ConfirmDeleteUserControl(int count)
         {
             ControlIsUsedInDocuments dialog = new ControlIsUsedInDocuments { Owner = this };
-            dialog.SetCount(index);
+            dialog.SetCount(count);
             dialog.ShowDialog();
             return dialog.IsConfirmed();
         }
@@ -278,10 +278,10 @@ namespace Designer
         /// <summary>
         /// Reports an error of a job.
         /// </summary>
-        void IActionScheduler.SetTitle(string title)
+        void IActionScheduler.ShowError(string message)
         {
-            StatusText.Text = title;
-            IncreaseVersion(title);
+            StatusText.Text = message;
+            ShowMessage(message);
         }
 
         #endregion
