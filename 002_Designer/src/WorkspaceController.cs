@@ -67,7 +67,7 @@ internal sealed class WorkspaceController
 
             LoadProject(fileName);
         }));
-        window.OnSavePage(new Action(SaveClick));
+        window.OnSavePage(new Action(SavePage));
         window.OnSaveProjectAs(new Action(() => {
             string fileName = designerWindow.GetSaveFilePath();
             if (!string.IsNullOrEmpty(fileName))
@@ -115,7 +115,7 @@ internal sealed class WorkspaceController
             }
         }));
         window.OnRemoveNote(new Action<Note>(RemoveNote));
-        window.OnMoveNote(new Action<Note, Note>(SwapNotes));
+        window.OnMoveNote(new Action<Note, Note>(MoveNote));
         window.OnNoteChanged(new Action<Note>(UpdateNote));
         window.OnExportRtf(new Action(() => {
             ProjectSaveDialog dialog = new ProjectSaveDialog(designerWindow);
@@ -143,13 +143,13 @@ internal sealed class WorkspaceController
         window.OnDocumentTitleChanged(new Action<AbstractDocumentInfo, string>(RenameDocument));
         window.OnNewUserControl(new Action(CreateUserControl));
         window.OnDeleteUserControl(new Action<UserControlDocumentInfo>((UserControlDocumentInfo info) => {
-            ICountedCollection<DocumentInfo> modifiedDocs = documents.FindDocuments(info.Id);
-            // Checked only when some documents use this control. Otherwise the edit goes ahead
+            ICountedCollection<DocumentInfo> usingDocuments = documents.FindDocuments(info.Id);
+            // Checked only when some documents use this control. Otherwise the deletion goes ahead
             // without asking.
-            if (modifiedDocs.Count != 0 && !designerWindow.ConfirmDeleteUserControl(modifiedDocs.Count))
+            if (usingDocuments.Count != 0 && !designerWindow.ConfirmDeleteUserControl(usingDocuments.Count))
                 return;
 
-            EditUserControl(info);
+            DeleteUserControl(info);
         }));
         window.OnSelectAll(new Action(SelectAll));
 
@@ -175,7 +175,7 @@ internal sealed class WorkspaceController
         tool.UpdateInfo(info, index);
     }
 
-    private void EditUserControl(UserControlDocumentInfo info)
+    private void DeleteUserControl(UserControlDocumentInfo info)
     {
         // With no project file yet, a temporary one is made, since the deletion saves the project.
         // A failure to make it aborts the deletion.
@@ -274,7 +274,7 @@ internal sealed class WorkspaceController
             currentDocument.GetData().GetNoteStore().TouchNote(note);
     }
 
-    private void SwapNotes(Note first, Note second)
+    private void MoveNote(Note first, Note second)
     {
         if (HasDocumnetOpen())
             currentDocument.GetData().GetNoteStore().MoveNote(first, second);
@@ -337,7 +337,7 @@ internal sealed class WorkspaceController
             OpenInView(newProject.DocumentsInfo[0]);
     }
 
-    private void SaveClick()
+    private void SavePage()
     {
         if (!HasDocumnetOpen())
             return;
@@ -477,10 +477,10 @@ internal sealed class WorkspaceController
                     if (userControl != null)
                     {
                         controls.Update(userControl);
-                        // An emptied control goes through EditUserControl. Otherwise its changes
+                        // An emptied control goes through DeleteUserControl. Otherwise its changes
                         // are synchronised into the documents.
                         if (userControl.GetData().GetElementStore().GetElements().Count == 0)
-                            EditUserControl(userControl);
+                            DeleteUserControl(userControl);
                         else
                             userControl.ApplyChange(synchronizer);
 
