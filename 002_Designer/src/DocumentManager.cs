@@ -118,12 +118,12 @@ sealed class DocumentManager
         return _fileSavingPresenter.IsSavedFile();
     }
 
-    public bool HasPendingChanges()
+    public bool IsTemporal()
     {
         return _fileSavingPresenter.IsTemporal();
     }
     
-    public void SaveDocument(AbstractDocumentInfo documentInfo)
+    public void LoadDocument(AbstractDocumentInfo documentInfo)
     {
         // An entry not yet written to the package gets an empty state instead of being read from
         // the repository.
@@ -135,11 +135,11 @@ sealed class DocumentManager
 
         lock (_syncObject)
         {
-            _opendingDocument(documentInfo);
+            OpenDocument(documentInfo);
         }
     }
 
-    Document _opendingDocument(AbstractDocumentInfo documentInfo)
+    Document OpenDocument(AbstractDocumentInfo documentInfo)
     {
         // The visitor sets Name to the entry's part name; it must run before Name is read, and the
         // shared builder is only read under the lock.
@@ -230,7 +230,7 @@ sealed class DocumentManager
         }
     }
 
-    public void ReloadProject(string filePath)
+    public void SaveProjectAs(string filePath)
     {
         lock (_syncObject)
         {
@@ -240,7 +240,7 @@ sealed class DocumentManager
         }
     }
 
-    public void MergeProject(string filePath)
+    public void SaveAllAs(string filePath)
     {
         lock (_syncObject)
         {
@@ -325,7 +325,7 @@ sealed class DocumentManager
         _fileSavingPresenter.SaveUserControlsInfo(userControlsInfo, _project);
     }
     
-    public List<DocumentInfo> SaveNewDocuments()
+    public List<DocumentInfo> LoadDocuments()
     {
         lock (_syncObject)
         {
@@ -335,7 +335,7 @@ sealed class DocumentManager
                 // their current state.
                 if (documentInfo.IsInPackage() && documentInfo.GetData() == null)
                 {
-                    _opendingDocument(documentInfo);
+                    OpenDocument(documentInfo);
                 }
             }
             return _project.DocumentsInfo;
@@ -368,7 +368,7 @@ sealed class DocumentManager
         }
     }
 
-    public IEnumerable<UserControlDocumentInfo> SaveUserControls()
+    public IEnumerable<UserControlDocumentInfo> LoadUserControls()
     {
         lock (_syncObject)
         {
@@ -378,7 +378,7 @@ sealed class DocumentManager
                 // control has no part to read and an open one keeps its edits.
                 if (userControlInfo.IsInPackage() && userControlInfo.GetData() == null)
                 {
-                    _opendingDocument(userControlInfo);
+                    OpenDocument(userControlInfo);
                 }
             }
             return _project.UserControlsInfo;
@@ -398,7 +398,7 @@ sealed class DocumentManager
         return null;
     }
 
-    public void FlushRepository()
+    public void CreateTemporal()
     {
         _fileSavingPresenter.CreateTemporal();
     }

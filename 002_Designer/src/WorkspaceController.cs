@@ -71,7 +71,7 @@ internal sealed class WorkspaceController
         window.OnSaveProjectAs(new Action(() => {
             string fileName = designerWindow.GetSaveFilePath();
             if (!string.IsNullOrEmpty(fileName))
-                documents.MergeProject(fileName);
+                documents.SaveAllAs(fileName);
         }));
         window.OnSaveProject(new Action(() => {
             try
@@ -179,11 +179,11 @@ internal sealed class WorkspaceController
     {
         // With no project file yet, a temporary one is made, since the deletion saves the project.
         // A failure to make it aborts the deletion.
-        if (!documents.IsOpen() && !documents.HasPendingChanges())
+        if (!documents.IsOpen() && !documents.IsTemporal())
         {
             try
             {
-                documents.FlushRepository();
+                documents.CreateTemporal();
             }
             catch (Exception)
             {
@@ -318,10 +318,10 @@ internal sealed class WorkspaceController
         }
 
         controls.Clear();
-        documents.SaveNewDocuments();
+        documents.LoadDocuments();
         // Every control is registered before any is synchronised, and all are synchronised before
         // their thumbnails render.
-        IEnumerable<UserControlDocumentInfo> userControls = documents.SaveUserControls();
+        IEnumerable<UserControlDocumentInfo> userControls = documents.LoadUserControls();
         foreach (UserControlDocumentInfo info in userControls)
             controls.Add(info);
         foreach (UserControlDocumentInfo info in userControls)
@@ -471,7 +471,7 @@ internal sealed class WorkspaceController
                     bool wasCurrent = IsCurrent(view);
                     DetachView(view);
                     documents.ReleaseDocument(document);
-                    documents.SaveDocument(document);
+                    documents.LoadDocument(document);
 
                     UserControlDocumentInfo userControl = document as UserControlDocumentInfo;
                     if (userControl != null)
@@ -601,8 +601,8 @@ internal sealed class WorkspaceController
         {
             return false;
         }
-        // Returns true once a path is chosen. Exceptions from ReloadProject reach the caller.
-        documents.ReloadProject(fileName);
+        // Returns true once a path is chosen. Exceptions from SaveProjectAs reach the caller.
+        documents.SaveProjectAs(fileName);
         return true;
     }
 
@@ -648,7 +648,7 @@ internal sealed class WorkspaceController
                 return false;
         }
 
-        if (documents.HasPendingChanges())
+        if (documents.IsTemporal())
         {
             // Only Cancel aborts. With Yes, the Save As result does not change the return value.
             switch (designerWindow.AskSaveChanges(string.Empty))
