@@ -11,23 +11,23 @@ internal sealed class UserControlSynchronizer : IDocumentActivationHandler
     private ControlRepository dedicatedWindows;
     private DocumentManager tabs;
     private Dictionary<string, UserCompositControl> dict = new Dictionary<string, UserCompositControl>();
-    public UserControlSynchronizer(ControlRepository a, DocumentManager b)
+    public UserControlSynchronizer(ControlRepository controls, DocumentManager documents)
     {
-        dedicatedWindows = a;
-        tabs = b;
+        dedicatedWindows = controls;
+        tabs = documents;
     }
 
-    public void OnDocumentActivated(DocumentInfo a)
+    public void OnDocumentActivated(DocumentInfo document)
     {
-        UpdateReferences(a.GetData());
+        UpdateReferences(document.GetData());
     }
 
-    public void OnUserControlActivated(UserControlDocumentInfo a)
+    public void OnUserControlActivated(UserControlDocumentInfo userControl)
     {
         // dict collects every control whose size changed during this call; it is cleared so
         // results from earlier calls do not leak in.
         dict.Clear();
-        UserCompositControl control = dedicatedWindows.GetUserControlById(a.Id);
+        UserCompositControl control = dedicatedWindows.GetUserControlById(userControl.Id);
         UpdateValue(control);
         foreach (DocumentInfo item in tabs.GetDocuments())
         {
@@ -48,18 +48,18 @@ internal sealed class UserControlSynchronizer : IDocumentActivationHandler
     /// inside other controls, then handles those parents in turn. The recursion ends only when no
     /// parent changes size; a cycle of nested controls would not stop.
     /// </summary>
-    private void UpdateValue(UserCompositControl a)
+    private void UpdateValue(UserCompositControl control)
     {
-        double width = a.Width;
-        double height = a.Height;
-        a.UpdateSize();
-        if (a.Width != width || a.Height != height)
+        double width = control.Width;
+        double height = control.Height;
+        control.UpdateSize();
+        if (control.Width != width || control.Height != height)
         {
-            dict[a.Id] = a;
+            dict[control.Id] = control;
             Dictionary<string, UserCompositControl> dictionary = new Dictionary<string, UserCompositControl>();
             foreach (UserCompositControl item in dedicatedWindows.GetAllUserCompositControls())
             {
-                if (a != item)
+                if (control != item)
                 {
                     // Assumes every user control has an open document; FindUserControlById
                     // returning null would throw here.
@@ -68,9 +68,9 @@ internal sealed class UserControlSynchronizer : IDocumentActivationHandler
                     foreach (Element item2 in item.Items)
                     {
                         UserCompositControlReference userCompositControlReference = item2 as UserCompositControlReference;
-                        if (userCompositControlReference != null && userCompositControlReference.Id == a.Id)
+                        if (userCompositControlReference != null && userCompositControlReference.Id == control.Id)
                         {
-                            Work(a, userCompositControlReference, entity);
+                            Work(control, userCompositControlReference, entity);
                             dictionary[item.Id] = item;
                         }
                     }
@@ -89,42 +89,42 @@ internal sealed class UserControlSynchronizer : IDocumentActivationHandler
     /// 3000 in each direction. Past that limit the reference is moved back so its far edge sits at
     /// 3000.
     /// </summary>
-    private void Work(UserCompositControl a, UserCompositControlReference b, DocumentState c)
+    private void Work(UserCompositControl control, UserCompositControlReference reference, DocumentState state)
     {
-        b.Width = a.Width;
-        b.Height = a.Height;
-        double width = c.GetCanvasWidth();
-        double height = c.GetCanvasHeight();
-        if (b.X + b.Width > c.GetCanvasWidth())
+        reference.Width = control.Width;
+        reference.Height = control.Height;
+        double width = state.GetCanvasWidth();
+        double height = state.GetCanvasHeight();
+        if (reference.X + reference.Width > state.GetCanvasWidth())
         {
-            if (b.X + b.Width <= 3000)
+            if (reference.X + reference.Width <= 3000)
             {
-                c.SetCanvasWidth(b.X + b.Width);
+                state.SetCanvasWidth(reference.X + reference.Width);
             }
             else
             {
-                c.SetCanvasWidth(3000);
+                state.SetCanvasWidth(3000);
                 // Example: width 500 at X 2800 gives X 2500. A reference wider than 3000 gets a
                 // negative position.
-                b.X = c.GetCanvasWidth() - b.Width;
+                reference.X = state.GetCanvasWidth() - reference.Width;
             }
         }
-        if (b.Y + b.Height > c.GetCanvasHeight())
+        if (reference.Y + reference.Height > state.GetCanvasHeight())
         {
-            if (b.Y + b.Height <= 3000)
+            if (reference.Y + reference.Height <= 3000)
             {
-                c.SetCanvasHeight(b.Y + b.Height);
+                state.SetCanvasHeight(reference.Y + reference.Height);
             }
             else
             {
-                c.SetCanvasHeight(3000);
-                b.Y = c.GetCanvasHeight() - b.Height;
+                state.SetCanvasHeight(3000);
+                reference.Y = state.GetCanvasHeight() - reference.Height;
             }
         }
         // A size undo entry is pushed only when the document size really changed.
-        if (width != c.GetCanvasWidth() || height != c.GetCanvasHeight())
+        if (width != state.GetCanvasWidth() || height != state.GetCanvasHeight())
         {
-            c.GetUndoStack().Push(new SizeChange(width, height));
+            state.GetUndoStack().Push(new SizeChange(width, height));
         }
     }
 
@@ -132,16 +132,16 @@ internal sealed class UserControlSynchronizer : IDocumentActivationHandler
     /// Brings every reference in one document up to date; references whose control no longer exists
     /// are left as they are.
     /// </summary>
-    public void UpdateReferences(DocumentState a)
+    public void UpdateReferences(DocumentState state)
     {
-        foreach (Element item in a.GetElementStore().GetElements())
+        foreach (Element item in state.GetElementStore().GetElements())
         {
             if (item is UserCompositControlReference userCompositControlReference)
             {
                 UserCompositControl result = dedicatedWindows.GetUserControlById(userCompositControlReference.Id);
                 if (result != null)
                 {
-                    Work(result, userCompositControlReference, a);
+                    Work(result, userCompositControlReference, state);
                 }
             }
         }
