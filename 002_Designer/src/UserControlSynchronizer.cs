@@ -8,13 +8,13 @@ using Designer.Core.Entity;
 /// </summary>
 internal sealed class UserControlSynchronizer : IDocumentActivationHandler
 {
-    private ControlRepository dedicatedWindows;
-    private DocumentManager tabs;
-    private Dictionary<string, UserCompositControl> dict = new Dictionary<string, UserCompositControl>();
+    private ControlRepository controls;
+    private DocumentManager documents;
+    private Dictionary<string, UserCompositControl> resizedControls = new Dictionary<string, UserCompositControl>();
     public UserControlSynchronizer(ControlRepository controls, DocumentManager documents)
     {
-        dedicatedWindows = controls;
-        tabs = documents;
+        this.controls = controls;
+        this.documents = documents;
     }
 
     public void OnDocumentActivated(DocumentInfo document)
@@ -24,20 +24,20 @@ internal sealed class UserControlSynchronizer : IDocumentActivationHandler
 
     public void OnUserControlActivated(UserControlDocumentInfo userControl)
     {
-        // dict collects every control whose size changed during this call; it is cleared so
+        // resizedControls collects every control whose size changed during this call; it is cleared so
         // results from earlier calls do not leak in.
-        dict.Clear();
-        UserCompositControl control = dedicatedWindows.GetUserControlById(userControl.Id);
-        UpdateValue(control);
-        foreach (DocumentInfo item in tabs.GetDocuments())
+        resizedControls.Clear();
+        UserCompositControl control = controls.GetUserControlById(userControl.Id);
+        UpdateControlSize(control);
+        foreach (DocumentInfo item in documents.GetDocuments())
         {
             foreach (Element item2 in item.GetData().GetElementStore().GetElements())
             {
                 UserCompositControlReference userCompositControlReference = item2 as UserCompositControlReference;
                 // Only references to controls that changed size are touched in the open documents.
-                if (userCompositControlReference != null && dict.TryGetValue(userCompositControlReference.Id, out UserCompositControl result))
+                if (userCompositControlReference != null && resizedControls.TryGetValue(userCompositControlReference.Id, out UserCompositControl result))
                 {
-                    Work(result, userCompositControlReference, item.GetData());
+                    UpdateReference(result, userCompositControlReference, item.GetData());
                 }
             }
         }
@@ -48,29 +48,29 @@ internal sealed class UserControlSynchronizer : IDocumentActivationHandler
     /// inside other controls, then handles those parents in turn. The recursion ends only when no
     /// parent changes size; a cycle of nested controls would not stop.
     /// </summary>
-    private void UpdateValue(UserCompositControl control)
+    private void UpdateControlSize(UserCompositControl control)
     {
         double width = control.Width;
         double height = control.Height;
         control.UpdateSize();
         if (control.Width != width || control.Height != height)
         {
-            dict[control.Id] = control;
+            resizedControls[control.Id] = control;
             Dictionary<string, UserCompositControl> dictionary = new Dictionary<string, UserCompositControl>();
-            foreach (UserCompositControl item in dedicatedWindows.GetAllUserCompositControls())
+            foreach (UserCompositControl item in controls.GetAllUserCompositControls())
             {
                 if (control != item)
                 {
                     // Assumes every user control has an open document; FindUserControlById
                     // returning null would throw here.
-                    UserControlDocumentInfo documentInfoById = tabs.FindUserControlById(item.Id);
+                    UserControlDocumentInfo documentInfoById = documents.FindUserControlById(item.Id);
                     DocumentState entity = documentInfoById.GetData();
                     foreach (Element item2 in item.Items)
                     {
                         UserCompositControlReference userCompositControlReference = item2 as UserCompositControlReference;
                         if (userCompositControlReference != null && userCompositControlReference.Id == control.Id)
                         {
-                            Work(control, userCompositControlReference, entity);
+                            UpdateReference(control, userCompositControlReference, entity);
                             dictionary[item.Id] = item;
                         }
                     }
@@ -78,8 +78,8 @@ internal sealed class UserControlSynchronizer : IDocumentActivationHandler
             }
             foreach (UserCompositControl value in dictionary.Values)
             {
-                dict[value.Id] = value;
-                UpdateValue(value);
+                resizedControls[value.Id] = value;
+                UpdateControlSize(value);
             }
         }
     }
@@ -89,7 +89,7 @@ internal sealed class UserControlSynchronizer : IDocumentActivationHandler
     /// 3000 in each direction. Past that limit the reference is moved back so its far edge sits at
     /// 3000.
     /// </summary>
-    private void Work(UserCompositControl control, UserCompositControlReference reference, DocumentState state)
+    private void UpdateReference(UserCompositControl control, UserCompositControlReference reference, DocumentState state)
     {
         reference.Width = control.Width;
         reference.Height = control.Height;
@@ -138,10 +138,10 @@ internal sealed class UserControlSynchronizer : IDocumentActivationHandler
         {
             if (item is UserCompositControlReference userCompositControlReference)
             {
-                UserCompositControl result = dedicatedWindows.GetUserControlById(userCompositControlReference.Id);
+                UserCompositControl result = controls.GetUserControlById(userCompositControlReference.Id);
                 if (result != null)
                 {
-                    Work(result, userCompositControlReference, state);
+                    UpdateReference(result, userCompositControlReference, state);
                 }
             }
         }
