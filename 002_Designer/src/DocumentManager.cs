@@ -143,7 +143,7 @@ sealed class DocumentManager
     {
         // The visitor sets Name to the entry's part name; it must run before Name is read, and the
         // shared builder is only read under the lock.
-        documentInfo.ApplyChange(_stockUnsavedDocumentsVisitor);
+        documentInfo.AcceptVisitor(_stockUnsavedDocumentsVisitor);
         var document = _fileSavingPresenter.ReadDocument(_stockUnsavedDocumentsVisitor.Name);
 
         var changeState = new DocumentState();
@@ -168,7 +168,7 @@ sealed class DocumentManager
         }
         lock (_syncObject)
         {
-            documentInfo.ApplyChange(_stockUnsavedDocumentsVisitor);
+            documentInfo.AcceptVisitor(_stockUnsavedDocumentsVisitor);
             _fileSavingPresenter.SaveDocument(documentInfo.GetData().CreateDocument(), _stockUnsavedDocumentsVisitor.Name);
             // Accept changes only after the write succeeded, so a failed save keeps the entry
             // marked as changed.
@@ -179,7 +179,7 @@ sealed class DocumentManager
             if (!documentInfo.IsInPackage())
             {
                 documentInfo.SetInPackage(true);
-                documentInfo.ApplyChange(_documentChangeNotifier);
+                documentInfo.AcceptVisitor(_documentChangeNotifier);
             }
         }
     }
@@ -204,7 +204,7 @@ sealed class DocumentManager
             // Entries never opened have no state and are left as they are in the package.
             if (document.GetData() != null)
             {
-                document.ApplyChange(_stockUnsavedDocumentsVisitor);
+                document.AcceptVisitor(_stockUnsavedDocumentsVisitor);
                 _fileSavingPresenter.SaveDocument(document.GetData().CreateDocument(), _stockUnsavedDocumentsVisitor.Name);
                 document.SetInPackage(true);
                 document.GetData().Reset();
@@ -218,13 +218,13 @@ sealed class DocumentManager
         {
             // The entry leaves the project before the index is rewritten, so the new index no
             // longer lists it.
-            documentInfo.ApplyChange(_removeDocumentInfoVisitor);
+            documentInfo.AcceptVisitor(_removeDocumentInfoVisitor);
             if (documentInfo.IsInPackage())
             {
-                documentInfo.ApplyChange(_stockUnsavedDocumentsVisitor);
+                documentInfo.AcceptVisitor(_stockUnsavedDocumentsVisitor);
                 _fileSavingPresenter.DeleteEntry(_stockUnsavedDocumentsVisitor.Name);
 
-                documentInfo.ApplyChange(_documentChangeNotifier);
+                documentInfo.AcceptVisitor(_documentChangeNotifier);
             }
             documentInfo.SetData(null);
         }
@@ -274,7 +274,7 @@ sealed class DocumentManager
                         {
                             // Saved documents not currently open are read from the package so
                             // their images still count as used.
-                            documentInfo.ApplyChange(_stockUnsavedDocumentsVisitor);
+                            documentInfo.AcceptVisitor(_stockUnsavedDocumentsVisitor);
                             var document = _fileSavingPresenter.ReadDocument(_stockUnsavedDocumentsVisitor.Name);
                             elements = document.Elements;
                         }
@@ -356,7 +356,7 @@ sealed class DocumentManager
                     {
                         // Rewriting the index can throw; the old name is restored first so the
                         // entry and the package stay consistent.
-                        documentInfo.ApplyChange(_documentChangeNotifier);
+                        documentInfo.AcceptVisitor(_documentChangeNotifier);
                     }
                     catch
                     {
@@ -426,12 +426,12 @@ sealed class DocumentManager
     {
         public string Name { get; private set; }
 
-        public void OnDocumentActivated(DocumentInfo documentInfo)
+        public void VisitDocument(DocumentInfo documentInfo)
         {
             Name = StringTable.ResolveString(-1319277850) + documentInfo.Id.ToString(CultureInfo.InvariantCulture) + StringTable.ResolveString(-1319277868);
         }
 
-        public void OnUserControlActivated(UserControlDocumentInfo userControlInfo)
+        public void VisitUserControl(UserControlDocumentInfo userControlInfo)
         {
             Name = StringTable.ResolveString(-1319277885) + userControlInfo.Id.ToString(CultureInfo.InvariantCulture) + StringTable.ResolveString(-1319277868);
         }
@@ -449,12 +449,12 @@ sealed class DocumentManager
             _documentManager = documentManager;
         }
 
-        public void OnDocumentActivated(DocumentInfo documentInfo)
+        public void VisitDocument(DocumentInfo documentInfo)
         {
             _documentManager._project.Delete(documentInfo);
         }
 
-        public void OnUserControlActivated(UserControlDocumentInfo userControlInfo)
+        public void VisitUserControl(UserControlDocumentInfo userControlInfo)
         {
             _documentManager._project.Delete(userControlInfo);
         }
@@ -471,12 +471,12 @@ sealed class DocumentManager
             _userControlChanged = userControlChanged;
         }
 
-        public void OnDocumentActivated(DocumentInfo documentInfo)
+        public void VisitDocument(DocumentInfo documentInfo)
         {
             _documentChanged();
         }
 
-        public void OnUserControlActivated(UserControlDocumentInfo userControlInfo)
+        public void VisitUserControl(UserControlDocumentInfo userControlInfo)
         {
             _userControlChanged();
         }

@@ -260,12 +260,12 @@ internal interface IInputHandler
 }
 
 /// <summary>
-/// Represents a handler which is notified when a document becomes active.
+/// Represents a visitor of page and user-control entries.
 /// </summary>
 internal interface IDocumentActivationHandler
 {
-    void OnDocumentActivated(DocumentInfo document);
-    void OnUserControlActivated(UserControlDocumentInfo userControl);
+    void VisitDocument(DocumentInfo document);
+    void VisitUserControl(UserControlDocumentInfo userControl);
 }
 
 /// <summary>

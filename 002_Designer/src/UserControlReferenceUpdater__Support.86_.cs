@@ -85,7 +85,7 @@ internal sealed class UserControlReferenceUpdater {
 	private void SynchronizeAffected () {
 		UserControlSynchronizer synchronizer = new UserControlSynchronizer(controlRepository, documentManager);
 		foreach (Designer.Core.Documents.UserControlDocumentInfo userControl in affected) {
-			synchronizer.OnUserControlActivated(userControl);
+			synchronizer.VisitUserControl(userControl);
 		}
 	}
 	

@@ -17,12 +17,12 @@ internal sealed class UserControlSynchronizer : IDocumentActivationHandler
         this.documents = documents;
     }
 
-    public void OnDocumentActivated(DocumentInfo document)
+    public void VisitDocument(DocumentInfo document)
     {
         UpdateReferences(document.GetData());
     }
 
-    public void OnUserControlActivated(UserControlDocumentInfo userControl)
+    public void VisitUserControl(UserControlDocumentInfo userControl)
     {
         // resizedControls collects every control whose size changed during this call; it is cleared so
         // results from earlier calls do not leak in.

@@ -81,7 +81,7 @@ internal sealed class WorkspaceController
                     return;
 
                 if (HasDocumnetOpen())
-                    currentDocument.ApplyChange(synchronizer);
+                    currentDocument.AcceptVisitor(synchronizer);
                 documents.SaveAll();
             }
             catch (Exception e)
@@ -325,7 +325,7 @@ internal sealed class WorkspaceController
         foreach (UserControlDocumentInfo info in userControls)
             controls.Add(info);
         foreach (UserControlDocumentInfo info in userControls)
-            info.ApplyChange(synchronizer);
+            info.AcceptVisitor(synchronizer);
         // Control thumbnails render synchronously here. Page thumbnails are queued for the worker
         // instead.
         foreach (UserControlDocumentInfo info in userControls)
@@ -350,7 +350,7 @@ internal sealed class WorkspaceController
             if (!isOpen && !ExecuteSaveAsProject())
                 return;
 
-            currentDocument.ApplyChange(synchronizer);
+            currentDocument.AcceptVisitor(synchronizer);
             if (isOpen && !documents.NeedsUpgrade())
                 documents.UpdateDocument(currentDocument);
             else
@@ -482,7 +482,7 @@ internal sealed class WorkspaceController
                         if (userControl.GetData().GetElementStore().GetElements().Count == 0)
                             DeleteUserControl(userControl);
                         else
-                            userControl.ApplyChange(synchronizer);
+                            userControl.AcceptVisitor(synchronizer);
 
                         UpdateThumbnails();
                         // When it was current, ActivateLastView reloads the surface, so Refresh is
@@ -574,7 +574,7 @@ internal sealed class WorkspaceController
             // Leaving a user control synchronises its changes and queues every thumbnail.
             if (currentDocument is UserControlDocumentInfo)
             {
-                currentDocument.ApplyChange(synchronizer);
+                currentDocument.AcceptVisitor(synchronizer);
                 UpdateThumbnails();
             }
             surface.CloseCurrentTool();

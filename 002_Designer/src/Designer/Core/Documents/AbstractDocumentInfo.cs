@@ -26,7 +26,7 @@ namespace Designer.Core.Documents
 
     private DocumentRenderer renderer;
         
-        internal abstract void ApplyChange(IDocumentActivationHandler editor);
+        internal abstract void AcceptVisitor(IDocumentActivationHandler visitor);
         /// <summary>
         /// Initialize package document
         /// </summary>

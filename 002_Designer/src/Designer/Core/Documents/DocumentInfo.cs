@@ -26,9 +26,9 @@ namespace Designer.Core.Documents
 
         public int Id { get; set; }
 
-        internal override void ApplyChange(IDocumentActivationHandler editor)
+        internal override void AcceptVisitor(IDocumentActivationHandler visitor)
         {
-            editor.OnDocumentActivated(this);
+            visitor.VisitDocument(this);
         }
     }
 }
