@@ -1,14 +1,14 @@
 /// <summary>
-/// Base for contexts that build a document model and give a display name, holding the scheduler
+/// Base for contexts that ask the export scope and the file path, holding the scheduler
 /// passed in.
 /// </summary>
 abstract class ContextBase
 {
     protected IActionScheduler context;
 
-    public abstract DocumentDescriptor CreateModel();
+    public abstract DocumentDescriptor AskScope();
 
-    public abstract string GetDisplayName();
+    public abstract string AskFilePath();
 
     protected ContextBase(IActionScheduler context)
     {

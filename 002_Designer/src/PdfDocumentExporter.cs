@@ -15,7 +15,7 @@ internal sealed class PdfDocumentExporter : ProjectDocumentBase
     {
     }
 
-    public override void ApplyDocumentName(AbstractDocumentInfo coreDocumentInfo, string path)
+    public override void ExportDocument(AbstractDocumentInfo coreDocumentInfo, string path)
     {
         // Each export builds a fresh PDF and paginator, so nothing from an earlier export carries
         // over.
@@ -24,7 +24,7 @@ internal sealed class PdfDocumentExporter : ProjectDocumentBase
         pageSource.Save(path);
     }
 
-    public override void ApplyDocumentsName(IEnumerable<DocumentInfo> coreDocuments, string path)
+    public override void ExportDocuments(IEnumerable<DocumentInfo> coreDocuments, string path)
     {
         CreateDocument();
         foreach (var coreDocument in coreDocuments)

@@ -10,9 +10,9 @@ abstract class ProjectDocumentBase
 {
     protected readonly DocumentView documentService;
 
-    public abstract void ApplyDocumentName(AbstractDocumentInfo documentInfo, string name);
+    public abstract void ExportDocument(AbstractDocumentInfo documentInfo, string fileName);
 
-    public abstract void ApplyDocumentsName(IEnumerable<DocumentInfo> documentsInfo, string name);
+    public abstract void ExportDocuments(IEnumerable<DocumentInfo> documentsInfo, string fileName);
 
     public ProjectDocumentBase(ImageStore imageStore, ControlRepository controlRepository)
     {

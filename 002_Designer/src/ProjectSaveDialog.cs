@@ -7,13 +7,13 @@ internal sealed class ProjectSaveDialog : ContextBase
     {
     }
 
-    public override DocumentDescriptor CreateModel()
+    public override DocumentDescriptor AskScope()
     {
         // The scope question is the one the PDF export asks.
         return context.GetDocumentDescriptor(StringTable.ResolveString(-1319279750));
     }
 
-    public override string GetDisplayName()
+    public override string AskFilePath()
     {
         return context.GetRtfFilePath();
     }

@@ -16,7 +16,7 @@ internal sealed class RtfDocumentExporter : ProjectDocumentBase
     {
     }
 
-    public override void ApplyDocumentName(AbstractDocumentInfo document, string fileName)
+    public override void ExportDocument(AbstractDocumentInfo document, string fileName)
     {
         var flowDocument = new FlowDocument();
 
@@ -25,7 +25,7 @@ internal sealed class RtfDocumentExporter : ProjectDocumentBase
         SaveAsRtf(flowDocument, fileName);
     }
 
-    public override void ApplyDocumentsName(IEnumerable<DocumentInfo> documents, string fileName)
+    public override void ExportDocuments(IEnumerable<DocumentInfo> documents, string fileName)
     {
         var flowDocument = new FlowDocument();
 

@@ -612,20 +612,20 @@ internal sealed class WorkspaceController
         DocumentDescriptor scope = DocumentDescriptor.bExportAll;
         if (HasDocumnetOpen())
         {
-            scope = dialog.CreateModel();
+            scope = dialog.AskScope();
             if (scope == DocumentDescriptor.bDontExport)
                 return;
         }
 
-        string fileName = dialog.GetDisplayName();
+        string fileName = dialog.AskFilePath();
         if (fileName != null)
         {
             try
             {
                 if (scope == DocumentDescriptor.bExportCurrent)
-                    exporter.ApplyDocumentName(currentDocument, fileName);
+                    exporter.ExportDocument(currentDocument, fileName);
                 else
-                    exporter.ApplyDocumentsName(documents.GetDocuments(), fileName);
+                    exporter.ExportDocuments(documents.GetDocuments(), fileName);
             }
             catch (Exception e)
             {
