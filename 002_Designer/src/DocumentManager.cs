@@ -118,12 +118,12 @@ sealed class DocumentManager
         return _fileSavingPresenter.IsSavedFile();
     }
 
-    public bool HasPendingChanges()
+    public bool IsTemporal()
     {
         return _fileSavingPresenter.IsTemporal();
     }
     
-    public void SaveDocument(AbstractDocumentInfo documentInfo)
+    public void LoadDocument(AbstractDocumentInfo documentInfo)
     {
         // An entry not yet written to the package gets an empty state instead of being read from
         // the repository.
@@ -135,15 +135,15 @@ sealed class DocumentManager
 
         lock (_syncObject)
         {
-            _opendingDocument(documentInfo);
+            OpenDocument(documentInfo);
         }
     }
 
-    Document _opendingDocument(AbstractDocumentInfo documentInfo)
+    Document OpenDocument(AbstractDocumentInfo documentInfo)
     {
         // The visitor sets Name to the entry's part name; it must run before Name is read, and the
         // shared builder is only read under the lock.
-        documentInfo.ApplyChange(_stockUnsavedDocumentsVisitor);
+        documentInfo.AcceptVisitor(_stockUnsavedDocumentsVisitor);
         var document = _fileSavingPresenter.ReadDocument(_stockUnsavedDocumentsVisitor.Name);
 
         var changeState = new DocumentState();
@@ -168,7 +168,7 @@ sealed class DocumentManager
         }
         lock (_syncObject)
         {
-            documentInfo.ApplyChange(_stockUnsavedDocumentsVisitor);
+            documentInfo.AcceptVisitor(_stockUnsavedDocumentsVisitor);
             _fileSavingPresenter.SaveDocument(documentInfo.GetData().CreateDocument(), _stockUnsavedDocumentsVisitor.Name);
             // Accept changes only after the write succeeded, so a failed save keeps the entry
             // marked as changed.
@@ -179,7 +179,7 @@ sealed class DocumentManager
             if (!documentInfo.IsInPackage())
             {
                 documentInfo.SetInPackage(true);
-                documentInfo.ApplyChange(_documentChangeNotifier);
+                documentInfo.AcceptVisitor(_documentChangeNotifier);
             }
         }
     }
@@ -204,7 +204,7 @@ sealed class DocumentManager
             // Entries never opened have no state and are left as they are in the package.
             if (document.GetData() != null)
             {
-                document.ApplyChange(_stockUnsavedDocumentsVisitor);
+                document.AcceptVisitor(_stockUnsavedDocumentsVisitor);
                 _fileSavingPresenter.SaveDocument(document.GetData().CreateDocument(), _stockUnsavedDocumentsVisitor.Name);
                 document.SetInPackage(true);
                 document.GetData().Reset();
@@ -218,19 +218,19 @@ sealed class DocumentManager
         {
             // The entry leaves the project before the index is rewritten, so the new index no
             // longer lists it.
-            documentInfo.ApplyChange(_removeDocumentInfoVisitor);
+            documentInfo.AcceptVisitor(_removeDocumentInfoVisitor);
             if (documentInfo.IsInPackage())
             {
-                documentInfo.ApplyChange(_stockUnsavedDocumentsVisitor);
+                documentInfo.AcceptVisitor(_stockUnsavedDocumentsVisitor);
                 _fileSavingPresenter.DeleteEntry(_stockUnsavedDocumentsVisitor.Name);
 
-                documentInfo.ApplyChange(_documentChangeNotifier);
+                documentInfo.AcceptVisitor(_documentChangeNotifier);
             }
             documentInfo.SetData(null);
         }
     }
 
-    public void ReloadProject(string filePath)
+    public void SaveProjectAs(string filePath)
     {
         lock (_syncObject)
         {
@@ -240,7 +240,7 @@ sealed class DocumentManager
         }
     }
 
-    public void MergeProject(string filePath)
+    public void SaveAllAs(string filePath)
     {
         lock (_syncObject)
         {
@@ -274,7 +274,7 @@ sealed class DocumentManager
                         {
                             // Saved documents not currently open are read from the package so
                             // their images still count as used.
-                            documentInfo.ApplyChange(_stockUnsavedDocumentsVisitor);
+                            documentInfo.AcceptVisitor(_stockUnsavedDocumentsVisitor);
                             var document = _fileSavingPresenter.ReadDocument(_stockUnsavedDocumentsVisitor.Name);
                             elements = document.Elements;
                         }
@@ -325,7 +325,7 @@ sealed class DocumentManager
         _fileSavingPresenter.SaveUserControlsInfo(userControlsInfo, _project);
     }
     
-    public List<DocumentInfo> SaveNewDocuments()
+    public List<DocumentInfo> LoadDocuments()
     {
         lock (_syncObject)
         {
@@ -335,7 +335,7 @@ sealed class DocumentManager
                 // their current state.
                 if (documentInfo.IsInPackage() && documentInfo.GetData() == null)
                 {
-                    _opendingDocument(documentInfo);
+                    OpenDocument(documentInfo);
                 }
             }
             return _project.DocumentsInfo;
@@ -356,7 +356,7 @@ sealed class DocumentManager
                     {
                         // Rewriting the index can throw; the old name is restored first so the
                         // entry and the package stay consistent.
-                        documentInfo.ApplyChange(_documentChangeNotifier);
+                        documentInfo.AcceptVisitor(_documentChangeNotifier);
                     }
                     catch
                     {
@@ -368,7 +368,7 @@ sealed class DocumentManager
         }
     }
 
-    public IEnumerable<UserControlDocumentInfo> SaveUserControls()
+    public IEnumerable<UserControlDocumentInfo> LoadUserControls()
     {
         lock (_syncObject)
         {
@@ -378,7 +378,7 @@ sealed class DocumentManager
                 // control has no part to read and an open one keeps its edits.
                 if (userControlInfo.IsInPackage() && userControlInfo.GetData() == null)
                 {
-                    _opendingDocument(userControlInfo);
+                    OpenDocument(userControlInfo);
                 }
             }
             return _project.UserControlsInfo;
@@ -398,7 +398,7 @@ sealed class DocumentManager
         return null;
     }
 
-    public void FlushRepository()
+    public void CreateTemporal()
     {
         _fileSavingPresenter.CreateTemporal();
     }
@@ -426,12 +426,12 @@ sealed class DocumentManager
     {
         public string Name { get; private set; }
 
-        public void OnDocumentActivated(DocumentInfo documentInfo)
+        public void VisitDocument(DocumentInfo documentInfo)
         {
             Name = StringTable.ResolveString(-1319277850) + documentInfo.Id.ToString(CultureInfo.InvariantCulture) + StringTable.ResolveString(-1319277868);
         }
 
-        public void OnUserControlActivated(UserControlDocumentInfo userControlInfo)
+        public void VisitUserControl(UserControlDocumentInfo userControlInfo)
         {
             Name = StringTable.ResolveString(-1319277885) + userControlInfo.Id.ToString(CultureInfo.InvariantCulture) + StringTable.ResolveString(-1319277868);
         }
@@ -449,12 +449,12 @@ sealed class DocumentManager
             _documentManager = documentManager;
         }
 
-        public void OnDocumentActivated(DocumentInfo documentInfo)
+        public void VisitDocument(DocumentInfo documentInfo)
         {
             _documentManager._project.Delete(documentInfo);
         }
 
-        public void OnUserControlActivated(UserControlDocumentInfo userControlInfo)
+        public void VisitUserControl(UserControlDocumentInfo userControlInfo)
         {
             _documentManager._project.Delete(userControlInfo);
         }
@@ -471,12 +471,12 @@ sealed class DocumentManager
             _userControlChanged = userControlChanged;
         }
 
-        public void OnDocumentActivated(DocumentInfo documentInfo)
+        public void VisitDocument(DocumentInfo documentInfo)
         {
             _documentChanged();
         }
 
-        public void OnUserControlActivated(UserControlDocumentInfo userControlInfo)
+        public void VisitUserControl(UserControlDocumentInfo userControlInfo)
         {
             _userControlChanged();
         }

@@ -123,83 +123,83 @@ internal interface IActionScheduler
     /// Each On method registers a callback for that event, and each Can method registers a
     /// predicate that decides whether the operation may run.
     /// </summary>
-    void OnStartup(Action action);
+    void OnOpenProject(Action action);
     void OnShutdown(Action action);
-    void OnNewDocument(Action action);
+    void OnSavePage(Action action);
     void OnNewProject(Action action);
     void OnOpenDocument(Action action);
-    void OnSaveDocument(Action action);
+    void OnSaveProjectAs(Action action);
     void OnCloseDocument(Action action);
-    void OnUndo(Action action);
+    void OnSaveProject(Action action);
     void OnRedo(Action action);
-    void OnCut(Action action);
+    void OnExportImage(Action action);
     void OnCopy(Action action);
-    void OnPaste(Action action);
+    void OnExportRtf(Action action);
     void OnDelete(Action action);
-    void OnSelectAll(Action action);
+    void OnExportPdf(Action action);
     void OnGroup(Action action);
-    void OnUngroup(Action action);
+    void OnNewPage(Action action);
     void OnBringToFront(Action action);
     void OnSendToBack(Action action);
     void OnZoomIn(Action action);
     /// <summary>
-    /// The predicate is asked whether copying is currently allowed.
+    /// The predicate is asked whether the window may close.
     /// </summary>
-    void CanCopy(Func<bool> predicate);
+    void CanClose(Func<bool> predicate);
     void CanPaste(Func<bool> predicate);
-    void OnElementAdded(Action<DocumentViewModel> action);
+    void OnActivateView(Action<DocumentViewModel> action);
     void OnElementRemoved(Action<DocumentViewModel> action);
     /// <summary>
-    /// The predicate receives the element and returns false to keep it from being removed.
+    /// The callback receives the view and returns false when its closing is cancelled.
     /// </summary>
-    void CanRemoveElement(Func<DocumentViewModel, bool> predicate);
+    void OnCloseView(Func<DocumentViewModel, bool> action);
     void CanSelectElement(Func<DocumentViewModel, bool> predicate);
-    void OnLayoutChanged(Action action);
+    void OnAddNote(Action action);
     void OnRefresh(Action action);
-    void OnNoteAdded(Action<Note> action);
+    void OnRemoveNote(Action<Note> action);
     void OnNoteRemoved(Action<Note> action);
     void OnNoteChanged(Action<Note> action);
     void OnNoteSelected(Action<Note> action);
     /// <summary>
-    /// Callbacks receive both notes involved in the swap or merge.
+    /// Callbacks receive both notes involved in the move or merge.
     /// </summary>
-    void OnNotesSwapped(Action<Note, Note> action);
+    void OnMoveNote(Action<Note, Note> action);
     void OnNotesMerged(Action<Note, Note> action);
     void OnDocumentOpened(Action<AbstractDocumentInfo> action);
     void OnDocumentClosed(Action<AbstractDocumentInfo> action);
-    void OnDocumentSaved(Action<DocumentInfo> action);
+    void OnDeletePage(Action<DocumentInfo> action);
     void OnDocumentActivated(Action<DocumentInfo> action);
     void OnDocumentTitleChanged(Action<AbstractDocumentInfo, string> action);
     void OnDocumentPathChanged(Action<AbstractDocumentInfo, string> action);
-    void OnIdle(Action action);
+    void OnNewUserControl(Action action);
     void OnBusy(Action action);
-    void OnUserControlOpened(Action<UserControlDocumentInfo> action);
+    void OnDeleteUserControl(Action<UserControlDocumentInfo> action);
     void OnUserControlClosed(Action<UserControlDocumentInfo> action);
     /// <summary>
     /// The integer passed with the element is its position in the library.
     /// </summary>
-    void OnLibraryElementAdded(Action<IElementInfo, int> action);
+    void OnInsertElement(Action<IElementInfo, int> action);
     void OnLibraryElementRemoved(Action<IElementInfo, int> action);
-    void CanCloseUserControl(Func<UserControlDocumentInfo, bool> predicate);
+    void OnInsertUserControl(Func<UserControlDocumentInfo, bool> action);
     void CanOpenUserControl(Func<UserControlDocumentInfo, bool> predicate);
-    void OnBeginEdit(Action action);
+    void OnSelectAll(Action action);
     void OnEndEdit(Action action);
-    PropertiesEditor CreateEditor(FrameworkElement control);
+    PropertiesEditor OpenEditor(FrameworkElement control);
     /// <summary>
-    /// Brings the scheduler back to its starting state.
+    /// Closes the property editor.
     /// </summary>
-    void Reset();
-    EditorDescriptor GetEditor(string name);
-    string GetTitle();
+    void CloseEditor();
+    EditorDescriptor AskSaveChanges(string name);
+    string GetOpenFilePath();
     string GetDescription();
-    string GetFilePath();
+    string GetImageFilePath();
     /// <summary>
     /// Asks where to save the project; null or empty when the user cancels.
     /// </summary>
     string GetSaveFilePath();
-    string GetStatusText();
-    string GetLabel();
-    void SetTitle(string title);
+    string GetRtfFilePath();
+    string GetPdfFilePath();
+    void ShowError(string message);
     void SetSelection(object selection);
     void SetClipboard(object content);
     void ShowElement(DocumentViewModel element);
@@ -214,12 +214,12 @@ internal interface IActionScheduler
     void OpenUserControl(UserControlDocumentInfo userControl);
     void ClearSelection();
     void Validate();
-    bool IsDocumentOpen(string path);
+    bool ConfirmDeletePage(string name);
     void OpenUserControls(IEnumerable<UserControlDocumentInfo> userControls);
     /// <summary>
-    /// Use this to check a position before passing it to operations that take an index.
+    /// Asks whether a user control used by the given number of pages is to be deleted.
     /// </summary>
-    bool IsIndexValid(int index);
+    bool ConfirmDeleteUserControl(int count);
     DocumentDescriptor GetDocumentDescriptor(string path);
 }
 
@@ -260,12 +260,12 @@ internal interface IInputHandler
 }
 
 /// <summary>
-/// Represents a handler which is notified when a document becomes active.
+/// Represents a visitor of page and user-control entries.
 /// </summary>
 internal interface IDocumentActivationHandler
 {
-    void OnDocumentActivated(DocumentInfo document);
-    void OnUserControlActivated(UserControlDocumentInfo userControl);
+    void VisitDocument(DocumentInfo document);
+    void VisitUserControl(UserControlDocumentInfo userControl);
 }
 
 /// <summary>

@@ -41,11 +41,11 @@ internal sealed class WorkspaceController
         views = new DocumentViewRegistry();
 
         /* Add events handler to Core project. */
-        window.OnLibraryElementAdded(new Action<IElementInfo, int>(InsertElement));
+        window.OnInsertElement(new Action<IElementInfo, int>(InsertElement));
         // Refuses when info is the current document, has no elements, or places the current user
         // control. Otherwise the template is inserted at index 0. The template's info
         // is set before these checks either way.
-        window.CanCloseUserControl(new Func<UserControlDocumentInfo, bool>((UserControlDocumentInfo info) => {
+        window.OnInsertUserControl(new Func<UserControlDocumentInfo, bool>((UserControlDocumentInfo info) => {
             surface.ControlFactory().GetUserControlReferenceInfo().UserControlDocumentInfo = info;
             if (currentDocument == info || info.GetData().GetElementStore().GetElements().Count == 0)
                 return false;
@@ -59,21 +59,21 @@ internal sealed class WorkspaceController
             InsertElement(surface.ControlFactory().GetUserControlReferenceInfo(), 0);
             return true;
         }));
-        window.OnStartup(new Action(() => {
-            string fileName = designerWindow.GetTitle();
-            // A null title or a cancelled save prompt skips loading.
+        window.OnOpenProject(new Action(() => {
+            string fileName = designerWindow.GetOpenFilePath();
+            // A cancelled open dialog or save prompt skips loading.
             if (fileName == null || !SaveWork())
                 return;
 
             LoadProject(fileName);
         }));
-        window.OnNewDocument(new Action(SaveClick));
-        window.OnSaveDocument(new Action(() => {
+        window.OnSavePage(new Action(SavePage));
+        window.OnSaveProjectAs(new Action(() => {
             string fileName = designerWindow.GetSaveFilePath();
             if (!string.IsNullOrEmpty(fileName))
-                documents.MergeProject(fileName);
+                documents.SaveAllAs(fileName);
         }));
-        window.OnUndo(new Action(() => {
+        window.OnSaveProject(new Action(() => {
             try
             {
                 // With no project file yet, a Save As path must be chosen. Cancelling it aborts.
@@ -81,15 +81,15 @@ internal sealed class WorkspaceController
                     return;
 
                 if (HasDocumnetOpen())
-                    currentDocument.ApplyChange(synchronizer);
+                    currentDocument.AcceptVisitor(synchronizer);
                 documents.SaveAll();
             }
             catch (Exception e)
             {
-                designerWindow.SetTitle(StringTable.ResolveString(-1319285014) + e.Message);
+                designerWindow.ShowError(StringTable.ResolveString(-1319285014) + e.Message);
             }
         }));
-        window.OnUngroup(new Action(() => {
+        window.OnNewPage(new Action(() => {
             DocumentInfo document = documents.CreateDocument();
             OpenInView(document);
             UpdateDocumentList();
@@ -98,34 +98,34 @@ internal sealed class WorkspaceController
         window.OnNewProject(new Action(ResetWorkspace));
         // Closing: once nothing is cancelled, the temporary file of a project never saved under a
         // name is removed.
-        window.CanCopy(new Func<bool>(() => {
+        window.CanClose(new Func<bool>(() => {
             if (!SaveWork())
                 return false;
             documents.DiscardTemporal();
             return true;
         }));
-        window.OnCut(new Action(ExportImage));
-        window.OnElementAdded(new Action<DocumentViewModel>(ActivateView));
-        window.CanRemoveElement(new Func<DocumentViewModel, bool>(CloseView));
-        window.OnLayoutChanged(new Action(() => {
+        window.OnExportImage(new Action(ExportImage));
+        window.OnActivateView(new Action<DocumentViewModel>(ActivateView));
+        window.OnCloseView(new Func<DocumentViewModel, bool>(CloseView));
+        window.OnAddNote(new Action(() => {
             if (HasDocumnetOpen())
             {
                 Note note = currentDocument.GetData().GetNoteStore().CreateNote();
                 designerWindow.AddNote(note);
             }
         }));
-        window.OnNoteAdded(new Action<Note>(RemoveNote));
-        window.OnNotesSwapped(new Action<Note, Note>(SwapNotes));
+        window.OnRemoveNote(new Action<Note>(RemoveNote));
+        window.OnMoveNote(new Action<Note, Note>(MoveNote));
         window.OnNoteChanged(new Action<Note>(UpdateNote));
-        window.OnPaste(new Action(() => {
+        window.OnExportRtf(new Action(() => {
             ProjectSaveDialog dialog = new ProjectSaveDialog(designerWindow);
             Export(dialog, new RtfDocumentExporter(surface.ImageCache(), surface.UserControls()));
         }));
-        window.OnSelectAll(new Action(ExportPdf));
+        window.OnExportPdf(new Action(ExportPdf));
         window.OnDocumentOpened(new Action<AbstractDocumentInfo>(ShowDocument));
-        window.OnDocumentSaved(new Action<DocumentInfo>((DocumentInfo info) =>
+        window.OnDeletePage(new Action<DocumentInfo>((DocumentInfo info) =>
         {
-            if (designerWindow.IsDocumentOpen(info.Name))
+            if (designerWindow.ConfirmDeletePage(info.Name))
             {
                 try
                 {
@@ -134,24 +134,24 @@ internal sealed class WorkspaceController
                 }
                 catch (Exception)
                 {
-                    designerWindow.SetTitle("Error: Document " + info.Name);
+                    designerWindow.ShowError("Error: Document " + info.Name);
                     return;
                 }
                 UpdateDocumentList();
             }
         }));
         window.OnDocumentTitleChanged(new Action<AbstractDocumentInfo, string>(RenameDocument));
-        window.OnIdle(new Action(CreateUserControl));
-        window.OnUserControlOpened(new Action<UserControlDocumentInfo>((UserControlDocumentInfo info) => {
-            ICountedCollection<DocumentInfo> modifiedDocs = documents.FindDocuments(info.Id);
-            // Checked only when some documents use this control. Otherwise the edit goes ahead
+        window.OnNewUserControl(new Action(CreateUserControl));
+        window.OnDeleteUserControl(new Action<UserControlDocumentInfo>((UserControlDocumentInfo info) => {
+            ICountedCollection<DocumentInfo> usingDocuments = documents.FindDocuments(info.Id);
+            // Checked only when some documents use this control. Otherwise the deletion goes ahead
             // without asking.
-            if (modifiedDocs.Count != 0 && !designerWindow.IsIndexValid(modifiedDocs.Count))
+            if (usingDocuments.Count != 0 && !designerWindow.ConfirmDeleteUserControl(usingDocuments.Count))
                 return;
 
-            EditUserControl(info);
+            DeleteUserControl(info);
         }));
-        window.OnBeginEdit(new Action(SelectAll));
+        window.OnSelectAll(new Action(SelectAll));
 
         // Captured on the constructing thread. Thumbnail renders are posted back to it, so this
         // controller needs to be built on the UI thread.
@@ -175,19 +175,19 @@ internal sealed class WorkspaceController
         tool.UpdateInfo(info, index);
     }
 
-    private void EditUserControl(UserControlDocumentInfo info)
+    private void DeleteUserControl(UserControlDocumentInfo info)
     {
         // With no project file yet, a temporary one is made, since the deletion saves the project.
         // A failure to make it aborts the deletion.
-        if (!documents.IsOpen() && !documents.HasPendingChanges())
+        if (!documents.IsOpen() && !documents.IsTemporal())
         {
             try
             {
-                documents.FlushRepository();
+                documents.CreateTemporal();
             }
             catch (Exception)
             {
-                designerWindow.SetTitle(StringTable.ResolveString(-1319286410));
+                designerWindow.ShowError(StringTable.ResolveString(-1319286410));
                 return;
             }
         }
@@ -230,7 +230,7 @@ internal sealed class WorkspaceController
         }
         catch (Exception)
         {
-            designerWindow.SetTitle(StringTable.ResolveString(-1319285080) + document.Name);
+            designerWindow.ShowError(StringTable.ResolveString(-1319285080) + document.Name);
             return;
         }
 
@@ -274,7 +274,7 @@ internal sealed class WorkspaceController
             currentDocument.GetData().GetNoteStore().TouchNote(note);
     }
 
-    private void SwapNotes(Note first, Note second)
+    private void MoveNote(Note first, Note second)
     {
         if (HasDocumnetOpen())
             currentDocument.GetData().GetNoteStore().MoveNote(first, second);
@@ -305,7 +305,7 @@ internal sealed class WorkspaceController
         Project newProject = null;
         try
         {
-            // On failure the error goes to the title and controls keep their previous content.
+            // On failure the error is shown and controls keep their previous content.
             newProject = documents.LoadProject(fullFileName);
             surface.SetProjectGuid(documents.GetProjectGuid());
             designerWindow.OpenDocuments(newProject.DocumentsInfo);
@@ -313,19 +313,19 @@ internal sealed class WorkspaceController
         }
         catch (Exception e)
         {
-            designerWindow.SetTitle(StringTable.ResolveString(-1319285099) + e.Message);
+            designerWindow.ShowError(StringTable.ResolveString(-1319285099) + e.Message);
             return;
         }
 
         controls.Clear();
-        documents.SaveNewDocuments();
+        documents.LoadDocuments();
         // Every control is registered before any is synchronised, and all are synchronised before
         // their thumbnails render.
-        IEnumerable<UserControlDocumentInfo> userControls = documents.SaveUserControls();
+        IEnumerable<UserControlDocumentInfo> userControls = documents.LoadUserControls();
         foreach (UserControlDocumentInfo info in userControls)
             controls.Add(info);
         foreach (UserControlDocumentInfo info in userControls)
-            info.ApplyChange(synchronizer);
+            info.AcceptVisitor(synchronizer);
         // Control thumbnails render synchronously here. Page thumbnails are queued for the worker
         // instead.
         foreach (UserControlDocumentInfo info in userControls)
@@ -337,7 +337,7 @@ internal sealed class WorkspaceController
             OpenInView(newProject.DocumentsInfo[0]);
     }
 
-    private void SaveClick()
+    private void SavePage()
     {
         if (!HasDocumnetOpen())
             return;
@@ -350,7 +350,7 @@ internal sealed class WorkspaceController
             if (!isOpen && !ExecuteSaveAsProject())
                 return;
 
-            currentDocument.ApplyChange(synchronizer);
+            currentDocument.AcceptVisitor(synchronizer);
             if (isOpen && !documents.NeedsUpgrade())
                 documents.UpdateDocument(currentDocument);
             else
@@ -359,7 +359,7 @@ internal sealed class WorkspaceController
         }
         catch (Exception e)
         {
-            designerWindow.SetTitle(StringTable.ResolveString(-1319285014) + e.Message);
+            designerWindow.ShowError(StringTable.ResolveString(-1319285014) + e.Message);
         }
     }
 
@@ -368,7 +368,7 @@ internal sealed class WorkspaceController
         if (!HasDocumnetOpen())
             return;
 
-        string fileName = designerWindow.GetFilePath();
+        string fileName = designerWindow.GetImageFilePath();
         if (fileName != null)
         {
             try
@@ -378,7 +378,7 @@ internal sealed class WorkspaceController
             }
             catch (Exception e)
             {
-                designerWindow.SetTitle(string.Format(StringTable.ResolveString(-1319285045), e.Message));
+                designerWindow.ShowError(string.Format(StringTable.ResolveString(-1319285045), e.Message));
             }
         }
     }
@@ -461,7 +461,7 @@ internal sealed class WorkspaceController
         }
 
         AbstractDocumentInfo document = view.GetDocument();
-        switch (designerWindow.GetEditor(view.Name))
+        switch (designerWindow.AskSaveChanges(view.Name))
         {
             case EditorDescriptor.Cancel:
                 return false;
@@ -471,18 +471,18 @@ internal sealed class WorkspaceController
                     bool wasCurrent = IsCurrent(view);
                     DetachView(view);
                     documents.ReleaseDocument(document);
-                    documents.SaveDocument(document);
+                    documents.LoadDocument(document);
 
                     UserControlDocumentInfo userControl = document as UserControlDocumentInfo;
                     if (userControl != null)
                     {
                         controls.Update(userControl);
-                        // An emptied control goes through EditUserControl. Otherwise its changes
+                        // An emptied control goes through DeleteUserControl. Otherwise its changes
                         // are synchronised into the documents.
                         if (userControl.GetData().GetElementStore().GetElements().Count == 0)
-                            EditUserControl(userControl);
+                            DeleteUserControl(userControl);
                         else
-                            userControl.ApplyChange(synchronizer);
+                            userControl.AcceptVisitor(synchronizer);
 
                         UpdateThumbnails();
                         // When it was current, ActivateLastView reloads the surface, so Refresh is
@@ -506,7 +506,7 @@ internal sealed class WorkspaceController
                 }
                 catch (Exception e)
                 {
-                    designerWindow.SetTitle(StringTable.ResolveString(-1319285014) + e.Message);
+                    designerWindow.ShowError(StringTable.ResolveString(-1319285014) + e.Message);
                     return false;
                 }
                 CloseViewWithoutSaving(view);
@@ -574,7 +574,7 @@ internal sealed class WorkspaceController
             // Leaving a user control synchronises its changes and queues every thumbnail.
             if (currentDocument is UserControlDocumentInfo)
             {
-                currentDocument.ApplyChange(synchronizer);
+                currentDocument.AcceptVisitor(synchronizer);
                 UpdateThumbnails();
             }
             surface.CloseCurrentTool();
@@ -601,8 +601,8 @@ internal sealed class WorkspaceController
         {
             return false;
         }
-        // Returns true once a path is chosen. Exceptions from ReloadProject reach the caller.
-        documents.ReloadProject(fileName);
+        // Returns true once a path is chosen. Exceptions from SaveProjectAs reach the caller.
+        documents.SaveProjectAs(fileName);
         return true;
     }
 
@@ -612,24 +612,24 @@ internal sealed class WorkspaceController
         DocumentDescriptor scope = DocumentDescriptor.bExportAll;
         if (HasDocumnetOpen())
         {
-            scope = dialog.CreateModel();
+            scope = dialog.AskScope();
             if (scope == DocumentDescriptor.bDontExport)
                 return;
         }
 
-        string fileName = dialog.GetDisplayName();
+        string fileName = dialog.AskFilePath();
         if (fileName != null)
         {
             try
             {
                 if (scope == DocumentDescriptor.bExportCurrent)
-                    exporter.ApplyDocumentName(currentDocument, fileName);
+                    exporter.ExportDocument(currentDocument, fileName);
                 else
-                    exporter.ApplyDocumentsName(documents.GetDocuments(), fileName);
+                    exporter.ExportDocuments(documents.GetDocuments(), fileName);
             }
             catch (Exception e)
             {
-                designerWindow.SetTitle(string.Format(StringTable.ResolveString(-1319285205), e.Message));
+                designerWindow.ShowError(string.Format(StringTable.ResolveString(-1319285205), e.Message));
             }
         }
     }
@@ -648,10 +648,10 @@ internal sealed class WorkspaceController
                 return false;
         }
 
-        if (documents.HasPendingChanges())
+        if (documents.IsTemporal())
         {
             // Only Cancel aborts. With Yes, the Save As result does not change the return value.
-            switch (designerWindow.GetEditor(string.Empty))
+            switch (designerWindow.AskSaveChanges(string.Empty))
             {
                 case EditorDescriptor.Cancel:
                     return false;
@@ -675,7 +675,7 @@ internal sealed class WorkspaceController
         }
         catch (Exception e)
         {
-            designerWindow.SetTitle(StringTable.ResolveString(-1319285232) + e.Message);
+            designerWindow.ShowError(StringTable.ResolveString(-1319285232) + e.Message);
         }
     }
 

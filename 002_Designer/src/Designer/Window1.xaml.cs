@@ -40,7 +40,7 @@ namespace Designer
         private Func<UserControlDocumentInfo, bool> insertUserControl;
         private Action openProject, savePage, saveProjectAs, saveProject, newPage, newProject,
             exportImage, addNote, exportRtf, exportPdf, newUserControl, selectAll;
-        private Func<bool> saveWork;
+        private Func<bool> canClose;
         private Action<DocumentViewModel> activateView;
         private Func<DocumentViewModel, bool> closeView;
         private Action<Note> removeNote, noteChanged;
@@ -102,7 +102,7 @@ namespace Designer
         /// <summary>
         /// Shows a message to the user.
         /// </summary>
-        public void IncreaseVersion(string message)
+        public void ShowMessage(string message)
         {
             MessageBox.Show(this, message, Title);
         }
@@ -116,30 +116,30 @@ namespace Designer
 
         #region Registrations of WorkspaceController
 
-        void IActionScheduler.OnLibraryElementAdded(Action<IElementInfo, int> action) { insertElement = action; }
-        void IActionScheduler.CanCloseUserControl(Func<UserControlDocumentInfo, bool> predicate) { insertUserControl = predicate; }
-        void IActionScheduler.OnStartup(Action action) { openProject = action; }
-        void IActionScheduler.OnNewDocument(Action action) { savePage = action; }
-        void IActionScheduler.OnSaveDocument(Action action) { saveProjectAs = action; }
-        void IActionScheduler.OnUndo(Action action) { saveProject = action; }
-        void IActionScheduler.OnUngroup(Action action) { newPage = action; }
+        void IActionScheduler.OnInsertElement(Action<IElementInfo, int> action) { insertElement = action; }
+        void IActionScheduler.OnInsertUserControl(Func<UserControlDocumentInfo, bool> action) { insertUserControl = action; }
+        void IActionScheduler.OnOpenProject(Action action) { openProject = action; }
+        void IActionScheduler.OnSavePage(Action action) { savePage = action; }
+        void IActionScheduler.OnSaveProjectAs(Action action) { saveProjectAs = action; }
+        void IActionScheduler.OnSaveProject(Action action) { saveProject = action; }
+        void IActionScheduler.OnNewPage(Action action) { newPage = action; }
         void IActionScheduler.OnNewProject(Action action) { newProject = action; }
-        void IActionScheduler.CanCopy(Func<bool> predicate) { saveWork = predicate; }
-        void IActionScheduler.OnCut(Action action) { exportImage = action; }
-        void IActionScheduler.OnElementAdded(Action<DocumentViewModel> action) { activateView = action; }
-        void IActionScheduler.CanRemoveElement(Func<DocumentViewModel, bool> predicate) { closeView = predicate; }
-        void IActionScheduler.OnLayoutChanged(Action action) { addNote = action; }
-        void IActionScheduler.OnNoteAdded(Action<Note> action) { removeNote = action; }
-        void IActionScheduler.OnNotesSwapped(Action<Note, Note> action) { moveNote = action; }
+        void IActionScheduler.CanClose(Func<bool> predicate) { canClose = predicate; }
+        void IActionScheduler.OnExportImage(Action action) { exportImage = action; }
+        void IActionScheduler.OnActivateView(Action<DocumentViewModel> action) { activateView = action; }
+        void IActionScheduler.OnCloseView(Func<DocumentViewModel, bool> action) { closeView = action; }
+        void IActionScheduler.OnAddNote(Action action) { addNote = action; }
+        void IActionScheduler.OnRemoveNote(Action<Note> action) { removeNote = action; }
+        void IActionScheduler.OnMoveNote(Action<Note, Note> action) { moveNote = action; }
         void IActionScheduler.OnNoteChanged(Action<Note> action) { noteChanged = action; }
-        void IActionScheduler.OnPaste(Action action) { exportRtf = action; }
-        void IActionScheduler.OnSelectAll(Action action) { exportPdf = action; }
+        void IActionScheduler.OnExportRtf(Action action) { exportRtf = action; }
+        void IActionScheduler.OnExportPdf(Action action) { exportPdf = action; }
         void IActionScheduler.OnDocumentOpened(Action<AbstractDocumentInfo> action) { showDocument = action; }
-        void IActionScheduler.OnDocumentSaved(Action<DocumentInfo> action) { deletePage = action; }
+        void IActionScheduler.OnDeletePage(Action<DocumentInfo> action) { deletePage = action; }
         void IActionScheduler.OnDocumentTitleChanged(Action<AbstractDocumentInfo, string> action) { renameDocument = action; }
-        void IActionScheduler.OnIdle(Action action) { newUserControl = action; }
-        void IActionScheduler.OnUserControlOpened(Action<UserControlDocumentInfo> action) { deleteUserControl = action; }
-        void IActionScheduler.OnBeginEdit(Action action) { selectAll = action; }
+        void IActionScheduler.OnNewUserControl(Action action) { newUserControl = action; }
+        void IActionScheduler.OnDeleteUserControl(Action<UserControlDocumentInfo> action) { deleteUserControl = action; }
+        void IActionScheduler.OnSelectAll(Action action) { selectAll = action; }
 
         /* Registrations WorkspaceController does not make. */
         void IActionScheduler.OnShutdown(Action action) { }
@@ -175,7 +175,7 @@ namespace Designer
         /// <summary>
         /// The project file to open; null when cancelled.
         /// </summary>
-        string IActionScheduler.GetTitle()
+        string IActionScheduler.GetOpenFilePath()
         {
             return AskPath(new OpenFileDialog(), ProjectFilter);
         }
@@ -188,7 +188,7 @@ namespace Designer
         /// <summary>
         /// The image file the page is exported to.
         /// </summary>
-        string IActionScheduler.GetFilePath()
+        string IActionScheduler.GetImageFilePath()
         {
             return AskPath(new SaveFileDialog(), "PNG image|*.png|JPEG image|*.jpg|BMP image|*.bmp|TIFF image|*.tif|GIF image|*.gif");
         }
@@ -196,7 +196,7 @@ namespace Designer
         /// <summary>
         /// The RTF file of the export.
         /// </summary>
-        string IActionScheduler.GetStatusText()
+        string IActionScheduler.GetRtfFilePath()
         {
             return AskPath(new SaveFileDialog(), "RTF document|*.rtf");
         }
@@ -204,7 +204,7 @@ namespace Designer
         /// <summary>
         /// The PDF file of the export.
         /// </summary>
-        string IActionScheduler.GetLabel()
+        string IActionScheduler.GetPdfFilePath()
         {
             return AskPath(new SaveFileDialog(), "PDF document|*.pdf");
         }
@@ -236,7 +236,7 @@ namespace Designer
         /// <summary>
         /// The save prompt: Yes saves, No discards, Cancel keeps the document open.
         /// </summary>
-        EditorDescriptor IActionScheduler.GetEditor(string name)
+        EditorDescriptor IActionScheduler.AskSaveChanges(string name)
         {
             switch (MessageBox.Show(this, "Save the changes to " + (name == string.Empty ? "the project" : name) + "?", Title, MessageBoxButton.YesNoCancel))
             {
@@ -249,10 +249,10 @@ namespace Designer
         /// <summary>
         /// Asks whether the named page is to be deleted.
         /// </summary>
-        bool IActionScheduler.IsDocumentOpen(string path)
+        bool IActionScheduler.ConfirmDeletePage(string name)
         {
             DoYouWantToDelete dialog = new DoYouWantToDelete { Owner = this };
-            dialog.SetMessage(path);
+            dialog.SetMessage(name);
             dialog.ShowDialog();
             return dialog.IsConfirmed();
         }
@@ -260,10 +260,10 @@ namespace Designer
         /// <summary>
         /// Asks whether a user control used by the given number of pages is to be deleted.
         /// </summary>
-        bool IActionScheduler.IsIndexValid(int index)
+        bool IActionScheduler.ConfirmDeleteUserControl(int count)
         {
             ControlIsUsedInDocuments dialog = new ControlIsUsedInDocuments { Owner = this };
-            dialog.SetCount(index);
+            dialog.SetCount(count);
             dialog.ShowDialog();
             return dialog.IsConfirmed();
         }
@@ -278,17 +278,17 @@ namespace Designer
         /// <summary>
         /// Reports an error of a job.
         /// </summary>
-        void IActionScheduler.SetTitle(string title)
+        void IActionScheduler.ShowError(string message)
         {
-            StatusText.Text = title;
-            IncreaseVersion(title);
+            StatusText.Text = message;
+            ShowMessage(message);
         }
 
         #endregion
 
         #region What WorkspaceController shows
 
-        PropertiesEditor IActionScheduler.CreateEditor(FrameworkElement control)
+        PropertiesEditor IActionScheduler.OpenEditor(FrameworkElement control)
         {
             PropertiesEditor editor = surface.ControlFactory().CreateEditor(control);
             if (editor != null)
@@ -304,7 +304,7 @@ namespace Designer
         /// <summary>
         /// Closes the property editor; the page's commands are back.
         /// </summary>
-        void IActionScheduler.Reset()
+        void IActionScheduler.CloseEditor()
         {
             EditorHost.Children.Clear();
             BindCommands(surface.Services());
@@ -605,7 +605,7 @@ namespace Designer
         /// </summary>
         protected override void OnClosing(CancelEventArgs e)
         {
-            if (!e.Cancel && saveWork != null && !saveWork())
+            if (!e.Cancel && canClose != null && !canClose())
                 e.Cancel = true;
             if (!e.Cancel)
                 base.OnClosing(e);
