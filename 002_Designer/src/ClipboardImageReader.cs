@@ -8,10 +8,10 @@ internal sealed class ClipboardImageReader {
 		if (stream != null) {
 			byte[] data = new byte[stream.Length];
 			stream.Read(data, 0, data.Length);
-			WindowMetrics info = StructMarshal.ReadStruct<WindowMetrics>(data);
+			BitmapInfoHeader info = StructMarshal.ReadStruct<BitmapInfoHeader>(data);
 			int fileHeaderSize = System.Runtime.InteropServices.Marshal.SizeOf(typeof(BitmapFileHeader));
-			int infoHeaderSize = info.Value1;
-			int fileSize = fileHeaderSize + info.Value1 + info.Value7;
+			int infoHeaderSize = info.Size;
+			int fileSize = fileHeaderSize + info.Size + info.SizeImage;
 			BitmapFileHeader fileHeader;
 			fileHeader = default(BitmapFileHeader);
 			fileHeader.Type = BitmapFileHeader.BitmapSignature;
@@ -20,7 +20,7 @@ internal sealed class ClipboardImageReader {
 			fileHeader.Reserved2 = 0;
 			// The pixel data offset is the file header, plus the info header, plus four bytes per
 			// colour-table entry.
-			fileHeader.OffBits = fileHeaderSize + infoHeaderSize + info.Value10 * 4;
+			fileHeader.OffBits = fileHeaderSize + infoHeaderSize + info.ClrUsed * 4;
 			byte[] headerBytes = StructMarshal.WriteStruct<BitmapFileHeader>(fileHeader);
 			System.IO.MemoryStream output = new System.IO.MemoryStream();
 			output.Write(headerBytes, 0, fileHeaderSize);

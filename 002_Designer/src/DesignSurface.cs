@@ -483,7 +483,7 @@ internal sealed class ImageClipboardConverter : IElementConverter
     /// data.
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName]
-    public bool IsConvertible()
+    public bool HasMissingImage()
     {
         return this.hasMissingImage;
     }

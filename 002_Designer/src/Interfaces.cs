@@ -52,10 +52,9 @@ internal interface IElementConverter
     object FromElement(Element element);
     Element ToElement(object value);
     /// <summary>
-    /// Converters can report that they do not apply, so check this before calling the conversion
-    /// methods.
+    /// Whether a pasted picture's image was missing; the paste then tells the user so.
     /// </summary>
-    bool IsConvertible();
+    bool HasMissingImage();
 }
 
 /// <summary>
@@ -280,20 +279,21 @@ internal interface ILayoutMeasurerProvider
 }
 
 /// <summary>
+/// The bitmap info header (BITMAPINFOHEADER) that clipboard bitmap data begins with.
 /// The fields are public and laid out in declaration order, mixing int and short, so reordering or
 /// retyping them changes the struct's layout.
 /// </summary>
-internal struct WindowMetrics
+internal struct BitmapInfoHeader
 {
-    public int Value1;
-    public int Value2;
-    public int Value3;
-    public short Value4;
-    public short Value5;
-    public int Value6;
-    public int Value7;
-    public int Value8;
-    public int Value9;
-    public int Value10;
-    public int Value11;
+    public int Size;
+    public int Width;
+    public int Height;
+    public short Planes;
+    public short BitCount;
+    public int Compression;
+    public int SizeImage;
+    public int XPelsPerMeter;
+    public int YPelsPerMeter;
+    public int ClrUsed;
+    public int ClrImportant;
 }

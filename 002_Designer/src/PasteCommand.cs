@@ -93,7 +93,7 @@ internal sealed class PasteCommand : ICommand
                         collection = com.PlaceElements(collctn, parameter);
 
                     // This check runs even when no element was placed.
-                    if (creator.IsConvertible())
+                    if (creator.HasMissingImage())
                     {
                         Designer.Window1 secondSide = window as Designer.Window1;
                         if (secondSide != null)

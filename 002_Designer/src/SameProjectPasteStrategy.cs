@@ -27,7 +27,7 @@ internal sealed class SameProjectPasteStrategy : IElementConverter
         return withData != null ? withData.Image : value as Element;
     }
 
-    public bool IsConvertible()
+    public bool HasMissingImage()
     {
         return false;
     }
