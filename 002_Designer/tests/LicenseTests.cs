@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-// The trial and the licence key, kept in the (Mono: per-home) registry (issues 6 and 11).
+// The trial and the licence key, kept in the (Mono: per-home) registry.
 public class LicenseTests
 {
     [Fact]
