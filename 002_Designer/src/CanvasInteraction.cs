@@ -111,14 +111,14 @@ internal sealed class CanvasInteraction : ToolBase
         selectionManager.RemoveManySelectionChanged(new SelectionManager.SelectionChangedHandler(Context.Services().DistributeVerticallyCommand().OnSelectionChanged));
     }
 
-    private void OnPreviewMouseLeftButtonDown(object a, MouseButtonEventArgs b)
+    private void OnPreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
     {
         // A double click on a hit element opens its properties editor. A snapshot and the size
         // record are taken first so the edit can be undone as one step.
-        if (b.ClickCount == 2 && selectionManager.HasHitElement())
+        if (e.ClickCount == 2 && selectionManager.HasHitElement())
         {
             // Like every press on the canvas, this one is kept from the element's view.
-            b.Handled = true;
+            e.Handled = true;
             Element element = selectionManager.GetHitElement();
             beforeChange = element.Clone();
             mockupChangeSize = new MoveResizeChange(Context.UndoManager(), element);
@@ -140,14 +140,14 @@ internal sealed class CanvasInteraction : ToolBase
             Deactivate();
             return;
         }
-        Point position = b.GetPosition(Context.Canvas());
+        Point position = e.GetPosition(Context.Canvas());
         // Positions are floored to whole units so drags and selection use integer coordinates.
         position.X = Math.Floor(position.X);
         position.Y = Math.Floor(position.Y);
         // The mouse is captured so the release is received even when it happens off the canvas.
         Context.Canvas().CaptureMouse();
         selectionManager.HandleMouseDown(position);
-        b.Handled = true;
+        e.Handled = true;
         if (!selectionManager.HasHitElement())
         {
             abstractSelectionRectangle.OnMouseDown(position);
@@ -213,35 +213,35 @@ internal sealed class CanvasInteraction : ToolBase
         Activate();
     }
 
-    private void OnMouseLeftButtonUp(object a, MouseButtonEventArgs b)
+    private void OnMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
     {
         Context.Canvas().ReleaseMouseCapture();
         state.OnMouseUp();
         // Every release goes back to the plain selection tool, whatever tool was active.
         ChangeState(new SelectionTool(Context, selectionManager));
-        selectionManager.HandleMouseUp(b.GetPosition(Context.Canvas()));
-        b.Handled = true;
+        selectionManager.HandleMouseUp(e.GetPosition(Context.Canvas()));
+        e.Handled = true;
     }
 
-    private void OnMouseMove(object a, MouseEventArgs b)
+    private void OnMouseMove(object sender, MouseEventArgs e)
     {
-        Point i = b.GetPosition(Context.Canvas());
-        i.X = Math.Floor(i.X);
-        i.Y = Math.Floor(i.Y);
-        state.OnMouseMove(i, b);
-        b.Handled = true;
+        Point position = e.GetPosition(Context.Canvas());
+        position.X = Math.Floor(position.X);
+        position.Y = Math.Floor(position.Y);
+        state.OnMouseMove(position, e);
+        e.Handled = true;
     }
 
-    private void OnPreviewKeyDown(object a, KeyEventArgs b)
+    private void OnPreviewKeyDown(object sender, KeyEventArgs e)
     {
         // Ctrl+A selects everything here and is not passed to the current tool.
-        if (b.Key == Key.A && (Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control)
+        if (e.Key == Key.A && (Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control)
         {
             selectionManager.SelectAll();
         }
         else
         {
-            state.OnKeyDown(b);
+            state.OnKeyDown(e);
         }
     }
 
