@@ -206,46 +206,29 @@ internal sealed class DocumentRepository
     }
     private DocumentsInfoList ReadDocumentsInfo()
     {
-        Stream stream = this.archive.OpenEntry("Documents.xml");
-        try
-        {
-            System.Xml.Serialization.XmlSerializer serializer = GetDocumentsInfoSerializer();
-            System.Xml.XmlReader xmlReader = XmlReader.Create(stream);
-            DocumentsInfoList documentsInfo = serializer.Deserialize(xmlReader) as DocumentsInfoList;
-            return documentsInfo;
-        }
-        finally
-        {
-            stream.Close();
-        }
+        return ReadEntry<DocumentsInfoList>("Documents.xml", GetDocumentsInfoSerializer());
     }
 
     private Designer.Core.Documents.UserControlsInfoList ReadUserControlsInfo()
     {
-        Stream stream = this.archive.OpenEntry("UserCompositControls.xml");
-        try
-        {
-            System.Xml.Serialization.XmlSerializer serializer = GetUserControlsSerializer();
-            System.Xml.XmlReader xmlReader = XmlReader.Create(stream);
-            Designer.Core.Documents.UserControlsInfoList userControlsInfo = serializer.Deserialize(xmlReader) as
-                 Designer.Core.Documents.UserControlsInfoList;
-            return userControlsInfo;
-        }
-        finally
-        {
-            stream.Close();
-        }
+        return ReadEntry<Designer.Core.Documents.UserControlsInfoList>("UserCompositControls.xml", GetUserControlsSerializer());
     }
 
     public Designer.Core.Entity.Document ReadDocument(string name)
     {
+        return ReadEntry<Designer.Core.Entity.Document>(name, GetDocumentSerializer());
+    }
+
+    /// <summary>
+    /// Reads an XML entry; its stream is closed also when the XML cannot be read.
+    /// </summary>
+    private T ReadEntry<T>(string name, System.Xml.Serialization.XmlSerializer serializer) where T : class
+    {
         Stream stream = this.archive.OpenEntry(name);
         try
         {
-            System.Xml.Serialization.XmlSerializer serializer = GetDocumentSerializer();
             System.Xml.XmlReader xmlReader = XmlReader.Create(stream);
-            Designer.Core.Entity.Document document = serializer.Deserialize(xmlReader) as Designer.Core.Entity.Document;
-            return document;
+            return serializer.Deserialize(xmlReader) as T;
         }
         finally
         {
